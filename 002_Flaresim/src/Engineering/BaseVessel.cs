@@ -1,0 +1,356 @@
+using System;
+using Flaresim.ErrorHandling;
+
+namespace Flaresim.Engineering
+{
+    /// <summary>
+    /// Base for knockout vessels: inputs, results and nozzle and gas velocity formulas. -32767
+    /// marks a value not yet set. Liquid volume and height return the invalid value unless a
+    /// subclass overrides them.
+    /// </summary>
+    public abstract class BaseVessel : IBaseVessel
+    {
+        #region Fields
+        //Fields designated as protected to be inherited.
+        //Other field designations to be flexible and user decision.
+        protected bool mSufficientCapacity = new bool();
+
+        protected BaseHeadType mHeadsLiquidVolumeCalculator;
+        protected BaseSettlingVelocity mSettlingVelocityCalculator;
+
+        protected double mDropletSize = -32767;
+        protected double mGasDensity = -32767;
+        protected double mGasViscosity = -32767;
+        protected double mLiquidDensity = -32767;
+
+        protected double mGasMassFlowRate = -32767;
+        protected double mLiquidMassFlowRate = -32767;
+        protected double mPumpOutMassFlowRate = -32767;
+
+        protected double mLiquidHoldUpTime = -32767;
+        protected double mLiquidLevel = -32767;
+        protected double mInitialLiquidLevel = -32767;
+        protected double mMaximumAllowedLiquidLevel = -32767;
+
+        protected double mMaxInletNozzleVelocity = -32767;
+        protected double mMaxOutletNozzleVelocity = -32767;
+        protected double mInletNozzleDiameter = -32767;
+        protected double mOutletNozzleDiameter = -32767;
+
+        protected double mVesselLength = -32767;
+        protected double mVesselDiameter = -32767;
+        protected double mLoverD = -32767;
+        protected double mInitialLoverD = -32767;
+        protected double mVesselLengthTanTan = -32767;
+
+        protected double mGasFlowPath = -32767;
+
+        protected double mSlopDrainLiquidVolume = -32767;
+        protected double mHoldUpLiquidVolume = -32767;
+        protected double mPumpOutLiquidVolume = -32767;
+        protected double mTotalLiquidVolume = -32767;
+        protected double mSolverLiquidVolume = -32767;
+
+        protected double mTotalCrossSecArea = -32767;
+        protected double mLiquidCrossSecArea = -32767;
+        protected double mGasCrossSecArea = -32767;
+        protected double mGasSuperficialVelocity = -32767;
+
+        protected double mDropletSettlingHeight = -32767;
+        protected double mSettlingVelocity = -32767;
+        protected double mDropletSettlingTime = -32767;
+
+        protected double mMinimumGasFlowPath = -32767;
+        protected double mMinimumVesselLength = -32767;
+
+        protected double mExtraTimeLiquidHoldUp = -32767;
+        protected double mVesselVolume = -32767;
+
+        #endregion
+
+        #region Properties
+
+        #region Sizing Criteria
+
+        public double DropletSize
+        {
+            get { return mDropletSize; }
+            set { mDropletSize = value; }
+        }
+        public double GasDensity
+        {
+            get { return mGasDensity; }
+            set { mGasDensity = value; }
+        }
+        public double GasViscosity
+        {
+            get { return mGasViscosity; }
+            set { mGasViscosity = value; }
+        }
+        public double LiquidDensity
+        {
+            get { return mLiquidDensity; }
+            set { mLiquidDensity = value; }
+        }
+
+        #endregion
+
+        #region Mass Flow Rates
+
+        public double GasMassFlowRate
+        {
+            get { return mGasMassFlowRate; }
+            set { mGasMassFlowRate = value; }
+        }
+        public double LiquidMassFlowRate
+        {
+            get { return mLiquidMassFlowRate; }
+            set { mLiquidMassFlowRate = value; }
+        }
+        public double PumpOutMassFlowRate
+        {
+            get { return mPumpOutMassFlowRate; }
+            set { mPumpOutMassFlowRate = value; }
+        }
+
+        #endregion
+
+        #region Operating Conditions
+
+        public double LiquidHoldUpTime
+        {
+            get { return mLiquidHoldUpTime; }
+            set { mLiquidHoldUpTime = value; }
+        }
+        public double LiquidLevel
+        {
+            get { return mLiquidLevel; }
+            set { mLiquidLevel = value; }
+        }
+        public double InitialLiquidLevel
+        {
+            get { return mInitialLiquidLevel; }
+            set { mInitialLiquidLevel = value; }
+        }
+        public double MaximumAllowedLiquidLevel
+        {
+            get { return mMaximumAllowedLiquidLevel; }
+            set { mMaximumAllowedLiquidLevel = value; }
+        }
+
+        #endregion
+
+        #region Nozzle Diameters
+        public double MaxInletNozzleVelocity
+        {
+            get { return mMaxInletNozzleVelocity; }
+            set { mMaxInletNozzleVelocity = value; }
+        }
+        public double MaxOutletNozzleVelocity
+        {
+            get { return mMaxOutletNozzleVelocity; }
+            set { mMaxOutletNozzleVelocity = value; }
+        }
+        public double InletNozzleDiameter
+        {
+            get { return mInletNozzleDiameter; }
+            set { mInletNozzleDiameter = value; }
+        }
+        public double OutletNozzleDiameter
+        {
+            get { return mOutletNozzleDiameter; }
+            set { mOutletNozzleDiameter = value; }
+        }
+
+        #endregion
+
+        #region Dimensions && Component Factors
+        public double VesselLength
+        {
+            get { return mVesselLength; }
+            set { mVesselLength = value; }
+        }
+        public double VesselDiameter
+        {
+            get { return mVesselDiameter; }
+            set { mVesselDiameter = value; }
+        }
+        public double LoverD
+        {
+            get { return mLoverD; }
+            set { mLoverD = value; }
+        }
+        public double InitialLoverD
+        {
+            get { return mInitialLoverD; }
+            set { mInitialLoverD = value; }
+        }
+        public double VesselLengthTanTan
+        {
+            get { return mVesselLengthTanTan; }
+            set { mVesselLengthTanTan = value; }
+        }
+        #endregion
+
+        #region Rating
+        public double GasFlowPath
+        {
+            get { return mGasFlowPath; }
+            set { mGasFlowPath = value; }
+        }
+        public double SlopDrainLiquidVolume
+        {
+            get { return mSlopDrainLiquidVolume; }
+            set { mSlopDrainLiquidVolume = value; }
+        }
+        public double HoldUpLiquidVolume
+        {
+            get { return mHoldUpLiquidVolume; }
+            set { mHoldUpLiquidVolume = value; }
+        }
+        public double PumpOutLiquidVolume
+        {
+            get { return mPumpOutLiquidVolume; }
+            set { mPumpOutLiquidVolume = value; }
+        }
+        public double TotalLiquidVolume
+        {
+            get { return mTotalLiquidVolume; }
+            set { mTotalLiquidVolume = value; }
+        }
+        public double SolverLiquidVolume
+        {
+            get { return mSolverLiquidVolume; }
+            set { mSolverLiquidVolume = value; }
+        }
+        public double TotalCrossSecArea
+        {
+            get { return mTotalCrossSecArea; }
+            set { mTotalCrossSecArea = value; }
+        }
+        public double LiquidCrossSecArea
+        {
+            get { return mLiquidCrossSecArea; }
+            set { mLiquidCrossSecArea = value; }
+        }
+        public double GasCrossSecArea
+        {
+            get { return mGasCrossSecArea; }
+            set { mGasCrossSecArea = value; }
+        }
+        public double GasSuperficialVelocity
+        {
+            get { return mGasSuperficialVelocity; }
+            set { mGasSuperficialVelocity = value; }
+        }
+        public double DropletSettlingHeight
+        {
+            get { return mDropletSettlingHeight; }
+            set { mDropletSettlingHeight = value; }
+        }
+        public double SettlingVelocity
+        {
+            get { return mSettlingVelocity; }
+            set { mSettlingVelocity = value; }
+        }
+        public double DropletSettlingTime
+        {
+            get { return mDropletSettlingTime; }
+            set { mDropletSettlingTime = value; }
+        }
+        public double MinimumGasFlowPath
+        {
+            get { return mMinimumGasFlowPath; }
+            set { mMinimumGasFlowPath = value; }
+        }
+        public double MinimumVesselLength
+        {
+            get { return mMinimumVesselLength; }
+            set { mMinimumVesselLength = value; }
+        }
+        public bool SufficientCapacity
+        {
+            get { return mSufficientCapacity; }
+            set { mSufficientCapacity = value; }
+        }
+        public double ExtraTimeLiquidHoldUp
+        {
+            get { return mExtraTimeLiquidHoldUp; }
+            set { mExtraTimeLiquidHoldUp = value; }
+        }
+        #endregion
+
+        #region Sizing
+        public double VesselVolume
+        {
+            get { return mVesselVolume; }
+            set { mVesselVolume = value; }
+        }
+        #endregion
+
+        public BaseHeadType HeadsLiquidVolumeCalculator
+        {
+            get { return mHeadsLiquidVolumeCalculator; }
+            set { mHeadsLiquidVolumeCalculator = value; }
+        }
+
+        public BaseSettlingVelocity SettlingVelocityCalculator
+        {
+            get{ return mSettlingVelocityCalculator; }
+            set{mSettlingVelocityCalculator = value;}
+        }
+
+        #endregion
+
+        #region Methods
+        /// <summary>
+        /// Diameter for a target velocity, d = sqrt(4Q / (pi v)), e.g. 1 m3/s at 30 m/s gives about
+        /// 0.206 m.
+        /// </summary>
+        virtual public double NozzleDiameterFromVelocity(double VolumetricFlowRate, double NozzleVelocity)
+        {
+            try { return System.Math.Pow(4 * VolumetricFlowRate / (System.Math.PI * NozzleVelocity), .5); }
+            catch (Exception ex) { throw new fsexFlaresimException("KOD nozzle diameter calculations failed", ex); }
+        }
+
+        /// <summary>
+        /// Inverse of NozzleDiameterFromVelocity, v = 4Q / (pi d^2). A zero diameter gives
+        /// infinity, not an exception.
+        /// </summary>
+        virtual public double NozzleVelocityFromDiameter(double VolumetricFlowRate, double NozzleDiameter)
+        {
+            try {return 4 * VolumetricFlowRate / (System.Math.PI * System.Math.Pow(NozzleDiameter, 2)); }
+            catch (Exception ex) { throw new fsexFlaresimException("KOD nozzle velocity calculations failed", ex); }
+        }
+
+        virtual public double CalculateLiquidVolume(double LiquidHeight) { return generics.FlaresimInvalidValue; }
+        virtual public double CalculateLiquidHeight(double Volume) { return generics.FlaresimInvalidValue; }
+
+        virtual public void DoRating() { }
+        virtual public void DoSizing() { }
+
+        /// <summary>
+        /// Maximum gas velocity correlation built on a dimensionless physical property number. The
+        /// 0.001 factor and the 1000 multiplier scale the viscosity, so the viscosity must be in
+        /// the unit these constants assume.
+        /// </summary>
+        public static double CalculateMaxGasVelocity(double LiquidDensity, double LiquidViscosity, double LiquidSurfaceTension, double GasDensity)
+        {
+            double PhysicalPropertyNumber = -32767;
+            double MaxGasVelocity = -32767;
+            try
+            {
+                PhysicalPropertyNumber = (0.001 * LiquidViscosity / System.Math.Pow(LiquidDensity * LiquidSurfaceTension * System.Math.Pow(LiquidSurfaceTension / (9.81 * (LiquidDensity - GasDensity)), .5), .5));
+                // Below 0.0667 the velocity rises with the property number to the power 0.8. Above
+                // it the velocity is taken as independent of that number.
+                if (PhysicalPropertyNumber <= 0.0667)
+                    MaxGasVelocity = 1000 * LiquidSurfaceTension / LiquidViscosity * System.Math.Pow(LiquidDensity / GasDensity, .5) * System.Math.Pow(PhysicalPropertyNumber, .8);
+                else
+                    MaxGasVelocity = 114.6 * LiquidSurfaceTension / LiquidViscosity * System.Math.Pow(LiquidDensity / GasDensity, .5);
+                return MaxGasVelocity;
+            }
+            catch (Exception ex) { throw new fsexFlaresimException("KOD max gas velocity calculations failed", ex); }
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,288 @@
+using System;
+
+namespace Flaresim.Engineering
+{
+    /// <summary>
+    /// Flameshape calculatior using Flaresim methodology improved in line with API.
+    /// </summary>
+    public class FlaresimAPIFlameLength : BaseFlameLength, IFlaresimAPIFlameLength
+    {
+        /// <summary>
+        /// Set only by Calculate and left unknown until it has run, or if it fails before the exit
+        /// velocity data is read.
+        /// </summary>
+        protected double mMach;
+        protected double mBuoyancy;
+
+        //constructor
+        public FlaresimAPIFlameLength() : base()
+        {
+            mMach = generics.UNKNOWN;
+            mBuoyancy = generics.UNKNOWN;
+        }
+
+        //properties
+        public double MachNumber
+        {
+            get { return mMach; }
+        }
+        public double Buoyancy
+        {
+            get { return mBuoyancy; }
+        }
+
+        //methods
+        public override bool Calculate(IRadiation RadObj)
+        {
+            //get key data from RadObj
+            IBaseMultiPointRadiation mMPRad = null;
+            double mFcosB = generics.UNKNOWN;
+            double mFcosTO = generics.UNKNOWN;
+            double mFcosTA = generics.UNKNOWN;
+            double mFsinB = generics.UNKNOWN;
+
+            double mFsinTO = generics.UNKNOWN;
+            double[] velX = new double[3];
+            double mFsinTA = generics.UNKNOWN;
+            double[] velY = new double[3];
+            double[] velZ = new double[3];
+
+            int i = 0;
+            double[] mLFtracker = null;
+            double mLF = generics.UNKNOWN;
+            double tipOrient = generics.UNKNOWN;
+            double mHRelease = generics.UNKNOWN;
+            bool calcOk = true;
+            double mRho = generics.UNKNOWN;
+            double rotWind = generics.UNKNOWN;
+            double rotStack = generics.UNKNOWN;
+            fsePoint[] ptCoord = null;
+            double wA = generics.UNKNOWN;
+            double[] vel = new double[3];
+            double targetV = generics.UNKNOWN;
+            double targetD = generics.UNKNOWN;
+
+            try
+            {
+                //check main object
+                if (RadObj == null)
+                {
+                    throw new ErrorHandling.fsexFlaresimException("Flaresim API Flame Length: Null radiation object");
+                }
+                if (!(RadObj is IBaseMultiPointRadiation))
+                {
+                    throw new ErrorHandling.fsexFlaresimException("Flaresim API Flame Length: Wrong type of radiation object");
+                }
+                mMPRad = (IBaseMultiPointRadiation)RadObj;
+                if (mMPRad.ShapeVector == null || mMPRad.MidPointVector == null)
+                {
+                    throw new ErrorHandling.fsexFlaresimException("Flaresim API Flame Length: Null flame shape vectors");
+                }
+
+                //heat release
+                if (mMPRad.TipType != "Combined HP/LP")
+                {
+                    mHRelease = RadiationHelper.HeatRelease(mMPRad.MassFlow[0], mMPRad.HeatingValue[0]);
+                }
+                else
+                {
+                    mHRelease = RadiationHelper.HeatRelease(mMPRad.MassFlow[0], mMPRad.HeatingValue[0], mMPRad.MassFlow[1], mMPRad.HeatingValue[1]);
+                }
+                mHeatRelease = mHRelease;
+
+                // Calculate flame length.
+                mFlameLength = RadiationHelper.MultiPointFlameLength(mHRelease, mMPRad.TipType, mMPRad.Burners);
+                mFlameLength = mFlameLength * mMPRad.LengthFactor;
+
+                //compute components of wind and stack exit velocity
+                double cosRot = Math.PI / 2D - mMPRad.TipOrientation;
+                tipOrient = mMPRad.TipAngle;
+                //rotation of wind
+                if (mMPRad.WindAngle > Math.PI)
+                {
+                    rotWind = mMPRad.WindAngle - Math.PI;
+                }
+                else
+                {
+                    rotWind = mMPRad.WindAngle + Math.PI;
+                }
+                mFcosB = Math.Cos(rotWind);
+                mFsinB = Math.Sin(rotWind);
+                mFcosTO = Math.Cos(cosRot);
+                mFsinTO = Math.Sin(cosRot);
+                mFcosTA = Math.Cos(tipOrient);
+                mFsinTA = Math.Sin(tipOrient);
+
+                //prepare for shape
+                if (generics.IsUnknown(mMPRad.ExitVelocityCalculator.JetVelocity) || generics.IsUnknown(mMPRad.ExitVelocityCalculator.SourceDiameter) || generics.IsUnknown(mMPRad.ExitVelocityCalculator.MachNo))
+                {
+                    throw new ErrorHandling.fsexFlaresimException("Flaresim API Flame Length: Unknown parameters");
+                }
+                targetV = mMPRad.ExitVelocityCalculator.JetVelocity;
+                targetD = mMPRad.ExitVelocityCalculator.SourceDiameter;
+                mMach = mMPRad.ExitVelocityCalculator.MachNo;
+                // Buoyancy term added to every vertical velocity component; it grows with the cube
+                // of the Mach number, and 0.3048 converts feet to metres. For example, Mach 0.5
+                // gives 54 * 0.125 * 0.3048 = 2.057.
+                mBuoyancy = 54D * Math.Pow(mMach, 3D) * 0.3048D;
+
+                //flame shape
+                if (targetV > 0D)
+                {
+                    // The centreline is traced in 50 equal steps of the scaled flame length. Index
+                    // 0 is the tip, so the arrays hold 51 points.
+                    mLF = mFlameLength / 50D;
+                    mLFtracker = new double[51];
+                    ptCoord = new fsePoint[51];
+                    for (i = 0; i <= 50; i++)
+                    {
+                        ptCoord[i] = new fsePoint();
+                    }
+                    vel[0] = targetV;
+                    //use Flaresim API method
+                    mLFtracker[0] = 0D;
+                    velX[0] = vel[0] * mFsinTO * mFcosTA + mMPRad.WindSpeed * mFcosB;
+                    velY[0] = vel[0] * mFsinTO * mFsinTA + mMPRad.WindSpeed * mFsinB;
+                    velZ[0] = vel[0] * mFcosTO + mBuoyancy;
+                    ptCoord[0].MoveTo(mMPRad.TipLocation.X, mMPRad.TipLocation.Y, mMPRad.TipLocation.Z);
+
+                    //axial
+                    for (i = 1; i <= 50; i++)
+                    {
+                        //update distance of current point from start
+                        mLFtracker[i] = mLFtracker[i - 1] + mLF;
+
+                        //compute velocity based on Flaresim codes (Large or WellTest)
+                        if (mMPRad.TipType == "WellTest")
+                        {
+                            // Well-test jet speed falls from targetV at the tip to zero at the
+                            // flame end. For example, halfway along it is targetV * (1 - 0.5^0.8),
+                            // about 0.43 * targetV.
+                            vel[1] = targetV * (1D - Math.Pow(mLFtracker[i] / mFlameLength, 0.8D));
+                        }
+                        else //use API viscous model
+                        {
+                            // Jet speed decays inversely with distance from the tip and reaches
+                            // zero at FlameLengthApi. Beyond that length it goes negative, which
+                            // reverses the jet component.
+                            wA = 1D / mLFtracker[i] - 1D / mMPRad.FlameLengthApi;
+                            vel[1] = 5D * targetD * targetV * wA;
+                        }
+
+                        velX[1] = vel[1] * mFsinTO * mFcosTA + mMPRad.WindSpeed * mFcosB;
+                        velY[1] = vel[1] * mFsinTO * mFsinTA + mMPRad.WindSpeed * mFsinB;
+                        velZ[1] = vel[1] * mFcosTO + mBuoyancy;
+
+                        // average values over the element.
+                        velX[2] = 0.5D * (velX[0] + velX[1]);
+                        velY[2] = 0.5D * (velY[0] + velY[1]);
+                        velZ[2] = 0.5D * (velZ[0] + velZ[1]);
+                        vel[2] = 0.5D * (vel[0] + vel[1]);
+
+                        // Scales the averaged velocity into a step. The next lines then rescale it
+                        // to exactly mLF, so only the direction of the averaged velocity matters.
+                        // If the speeds sum to zero, this gives an infinity or NaN, which then
+                        // runs into the coordinates.
+                        mRho = mLF / vel[2];
+                        double f = mRho * velX[2];
+                        double g = mRho * velY[2];
+                        double h = mRho * velZ[2];
+                        wA = mLF * mLF / (f * f + g * g + h * h);
+                        rotStack = Math.Sqrt(wA);
+                        f = f * rotStack;
+                        g = g * rotStack;
+                        h = h * rotStack;
+                        // Add length element to previous center line point.
+                        ptCoord[i].MoveTo(ptCoord[i - 1].X + f, ptCoord[i - 1].Y + g, ptCoord[i - 1].Z + h);
+
+                        // Carry the end-of-element velocities forward so the next element averages
+                        // from them.
+                        vel[0] = vel[1];
+                        velX[0] = velX[1];
+                        velY[0] = velY[1];
+                        velZ[0] = velZ[1];
+                    }//next i
+
+                    mMPRad.ShapeVector[0].MoveTo(ptCoord[0].X, ptCoord[0].Y, ptCoord[0].Z);
+
+                    // Elements have equal length along the traced centreline. FlameElements must
+                    // be below MidPointVector.Length, and ShapeVector must hold FlameElements + 1
+                    // points, or the index throws and Calculate returns false.
+                    mLF = mFlameLength / mMPRad.MidPointVector.Length;
+                    wA = mLF;
+                    for (i = 1; i <= mMPRad.FlameElements; i++)
+                    {
+                        InterpolateFlameCoordinate(ref mMPRad.ShapeVector[i], wA, mLFtracker, ptCoord);
+                        wA += mLF;
+                    }//next i
+                }
+                else    //TargetV is 0 = Target are is 0, stack probably not on so no flame
+                {
+                    for (i = 0; i <= mMPRad.FlameElements; i++)
+                    {
+                        mMPRad.ShapeVector[i].MoveTo(mMPRad.FlameStart.X, mMPRad.FlameStart.Y, mMPRad.FlameStart.Z);
+                    }//nexti
+                }
+
+                //calculate point for surface emission
+                for (i = 0; i < mMPRad.FlameElements; i++)
+                {
+                    mMPRad.MidPointVector[i].MoveTo(mMPRad.MidPosition * mMPRad.ShapeVector[i + 1].X + (1D - mMPRad.MidPosition) * mMPRad.ShapeVector[i].X, mMPRad.MidPosition * mMPRad.ShapeVector[i + 1].Y + (1D - mMPRad.MidPosition) * mMPRad.ShapeVector[i].Y, mMPRad.MidPosition * mMPRad.ShapeVector[i + 1].Z + (1D - mMPRad.MidPosition) * mMPRad.ShapeVector[i].Z);
+                }//nexti
+
+            }
+            catch (Exception)
+            {
+                calcOk = false;
+            }
+            return calcOk;
+        }
+
+        /// <summary>
+        /// Linear interpolation by arc length between traced points. It uses the first segment
+        /// whose end reaches le, and the last segment when le lies past the end, so the flame is
+        /// extrapolated beyond the traced length.
+        /// </summary>
+        private void InterpolateFlameCoordinate(ref fsePoint pnt, double le, double[] lft, fsePoint[] pnts50)
+        {
+            double ic = generics.UNKNOWN;
+            double sl = generics.UNKNOWN;
+            int i = 0;
+            int j = 0;
+            double le1 = generics.UNKNOWN;
+            double ax = generics.UNKNOWN;
+            double mpX = generics.UNKNOWN;
+            double mpY = generics.UNKNOWN;
+            double mpZ = generics.UNKNOWN;
+
+            for (i = 1; i <= 50; i++)
+            {
+                j = i - 1;
+                // Forcing i == 50 makes sure a point is always set even when rounding leaves le
+                // just above lft[50].
+                if (lft[i] >= le || i == 50)
+                {
+                    le1 = lft[j];
+                    ax = lft[i];
+                    mpX = pnts50[j].X;
+                    double cX = pnts50[i].X;
+                    sl = (cX - mpX) / (ax - le1);
+                    ic = cX - sl * ax;
+                    mpX = sl * le + ic;
+                    mpY = pnts50[j].Y;
+                    double cY = pnts50[i].Y;
+                    sl = (cY - mpY) / (ax - le1);
+                    ic = cY - sl * ax;
+                    mpY = sl * le + ic;
+                    mpZ = pnts50[j].Z;
+                    double cZ = pnts50[i].Z;
+                    sl = (cZ - mpZ) / (ax - le1);
+                    ic = cZ - sl * ax;
+                    mpZ = sl * le + ic;
+                    pnt.MoveTo(mpX, mpY, mpZ);
+                    return;
+                }//end if
+            }//next i
+        }
+    }
+}
