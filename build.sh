@@ -1,0 +1,34 @@
+#!/usr/bin/env bash
+# Installs what is missing (Debian packages, NuGet restore), builds every part and runs every test.
+# Ends with a line "N passed, N failed"; exits non-zero when the build or a test fails.
+set -uo pipefail
+cd "$(dirname "$0")"
+
+need=""
+for p in mono-complete mono-4.0-service xvfb xauth libgdiplus fonts-dejavu-core poppler-utils libsqlite3-0 gcc make; do
+    dpkg -s "$p" >/dev/null 2>&1 || need="$need $p"
+done
+if [ -n "$need" ]; then
+    SUDO=""; [ "$(id -u)" = 0 ] || SUDO=sudo
+    $SUDO apt-get update -qq && DEBIAN_FRONTEND=noninteractive $SUDO apt-get install -y -qq $need >/dev/null || exit 1
+fi
+
+dotnet build Flaresim.sln -c Release -nologo -v:q || exit 1
+
+packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
+runner="$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
+results=$(mktemp -d)
+export MONO_IOMAP=all
+for dll in artifacts/bin/*.Tests/release/*.Tests.dll; do
+    name=$(basename "$dll" .dll)
+    xvfb-run -a mono "$runner" "$dll" -noshadow -nologo -xml "$results/$name.xml"
+done
+python3 - "$results" <<'PY'
+import glob, sys, xml.etree.ElementTree as ET
+passed = failed = 0
+for f in glob.glob(sys.argv[1] + "/*.xml"):
+    for a in ET.parse(f).getroot().iter("assembly"):
+        passed += int(a.get("passed", 0)); failed += int(a.get("failed", 0)) + int(a.get("errors", 0))
+print(f"{passed} passed, {failed} failed")
+sys.exit(1 if failed or not passed else 0)
+PY
