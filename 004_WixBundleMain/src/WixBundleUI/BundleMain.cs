@@ -575,9 +575,11 @@ namespace WixBundleUI
         /// <returns>True if this bundle is being upgraded, otherwise false</returns>
         private bool BeingUpgraded(DetectRelatedBundleEventArgs args)
         {
-            // An Upgrade relation with no operation means a newer bundle is replacing this one.
-            // The BeingUpgraded state set here later disables the pending restart check.
-            if ((args.RelationType == RelationType.Upgrade) && (args.Operation == RelatedOperation.None))
+            // An Upgrade relation with no operation from a bundle of a higher version means that
+            // newer bundle is replacing this one (the engine reports no operation for a bundle of
+            // the same version too: that one is already installed). The BeingUpgraded state set
+            // here later disables the pending restart check.
+            if ((args.RelationType == RelationType.Upgrade) && (args.Operation == RelatedOperation.None) && (args.Version > this.Engine.VersionVariables["WixBundleVersion"]))
             {
                 this.BundleState = States.BeingUpgraded;
                 return true;
