@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Xml.Linq;
-using CalbeBex.Interactive.Data;
 using Flaresim.ErrorHandling;
-using C1.Win.C1FlexGrid.Classic.Util;
 
 namespace Flaresim
 {
@@ -108,7 +106,7 @@ namespace Flaresim
 
                 _refMW = generics.ReadFileDbl(El.Element("ReferenceMw").Value);
                 _refTUnit = generics.ReadString(El, "ReferenceTunit", "");
-                _refT = Units.Temperature.FromSpecifiedUnits(_refTUnit, generics.ReadFileDbl(El.Element("ReferenceT").Value));
+                _refT = dimnumber.FromSpecifiedUnits(Units.Temperature, _refTUnit, generics.ReadFileDbl(El.Element("ReferenceT").Value));
 
                 _MassFlowUnit = generics.ReadString(El, "FlowUnit", "");
 
@@ -138,10 +136,10 @@ namespace Flaresim
                 {
                     try
                     {
-                        double TipDP = PressQ.FromSpecifiedUnits(_DPUnit, generics.ReadFileDbl(xn.Attribute("TipDP").Value));
-                        double SealDP = PressQ.FromSpecifiedUnits(_DPUnit, generics.ReadFileDbl(xn.Attribute("SealDP").Value));
+                        double TipDP = dimnumber.FromSpecifiedUnits(PressQ, _DPUnit, generics.ReadFileDbl(xn.Attribute("TipDP").Value));
+                        double SealDP = dimnumber.FromSpecifiedUnits(PressQ, _DPUnit, generics.ReadFileDbl(xn.Attribute("SealDP").Value));
                         
-                        DpData TheData = new DpData(FlowQ.FromSpecifiedUnits(_MassFlowUnit, generics.ReadFileDbl(xn.Attribute("Flow").Value)), TipDP, SealDP);
+                        DpData TheData = new DpData(dimnumber.FromSpecifiedUnits(FlowQ, _MassFlowUnit, generics.ReadFileDbl(xn.Attribute("Flow").Value)), TipDP, SealDP);
                         _dpDataList.Add(TheData);
                     }
                     catch (Exception EX)
@@ -170,7 +168,7 @@ namespace Flaresim
             El.Add(new XElement("ReferenceMw", generics.SaveFileValue(_refMW)));
             unitmanagermain Units = fswFlaresim.UnitMgr;
             quantity Temp = Units.Temperature;
-            El.Add(new XElement("ReferenceT", generics.SaveFileValue(Temp.ToSpecifiedUnits(_refTUnit, _refT))));
+            El.Add(new XElement("ReferenceT", generics.SaveFileValue(dimnumber.ToSpecifiedUnits(Temp, _refTUnit, _refT))));
             El.Add(new XElement("ReferenceTunit", _refTUnit));
             El.Add(new XElement("FlowUnit", _MassFlowUnit));
             El.Add(new XElement("DpUnit", _DPUnit));
@@ -196,9 +194,9 @@ namespace Flaresim
 
             foreach (DpData TheData in _dpDataList)
             {
-                El.Add(new XElement("Data", new XAttribute("Flow", generics.SaveFileValue(FlowQ.ToSpecifiedUnits(_MassFlowUnit, TheData.MassFlow))),
-                    new XAttribute("TipDP", generics.SaveFileValue(PressQ.ToSpecifiedUnits(_DPUnit, TheData.TipDP))),
-                    new XAttribute("SealDP", generics.SaveFileValue(PressQ.ToSpecifiedUnits(_DPUnit, TheData.SealDP)))));
+                El.Add(new XElement("Data", new XAttribute("Flow", generics.SaveFileValue(dimnumber.ToSpecifiedUnits(FlowQ, _MassFlowUnit, TheData.MassFlow))),
+                    new XAttribute("TipDP", generics.SaveFileValue(dimnumber.ToSpecifiedUnits(PressQ, _DPUnit, TheData.TipDP))),
+                    new XAttribute("SealDP", generics.SaveFileValue(dimnumber.ToSpecifiedUnits(PressQ, _DPUnit, TheData.SealDP)))));
             }
 
         }

@@ -26,7 +26,7 @@ namespace Flaresim
         /// primary gas fluid from the tip</param>
         /// <example> This sample shows how to use the DispersionCalc constructor.
         /// <code lang="CSharp">
-        /// DispersionCalc myDisp = new DispersionCalc(myFlare.Tip(0), myFlare.Environment, globals.fswDispSourceType.dstFlareStack);
+        /// DispersionCalc myDisp = new DispersionCalc(myFlare.Tip(0), myFlare.Environment, globals.fswDispSourceType.dstCombGas);
         /// if (myDisp.Initialise())
         /// {
         ///   if (myDisp.CalculateLineOffsets(XLoc, YLoc))
@@ -97,7 +97,7 @@ namespace Flaresim
 
             double LocalX = XLoc - _sourceX;
             double LocalY = YLoc - _sourceY;
-            double LocalDist = Math.Sqrt(LocalX * LocalX + LocalY * LocalY);
+            double LocalDist = System.Math.Sqrt(LocalX * LocalX + LocalY * LocalY);
             double RelAngle;
             if (generics.IsZero(LocalX))
             {
@@ -107,32 +107,32 @@ namespace Flaresim
                 }
                 else
                 {
-                    RelAngle = Math.PI;
+                    RelAngle = System.Math.PI;
                 }
             }
             else
             {
                 // Bearing of the point measured clockwise from the +Y axis. A negative X adds pi
                 // to reach the western half.
-                RelAngle = Math.PI / 2 - Math.Atan(LocalY / LocalX);
+                RelAngle = System.Math.PI / 2 - System.Math.Atan(LocalY / LocalX);
                 if (LocalX < 0)
                 {
-                    RelAngle += Math.PI;
+                    RelAngle += System.Math.PI;
                 }
             }
             // Points within 90 degrees of the wind direction bearing count as upwind, so _dirn is
             // the bearing the wind comes from.
-            double FullAngle = Math.Abs(RelAngle - _dirn);
-            if (FullAngle < Math.PI / 2 || FullAngle > Math.PI * 1.5)
+            double FullAngle = System.Math.Abs(RelAngle - _dirn);
+            if (FullAngle < System.Math.PI / 2 || FullAngle > System.Math.PI * 1.5)
             {
                 return 0;   // Point is upwind of the plume
             }
             // After this, the cosine gives the downwind distance. With _dirn = 0 and a point at
             // (0, -100), FullAngle becomes 0 and lDWVal is 100.
-            FullAngle = Math.PI - FullAngle;
+            FullAngle = System.Math.PI - FullAngle;
 
-            double lDWVal = LocalDist * Math.Cos(FullAngle);
-            double lXWVal = Math.Abs(LocalDist * Math.Sin(FullAngle));
+            double lDWVal = LocalDist * System.Math.Cos(FullAngle);
+            double lXWVal = System.Math.Abs(LocalDist * System.Math.Sin(FullAngle));
 
             return (CalcConcentration(LocalQVal, lDWVal, lXWVal, ZLoc));
         }
@@ -244,7 +244,7 @@ namespace Flaresim
 					double tX = XBase - _sourceX;
 					double tY = YBase - _sourceY;
 
-					double tDist = Math.Sqrt(tX*tX + tY*tY);
+					double tDist = System.Math.Sqrt(tX*tX + tY*tY);
 
 					double tAngle;
 					if(generics.IsZero(tY))
@@ -255,33 +255,33 @@ namespace Flaresim
 						}
 						else if(tX > 0)
 						{
-							tAngle = Math.PI/2;
+							tAngle = System.Math.PI/2;
 						}
 						else
 						{
-							tAngle = Math.PI*1.5;
+							tAngle = System.Math.PI*1.5;
 						}
 					}
 					else if(tY > 0)
 					{
 						// Here the bearing is measured from +Y as atan(x/y). Adding pi for
 						// negative Y covers the southern half.
-						tAngle = Math.Atan(tX/tY);
+						tAngle = System.Math.Atan(tX/tY);
 					}
 					else
 					{
-						tAngle = Math.Atan(tX/tY) + Math.PI;
+						tAngle = System.Math.Atan(tX/tY) + System.Math.PI;
 					}
 
 					double pAngle = tAngle - _dirn;
 					// Rotating by pi makes the cosine positive for points on the side opposite the
 					// wind origin.
-					pAngle = Math.PI - pAngle;
+					pAngle = System.Math.PI - pAngle;
 
-					_dwOffset = tDist * Math.Cos(pAngle);
+					_dwOffset = tDist * System.Math.Cos(pAngle);
 					// Cross-wind offset keeps its sign, which does not matter because
 					// CalcConcentration squares it.
-					_xwOffset = tDist * Math.Sin(pAngle);
+					_xwOffset = tDist * System.Math.Sin(pAngle);
 
 					return true;
 				}
@@ -307,15 +307,15 @@ namespace Flaresim
 
 				// Wind speed is re-evaluated at the effective plume height rather than at the
 				// source height.
-				double lU = _velAtRef*Math.Pow(lHeff/_velRefHeight,_velExp);
-				double lVal1 = -1 * Math.Pow(ZVal - lHeff, 2) / (2 * _sigmaZ*_sigmaZ);
+				double lU = _velAtRef*System.Math.Pow(lHeff/_velRefHeight,_velExp);
+				double lVal1 = -1 * System.Math.Pow(ZVal - lHeff, 2) / (2 * _sigmaZ*_sigmaZ);
 				// Image-source term at -lHeff accounts for ground reflection of the plume.
-				double lVal2 = -1 * Math.Pow(ZVal + lHeff, 2) / (2 * _sigmaZ * _sigmaZ);
-				double lVal3 = Math.Exp((-1*XWVal*XWVal)/(2*_sigmaY*_sigmaY))*(Math.Exp(lVal1) + Math.Exp(lVal2));
+				double lVal2 = -1 * System.Math.Pow(ZVal + lHeff, 2) / (2 * _sigmaZ * _sigmaZ);
+				double lVal3 = System.Math.Exp((-1*XWVal*XWVal)/(2*_sigmaY*_sigmaY))*(System.Math.Exp(lVal1) + System.Math.Exp(lVal2));
 
 				// Gaussian plume result. It has the units of Q per volume, mass flow here, because
 				// _sourceComp is always built on a mass basis.
-				return((Q/(2*Math.PI*lU*_sigmaY*_sigmaZ))*lVal3);
+				return((Q/(2*System.Math.PI*lU*_sigmaY*_sigmaZ))*lVal3);
 
 			}
 
@@ -331,33 +331,33 @@ namespace Flaresim
 				double lDist = Dist / 1000.0;	// Convert from m to km
 				double lLog = System.Math.Log(lDist);
 
-				if(_terrain == fswEnvironment.dispTerrain.Rural)
+				if(_terrain == fswEnvironment.dispTerrain.tRural)
 				{
 					switch(_stability)
 					{
 						case fswEnvironment.stabClass.A:
-							_sigmaZ = Math.Exp(6.035 + 2.1097 * lLog +0.277*lLog*lLog);
-							_sigmaY = Math.Exp(5.357 + 0.8828*lLog - 0.0076*lLog*lLog);
+							_sigmaZ = System.Math.Exp(6.035 + 2.1097 * lLog +0.277*lLog*lLog);
+							_sigmaY = System.Math.Exp(5.357 + 0.8828*lLog - 0.0076*lLog*lLog);
 							break;
 						case fswEnvironment.stabClass.B:
-							_sigmaZ = Math.Exp(4.694 + 1.0629*lLog + 0.0136*lLog*lLog);
-							_sigmaY = Math.Exp(5.058 + 0.9024*lLog - 0.0096*lLog*lLog);
+							_sigmaZ = System.Math.Exp(4.694 + 1.0629*lLog + 0.0136*lLog*lLog);
+							_sigmaY = System.Math.Exp(5.058 + 0.9024*lLog - 0.0096*lLog*lLog);
 							break;
 						case fswEnvironment.stabClass.C:
-							_sigmaZ = Math.Exp(4.110 + 0.9201*lLog - 0.002*lLog*lLog);
-							_sigmaY = Math.Exp(4.651 + 0.9181*lLog - 0.0076*lLog*lLog);
+							_sigmaZ = System.Math.Exp(4.110 + 0.9201*lLog - 0.002*lLog*lLog);
+							_sigmaY = System.Math.Exp(4.651 + 0.9181*lLog - 0.0076*lLog*lLog);
 							break;
 						case fswEnvironment.stabClass.D:
-							_sigmaZ = Math.Exp(3.414 + 0.7371*lLog - 0.0316*lLog*lLog);
-							_sigmaY = Math.Exp(4.230 + 0.9222*lLog - 0.0087*lLog*lLog);
+							_sigmaZ = System.Math.Exp(3.414 + 0.7371*lLog - 0.0316*lLog*lLog);
+							_sigmaY = System.Math.Exp(4.230 + 0.9222*lLog - 0.0087*lLog*lLog);
 							break;
 						case fswEnvironment.stabClass.E:
-							_sigmaZ = Math.Exp(3.057 + 0.6794*lLog - 0.045*lLog*lLog);
-							_sigmaY = Math.Exp(3.922 + 0.9222*lLog - 0.0064*lLog*lLog);
+							_sigmaZ = System.Math.Exp(3.057 + 0.6794*lLog - 0.045*lLog*lLog);
+							_sigmaY = System.Math.Exp(3.922 + 0.9222*lLog - 0.0064*lLog*lLog);
 							break;
 						case fswEnvironment.stabClass.F:
-							_sigmaZ = Math.Exp(2.621 + 0.6564*lLog - 0.054*lLog*lLog);
-							_sigmaY = Math.Exp(3.533 + 0.9191*lLog - 0.007*lLog*lLog);
+							_sigmaZ = System.Math.Exp(2.621 + 0.6564*lLog - 0.054*lLog*lLog);
+							_sigmaY = System.Math.Exp(3.533 + 0.9191*lLog - 0.007*lLog*lLog);
 							break;
 					}
 				}
@@ -369,21 +369,21 @@ namespace Flaresim
 						case fswEnvironment.stabClass.B:
 							// Urban sigmas are algebraic in the distance in km instead of the
 							// log-quadratic rural fits.
-							_sigmaZ = 240 * lDist * Math.Pow(1+lDist, 0.5);
-							_sigmaY = 320 * lDist * Math.Pow(1+.4*lDist, -0.5);
+							_sigmaZ = 240 * lDist * System.Math.Pow(1+lDist, 0.5);
+							_sigmaY = 320 * lDist * System.Math.Pow(1+.4*lDist, -0.5);
 							break;
 						case fswEnvironment.stabClass.C:
 							_sigmaZ = 200 * lDist;
-							_sigmaY = 220 * lDist * Math.Pow(1+.4*lDist, -0.5);
+							_sigmaY = 220 * lDist * System.Math.Pow(1+.4*lDist, -0.5);
 							break;
 						case fswEnvironment.stabClass.D:
-							_sigmaZ = 140 * lDist * Math.Pow(1+.3*lDist, -0.5);
-							_sigmaY = 160 * lDist * Math.Pow(1+.4*lDist, -0.5);
+							_sigmaZ = 140 * lDist * System.Math.Pow(1+.3*lDist, -0.5);
+							_sigmaY = 160 * lDist * System.Math.Pow(1+.4*lDist, -0.5);
 							break;
 						case fswEnvironment.stabClass.E:
 						case fswEnvironment.stabClass.F:
-							_sigmaZ = 80 * lDist * Math.Pow(1+1.5*lDist, -0.5);
-							_sigmaY = 110 * lDist * Math.Pow(1+.4*lDist, -0.5);
+							_sigmaZ = 80 * lDist * System.Math.Pow(1+1.5*lDist, -0.5);
+							_sigmaY = 110 * lDist * System.Math.Pow(1+.4*lDist, -0.5);
 							break;
 					}
 				}
@@ -401,7 +401,7 @@ namespace Flaresim
 				// it is held at _dhMax.
 				if(XVal < _xMax)
 				{
-					return(1.6*Math.Pow(_FBriggs, 0.333333)*Math.Pow(XVal, 0.666667)/_velStack);
+					return(1.6*System.Math.Pow(_FBriggs, 0.333333)*System.Math.Pow(XVal, 0.666667)/_velStack);
 				}
 				else
 				{
@@ -420,7 +420,7 @@ namespace Flaresim
 				{
 
 					// Combustion products from the flame are taken as buoyant without checking.
-					if(_type == globals.fswDispSourceType.dstFlareStack)
+					if(_type == globals.fswDispSourceType.dstCombGas)
 					{
 						return true;
 					}
@@ -459,7 +459,7 @@ namespace Flaresim
         /// </summary>
         private void SetSourceLocation()
 			{
-				if(_type == globals.fswDispSourceType.dstFlareStack)
+				if(_type == globals.fswDispSourceType.dstCombGas)
 				{
 					// The last flame-shape point, the flame end, is used as the source location.
 					int Cnt = _tip.FlameShapeSize;
@@ -482,9 +482,9 @@ namespace Flaresim
         /// </summary>
         private void SetSourceComposition()
 			{
-				if(_type == globals.fswDispSourceType.dstFlareStack)
+				if(_type == globals.fswDispSourceType.dstCombGas)
 				{
-					fswFluidComponents comps = _tip.GetCase().Components;
+					fswComponents comps = _tip.GetCase().Components;
 					_sourceComp = new fswComposition();
 					_sourceComp.CompositionBasis = globals.fswBasis.bMass;
 					foreach(fswTip.FlueGasComponent lFGComp in _tip.FlueGases)
@@ -498,7 +498,7 @@ namespace Flaresim
 				}
 				else if(_type == globals.fswDispSourceType.dstFluid)
 				{
-					fswFluidComponents comps = _tip.GetCase().Components;
+					fswComponents comps = _tip.GetCase().Components;
 					_sourceComp = new fswComposition();
 					_sourceComp.CompositionBasis = globals.fswBasis.bMass;
 					if(!_tip.PrimaryFluid.HasComposition)
@@ -604,7 +604,7 @@ namespace Flaresim
 				// computed from positions.
 				if(_dirn < 0)
 				{
-					_dirn = _dirn + 2*Math.PI;
+					_dirn = _dirn + 2*System.Math.PI;
 				}
 
 				_tempAir = _env.Temperature.Value;
@@ -620,7 +620,7 @@ namespace Flaresim
 				_cpAir = thermoBase.SpecificHeatFromComp(lAirComp, _tempAir, _env.Pressure.CalculationValue);
 
 
-				if(_type == globals.fswDispSourceType.dstFlareStack)
+				if(_type == globals.fswDispSourceType.dstCombGas)
 				{
 					_tempStack = _tip.FlameTemperature.Value;
 					_cpStack = thermoBase.SpecificHeatFromComp(_sourceComp, _tempStack, _tip.TipOutletPressure.CalculationValue);
@@ -668,7 +668,7 @@ namespace Flaresim
 				// gas has the air molecular weight and the air temperature, the flux is zero.
 				double lVal = (_tempAir/_tempStack) * ((_mwAir-_mwStack)/_mwAir);
 				lVal = lVal + (_mwStack/_mwAir) * (_cpStack/_cpAir) * (_tempStack-_tempAir) / _tempStack;
-				lVal = lVal * (9.81 / Math.PI) * _volFlow;
+				lVal = lVal * (9.81 / System.Math.PI) * _volFlow;
 				_FBriggs = lVal;
  
 				// The 55 threshold switches the distance-to-final-rise correlation, and the two
@@ -676,11 +676,11 @@ namespace Flaresim
 				// second about 591 m.
 				if(lVal < 55)
 				{
-					_xf = 49*Math.Pow(lVal, 0.625);
+					_xf = 49*System.Math.Pow(lVal, 0.625);
 				}
 				else
 				{
-					_xf = 119 * Math.Pow(lVal, 0.4);
+					_xf = 119 * System.Math.Pow(lVal, 0.4);
 				}
 				_xMax = _xf;
  
@@ -690,35 +690,35 @@ namespace Flaresim
 				// reference height, a 40 m source and an exponent of 0.25 give 5 * 4^0.25 = 7.07
 				// m/s. A zero source height gives zero speed, and the plume-rise divisions then
 				// divide by zero.
-				_velStack = _velAtRef * Math.Pow(_sourceH / _velRefHeight, fswEnvironment.GetVelocityExponent(_terrain, _stability));
+				_velStack = _velAtRef * System.Math.Pow(_sourceH / _velRefHeight, fswEnvironment.GetVelocityExponent(_terrain, _stability));
 
 				// In stable classes E and F, the stable-stratification rise is used when its
 				// characteristic distance is shorter than _xf. Otherwise the same neutral formulas
 				// as the other classes apply.
 				if((_stability == fswEnvironment.stabClass.E) || (_stability == fswEnvironment.stabClass.F))
 				{
-					if((1.84*_velStack/Math.Sqrt(_stabBriggs)) < _xf)
+					if((1.84*_velStack/System.Math.Sqrt(_stabBriggs)) < _xf)
 					{
-						_dhMax = 2.4 * Math.Pow(_FBriggs / (_velStack * _stabBriggs), 0.333333);
+						_dhMax = 2.4 * System.Math.Pow(_FBriggs / (_velStack * _stabBriggs), 0.333333);
 					}
 					else if(_FBriggs < 55)
 					{
-						_dhMax = 21.4 * Math.Pow(_FBriggs, 0.75) / _velStack;
+						_dhMax = 21.4 * System.Math.Pow(_FBriggs, 0.75) / _velStack;
 					}
 					else
 					{
-						_dhMax = 38.7 * Math.Pow(_FBriggs, 0.6) / _velStack;
+						_dhMax = 38.7 * System.Math.Pow(_FBriggs, 0.6) / _velStack;
 					}
 				}
 				else
 				{
 					if(_FBriggs < 55)
 					{
-						_dhMax = 21.4 * Math.Pow(_FBriggs, 0.75) / _velStack;
+						_dhMax = 21.4 * System.Math.Pow(_FBriggs, 0.75) / _velStack;
 					}
 					else
 					{
-						_dhMax = 38.7 * Math.Pow(_FBriggs, 0.6) / _velStack;
+						_dhMax = 38.7 * System.Math.Pow(_FBriggs, 0.6) / _velStack;
 					}
 				}
 			}

@@ -54,8 +54,8 @@ namespace Flaresim
 			_absy = new dimnumber( this, uMgr.Length, -32767, -100000, 100000 );
 			_absz = new dimnumber( this, uMgr.Length, -32767, -100000, 100000 );
 			_radius = new dimnumber( this, uMgr.Length, -32767, 0, 100000, UpdateCartesianFromPolar );
-			_theta1 = new dimnumber( this, uMgr.PlaneAngle, -32767, 0, Math.PI / 2 + 0.0000000001, UpdateCartesianFromPolar );
-			_theta2 = new dimnumber( this, uMgr.PlaneAngle, -32767, 0, 2 * Math.PI + 0.0000000001, UpdateCartesianFromPolar );
+			_theta1 = new dimnumber( this, uMgr.PlaneAngle, -32767, 0, System.Math.PI / 2 + 0.0000000001, UpdateCartesianFromPolar );
+			_theta2 = new dimnumber( this, uMgr.PlaneAngle, -32767, 0, 2 * System.Math.PI + 0.0000000001, UpdateCartesianFromPolar );
 
 			// A null reference starts with an empty reference name, which NotifyReferencePoint
 			// later resolves to the point named Origin.
@@ -330,9 +330,9 @@ namespace Flaresim
 				return;
 			}
 
-			_varx.CalculationValue = _radius.Value * Math.Cos( _theta1.Value ) * Math.Cos( _theta2.Value );
-			_vary.CalculationValue = _radius.Value * Math.Cos( _theta1.Value ) * Math.Sin( _theta2.Value );
-			_varz.CalculationValue = _radius.Value * Math.Sin( _theta1.Value );
+			_varx.CalculationValue = _radius.Value * System.Math.Cos( _theta1.Value ) * System.Math.Cos( _theta2.Value );
+			_vary.CalculationValue = _radius.Value * System.Math.Cos( _theta1.Value ) * System.Math.Sin( _theta2.Value );
+			_varz.CalculationValue = _radius.Value * System.Math.Sin( _theta1.Value );
 		}
 
 		/// <summary>
@@ -350,7 +350,7 @@ namespace Flaresim
 				return;
 			}
 
-			_radius.CalculationValue = Math.Sqrt( _varx.Value * _varx.Value + _vary.Value * _vary.Value + _varz.Value * _varz.Value );
+			_radius.CalculationValue = System.Math.Sqrt( _varx.Value * _varx.Value + _vary.Value * _vary.Value + _varz.Value * _varz.Value );
 			// Points on the vertical axis get theta2 of zero, because the azimuth is undefined
 			// there.
 			if( generics.IsZero( _varx.Value ) )
@@ -358,16 +358,16 @@ namespace Flaresim
 				if( generics.IsZero( _vary.Value ) )
 					_theta2.CalculationValue = 0;
 				else if( _vary.Value > 0 )
-					_theta2.CalculationValue = Math.PI / 2;
+					_theta2.CalculationValue = System.Math.PI / 2;
 				else
-					_theta2.CalculationValue = 3 * Math.PI / 2;
+					_theta2.CalculationValue = 3 * System.Math.PI / 2;
 			}
 			else
 			{
 				if( _varx.Value > 0 )
-					_theta2.CalculationValue = Math.Atan( _vary.Value / _varx.Value );
+					_theta2.CalculationValue = System.Math.Atan( _vary.Value / _varx.Value );
 				else
-					_theta2.CalculationValue = Math.Atan( _vary.Value / _varx.Value ) + Math.PI;
+					_theta2.CalculationValue = System.Math.Atan( _vary.Value / _varx.Value ) + System.Math.PI;
 			}
 
 			if( generics.IsZero( _varz.Value ) )
@@ -375,14 +375,14 @@ namespace Flaresim
 			else if( generics.IsZero( _varx.Value ) && generics.IsZero( _vary.Value ) )
 			{
 				if( _varz.Value > 0 )
-					_theta1.CalculationValue = Math.PI / 2;
+					_theta1.CalculationValue = System.Math.PI / 2;
 				else
-					_theta1.CalculationValue = -Math.PI / 2;
+					_theta1.CalculationValue = -System.Math.PI / 2;
 			}
 			else
 			{
-				double PerpXY = Math.Sqrt( _varx.Value * _varx.Value + _vary.Value * _vary.Value );
-				_theta1.CalculationValue = Math.Atan( _varz.Value / PerpXY );
+				double PerpXY = System.Math.Sqrt( _varx.Value * _varx.Value + _vary.Value * _vary.Value );
+				_theta1.CalculationValue = System.Math.Atan( _varz.Value / PerpXY );
 			}
 		}
 

@@ -36,8 +36,8 @@ namespace Flaresim
 			_elevation = new dimnumber( this, uMgr.Length, -32767, -10000, 10000 );
 			// The second angle's limits are widened by a small margin, so a converted value of
 			// exactly plus or minus a right angle stays in range.
-			_theta1 = new dimnumber( this, uMgr.PlaneAngle, 0, -2 * Math.PI, 2 * Math.PI );
-			_theta2 = new dimnumber( this, uMgr.PlaneAngle, Math.PI / 2, -Math.PI / 2 - 0.000001, Math.PI / 2 + 0.000001 );
+			_theta1 = new dimnumber( this, uMgr.PlaneAngle, 0, -2 * System.Math.PI, 2 * System.Math.PI );
+			_theta2 = new dimnumber( this, uMgr.PlaneAngle, System.Math.PI / 2, -System.Math.PI / 2 - 0.000001, System.Math.PI / 2 + 0.000001 );
 		}
 
 		/// <summary>

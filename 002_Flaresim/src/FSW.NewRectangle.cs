@@ -33,10 +33,10 @@ namespace Flaresim
 			_northing = new dimnumber( this, uMgr.Length, -32767, -10000, 10000 );
 			_easting = new dimnumber( this, uMgr.Length, -32767, -10000, 10000 );
 			_elevation = new dimnumber( this, uMgr.Length, -32767, -10000, 10000 );
-			_theta1 = new dimnumber( this, uMgr.PlaneAngle, 0, -2 * Math.PI, 2 * Math.PI );
+			_theta1 = new dimnumber( this, uMgr.PlaneAngle, 0, -2 * System.Math.PI, 2 * System.Math.PI );
 			// The margin on the angle limits lets a value of exactly a right angle pass after unit
 			// conversion.
-			_theta2 = new dimnumber( this, uMgr.PlaneAngle, Math.PI / 2, -Math.PI / 2 - .000001, Math.PI / 2 + 0.000001 );
+			_theta2 = new dimnumber( this, uMgr.PlaneAngle, System.Math.PI / 2, -System.Math.PI / 2 - .000001, System.Math.PI / 2 + 0.000001 );
 		}
 
 		/// <summary>

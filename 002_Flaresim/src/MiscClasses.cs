@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Linq;
-using VectorMath;
 using Flaresim;
 using Flaresim.ErrorHandling;
 using C1.Win.C1FlexGrid;

@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
 using System.Windows.Forms;
-using C1.C1Chart;
 using CalbeBex;
-using CalbeBex.Interactive.Data;
-using Flaresim.Calc.Interfaces;
 using Flaresim.ErrorHandling;
 
 

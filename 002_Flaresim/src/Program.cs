@@ -1,4 +1,3 @@
-using fswAppFolder;
 using Flaresim.ErrorHandling;
 using C1.Win.C1SuperTooltip;
 using System;

@@ -381,7 +381,7 @@ namespace Flaresim
       /// Parses user text, range-checks it, and only on change commits it as specified. Errors are
       /// swallowed, so a rejected entry leaves the old value in place.
       /// </summary>
-      public void ValidateInt(string NewValue, bool AllowEmpty)
+      public void ValidateInt(string NewValue, bool AllowEmpty = false)
       {
          try
          {
@@ -403,7 +403,7 @@ namespace Flaresim
 
             // A calculated value is re-committed even when equal, so retyping it turns it into a
             // specified value.
-            if (Math.Abs(newval - _value) > 0 || _status == globals.StatusEnum.dnsCalculated)
+            if (System.Math.Abs(newval - _value) > 0 || _status == globals.StatusEnum.dnsCalculated)
             {
                _value = newval;
                _status = globals.StatusEnum.dnsSpecified;

@@ -191,6 +191,12 @@ namespace Flaresim
          get { return _conValues; }
       }
 
+      // Number of contour levels set in the plot options
+      public int NumRequired
+      {
+         get { return _numC; }
+      }
+
       public string ContourType
       {
          get 

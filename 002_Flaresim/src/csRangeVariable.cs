@@ -161,14 +161,14 @@ namespace Flaresim
             if(_step.Status != globals.StatusEnum.dnsCalculated && _step.Value != -32767)
             {
                 double npts = ( _max.Value  - _min.Value ) / _step.Value;
-                if(Math.Abs(npts - Math.Round(npts)) > 0.001)
+                if(System.Math.Abs(npts - System.Math.Round(npts)) > 0.001)
                 {
                     _step.Value = -32767;
                     throw new fsexUserInputException(_owner, "Specified step size gives a non-integer number of points");
                 }
                 else
                     //does not trigger the change in step
-                    _npts.CalculationValue= (int) Math.Round(npts) + 1;                        
+                    _npts.CalculationValue= (int) System.Math.Round(npts) + 1;                        
             }
             else if (_npts.Status != globals.StatusEnum.dnsCalculated && _npts.Value != -32767)
                 //does not trigger the change in step
@@ -190,14 +190,14 @@ namespace Flaresim
                 double npts = (_max.Value - _min.Value) / _step.Value;
                 // The 0.001 tolerance on the interval count absorbs rounding in a step entered in
                 // interface units.
-                if (Math.Abs(npts - Math.Round(npts)) > 0.001)
+                if (System.Math.Abs(npts - System.Math.Round(npts)) > 0.001)
                 {
                     _step.Value = -32767;
                     throw new fsexUserInputException(_owner, "Specified step size gives a non-integer number of steps");
                 }
                 else
                     //need to use calculation value here so as not to trigger recalc in step variable
-                    _npts.CalculationValue = (int)Math.Round(npts) + 1;
+                    _npts.CalculationValue = (int)System.Math.Round(npts) + 1;
             }
             _owner.UpdateView(_owner, globals.fswUpdateViewEnum.uvAll);
             _owner.GetCase().UpdateView(_owner, globals.fswUpdateViewEnum.uvStatus);

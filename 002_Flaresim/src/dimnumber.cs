@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
 
 using Flaresim.ErrorHandling;
-using Flaresim.ErrorHandling.Common;
 
 namespace Flaresim
 {
@@ -34,7 +33,7 @@ namespace Flaresim
 			
 			U = Qty.InterfaceUnit;
 			// Unknown values pass through unchanged and are never scaled.
-			if (generics.IsUnknown(Value)) return generics.UNKNOWNVALUE;
+			if (generics.IsUnknown(Value)) return Constants.Defines.UNKNOWN;
 			if (U != null)
 			{
 				return (Value - U.OffSet)/U.Factor;
@@ -50,7 +49,7 @@ namespace Flaresim
 			unit	U;
 			
 			U = Qty.InterfaceUnit;
-			if (generics.IsUnknown(Value)) return generics.UNKNOWNVALUE;
+			if (generics.IsUnknown(Value)) return Constants.Defines.UNKNOWN;
 			if (U != null)
 			{
 				// This is the inverse of the conversion above: 10 * 2 + 10 = 30.
@@ -155,7 +154,7 @@ namespace Flaresim
 			try
 			{	
 				double	V;
-				V = generics.UNKNOWNVALUE;
+				V = Constants.Defines.UNKNOWN;
 				if (NewValue == string.Empty || NewValue.Trim() == "")
 				{
 					throw new fsexUserInputException(this, "Empty values are not allowed for case study");
@@ -289,13 +288,13 @@ namespace Flaresim
 		{	
 			get
 			{
-				if (_value == generics.UNKNOWNVALUE) return generics.UNKNOWNVALUE;
+				if (_value == Constants.Defines.UNKNOWN) return Constants.Defines.UNKNOWN;
 				else return (_value - _varQty.CalculationUnit.OffSet)/_varQty.CalculationUnit.Factor;
 			}
 
 			set
 			{
-				if (value == generics.UNKNOWNVALUE) _value = value;
+				if (value == Constants.Defines.UNKNOWN) _value = value;
 				else _value = value*_varQty.CalculationUnit.Factor + _varQty.CalculationUnit.OffSet; _status = globals.StatusEnum.dnsCalculated;
 			}
 		}
@@ -304,13 +303,13 @@ namespace Flaresim
 		{
 			get
 			{
-				if (_value == generics.UNKNOWNVALUE) return generics.UNKNOWNVALUE;
+				if (_value == Constants.Defines.UNKNOWN) return Constants.Defines.UNKNOWN;
 				else return (_value - _varQty.CalculationUnit.OffSet)/_varQty.CalculationUnit.Factor;
 			}
 
 			set
 			{
-				if (value == generics.UNKNOWNVALUE) _value = value;
+				if (value == Constants.Defines.UNKNOWN) _value = value;
                 else _value = value * _varQty.CalculationUnit.Factor + _varQty.CalculationUnit.OffSet; _status = globals.StatusEnum.dnsCalcDefault;
 			}
 		}
@@ -319,12 +318,12 @@ namespace Flaresim
 		{
 			get
 			{
-				if (_value == generics.UNKNOWNVALUE) return generics.UNKNOWNVALUE;
+				if (_value == Constants.Defines.UNKNOWN) return Constants.Defines.UNKNOWN;
 				else return (_value - _varQty.CalculationUnit.OffSet)/_varQty.CalculationUnit.Factor;
 			}
 			set
 			{
-				if (value == generics.UNKNOWNVALUE) _value = value;
+				if (value == Constants.Defines.UNKNOWN) _value = value;
                 else _value = value * _varQty.CalculationUnit.Factor + _varQty.CalculationUnit.OffSet; _status = globals.StatusEnum.dnsFixDefault;
 			}
 		}
@@ -333,12 +332,12 @@ namespace Flaresim
 		{
 			get
 			{
-                if (_value == generics.UNKNOWNVALUE) return generics.UNKNOWNVALUE;
+                if (_value == Constants.Defines.UNKNOWN) return Constants.Defines.UNKNOWN;
 				else return (_value - _varQty.CalculationUnit.OffSet)/_varQty.CalculationUnit.Factor;
 			}
 			set
 			{
-				if (value == generics.UNKNOWNVALUE) _value = value;
+				if (value == Constants.Defines.UNKNOWN) _value = value;
                 else _value = value * _varQty.CalculationUnit.Factor + _varQty.CalculationUnit.OffSet; _status = globals.StatusEnum.dnsFixInput;
 			}
 		}
@@ -347,12 +346,12 @@ namespace Flaresim
 		{
 			get
 			{
-                if (_value == generics.UNKNOWNVALUE) return generics.UNKNOWNVALUE;
+                if (_value == Constants.Defines.UNKNOWN) return Constants.Defines.UNKNOWN;
 				else return (_value - _varQty.CalculationUnit.OffSet)/_varQty.CalculationUnit.Factor;
 			}
 			set
 			{
-				if (value == generics.UNKNOWNVALUE) _value = value;
+				if (value == Constants.Defines.UNKNOWN) _value = value;
                 else _value = value * _varQty.CalculationUnit.Factor + _varQty.CalculationUnit.OffSet; _status = globals.StatusEnum.dnsSpecified;
 			}
 
@@ -361,13 +360,13 @@ namespace Flaresim
 		{
 			get
 			{
-				if (_value == generics.UNKNOWNVALUE) return generics.UNKNOWNVALUE;
+				if (_value == Constants.Defines.UNKNOWN) return Constants.Defines.UNKNOWN;
 				else return (_value - _varQty.InterfaceUnit.OffSet)/_varQty.InterfaceUnit.Factor;
 			}
 			set
 			{
                 // Assigning an interface value leaves the status unchanged.
-                if (value == generics.UNKNOWNVALUE) { _value = value; return; }
+                if (value == Constants.Defines.UNKNOWN) { _value = value; return; }
                 _value = value * _varQty.InterfaceUnit.Factor + _varQty.InterfaceUnit.OffSet;
 			}
 		}
@@ -386,7 +385,7 @@ namespace Flaresim
 
 		public bool IsUnknown
 		{
-			get {if (_value == generics.UNKNOWNVALUE) return true; else return false;}
+			get {if (_value == Constants.Defines.UNKNOWN) return true; else return false;}
 		}
 
 		public double ConvertToInterfaceUnits(double InputValue)
@@ -407,14 +406,14 @@ namespace Flaresim
 			}
 		}
 
-		public void ValidateUnitValue(string NewValue, string UText, bool AllowEmpty)
+		public void ValidateUnitValue(string NewValue, string UText = "", bool AllowEmpty = false)
 		// Checks the user input and shows error messages if the input is not OK.
 		{
 			double V;
 			string StrV;
 			
 			StrV = string.Empty;
-			V = generics.UNKNOWNVALUE;
+			V = Constants.Defines.UNKNOWN;
 
 			try
 			{
@@ -422,7 +421,7 @@ namespace Flaresim
 				if (NewValue == string.Empty || NewValue.Trim() == "")
 				{
 					if (AllowEmpty)
-						V = generics.UNKNOWNVALUE;
+						V = Constants.Defines.UNKNOWN;
 					else
 						throw new fsexUserInputException(this, "Empty value not allowed for this variable");
 				}
@@ -467,13 +466,13 @@ namespace Flaresim
 		}
 
 
-		public string GetValueWithFormat(string UnitName, string Fmt)
+		public string GetValueWithFormat(string UnitName, string Fmt = "sigfig")
 		{
 			double V;
 
 			try
 			{
-				if (_value != generics.UNKNOWNVALUE)
+				if (_value != Constants.Defines.UNKNOWN)
 				{
 					// An empty unit name means interface units.
 					if (UnitName == string.Empty)
@@ -522,7 +521,7 @@ namespace Flaresim
 
 			try
 			{
-				if (_value != generics.UNKNOWNVALUE)
+				if (_value != Constants.Defines.UNKNOWN)
 				{
 					V = InterfaceValue;
 					if (Fmt == "sigfig")
@@ -554,7 +553,7 @@ namespace Flaresim
 			try
             {
                 // An unknown value is returned as the unknown marker, whatever unit is asked for.
-                if (_value == generics.UNKNOWNVALUE)
+                if (_value == Constants.Defines.UNKNOWN)
                     return _value;
                 else if (UnitName == string.Empty)
 					return InterfaceValue;
@@ -569,12 +568,12 @@ namespace Flaresim
             }
 			catch (fsexFlaresimException)
 			{
-				return generics.UNKNOWNVALUE;
+				return Constants.Defines.UNKNOWN;
 			}
 			catch (Exception e)
 			{
 				new fsexFlaresimException("GetValueWithUnits:", e);
-				return generics.UNKNOWNVALUE;
+				return Constants.Defines.UNKNOWN;
 			}
 		}
 
@@ -585,10 +584,10 @@ namespace Flaresim
 				// An empty unit name means interface units. An unknown value is stored as is. This
 				// branch leaves the status unchanged, while a named unit marks the value
 				// specified.
-				if (UnitName == string.Empty || Data == generics.UNKNOWNVALUE)
+				if (UnitName == string.Empty || Data == Constants.Defines.UNKNOWN)
 				{
-					if (Data != generics.UNKNOWNVALUE) _value = Data*_varQty.InterfaceUnit.Factor + _varQty.InterfaceUnit.OffSet;
-					else _value = generics.UNKNOWNVALUE;
+					if (Data != Constants.Defines.UNKNOWN) _value = Data*_varQty.InterfaceUnit.Factor + _varQty.InterfaceUnit.OffSet;
+					else _value = Constants.Defines.UNKNOWN;
 					return true;
 				}
 				else 
@@ -634,7 +633,7 @@ namespace Flaresim
 				{
 					// A missing element reads as an unknown value but still gets a status from
 					// UserSpec.
-					Value = generics.UNKNOWNVALUE;
+					Value = Constants.Defines.UNKNOWN;
 					if (UserSpec) Status = globals.StatusEnum.dnsSpecified;
 					else Status = globals.StatusEnum.dnsCalculated;
 
@@ -665,7 +664,7 @@ namespace Flaresim
                 }
                 else
                 {
-                    Value = generics.UNKNOWNVALUE;
+                    Value = Constants.Defines.UNKNOWN;
                     if (UserSpec) Status = globals.StatusEnum.dnsSpecified;
                     else Status = globals.StatusEnum.dnsCalculated;
                 }

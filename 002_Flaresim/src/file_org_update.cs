@@ -172,7 +172,7 @@ namespace Flaresim
                 // This sets the protocol for the whole process, not only for this request.
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
 
-                WebRequest myWebRequest = WebRequest.Create(@"https://version-service.example/flaresimversion");
+                WebRequest myWebRequest = WebRequest.Create(Properties.Settings.Default.UpdateVersionAddress);
 
                 HttpWebResponse webResponse = null;
                 try

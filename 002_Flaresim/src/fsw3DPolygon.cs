@@ -34,8 +34,8 @@ namespace Flaresim
             /// </summary>
             public int Compare(fswXYZ A, fswXYZ B)
             {
-                double dNA = Math.Atan2(A.Y.Value, A.Z.Value);
-                double dNB = Math.Atan2(B.Y.Value, B.Z.Value);
+                double dNA = System.Math.Atan2(A.Y.Value, A.Z.Value);
+                double dNB = System.Math.Atan2(B.Y.Value, B.Z.Value);
 
                 return dNA.CompareTo(dNB);
             }
@@ -52,8 +52,8 @@ namespace Flaresim
             /// </summary>
             public int Compare(fswXYZ A, fswXYZ B)
             {
-                double dNA = Math.Atan2(A.X.Value, A.Z.Value);
-                double dNB = Math.Atan2(B.X.Value, B.Z.Value);
+                double dNA = System.Math.Atan2(A.X.Value, A.Z.Value);
+                double dNB = System.Math.Atan2(B.X.Value, B.Z.Value);
 
                 return dNB.CompareTo(dNA);
             }
@@ -70,8 +70,8 @@ namespace Flaresim
             /// </summary>
             public int Compare(fswXYZ A, fswXYZ B)
             {
-                double dNA = Math.Atan2(A.X.Value, A.Y.Value);
-                double dNB = Math.Atan2(B.X.Value, B.Y.Value);
+                double dNA = System.Math.Atan2(A.X.Value, A.Y.Value);
+                double dNB = System.Math.Atan2(B.X.Value, B.Y.Value);
 
                 return dNB.CompareTo(dNA);
             }
@@ -272,7 +272,7 @@ namespace Flaresim
                 // to within rounding but in practise we found this not
                 // to be the case. Therefore using a small tolerance for
                 // coplanarity.
-                if (Math.Abs(d - e) > 0.000001)
+                if (System.Math.Abs(d - e) > 0.000001)
                 {
                     return false;
                 }
@@ -296,12 +296,12 @@ namespace Flaresim
 
                 // A normal along Z or X means the section faces that axis, and the sorter uses the
                 // two coordinates that vary across the face.
-                if (generics.IsZero(Math.Abs(_vN.Z) - 1))
+                if (generics.IsZero(System.Math.Abs(_vN.Z) - 1))
                 {
                     VertexSorterNorthing CE = new VertexSorterNorthing();
                     _vertices.Sort(CE);
                 }
-                else if (generics.IsZero(Math.Abs(_vN.X) - 1))
+                else if (generics.IsZero(System.Math.Abs(_vN.X) - 1))
                 {
                     VertexSorterEasting CE = new VertexSorterEasting();
                     _vertices.Sort(CE);

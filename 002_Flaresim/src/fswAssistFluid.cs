@@ -731,11 +731,11 @@ namespace Flaresim
                                 SmokeFreeFlaresim = mf * 3600.0 * 2.2046;
                                 if (SmokeFreeFlaresim > 0.0)
                                 {
-                                    Result = (Math.Log(SmokeFreeFlaresim) + 4.668) / 1.361;
+                                    Result = (System.Math.Log(SmokeFreeFlaresim) + 4.668) / 1.361;
                                     // The fit is applied in log space and then exponentiated and
                                     // divided back down, giving an assist mass rate in the same
                                     // basis as mf.
-                                    Result = Math.Exp(Result) / 7936.56;
+                                    Result = System.Math.Exp(Result) / 7936.56;
                                 }
                                 else
                                 {
@@ -957,7 +957,7 @@ namespace Flaresim
 
                 case globals.fswAssistFluidTypeEnum.atSteam:
                     // For steam, a ratio of 0.5 gives 1 − 0.3 × 0.435 ≈ 0.87.
-                    FFactor = 1 - 0.3 * Math.Pow(AFRatio, 1.2);
+                    FFactor = 1 - 0.3 * System.Math.Pow(AFRatio, 1.2);
                     break;
             }
                 
@@ -1009,7 +1009,7 @@ namespace Flaresim
                 case globals.fswAssistFluidTypeEnum.atSteam:
                     // For steam, the length falls with the ratio and is floored at 0.5. For
                     // example, a ratio of 0.5 gives about 0.76.
-                    ALength = 1.0 - 0.5 * Math.Pow(ALRatio, 1.05);
+                    ALength = 1.0 - 0.5 * System.Math.Pow(ALRatio, 1.05);
                     if (ALength < 0.5)
                         ALength = 0.5;
                     break;
@@ -1046,7 +1046,7 @@ namespace Flaresim
                         if (afr >= 1.0)
                         {
                             for (var i = 0; i <= 9; i++)
-                                sp[i] = _steamNoise[i] + 4.32898 * Math.Log(afr);
+                                sp[i] = _steamNoise[i] + 4.32898 * System.Math.Log(afr);
                         }
                         else
                         {
@@ -1153,7 +1153,7 @@ namespace Flaresim
             // as the input list.
             foreach (csVarWrapper V in _csInputVars)
             {
-                if (V.VarType == globals.fswCaseStudyVarEnum.cdNumeric)
+                if (V.VarType == csVarTypeEnum.csvtDNum)
                     _csInputRangeVars.Add(V);
             }
         }

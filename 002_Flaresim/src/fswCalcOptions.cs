@@ -1,5 +1,4 @@
 using C1.Win.C1FlexGrid;
-using C1.Win.C1Report;
 using Flaresim.ErrorHandling;
 using System;
 using System.Collections.Generic;
@@ -780,7 +779,7 @@ namespace Flaresim
 
             if (_expertMode.Value) {        // Update any Tips that use defaults
                 foreach (fswTip CurrTip in GetCase().Tips) { 
-                    if ((CurrTip.NOxBasis.Status != globals.StatusEnum.dnsInactive) && (CurrTip.NOxRate.Status != globals.StatusEnum.dnsInactive)) {
+                    if ((CurrTip.NOxBasis.Status != globals.StatusEnum.dnsSpecified) && (CurrTip.NOxRate.Status != globals.StatusEnum.dnsSpecified)) {
                         // Uses Default NOx or Uses selected value
                         CurrTip.NOxBasis.Value = _NOxBasis.Value;
                         CurrTip.NotifyNOxBasis(CurrTip.NOxBasis);
@@ -793,8 +792,8 @@ namespace Flaresim
             if (_expertMode.Value) {        // Update any Tips that use defaults
                 foreach (fswTip CurrTip in GetCase().Tips) {
                     if ((CurrTip.NOxBasis.Value == _NOxBasis.Value) &&          // Basis is identical
-                        (CurrTip.NOxBasis.Status!= globals.StatusEnum.dnsInactive)  &&   
-                        (CurrTip.NOxRate.Status != globals.StatusEnum.dnsInactive))
+                        (CurrTip.NOxBasis.Status!= globals.StatusEnum.dnsSpecified)  &&   
+                        (CurrTip.NOxRate.Status != globals.StatusEnum.dnsSpecified))
                                                                                 // Uses Default NOx or Uses selected value
                     {
                         CurrTip.NOxRate.Value = _NOxRate.Value;
@@ -817,7 +816,7 @@ namespace Flaresim
             }
             if (_expertMode.Value) {        // Update any Tips that use defaults
                 foreach (fswTip CurrTip in GetCase().Tips) {
-                    if ((CurrTip.COBasis.Status != globals.StatusEnum.dnsInactive) && (CurrTip.CORate.Status != globals.StatusEnum.dnsInactive)) {   
+                    if ((CurrTip.COBasis.Status != globals.StatusEnum.dnsSpecified) && (CurrTip.CORate.Status != globals.StatusEnum.dnsSpecified)) {   
                         CurrTip.COBasis.Value = _COBasis.Value;
                         CurrTip.NotifyCOBasis(CurrTip.COBasis);
                         CurrTip.UpdateView(this, globals.fswUpdateViewEnum.uvData);
@@ -830,8 +829,8 @@ namespace Flaresim
             if (_expertMode.Value) {        // Update any Tips that use defaults
                 foreach (fswTip CurrTip in GetCase().Tips) {
                     if ((CurrTip.COBasis.Value == _COBasis.Value) &&          // Basis is identical
-                        (CurrTip.COBasis.Status != globals.StatusEnum.dnsInactive) &&   
-                        (CurrTip.CORate.Status != globals.StatusEnum.dnsInactive)) {
+                        (CurrTip.COBasis.Status != globals.StatusEnum.dnsSpecified) &&   
+                        (CurrTip.CORate.Status != globals.StatusEnum.dnsSpecified)) {
                                                                                    // Uses Default NOx or Uses selected value
                         CurrTip.CORate.Value = _CORate.Value;
                         CurrTip.UpdateView(this, globals.fswUpdateViewEnum.uvData);
@@ -856,7 +855,7 @@ namespace Flaresim
             }
             if (_expertMode.Value) {        // Update any Tips that use defaults
                 foreach (fswTip CurrTip in GetCase().Tips) {
-                    if ((CurrTip.HCBasis.Status != globals.StatusEnum.dnsInactive) && (CurrTip.HCRate.Status != globals.StatusEnum.dnsInactive)) {   
+                    if ((CurrTip.HCBasis.Status != globals.StatusEnum.dnsSpecified) && (CurrTip.HCRate.Status != globals.StatusEnum.dnsSpecified)) {   
                         CurrTip.HCBasis.Value = _HCBasis.Value;
                         CurrTip.NotifyHCBasis(CurrTip.HCBasis);
                         CurrTip.UpdateView(this, globals.fswUpdateViewEnum.uvData);
@@ -869,8 +868,8 @@ namespace Flaresim
             if (_expertMode.Value) {        // Update any Tips that use defaults
                 foreach (fswTip CurrTip in GetCase().Tips) {
                     if ((CurrTip.HCBasis.Value == _HCBasis.Value) &&          // Basis is identical
-                        (CurrTip.HCBasis.Status != globals.StatusEnum.dnsInactive) &&   
-                        (CurrTip.HCRate.Status != globals.StatusEnum.dnsInactive)) {
+                        (CurrTip.HCBasis.Status != globals.StatusEnum.dnsSpecified) &&   
+                        (CurrTip.HCRate.Status != globals.StatusEnum.dnsSpecified)) {
                                                                                    // Uses Default NOx or Uses selected value
                         CurrTip.HCRate.Value = _HCRate.Value;
                         CurrTip.UpdateView(this, globals.fswUpdateViewEnum.uvData);
@@ -884,7 +883,7 @@ namespace Flaresim
             if (_expertMode.Value) {
                 foreach (fswTip CurrTip in GetCase().Tips)
                 {
-                    if (CurrTip.CombGasMethod.Status != globals.StatusEnum.dnsInactive)
+                    if (CurrTip.CombGasMethod.Status != globals.StatusEnum.dnsSpecified)
                     {
                         CurrTip.CombGasMethod.Value = _combGasMethod.Value;
                         CurrTip.UpdateView(this, globals.fswUpdateViewEnum.uvData);
@@ -897,7 +896,7 @@ namespace Flaresim
         {
             if (_expertMode.Value) {
                 foreach (fswTip CurrTip in GetCase().Tips) {
-                    if (CurrTip.CombustionEfficiency.Status != globals.StatusEnum.dnsInactive)
+                    if (CurrTip.CombustionEfficiency.Status != globals.StatusEnum.dnsSpecified)
                     {
                         CurrTip.CombustionEfficiency.Value = _combEfficiency.Value;
                         CurrTip.UpdateView(this, globals.fswUpdateViewEnum.uvData);
@@ -909,7 +908,7 @@ namespace Flaresim
         {
             if (_expertMode.Value) {
                 foreach (fswTip CurrTip in GetCase().Tips) {
-                    if (CurrTip.UseCombEffForHeatRelease.Status != globals.StatusEnum.dnsInactive)
+                    if (CurrTip.UseCombEffForHeatRelease.Status != globals.StatusEnum.dnsSpecified)
                     {
                         CurrTip.UseCombEffForHeatRelease.Value = _useCombEffForHeatRelease.Value;
                         CurrTip.UpdateView(this, globals.fswUpdateViewEnum.uvData);
@@ -921,7 +920,7 @@ namespace Flaresim
         {
             if (_expertMode.Value) {
                 foreach (fswTip CurrTip in GetCase().Tips) {
-                    if (CurrTip.HydrocarbonEfficiency.Status != globals.StatusEnum.dnsInactive)
+                    if (CurrTip.HydrocarbonEfficiency.Status != globals.StatusEnum.dnsSpecified)
                     {
                         CurrTip.HydrocarbonEfficiency.Value = _hydrocarbonEfficiency.Value;
                         CurrTip.UpdateView(this, globals.fswUpdateViewEnum.uvData);
@@ -933,7 +932,7 @@ namespace Flaresim
         {
             if (_expertMode.Value) {
                 foreach (fswTip CurrTip in GetCase().Tips) {
-                    if (CurrTip.AromaticEfficiency.Status != globals.StatusEnum.dnsInactive)
+                    if (CurrTip.AromaticEfficiency.Status != globals.StatusEnum.dnsSpecified)
                     {
                         CurrTip.AromaticEfficiency.Value = _aromaticEfficiency.Value;
                         CurrTip.UpdateView(this, globals.fswUpdateViewEnum.uvData);
@@ -945,7 +944,7 @@ namespace Flaresim
         {
             if (_expertMode.Value) {
                 foreach (fswTip CurrTip in GetCase().Tips) {
-                    if (CurrTip.H2SEfficiency.Status != globals.StatusEnum.dnsInactive)
+                    if (CurrTip.H2SEfficiency.Status != globals.StatusEnum.dnsSpecified)
                     {
                         CurrTip.H2SEfficiency.Value = _H2SEfficiency.Value;
                         CurrTip.UpdateView(this, globals.fswUpdateViewEnum.uvData);
@@ -957,7 +956,7 @@ namespace Flaresim
         {
             if (_expertMode.Value) {
                 foreach (fswTip CurrTip in GetCase().Tips) {
-                    if (CurrTip.COCH4Ratio.Status != globals.StatusEnum.dnsInactive)
+                    if (CurrTip.COCH4Ratio.Status != globals.StatusEnum.dnsSpecified)
                     {
                         CurrTip.COCH4Ratio.Value = _COCH4Ratio.Value;
                         CurrTip.UpdateView(this, globals.fswUpdateViewEnum.uvData);
@@ -1567,7 +1566,7 @@ namespace Flaresim
             _csResultVars.Sort(new csWrapperCompare());
             foreach (csVarWrapper V in _csInputVars)
             {
-                if (V.VarType == csVarWrapper.VarEditType.eType_Input)
+                if (V.VarType == csVarTypeEnum.csvtDNum)
                     _csInputRangeVars.Add(V);
             }
         }

@@ -1,4 +1,3 @@
-using VIEWTYPE = Flaresim.FlaresimView;
 using forms = System.Windows.Forms;
 using WW.Cad.Drawing;
 using System.Linq;
@@ -1875,7 +1874,7 @@ namespace Flaresim
             }
             foreach (fswRPoint rp in _rPoints)
             {
-                if (rp.Orientation != PointOrientationEnum.pfNone)
+                if (rp.Orientation != globals.fswPointOrientation.poNone)
                 {
                     _calcOptions.ExpertMode.SpecifiedValue = true;
                 }
@@ -2590,7 +2589,7 @@ namespace Flaresim
                     {
                         fswAssistFluid assistfld = tip.AssistFluid;
                         if (assistfld.AssistFluidType == globals.fswAssistFluidTypeEnum.atSteam
-                            && assistfld.AssistFluidBasis == globals.fswAssistFluidBasisEnum.abTotalFlow)
+                            && assistfld.AssistFluidBasis == globals.fswAssistFluidBasisEnum.abUser)
                             Show = true;
 
                     }

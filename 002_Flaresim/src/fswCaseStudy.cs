@@ -6,7 +6,6 @@ using C1.Win.C1Chart;
 using C1.Win.C1Chart3D;
 using System.Drawing;
 using System.Drawing.Imaging;
-using VMGLib;
 using System.Xml.Linq;
 using System.Windows.Forms;
 using Flaresim.ErrorHandling;
@@ -1054,7 +1053,7 @@ namespace Flaresim
             {
                 if (CV.Selected)
                 {
-                    if (CV.Wrapper.VarType == csVarTypeEnum.csvtRealVal || CV.Wrapper.VarType == csVarTypeEnum.csvtINum)
+                    if (CV.Wrapper.VarType == csVarTypeEnum.csvtDNum || CV.Wrapper.VarType == csVarTypeEnum.csvtINum)
                     {
                         numPlots++;
                     }

@@ -824,7 +824,7 @@ namespace Flaresim
             aComp.Copy(Updated);
 
             // Update all fluid compositions that use the component
-            foreach (var fl in (Owner as fswCase).Fluids)
+            foreach (fswFluid fl in (Owner as fswCase).Fluids)
             {
                 if (fl.HasComposition && fl.Composition.GetComponent(Updated.Key) != null)
                 {
@@ -835,7 +835,7 @@ namespace Flaresim
         public void RemoveUserComp(fswComponent CompToGo)
         {
             // Check if any fluids use this component!
-            foreach (var flu in (Owner as fswCase).Fluids)
+            foreach (fswFluid flu in (Owner as fswCase).Fluids)
             {
                 if (flu.HasComposition)
                 {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Flaresim.FlaresimThermo;
 using System.Linq;
 using Flaresim.ErrorHandling;
-using CalbeBexCS;
 using System.Windows.Forms;
 using globals = Flaresim.globals;
 

@@ -69,7 +69,7 @@ namespace Flaresim
 
 			unitmanagermain TheUnitManager = fswFlaresim.UnitMgr;
 			_windSpeed = new dimnumber(this, TheUnitManager.Velocity, 0, 0, 100);
-			_windDirection = new dimnumber(this, TheUnitManager.PlaneAngle, 0, 0, Math.PI * 2);
+			_windDirection = new dimnumber(this, TheUnitManager.PlaneAngle, 0, 0, System.Math.PI * 2);
 			_temperature = new dimnumber(this, TheUnitManager.Temperature,288.7056, 200, 500);
 			_humidity = new dimnumber(this, TheUnitManager.Percent,10, 4, 100);
 			_solarRadiation = new dimnumber(this, TheUnitManager.Radiation,800, 0, 10000);
@@ -311,43 +311,43 @@ namespace Flaresim
 		/// </summary>
 		public override bool IsReady(bool WriteStatus)
 		{
-			if (_windSpeed.Value == globals.fswDoubleUnknown)
+			if (_windSpeed.Value == Constants.Defines.UNKNOWN)
 			{
 				this.Status = "Unknown Wind Speed";
 				if (WriteStatus) this.GetCase().AddErrorMessage(new fswError(fswErrorEnum.eError, String.Format("{0}:Unknown Wind Speed", this.Name)));
 				return false;
 			}
-			if (_windDirection.Value == globals.fswDoubleUnknown)
+			if (_windDirection.Value == Constants.Defines.UNKNOWN)
 			{
 				this.Status = "Unknown Wind Direction";
 				if (WriteStatus) this.GetCase().AddErrorMessage(new fswError(fswErrorEnum.eError, String.Format("{0}:Unknown Wind Direction", this.Name)));
 				return false;
 			}
-			if (_temperature.Value == globals.fswDoubleUnknown)
+			if (_temperature.Value == Constants.Defines.UNKNOWN)
 			{
 				this.Status = "Unknown Temperature ";
 				if (WriteStatus) this.GetCase().AddErrorMessage(new fswError(fswErrorEnum.eError, String.Format("{0}:Unknown Temperature", this.Name)));
 				return false;
 			}
-			if (_humidity.Value == globals.fswDoubleUnknown)
+			if (_humidity.Value == Constants.Defines.UNKNOWN)
 			{
 				this.Status = "Unknown Humidity";
 				if (WriteStatus) this.GetCase().AddErrorMessage(new fswError(fswErrorEnum.eError, String.Format("{0}:Unknown Humidity", this.Name)));
 				return false;
 			}
-			if (_pressure.Value == globals.fswDoubleUnknown)
+			if (_pressure.Value == Constants.Defines.UNKNOWN)
 			{
 				this.Status = "Unknown Pressure";
 				if (WriteStatus) this.GetCase().AddErrorMessage(new fswError(fswErrorEnum.eError, String.Format("{0}:Unknown Pressure", this.Name)));
 				return false;
 			}
-			if (_solarRadiation.Value == globals.fswDoubleUnknown)
+			if (_solarRadiation.Value == Constants.Defines.UNKNOWN)
 			{
 				this.Status = "Unknown Solar Radiation";
 				if (WriteStatus) this.GetCase().AddErrorMessage(new fswError(fswErrorEnum.eError, String.Format("{0}:Unknown Solar Radiation", this.Name)));
 				return false;
 			}
-			if (_noise.Value == globals.fswDoubleUnknown)
+			if (_noise.Value == Constants.Defines.UNKNOWN)
 			{
 				this.Status = "Unknown Background Noise";
 				if (WriteStatus) this.GetCase().AddErrorMessage(new fswError(fswErrorEnum.eError, String.Format("{0}:Unknown Background Noise", this.Name)));
@@ -355,7 +355,7 @@ namespace Flaresim
 			}
 			// The user transmissivity must be known only for the user-specified method. The other
 			// methods calculate it.
-			if (_transmissivityMethod == globals.fswTransmissivityMethod.tmUser && _transmissivity.Value == globals.fswDoubleUnknown)
+			if (_transmissivityMethod == globals.fswTransmissivityMethod.tmUser && _transmissivity.Value == Constants.Defines.UNKNOWN)
 			{
 				this.Status = "Unknown User Transmissivity";
 				if (WriteStatus) this.GetCase().AddErrorMessage(new fswError(fswErrorEnum.eError, String.Format("{0}:Unknown User Transmissivity", this.Name)));
@@ -368,7 +368,7 @@ namespace Flaresim
 				if (_windSpeedSize == 0) allGood = false;
 				for (int i = 0; i < _windSpeedSize; i++)
 				{
-					if (_windSpeedWR[i].Value == globals.fswDoubleUnknown) allGood = false;
+					if (_windSpeedWR[i].Value == Constants.Defines.UNKNOWN) allGood = false;
 				}
 				if (!allGood)
 				{
@@ -381,7 +381,7 @@ namespace Flaresim
 			{
 				for (int i = 0; i < 16; i++)
 				{
-					if (_windDirectionWR[i].Value == globals.fswDoubleUnknown)
+					if (_windDirectionWR[i].Value == Constants.Defines.UNKNOWN)
 					{
 						this.Status = "Wind Direction Array Incomplete";
 						if (WriteStatus) this.GetCase().AddErrorMessage(new fswError(fswErrorEnum.eError, String.Format("{0}:Wind Direction Table Incomplete", this.Name)));
@@ -466,8 +466,8 @@ namespace Flaresim
 			if (GetCase().InRecall) return;
 			if (_resultsok)
 			{
-				_transmissivityMin.CalculationValue = globals.fswDoubleUnknown;
-				_transmissivityMax.CalculationValue = globals.fswDoubleUnknown;
+				_transmissivityMin.CalculationValue = Constants.Defines.UNKNOWN;
+				_transmissivityMax.CalculationValue = Constants.Defines.UNKNOWN;
 				UpdateView(this,globals.fswUpdateViewEnum.uvResults);
 				_resultsok = false;
 			}
@@ -567,7 +567,7 @@ namespace Flaresim
 
 				for (int i = 2; i < 8; i++)
 				{
-					double TFrac = (Math.Pow(T2, (i - 2)) - Math.Pow(T1, (i - 2)));
+					double TFrac = (System.Math.Pow(T2, (i - 2)) - System.Math.Pow(T1, (i - 2)));
 					sum += O2Frac * O2.GetEnthalpy(i).Value * TFrac;
 					sum += N2Frac * N2.GetEnthalpy(i).Value * TFrac;						
 				}
@@ -584,7 +584,7 @@ namespace Flaresim
             if (!_correctWindForHeight.Value) return _windSpeed.Value;
             if (Height < _windReferenceHeight.Value) return _windSpeed.Value;
             double exponent = GetVelocityExponent(TerrainClassAsEnum, StabilityClassAsEnum);
-            return _windSpeed.Value * Math.Pow(Height / _windReferenceHeight.Value, exponent);
+            return _windSpeed.Value * System.Math.Pow(Height / _windReferenceHeight.Value, exponent);
         }
         private void NotifyTransmissivityMethod(stringvalue S)
 		{
@@ -624,14 +624,14 @@ namespace Flaresim
 				{	
 					// A known value after an unknown one is moved forward whatever the two
 					// magnitudes are.
-					if (_windSpeedWR[i].Value == globals.fswDoubleUnknown && _windSpeedWR[i+1].Value != globals.fswDoubleUnknown)
+					if (_windSpeedWR[i].Value == Constants.Defines.UNKNOWN && _windSpeedWR[i+1].Value != Constants.Defines.UNKNOWN)
 					{
 						temp = _windSpeedWR[i];
 						_windSpeedWR[i] = _windSpeedWR[i + 1];
 						_windSpeedWR[i + 1] = temp;
 						GoAgain = true;
 					}
-					else if (_windSpeedWR[i].Value > _windSpeedWR[i+1].Value && _windSpeedWR[i+1].Value != globals.fswDoubleUnknown) 
+					else if (_windSpeedWR[i].Value > _windSpeedWR[i+1].Value && _windSpeedWR[i+1].Value != Constants.Defines.UNKNOWN) 
 					{
 						temp = _windSpeedWR[i];
 						_windSpeedWR[i] = _windSpeedWR[i + 1];
@@ -644,7 +644,7 @@ namespace Flaresim
 			for (int i = 0; i < 10; i++)
 			{
 				temp = _windSpeedWR[i];
-				if (temp.Value != globals.fswDoubleUnknown) i2++;
+				if (temp.Value != Constants.Defines.UNKNOWN) i2++;
 			}
 			_windSpeedSize = i2;
 		}
@@ -863,7 +863,7 @@ namespace Flaresim
             {
                 //extrapolate the wind speed to the Pressure seal height.
                 double p = fswEnvironment.GetVelocityExponent(TerrainClassAsEnum, StabilityClassAsEnum);
-                V = V * Math.Pow(H / _windReferenceHeight.Value, p);
+                V = V * System.Math.Pow(H / _windReferenceHeight.Value, p);
             }
             return V;
         }
@@ -885,15 +885,15 @@ namespace Flaresim
             {
                 //extrapolate the wind speed to the Pressure seal height.
                 double p = fswEnvironment.GetVelocityExponent(TerrainClassAsEnum, StabilityClassAsEnum);
-                V = V * Math.Pow(H / _windReferenceHeight.Value, p);
+                V = V * System.Math.Pow(H / _windReferenceHeight.Value, p);
             }
             if (V < CO.HTCTransitionWindSpeed.GetValueWithUnits(CO.HTCWindSpeedUnit.Value))
             {
-                rval = CO.HTC1_A.Value*Math.Pow(V,CO.HTC1_B.Value)+CO.HTC1_C.Value;
+                rval = CO.HTC1_A.Value*System.Math.Pow(V,CO.HTC1_B.Value)+CO.HTC1_C.Value;
             }
             else
             {
-                rval = CO.HTC2_A.Value*Math.Pow(V,CO.HTC2_B.Value)+CO.HTC2_C.Value;
+                rval = CO.HTC2_A.Value*System.Math.Pow(V,CO.HTC2_B.Value)+CO.HTC2_C.Value;
             }
 
             return rval;
@@ -1032,7 +1032,7 @@ namespace Flaresim
             // left out.
             foreach (csVarWrapper Var in _csInputVars)
             {
-                if (Var.VarType == varType.csvtDimNumber) _csInputRangeVars.Add(Var);
+                if (Var.VarType == csVarTypeEnum.csvtDNum) _csInputRangeVars.Add(Var);
             }
         }
 

@@ -947,7 +947,7 @@ public double GetMoleFraction(string component)
             // T^(j-2), so coefficient 2 is the constant term.
             for (int j = 2; j < 8; j++)
             {
-              tmp += TheComp.Comp.GetEnthalpy(j).Value * Math.Pow(Temp, j - 2);
+              tmp += TheComp.Comp.GetEnthalpy(j).Value * System.Math.Pow(Temp, j - 2);
             }
 
             enth += scl * tmp;
@@ -1256,7 +1256,7 @@ public double GetMoleFraction(string component)
           // Only numeric inputs can be stepped over a range in a case study.
           foreach (var iv in _csInputVars)
           {
-            if(iv.VarType == csVarTypeEnum.Number)
+            if(iv.VarType == csVarTypeEnum.csvtDNum)
             {
               _csInputRangeVars.Add(iv);            
             }

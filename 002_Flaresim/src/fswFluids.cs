@@ -308,7 +308,7 @@ namespace Flaresim
                 XElement xmlVmgVer = XFile.Element("VMGPkgVer");
                 if (xmlVmgVer != null)
                 {
-                    vmgPkgVer = xmlVmgVer.Value.ReadFileDbl();
+                    vmgPkgVer = generics.ReadFileDbl(xmlVmgVer.Value);
                 }
 
                 if (thermoVMGIface.GetVMGPkgVer() > vmgPkgVer)
@@ -408,7 +408,7 @@ namespace Flaresim
                                             if (srcComp != null)
                                             {
                                                 srcComp.SetName(ECompSrc.Name);
-                                                fl.Composition.CompUpdate();
+                                                fl.Composition.CompUpdate(null);
                                             }
                                         }
                                     }

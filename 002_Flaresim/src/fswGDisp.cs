@@ -2127,7 +2127,7 @@ namespace Flaresim
                 fswIsoPlotOptions theOpts = _plotOptions;
                 contour theContour = _contour;
                 dnumResultArray PlotResults = _plotResults;
-                fswIsoContourList theIsoList = _plotOptions.Contour;
+                fswIsoPlotOptions.isoContour[] theIsoList = _plotOptions.Contour;
                 string itemType = "Dispersion";
 
                 // Empty results write nothing and return false.
@@ -2238,7 +2238,7 @@ namespace Flaresim
                 fswIsoPlotOptions theOpts = _plotOptions;
                 contour theContour = _contour;
                 dnumResultArray PlotResults = _plotResults;
-                fswIsoContourList theIsoList = _plotOptions.Contour;
+                fswIsoPlotOptions.isoContour[] theIsoList = _plotOptions.Contour;
                 string itemType = "Dispersion";
 
                 if (PlotResults.IsEmpty)
@@ -2363,7 +2363,7 @@ namespace Flaresim
                 fswIsoPlotOptions theOpts = _plotOptions;
                 contour theContour = _contour;
                 dnumResultArray PlotResults = _plotResults;
-                fswIsoContourList theIsoList = _plotOptions.Contour;
+                fswIsoPlotOptions.isoContour[] theIsoList = _plotOptions.Contour;
                 string ContentNames = GetResultName(0);
 
                 if (PlotResults.IsEmpty)

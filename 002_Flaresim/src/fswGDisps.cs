@@ -4,7 +4,6 @@ using System.Collections;
 using System.Linq;
 using System.Collections.Generic;
 
-using m = Flaresim.mathutils;
 using g = Flaresim.globals;
 
 namespace Flaresim

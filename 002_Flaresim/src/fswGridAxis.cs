@@ -1,6 +1,5 @@
 using System;
 
-using m = Flaresim.mathutils;
 using g = Flaresim.globals;
 
 namespace Flaresim

@@ -661,30 +661,30 @@ namespace Flaresim
 			if (_resultsok)
 			{
 				_sufficientCapacity.CalculationValue = "";
-				_calcDiameter.Value = generics.fswUnknownValue;
-				_calcLengthTanTan.Value = generics.fswUnknownValue;
-				_calcLDRatio.Value = generics.fswUnknownValue;
-				_vesselVolume.Value = generics.fswUnknownValue;
-				_calcDropDiameter.Value = generics.fswUnknownValue;
-				_calcHoldupTime.Value = generics.fswUnknownValue;
-				_calcLiquidLevel.Value = generics.fswUnknownValue;
+				_calcDiameter.Value = Constants.Defines.UNKNOWN;
+				_calcLengthTanTan.Value = Constants.Defines.UNKNOWN;
+				_calcLDRatio.Value = Constants.Defines.UNKNOWN;
+				_vesselVolume.Value = Constants.Defines.UNKNOWN;
+				_calcDropDiameter.Value = Constants.Defines.UNKNOWN;
+				_calcHoldupTime.Value = Constants.Defines.UNKNOWN;
+				_calcLiquidLevel.Value = Constants.Defines.UNKNOWN;
 
-				_slopLiquidVolume.Value = generics.fswUnknownValue;
-				_holdupLiquidVolume.Value = generics.fswUnknownValue;
-				_pumpOutLiquidVolume.Value = generics.fswUnknownValue;
-				_totalLiquidVolume.Value = generics.fswUnknownValue;
-				_additionalHoldupTime.Value = generics.fswUnknownValue;
+				_slopLiquidVolume.Value = Constants.Defines.UNKNOWN;
+				_holdupLiquidVolume.Value = Constants.Defines.UNKNOWN;
+				_pumpOutLiquidVolume.Value = Constants.Defines.UNKNOWN;
+				_totalLiquidVolume.Value = Constants.Defines.UNKNOWN;
+				_additionalHoldupTime.Value = Constants.Defines.UNKNOWN;
 
-				_totalXSectionArea.Value = generics.fswUnknownValue;
-				_gasXSectionArea.Value = generics.fswUnknownValue;
-				_liqXSectionArea.Value = generics.fswUnknownValue;
+				_totalXSectionArea.Value = Constants.Defines.UNKNOWN;
+				_gasXSectionArea.Value = Constants.Defines.UNKNOWN;
+				_liqXSectionArea.Value = Constants.Defines.UNKNOWN;
 
-				_gasActFlowPath.Value = generics.fswUnknownValue;
-				_gasSuperficialVelocity.Value = generics.fswUnknownValue;
-				_dropletSettlingHeight.Value = generics.fswUnknownValue;
-				_dropletSettlingVelocity.Value = generics.fswUnknownValue;
-				_dropletSettlingTime.Value = generics.fswUnknownValue;
-				_gasMinFlowPath.Value = generics.fswUnknownValue;
+				_gasActFlowPath.Value = Constants.Defines.UNKNOWN;
+				_gasSuperficialVelocity.Value = Constants.Defines.UNKNOWN;
+				_dropletSettlingHeight.Value = Constants.Defines.UNKNOWN;
+				_dropletSettlingVelocity.Value = Constants.Defines.UNKNOWN;
+				_dropletSettlingTime.Value = Constants.Defines.UNKNOWN;
+				_gasMinFlowPath.Value = Constants.Defines.UNKNOWN;
 
 				_calcMaxLiquidHeight.Value = -32767;
 				_calcLiquidHeight.Value = -32767;
@@ -700,12 +700,12 @@ namespace Flaresim
 				if (_propMethod.Value != "User Specified")
 				{
 					//the following keep thier values if property method = "User Specified"
-					_gasDensity.CalculationValue = generics.fswUnknownValue;
-					_gasViscosity.CalculationValue = generics.fswUnknownValue;
-					_liqDensity.CalculationValue = generics.fswUnknownValue;
-					_vapourFraction.CalculationValue = generics.fswUnknownValue;
-					_liquidViscosity.CalculationValue = generics.fswUnknownValue;
-					_surfaceTension.CalculationValue = generics.fswUnknownValue;
+					_gasDensity.CalculationValue = Constants.Defines.UNKNOWN;
+					_gasViscosity.CalculationValue = Constants.Defines.UNKNOWN;
+					_liqDensity.CalculationValue = Constants.Defines.UNKNOWN;
+					_vapourFraction.CalculationValue = Constants.Defines.UNKNOWN;
+					_liquidViscosity.CalculationValue = Constants.Defines.UNKNOWN;
+					_surfaceTension.CalculationValue = Constants.Defines.UNKNOWN;
 
 					UpdateFlows(null);
 				}
@@ -1200,10 +1200,10 @@ namespace Flaresim
 				_thermoObj = fswFlaresim.CreateThermoObjectDrum(this, _propMethod.Value);
 
 				//calculated properties cleared by UpdateFlows
-				_gasDensity.CalculationValue = generics.fswUnknownValue;
-				_gasViscosity.CalculationValue = generics.fswUnknownValue;
-				_liqDensity.CalculationValue = generics.fswUnknownValue;
-				_vapourFraction.CalculationValue = generics.fswUnknownValue;
+				_gasDensity.CalculationValue = Constants.Defines.UNKNOWN;
+				_gasViscosity.CalculationValue = Constants.Defines.UNKNOWN;
+				_liqDensity.CalculationValue = Constants.Defines.UNKNOWN;
+				_vapourFraction.CalculationValue = Constants.Defines.UNKNOWN;
 
 			}
 
@@ -1232,23 +1232,23 @@ namespace Flaresim
 			}
 			else if (_vesselType.Value == "Horizontal")
 			{
-				if (_diameterSize.Status == globals.StatusEnum.dnsFixGiven)
+				if (_diameterSize.Status == globals.StatusEnum.dnsSpecified)
 				{
-					_LDRatio.CalculationValue = generics.fswUnknownValue;
+					_LDRatio.CalculationValue = Constants.Defines.UNKNOWN;
 				}
 			}
 			else if (_vesselType.Value == "Horizontal 1in-2out")
 			{
-				if (_diameterSize.Status == globals.StatusEnum.dnsFixGiven)
+				if (_diameterSize.Status == globals.StatusEnum.dnsSpecified)
 				{
-					_LDRatio.CalculationValue = generics.fswUnknownValue;
+					_LDRatio.CalculationValue = Constants.Defines.UNKNOWN;
 				}
 			}
 			else if (_vesselType.Value == "Horizontal 2in-1out")
 			{
-				if (_diameterSize.Status == globals.StatusEnum.dnsFixGiven)
+				if (_diameterSize.Status == globals.StatusEnum.dnsSpecified)
 				{
-					_LDRatio.CalculationValue = generics.fswUnknownValue;
+					_LDRatio.CalculationValue = Constants.Defines.UNKNOWN;
 				}
 			}
 
@@ -1267,59 +1267,59 @@ namespace Flaresim
 		{
 			if (Sender == _gasFlowMass)
 			{
-				_gasFlowVolume.CalculationValue = generics.fswUnknownValue;
+				_gasFlowVolume.CalculationValue = Constants.Defines.UNKNOWN;
 			}
 			else if (Sender == _gasFlowVolume)
 			{
-				_gasFlowMass.CalculationValue = generics.fswUnknownValue;
+				_gasFlowMass.CalculationValue = Constants.Defines.UNKNOWN;
 			}
 			else if (Sender == _liqFlowMass)
 			{
-				_liqFlowVolume.CalculationValue = generics.fswUnknownValue;
+				_liqFlowVolume.CalculationValue = Constants.Defines.UNKNOWN;
 			}
 			else if (Sender == _liqFlowVolume)
 			{
-				_liqFlowMass.CalculationValue = generics.fswUnknownValue;
+				_liqFlowMass.CalculationValue = Constants.Defines.UNKNOWN;
 			}
 			else if (Sender == _pumpOutFlowMass)
 			{
-				_pumpOutFlowVolume.CalculationValue = generics.fswUnknownValue;
+				_pumpOutFlowVolume.CalculationValue = Constants.Defines.UNKNOWN;
 			}
 			else if (Sender == _pumpOutFlowVolume)
 			{
-				_pumpOutFlowMass.CalculationValue = generics.fswUnknownValue;
+				_pumpOutFlowMass.CalculationValue = Constants.Defines.UNKNOWN;
 			}
 			else if (Sender == null)
 			{
 				//clear calc flow values
 				if (_gasFlowMass.Status == globals.StatusEnum.dnsCalculated)
 				{
-					_gasFlowMass.CalculationValue = generics.fswUnknownValue;
+					_gasFlowMass.CalculationValue = Constants.Defines.UNKNOWN;
 				}
 
 				if (_gasFlowVolume.Status == globals.StatusEnum.dnsCalculated)
 				{
-					_gasFlowVolume.CalculationValue = generics.fswUnknownValue;
+					_gasFlowVolume.CalculationValue = Constants.Defines.UNKNOWN;
 				}
 
 				if (_liqFlowMass.Status == globals.StatusEnum.dnsCalculated)
 				{
-					_liqFlowMass.CalculationValue = generics.fswUnknownValue;
+					_liqFlowMass.CalculationValue = Constants.Defines.UNKNOWN;
 				}
 
 				if (_liqFlowVolume.Status == globals.StatusEnum.dnsCalculated)
 				{
-					_liqFlowVolume.CalculationValue = generics.fswUnknownValue;
+					_liqFlowVolume.CalculationValue = Constants.Defines.UNKNOWN;
 				}
 
 				if (_pumpOutFlowMass.Status == globals.StatusEnum.dnsCalculated)
 				{
-					_pumpOutFlowMass.CalculationValue = generics.fswUnknownValue;
+					_pumpOutFlowMass.CalculationValue = Constants.Defines.UNKNOWN;
 				}
 
 				if (_pumpOutFlowVolume.Status == globals.StatusEnum.dnsCalculated)
 				{
-					_pumpOutFlowVolume.CalculationValue = generics.fswUnknownValue;
+					_pumpOutFlowVolume.CalculationValue = Constants.Defines.UNKNOWN;
 				}
 			}
 
@@ -1339,9 +1339,9 @@ namespace Flaresim
 		{
 			if (Sender == _inNozSpecVelocity)
 			{
-				_inNozID.CalculationValue = generics.fswUnknownValue;
+				_inNozID.CalculationValue = Constants.Defines.UNKNOWN;
 				_inNozND.CalculationValue = "<Not Set>";
-				_inNozCalcVelocity.CalculationValue = generics.fswUnknownValue;
+				_inNozCalcVelocity.CalculationValue = Constants.Defines.UNKNOWN;
 				if (CalcFlows())
 				{
 					_inNozID.CalculationValue = CalcNozzleID(_inNozSpecVelocity.Value, globals.fswNozzleType.ntInlet);
@@ -1364,8 +1364,8 @@ namespace Flaresim
 			}
 			else if (Sender == _inNozID)
 			{
-				_inNozSpecVelocity.CalculationValue = generics.fswUnknownValue;
-				_inNozCalcVelocity.CalculationValue = generics.fswUnknownValue;
+				_inNozSpecVelocity.CalculationValue = Constants.Defines.UNKNOWN;
+				_inNozCalcVelocity.CalculationValue = Constants.Defines.UNKNOWN;
 				if (CalcFlows())
 				{
 					_inNozCalcVelocity.CalculationValue = CalcNozzleVelocity(_inNozID.Value, globals.fswNozzleType.ntInlet);
@@ -1374,9 +1374,9 @@ namespace Flaresim
 
 			if (Sender == _outNozSpecVelocity)
 			{
-				_outNozID.CalculationValue = generics.fswUnknownValue;
+				_outNozID.CalculationValue = Constants.Defines.UNKNOWN;
 				_outNozND.CalculationValue = "<Not Set>";
-				_outNozCalcVelocity.CalculationValue = generics.fswUnknownValue;
+				_outNozCalcVelocity.CalculationValue = Constants.Defines.UNKNOWN;
 				if (CalcFlows())
 				{
 					_outNozID.CalculationValue = CalcNozzleID(_outNozSpecVelocity.Value, globals.fswNozzleType.ntOutlet);
@@ -1395,8 +1395,8 @@ namespace Flaresim
 			}
 			else if (Sender == _outNozID)
 			{
-				_outNozSpecVelocity.CalculationValue = generics.fswUnknownValue;
-				_outNozCalcVelocity.CalculationValue = generics.fswUnknownValue;
+				_outNozSpecVelocity.CalculationValue = Constants.Defines.UNKNOWN;
+				_outNozCalcVelocity.CalculationValue = Constants.Defines.UNKNOWN;
 				if (CalcFlows())
 				{
 					_outNozCalcVelocity.CalculationValue = CalcNozzleVelocity(_outNozID.Value, globals.fswNozzleType.ntOutlet);
@@ -1415,9 +1415,9 @@ namespace Flaresim
 			{
 				if (_inUseNominal.Value)
 				{
-					_inNozCalcVelocity.CalculationValue = generics.fswUnknownValue;
+					_inNozCalcVelocity.CalculationValue = Constants.Defines.UNKNOWN;
 
-					if (_inNozSpecVelocity.Status == globals.StatusEnum.dnsFixGiven)
+					if (_inNozSpecVelocity.Status == globals.StatusEnum.dnsSpecified)
 					{
 						UpdateNozzle(_inNozSpecVelocity);
 					}
@@ -1428,7 +1428,7 @@ namespace Flaresim
 				}
 				else
 				{
-					if (_inNozSpecVelocity.Status == globals.StatusEnum.dnsFixGiven)
+					if (_inNozSpecVelocity.Status == globals.StatusEnum.dnsSpecified)
 					{
 						UpdateNozzle(_inNozSpecVelocity);
 
@@ -1453,9 +1453,9 @@ namespace Flaresim
 			{
 				if (_outUseNominal.Value)
 				{
-					_outNozCalcVelocity.CalculationValue = generics.fswUnknownValue;
+					_outNozCalcVelocity.CalculationValue = Constants.Defines.UNKNOWN;
 
-					if (_outNozSpecVelocity.Status == globals.StatusEnum.dnsFixGiven)
+					if (_outNozSpecVelocity.Status == globals.StatusEnum.dnsSpecified)
 					{
 						UpdateNozzle(_outNozSpecVelocity);
 					}
@@ -1466,7 +1466,7 @@ namespace Flaresim
 				}
 				else
 				{
-					if (_outNozSpecVelocity.Status == globals.StatusEnum.dnsFixGiven)
+					if (_outNozSpecVelocity.Status == globals.StatusEnum.dnsSpecified)
 					{
 						UpdateNozzle(_outNozSpecVelocity);
 
@@ -1655,7 +1655,7 @@ namespace Flaresim
 
 			// Velocity is volume flow over the bore area, pi*ID^2/4. Example: 1 m3/s through 0.3 m
 			// ID gives 4/(0.09*pi) = 14.15 m/s.
-			return flow * 4.0 / (ID * ID * Math.PI);
+			return flow * 4.0 / (ID * ID * System.Math.PI);
 		}
 
 		double CalcNozzleID(double Velocity, globals.fswNozzleType NozzleType)
@@ -1680,7 +1680,7 @@ namespace Flaresim
 
 			// Inverse of CalcNozzleVelocity: ID = sqrt(4Q/(pi*v)). Example: 1 m3/s at 14.15 m/s
 			// gives 0.3 m.
-			return Math.Sqrt(flow * 4.0 / (Velocity * Math.PI));
+			return System.Math.Sqrt(flow * 4.0 / (Velocity * System.Math.PI));
 		}
 
 		/// <summary>
@@ -1701,11 +1701,11 @@ namespace Flaresim
 				}
 				else
 				{
-					if (_gasFlowMass.Status == globals.StatusEnum.dnsFixGiven)
+					if (_gasFlowMass.Status == globals.StatusEnum.dnsSpecified)
 					{
 						_gasFlowVolume.CalculationValue = _gasFlowMass.Value / _gasDensity.Value;
 					}
-					else if (_gasFlowVolume.Status == globals.StatusEnum.dnsFixGiven)
+					else if (_gasFlowVolume.Status == globals.StatusEnum.dnsSpecified)
 					{
 						_gasFlowMass.CalculationValue = _gasFlowVolume.Value * _gasDensity.Value;
 					}
@@ -1718,11 +1718,11 @@ namespace Flaresim
 				}
 				else
 				{
-					if (_liqFlowMass.Status == globals.StatusEnum.dnsFixGiven)
+					if (_liqFlowMass.Status == globals.StatusEnum.dnsSpecified)
 					{
 						_liqFlowVolume.CalculationValue = _liqFlowMass.Value / _liqDensity.Value;
 					}
-					else if (_liqFlowVolume.Status == globals.StatusEnum.dnsFixGiven)
+					else if (_liqFlowVolume.Status == globals.StatusEnum.dnsSpecified)
 					{
 						_liqFlowMass.CalculationValue = _liqFlowVolume.Value * _liqDensity.Value;
 					}
@@ -1737,11 +1737,11 @@ namespace Flaresim
 				{
 					// Pump-out mass flow starts as a fixed default of 0, so the default also
 					// counts as a source; otherwise the pump-out volume would never be filled in.
-					if (_pumpOutFlowMass.Status == globals.StatusEnum.dnsFixGiven || _pumpOutFlowMass.Status == globals.StatusEnum.dnsFixDefault)
+					if (_pumpOutFlowMass.Status == globals.StatusEnum.dnsSpecified || _pumpOutFlowMass.Status == globals.StatusEnum.dnsFixDefault)
 					{
 						_pumpOutFlowVolume.CalculationValue = _pumpOutFlowMass.Value / _liqDensity.Value;
 					}
-					else if (_pumpOutFlowVolume.Status == globals.StatusEnum.dnsFixGiven)
+					else if (_pumpOutFlowVolume.Status == globals.StatusEnum.dnsSpecified)
 					{
 						_pumpOutFlowMass.CalculationValue = _pumpOutFlowVolume.Value * _liqDensity.Value;
 					}
@@ -1763,7 +1763,7 @@ namespace Flaresim
 		{
 			try
 			{
-				if (_inNozSpecVelocity.Status == globals.StatusEnum.dnsFixGiven)
+				if (_inNozSpecVelocity.Status == globals.StatusEnum.dnsSpecified)
 				{
 					_inNozID.CalculationValue = CalcNozzleID(_inNozSpecVelocity.Value, globals.fswNozzleType.ntInlet);
 					if (_inUseNominal.Value)
@@ -1797,7 +1797,7 @@ namespace Flaresim
 					_inNozCalcVelocity.CalculationValue = CalcNozzleVelocity(_inNozID.Value, globals.fswNozzleType.ntInlet);
 				}
 
-				if (_outNozSpecVelocity.Status == globals.StatusEnum.dnsFixGiven)
+				if (_outNozSpecVelocity.Status == globals.StatusEnum.dnsSpecified)
 				{
 					_outNozID.CalculationValue = CalcNozzleID(_outNozSpecVelocity.Value, globals.fswNozzleType.ntOutlet);
 					if (_outUseNominal.Value)
@@ -1969,11 +1969,11 @@ namespace Flaresim
 				_calcDiameter.CalculationValue = Vessel.VesselDiameter;
 
 
-				_calcDropDiameter.CalculationValue = Vessel.SufficientCapacity ? Vessel.DropletSize : generics.fswUnknownValue;
+				_calcDropDiameter.CalculationValue = Vessel.SufficientCapacity ? Vessel.DropletSize : Constants.Defines.UNKNOWN;
 				// This assignment overwrites the one above it, so the reported droplet diameter
 				// depends only on the calculated liquid level being known and below 1.0, not on
 				// SufficientCapacity.
-				_calcDropDiameter.CalculationValue = Vessel.LiquidLevel < 1.0 && Vessel.LiquidLevel != generics.fswUnknownValue ? Vessel.DropletSize : generics.fswUnknownValue;
+				_calcDropDiameter.CalculationValue = Vessel.LiquidLevel < 1.0 && Vessel.LiquidLevel != Constants.Defines.UNKNOWN ? Vessel.DropletSize : Constants.Defines.UNKNOWN;
 				_sufficientCapacity.CalculationValue = Vessel.SufficientCapacity ? "Yes" : "No";
 
 				// Level fractions become heights against the length tan-tan for a vertical vessel
@@ -2000,7 +2000,7 @@ namespace Flaresim
 
 				// Re-entrainment velocity is only worked out for horizontal types; vertical drums
 				// leave it unknown.
-				_reentrainVelocity.CalculationValue = _vesselType.Value != "Vertical" ? CalculateReentrainVelocity(Local) : generics.fswUnknownValue;
+				_reentrainVelocity.CalculationValue = _vesselType.Value != "Vertical" ? CalculateReentrainVelocity(Local) : Constants.Defines.UNKNOWN;
 
 				if (_vesselType.Value == "Vertical")
 				{
@@ -2458,12 +2458,12 @@ namespace Flaresim
 			{
 				if (_propMethod.Value != "User Specified")
 				{
-					double vfrac = generics.fswUnknownValue;
-					double hgas = generics.fswUnknownValue;
-					double hliq = generics.fswUnknownValue;
-					double mugas = generics.fswUnknownValue;
-					double muliq = generics.fswUnknownValue;
-					double st = generics.fswUnknownValue;
+					double vfrac = Constants.Defines.UNKNOWN;
+					double hgas = Constants.Defines.UNKNOWN;
+					double hliq = Constants.Defines.UNKNOWN;
+					double mugas = Constants.Defines.UNKNOWN;
+					double muliq = Constants.Defines.UNKNOWN;
+					double st = Constants.Defines.UNKNOWN;
 					double P = _fluidPressure.Value;
 					double T = _fluidTemperature.Value;
 
@@ -2817,7 +2817,7 @@ namespace Flaresim
 			//input vars that can be ranged
 			foreach (csVarWrapper item in _csInputVars)
 			{
-				if (item.VarType == globals.csVariableEnum.Input)
+				if (item.VarType == csVarTypeEnum.csvtDNum)
 				{
 					_csInputRangeVars.Add(item);
 				}

@@ -238,7 +238,7 @@ namespace Flaresim
 
                     // The saved name is used as both key and name, so keys read from a file equal
                     // the names.
-                    fswLocation NewPoint = new fswLocation(this.Owner, n, n);
+                    fswLocation NewPoint = new fswLocation(this.Owner, n, n, null);
 
                     if (NewPoint != null)
                     {

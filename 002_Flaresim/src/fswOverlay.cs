@@ -7,7 +7,6 @@ using System.IO;
 using System.Windows.Forms;
 using System.Diagnostics;
 using Flaresim.ErrorHandling;
-using globals;
 
 namespace Flaresim
 {
@@ -64,7 +63,7 @@ namespace Flaresim
             // see the overlay itself; XmlRead later replaces it with the saved name.
             this._name = ((fswCase) TheCase).Overlays.GetNewName() ;
 
-            fswUnitManager Units = fswFlaresim.UnitMgr;
+            unitmanagermain Units = fswFlaresim.UnitMgr;
 
             // Default orientation
             _orientation = globals.fswGridOrientation.goXY;

@@ -533,8 +533,8 @@ namespace Flaresim
                 {
                     // Default the units to what the item currently has if an invalid
                     //  unit is provided.
-                    Quantity itemQuantity = fswFlaresim.UnitMgr.GetQuantity(item);
-                    Unit itemUnit = itemQuantity.UnitList.GetUnit(unitSetItems2[1]);
+                    quantity itemQuantity = fswFlaresim.UnitMgr.GetQuantity(item);
+                    unit itemUnit = itemQuantity.UnitList.GetUnit(unitSetItems2[1]);
                     // If the requested unit is not known for this quantity, the set's current
                     // symbol is written back, so UpdateItem always gets a unit that already
                     // exists. Each entry needs three ':' fields, or the access to index 2 throws.
@@ -618,7 +618,7 @@ namespace Flaresim
             FileInfo f = new FileInfo(fswFlaresim.AppFolderPath + globals.FSWAppFolder + "Preferences.xml");
             if (!f.Exists)
             {
-                f = new FileInfo(fswFlaresim.ExePath + "Preferences.xml");
+                f = new FileInfo(fswFlaresim.ExePath + "\\Preferences.xml");
             }
 
             if (!f.Exists)

@@ -6,10 +6,6 @@ using System.IO;
 using System.Windows.Forms;
 using System.Xml.Linq;
 
-using globals = Flaresim.Globals;
-using generics = Flaresim.Globals.Generics;
-using grids = Flaresim.Globals.Grids;
-using xmlgens = Flaresim.Globals.XMLGenerics;
 
 namespace Flaresim
 {
@@ -138,13 +134,13 @@ namespace Flaresim
             _doJetDispersion = new boolvalue(this, true);
 
             _findMaxRadiation = new boolvalue(this, true);
-            _maxRadiation = new dimnumber(this, Units.Radiation, globals.DefaultedResult, 0, 1.0e9);
-            _maxRadiationAxis1 = new dimnumber(this, Units.Length, globals.DefaultedResult, -10000, 10000);
-            _maxRadiationAxis2 = new dimnumber(this, Units.Length, globals.DefaultedResult, -10000, 10000);
+            _maxRadiation = new dimnumber(this, Units.Radiation, Constants.Defines.UNKNOWN, 0, 1.0e9);
+            _maxRadiationAxis1 = new dimnumber(this, Units.Length, Constants.Defines.UNKNOWN, -10000, 10000);
+            _maxRadiationAxis2 = new dimnumber(this, Units.Length, Constants.Defines.UNKNOWN, -10000, 10000);
             // The default 11 x 11 coarse scan is used only by the maximum-radiation search. It is
             // independent of the main grid size.
             _maxRadiationGrid = new intnumber(this, DEFAULTMAXRADPTS, 5, 1001);
-            _maxRadiationLimit = new dimnumber(this, Units.Radiation, globals.DefaultedResult, 0, 1.0e9);
+            _maxRadiationLimit = new dimnumber(this, Units.Radiation, Constants.Defines.UNKNOWN, 0, 1.0e9);
 
             _noiseBasis = new stringvalue(this, "Noise", "Noise|NoiseA|Average Noise");
             _jetDispersionDisplay = new stringvalue(this, "Concentration", "Concentration|Approach to LEL");
@@ -175,17 +171,17 @@ namespace Flaresim
 
             _olayFileAxis1 = new fswGridAxis(this, false);
             _olayFileAxis1.Copy(_axis1);
-            // Overlay extents start as DefaultedResult so OverlayIsDimensioned stays false until
+            // Overlay extents start as Defines.UNKNOWN so OverlayIsDimensioned stays false until
             // an image is placed.
-            _olayFileAxis1.MinValue.Value = globals.DefaultedResult;
-            _olayFileAxis1.MaxValue.Value = globals.DefaultedResult;
+            _olayFileAxis1.MinValue.Value = Constants.Defines.UNKNOWN;
+            _olayFileAxis1.MaxValue.Value = Constants.Defines.UNKNOWN;
             _olayFileAxis2 = new fswGridAxis(this, false);
             _olayFileAxis2.Copy(_axis2);
-            _olayFileAxis2.MinValue.Value = globals.DefaultedResult;
-            _olayFileAxis2.MaxValue.Value = globals.DefaultedResult;
+            _olayFileAxis2.MinValue.Value = Constants.Defines.UNKNOWN;
+            _olayFileAxis2.MaxValue.Value = Constants.Defines.UNKNOWN;
 
-            _olayFileOffset1 = new dimnumber(this, Units.Length, globals.DefaultedResult, -5000, 5000);
-            _olayFileOffset2 = new dimnumber(this, Units.Length, globals.DefaultedResult, -5000, 5000);
+            _olayFileOffset1 = new dimnumber(this, Units.Length, Constants.Defines.UNKNOWN, -5000, 5000);
+            _olayFileOffset2 = new dimnumber(this, Units.Length, Constants.Defines.UNKNOWN, -5000, 5000);
 
             _olayReferenceLocationString = new stringvalue(this, "Origin", GetCase().Locations, NotifyReferencePoint);
             _olayReferenceLocationString.SetObjectChoices();
@@ -461,9 +457,9 @@ namespace Flaresim
             if (GetCase().InRecall) return;                     //  Not while in recall mode
             if (_resultsok == true)
             {
-                _maxRadiation.Value = globals.DefaultedResult;
-                _maxRadiationAxis1.Value = globals.DefaultedResult;
-                _maxRadiationAxis2.Value = globals.DefaultedResult;
+                _maxRadiation.Value = Constants.Defines.UNKNOWN;
+                _maxRadiationAxis1.Value = Constants.Defines.UNKNOWN;
+                _maxRadiationAxis2.Value = Constants.Defines.UNKNOWN;
 
                 _radResults.ClearResults();
                 _noiseResults.ClearResults();
@@ -959,16 +955,16 @@ namespace Flaresim
             try
             {
                 //  Clear Overlay File Axis Data
-                _olayFileAxis1.MinValue.Value = globals.DefaultedResult;
-                _olayFileAxis1.MaxValue.Value = globals.DefaultedResult;
-                _olayFileAxis2.MinValue.Value = globals.DefaultedResult;
-                _olayFileAxis2.MaxValue.Value = globals.DefaultedResult;
+                _olayFileAxis1.MinValue.Value = Constants.Defines.UNKNOWN;
+                _olayFileAxis1.MaxValue.Value = Constants.Defines.UNKNOWN;
+                _olayFileAxis2.MinValue.Value = Constants.Defines.UNKNOWN;
+                _olayFileAxis2.MaxValue.Value = Constants.Defines.UNKNOWN;
 
                 //  Clear Overlay Reference details
                 _olayReferenceLocationString.Value = "Origin";
                 _olayReferenceLocation = GetCase().Locations.GetPointName(_olayReferenceLocationString.Value);
-                _olayFileOffset1.Value = globals.DefaultedResult;
-                _olayFileOffset2.Value = globals.DefaultedResult;
+                _olayFileOffset1.Value = Constants.Defines.UNKNOWN;
+                _olayFileOffset2.Value = Constants.Defines.UNKNOWN;
 
                 if (_olayExternalFile.Value == "")
                 {
@@ -1169,8 +1165,8 @@ namespace Flaresim
                     if (xFlare != null)
                     {
                         // Old files carry no ResultsOk flag. Results are treated as valid when the
-                        // first stored radiation value is not DefaultedResult.
-                        if (generics.ReadFileDbl(xFlare.Attribute("R").Value) == globals.DefaultedResult)
+                        // first stored radiation value is not Defines.UNKNOWN.
+                        if (generics.ReadFileDbl(xFlare.Attribute("R").Value) == Constants.Defines.UNKNOWN)
                         {
                             _resultsok = false;
                         }
@@ -1443,12 +1439,12 @@ namespace Flaresim
             if (_olayExternalFile.Value == "")
             {
                 _olayImage = null;
-                _olayFileAxis1.MinValue.DefaultedValue = globals.DefaultedResult;
-                _olayFileAxis1.MaxValue.DefaultedValue = globals.DefaultedResult;
-                _olayFileAxis2.MinValue.DefaultedValue = globals.DefaultedResult;
-                _olayFileAxis2.MaxValue.DefaultedValue = globals.DefaultedResult;
-                _olayFileOffset1.DefaultedValue = globals.DefaultedResult;
-                _olayFileOffset2.DefaultedValue = globals.DefaultedResult;
+                _olayFileAxis1.MinValue.DefaultedValue = Constants.Defines.UNKNOWN;
+                _olayFileAxis1.MaxValue.DefaultedValue = Constants.Defines.UNKNOWN;
+                _olayFileAxis2.MinValue.DefaultedValue = Constants.Defines.UNKNOWN;
+                _olayFileAxis2.MaxValue.DefaultedValue = Constants.Defines.UNKNOWN;
+                _olayFileOffset1.DefaultedValue = Constants.Defines.UNKNOWN;
+                _olayFileOffset2.DefaultedValue = Constants.Defines.UNKNOWN;
             }
             else
             {
@@ -1457,12 +1453,12 @@ namespace Flaresim
                 {
                     _olayImage = null;
                     _olayExternalFile.Value = "";
-                    _olayFileAxis1.MinValue.DefaultedValue = globals.DefaultedResult;
-                    _olayFileAxis1.MaxValue.DefaultedValue = globals.DefaultedResult;
-                    _olayFileAxis2.MinValue.DefaultedValue = globals.DefaultedResult;
-                    _olayFileAxis2.MaxValue.DefaultedValue = globals.DefaultedResult;
-                    _olayFileOffset1.DefaultedValue = globals.DefaultedResult;
-                    _olayFileOffset2.DefaultedValue = globals.DefaultedResult;
+                    _olayFileAxis1.MinValue.DefaultedValue = Constants.Defines.UNKNOWN;
+                    _olayFileAxis1.MaxValue.DefaultedValue = Constants.Defines.UNKNOWN;
+                    _olayFileAxis2.MinValue.DefaultedValue = Constants.Defines.UNKNOWN;
+                    _olayFileAxis2.MaxValue.DefaultedValue = Constants.Defines.UNKNOWN;
+                    _olayFileOffset1.DefaultedValue = Constants.Defines.UNKNOWN;
+                    _olayFileOffset2.DefaultedValue = Constants.Defines.UNKNOWN;
                 }
                 else
                 {
@@ -2355,15 +2351,15 @@ namespace Flaresim
                 _dwWindAngle = GetCase().CalcOptions.ActiveEnvironment.WindDirection.Value;
                 // Adding PI turns the wind-from angle into the direction the axis-2 coordinate
                 // runs along.
-                _dwTheta = _dwWindAngle + Math.PI ;
-                _dwNorthOffset = -1.0 * _offset.Value * Math.Sin(_dwWindAngle);
-                _dwEastOffset = _offset.Value * Math.Cos(_dwWindAngle);
+                _dwTheta = _dwWindAngle + System.Math.PI ;
+                _dwNorthOffset = -1.0 * _offset.Value * System.Math.Sin(_dwWindAngle);
+                _dwEastOffset = _offset.Value * System.Math.Cos(_dwWindAngle);
 
                 _rPoint.Location.AbsX.Value = _dwNorthOffset;
                 _rPoint.Location.AbsY.Value = _dwEastOffset;
                 _rPoint.Location.AbsZ.Value = 0;
                 _gridPoint = new Flaresim.Engineering.fseVector(_dwNorthOffset, _dwEastOffset, 0);
-                _gridVector = new Flaresim.Engineering.fseVector(-1.0 * Math.Sin(_dwWindAngle), Math.Cos(_dwWindAngle), 0);
+                _gridVector = new Flaresim.Engineering.fseVector(-1.0 * System.Math.Sin(_dwWindAngle), System.Math.Cos(_dwWindAngle), 0);
                 // The vector is already unit length by construction. Normalizing again guards
                 // against rounding error.
                 _gridVector.Normalize();
@@ -2405,7 +2401,7 @@ namespace Flaresim
                 // when the case option is on.
                 if (needJetDisp)
                 {
-                    var usedTips = from t in GetCase().Tips where t.IsActiveForCalc select t;
+                    var usedTips = from fswTip t in GetCase().Tips where t.IsActiveForCalc select t;
                     foreach (fswTip tp in usedTips)
                     {
                         if (tp.JetDispOk)
@@ -2469,8 +2465,8 @@ namespace Flaresim
                         }
                         else
                         {
-                            double x3 = x2 * Math.Cos(_dwTheta) + _dwNorthOffset;
-                            double x4 = x2 * Math.Sin(_dwTheta) + _dwEastOffset;
+                            double x3 = x2 * System.Math.Cos(_dwTheta) + _dwNorthOffset;
+                            double x4 = x2 * System.Math.Sin(_dwTheta) + _dwEastOffset;
                             _rPoint.UpdateLocation(x3, x4, x1);
                         }
                         _rPoint.Calculate(Sh3DColl);
@@ -2532,7 +2528,7 @@ namespace Flaresim
         /// <summary>
         /// Wind rose pass: when called repeatedly, each cell keeps the largest value seen across
         /// the calls. Initialise must be true on the first call so the tables are sized and seeded
-        /// with DefaultedResult, which any real value exceeds. Concentration here is always raw
+        /// with Defines.UNKNOWN, which any real value exceeds. Concentration here is always raw
         /// concentration, never the LEL basis.
         /// </summary>
         public void CalculateWR(Flaresim.Engineering.Shield3DCollection Sh3DColl, bool Initialise)
@@ -2561,7 +2557,7 @@ namespace Flaresim
                         if (needJetDisp)
                         {
                             concIdx = 0;
-                            var usedTips = from t in Flt.Tips where t.IsActiveForCalc select t;
+                            var usedTips = from fswTip t in Flt.Tips where t.IsActiveForCalc select t;
                             foreach (fswTip tp in usedTips)
                             {
                                 if (tp.JetDispOk)
@@ -2603,17 +2599,17 @@ namespace Flaresim
                         }
                         else
                         {
-                            double x3 = x2 * Math.Cos(_dwTheta) + _dwNorthOffset;
-                            double x4 = x2 * Math.Sin(_dwTheta) + _dwEastOffset;
+                            double x3 = x2 * System.Math.Cos(_dwTheta) + _dwNorthOffset;
+                            double x4 = x2 * System.Math.Sin(_dwTheta) + _dwEastOffset;
                             _rPoint.UpdateLocation(x3, x4, x1);
                         }
                         // Initialise:
                         if (Initialise)
                         {
-                            _radResults[i, j] = globals.DefaultedResult;
-                            _noiseResults[i, j] = globals.DefaultedResult;
-                            _tempResults[i, j] = globals.DefaultedResult;
-                            _concResults[i, j] = globals.DefaultedResult;
+                            _radResults[i, j] = Constants.Defines.UNKNOWN;
+                            _noiseResults[i, j] = Constants.Defines.UNKNOWN;
+                            _tempResults[i, j] = Constants.Defines.UNKNOWN;
+                            _concResults[i, j] = Constants.Defines.UNKNOWN;
                         }
                         _rPoint.Calculate(Sh3DColl);
                         _radResults[i, j] = (_rPoint.Radiation.Value > _radResults[i, j]) ? _rPoint.Radiation.Value : _radResults[i,j];
@@ -2686,16 +2682,16 @@ namespace Flaresim
         {
             Flaresim.Engineering.fseVector Pdash = Flaresim.Engineering.fseVector.ProjectPoint(P, _gridPoint, _gridVector);
             Pdash = Pdash - _gridPoint;
-            double theta = Math.Atan2(Pdash.Y, Pdash.X);
-            theta = (theta < 0) ? theta + 2 * Math.PI : theta;
-            double factor = (Math.Abs(theta - _dwWindAngle) > 0.1) ? 1.0 : -1.0;
-            return factor * Math.Abs(Flaresim.Engineering.fseVector.Hypot(Pdash.X, Pdash.Y));
+            double theta = System.Math.Atan2(Pdash.Y, Pdash.X);
+            theta = (theta < 0) ? theta + 2 * System.Math.PI : theta;
+            double factor = (System.Math.Abs(theta - _dwWindAngle) > 0.1) ? 1.0 : -1.0;
+            return factor * System.Math.Abs(Flaresim.Engineering.fseVector.Hypot(Pdash.X, Pdash.Y));
         }
 
         /// <summary>
         /// Refines the peak of radiation over the grid plane. A coarse N x N scan finds the best
         /// cell. A three-point search then walks toward the maximum until V1 and V2 are closer than
-        /// 0.005 on both axes. Returns false and writes DefaultedResult to the results if 500
+        /// 0.005 on both axes. Returns false and writes Defines.UNKNOWN to the results if 500
         /// iterations pass without converging.
         /// </summary>
         public bool CalcMaxRadiation(Flaresim.Engineering.Shield3DCollection Sh3DColl)
@@ -2735,7 +2731,7 @@ namespace Flaresim
                 }
                 //
                 //  Find Index with maximum:
-                V1[0] = globals.DefaultedResult;
+                V1[0] = Constants.Defines.UNKNOWN;
                 for (int i = 0; i < s; i++)
                 {
                     for (int j = 0; j < s; j++)
@@ -2759,7 +2755,7 @@ namespace Flaresim
                 m4 = jm + 1;
                 if (m3 < 0) m3 = 0;
                 if (m4 > (s - 1)) m4 = s - 1;
-                V2[0] = globals.DefaultedResult;
+                V2[0] = Constants.Defines.UNKNOWN;
                 for (int i = m1; i <= m2; i++)
                 {
                     for (int j = m3; j <= m4; j++)
@@ -2898,7 +2894,7 @@ namespace Flaresim
                         SwapPnt(V3, V2);
                     }
 
-                } while ((Math.Abs(V1[1] - V2[1]) >= 0.005 || Math.Abs(V1[2] - V2[2]) >= 0.005) && (cc < 500));
+                } while ((System.Math.Abs(V1[1] - V2[1]) >= 0.005 || System.Math.Abs(V1[2] - V2[2]) >= 0.005) && (cc < 500));
                 //
                 if (cc < 500)
                 {
@@ -2909,9 +2905,9 @@ namespace Flaresim
                 }
                 else
                 {
-                    _maxRadiation.CalculationValue = globals.DefaultedResult;
-                    _maxRadiationAxis1.CalculationValue = globals.DefaultedResult;
-                    _maxRadiationAxis2.CalculationValue = globals.DefaultedResult;
+                    _maxRadiation.CalculationValue = Constants.Defines.UNKNOWN;
+                    _maxRadiationAxis1.CalculationValue = Constants.Defines.UNKNOWN;
+                    _maxRadiationAxis2.CalculationValue = Constants.Defines.UNKNOWN;
                     return false;
                 }
             }
@@ -2947,8 +2943,8 @@ namespace Flaresim
             }
             else
             {
-                double x3 = p2 * Math.Cos(_dwTheta) + _dwNorthOffset;
-                double x4 = p2 * Math.Sin(_dwTheta) + _dwEastOffset;
+                double x3 = p2 * System.Math.Cos(_dwTheta) + _dwNorthOffset;
+                double x4 = p2 * System.Math.Sin(_dwTheta) + _dwEastOffset;
                 _rPoint.UpdateLocation(x3, x4, p1);
             }
             _rPoint.CalculateRadiation(Sh3DColl);
@@ -3072,7 +3068,7 @@ namespace Flaresim
             _csResultVars.Sort(new csWrapperCompare());
             foreach (csVarWrapper W in _csInputVars)
             {
-                if (W.VarType == globals.CaseStudyType.csRangeInput)
+                if (W.VarType == csVarTypeEnum.csvtDNum)
                 {
                     _csInputRangeVars.Add(W);
                 }

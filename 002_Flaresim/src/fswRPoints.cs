@@ -10,7 +10,6 @@ using System.Windows.Forms;
 
 using fsEx = Flaresim.ErrorHandling;
 using fsGlb = Flaresim.globals;
-using fsData = Flaresim.FileData;
 
 namespace Flaresim
 {   

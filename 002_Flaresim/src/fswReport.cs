@@ -6,9 +6,6 @@ using System.Xml.Xsl;
 using System.Windows.Forms;
 
 using Flaresim.ErrorHandling;
-using Flaresim.FormsInterface;
-using Flaresim.Diagnostics;
-using Flaresim.Support_Classes;
 
 namespace Flaresim
 {

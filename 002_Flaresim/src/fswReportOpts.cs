@@ -4,9 +4,6 @@ using System.Xml.Linq;
 using System.Windows.Forms;
 
 using Flaresim.ErrorHandling;
-using Flaresim.FormsInterface;
-using Flaresim.Diagnostics;
-using Flaresim.Support_Classes;
 
 namespace Flaresim
 {

@@ -8,7 +8,6 @@ using System.Xml.Linq;
 using Flaresim.ErrorHandling;
 using Flaresim.FlaresimThermo;
 using Flaresim.Engineering;
-using ww.generics;
 using Flaresim.FlaresimImage;
 
 namespace Flaresim
@@ -206,15 +205,15 @@ namespace Flaresim
 
             _propMethod = new stringvalue(this, "User Specified", fswFlaresim.DrumThermoMethodText, new stringvalue.notifyUpdate(NotifyPropMethod));
 
-            _gasDensity = new dimnumber(this, uMgr.Density, globals.MaxNeg, 0.0, 1000.0, new dimnumber.notifyUpdate(UpdateFlows));
-            _gasViscosity = new dimnumber(this, uMgr.Viscosity, globals.MaxNeg, 0.0, 1.0);
+            _gasDensity = new dimnumber(this, uMgr.Density, Constants.Defines.UNKNOWN, 0.0, 1000.0, new dimnumber.notifyUpdate(UpdateFlows));
+            _gasViscosity = new dimnumber(this, uMgr.Viscosity, Constants.Defines.UNKNOWN, 0.0, 1.0);
             _sealLiqDensity = new dimnumber(this, uMgr.Density, 1000.0, 0.0, 2000.0, new dimnumber.notifyUpdate(UpdateFlows));
             
             _fluidTemperature = new dimnumber(this, uMgr.Temperature, 288.15, 10.0, 1000.0);
             _fluidPressure = new dimnumber(this, uMgr.Pressure, 101325.0, 100.0, 200000000.0);
             _fluidComp = new fswComposition(this);
 
-            _vapourFraction = new dimnumber(this, uMgr.Fraction, globals.MaxNeg, 0.0, 1.0);
+            _vapourFraction = new dimnumber(this, uMgr.Fraction, Constants.Defines.UNKNOWN, 0.0, 1.0);
             _flashMethod = new stringvalue(this, "PR", "PR|NIST");
             _thermoObj = null;
 
@@ -222,8 +221,8 @@ namespace Flaresim
             _compBasis = new stringvalue(this, "Mole", "Mole|Mass", new stringvalue.notifyUpdate(UpdateCompBasis));
 
 
-            _gasFlowMass = new dimnumber(this, uMgr.MassFlow, globals.MaxNeg, 0.0, 10000.0, new dimnumber.notifyUpdate(UpdateFlows));
-            _gasFlowVolume = new dimnumber(this, uMgr.VolumeFlow, globals.MaxNeg, 0.0, 10000.0, new dimnumber.notifyUpdate(UpdateFlows));
+            _gasFlowMass = new dimnumber(this, uMgr.MassFlow, Constants.Defines.UNKNOWN, 0.0, 10000.0, new dimnumber.notifyUpdate(UpdateFlows));
+            _gasFlowVolume = new dimnumber(this, uMgr.VolumeFlow, Constants.Defines.UNKNOWN, 0.0, 10000.0, new dimnumber.notifyUpdate(UpdateFlows));
 
             _calcType = new stringvalue(this, "Sizing", "Sizing|Rating", new stringvalue.notifyUpdate(UpdateDefaults));
 
@@ -244,21 +243,21 @@ namespace Flaresim
             _diplegHeight = new dimnumber(this, uMgr.Length, 3.0, 0.1, 10.0);
 
             _sealDepth = new dimnumber(this, uMgr.SmallLength, 0.15, 0.001, 5.0, new dimnumber.notifyUpdate(UpdateDepths));
-            _liquidHeight = new dimnumber(this, uMgr.Length, globals.MaxNeg, 0.1, 10.0, new dimnumber.notifyUpdate(UpdateDepths));
+            _liquidHeight = new dimnumber(this, uMgr.Length, Constants.Defines.UNKNOWN, 0.1, 10.0, new dimnumber.notifyUpdate(UpdateDepths));
 
             _inUseNominal = new boolvalue(this, true, new boolvalue.notifyUpdate(UpdateUseSchedule));
-            _inNozCalcVelocity = new dimnumber(this, uMgr.Velocity, globals.MaxNeg, 0.1, 500.0);
+            _inNozCalcVelocity = new dimnumber(this, uMgr.Velocity, Constants.Defines.UNKNOWN, 0.1, 500.0);
             _inNozSch = new stringvalue(this, "STD", fswFlaresim.Schedules.ScheduleText, new stringvalue.notifyUpdate(UpdateDiams));
             _inNozSchObj = fswFlaresim.Schedules.GetSchedule(_inNozSch.Value);
 
-            _inNozID = new dimnumber(this, uMgr.SmallLength, globals.MaxNeg, 0.001, 5.0, new dimnumber.notifyUpdate(UpdateNozzle));
+            _inNozID = new dimnumber(this, uMgr.SmallLength, Constants.Defines.UNKNOWN, 0.001, 5.0, new dimnumber.notifyUpdate(UpdateNozzle));
             _inNozND = new stringvalue(this, "12 in", "<Not Set>|" + _inNozSchObj.DiameterText, new stringvalue.notifyUpdate(UpdateDiams));
             _inNozID.FixedValue = _inNozSchObj.GetIntDiameter(_inNozND.Value);
 
             _diplegHeightFromBase.DefaultedValue = _inNozID.Value * 1;
 
             _inNozBendRatio =   new dimnumber(this, uMgr.UnitLess, 1.0, 0.5, 3.0);
-            _inNozWallThickness = new dimnumber(this, uMgr.SmallLength, globals.MaxNeg, 0.0001, 0.1);
+            _inNozWallThickness = new dimnumber(this, uMgr.SmallLength, Constants.Defines.UNKNOWN, 0.0001, 0.1);
             _inNozWallThickness.FixedValue = _inNozSchObj.GetWallThickness(_inNozND.Value);
 
             _inNozLocation = new dimnumber(this, uMgr.Percent, 20.0, 0.0, 50.0);
@@ -267,44 +266,44 @@ namespace Flaresim
             _headerEntry.Status = globals.StatusEnum.dnsFixInput;
 
             _outUseNominal = new boolvalue(this, true, new boolvalue.notifyUpdate(UpdateUseSchedule));
-            _outNozCalcVelocity = new dimnumber(this, uMgr.Velocity, globals.MaxNeg, 0.1, 500.0);
+            _outNozCalcVelocity = new dimnumber(this, uMgr.Velocity, Constants.Defines.UNKNOWN, 0.1, 500.0);
             _outNozSch = new stringvalue(this, "STD", fswFlaresim.Schedules.ScheduleText, new stringvalue.notifyUpdate(UpdateDiams));
             _outNozSchObj = fswFlaresim.Schedules.GetSchedule(_inNozSch.Value);
 
-            _outNozID = new dimnumber(this, uMgr.SmallLength, globals.MaxNeg, 0.001, 5.0, new dimnumber.notifyUpdate(UpdateNozzle));
+            _outNozID = new dimnumber(this, uMgr.SmallLength, Constants.Defines.UNKNOWN, 0.001, 5.0, new dimnumber.notifyUpdate(UpdateNozzle));
             _outNozND = new stringvalue(this, "12 in", "<Not Set>|" + _outNozSchObj.DiameterText, new stringvalue.notifyUpdate(UpdateDiams));
             _outNozID.FixedValue = _inNozSchObj.GetIntDiameter(_outNozND.Value);
 
             // Results
 
-            _calcDiameter = new dimnumber(this,uMgr.Length,globals.MaxNeg,0.0,20.0);
-            _calcLengthTanTan = new dimnumber(this, uMgr.Length, globals.MaxNeg, 0.0, 100.0);
-            _calcLDRatio = new dimnumber(this, uMgr.UnitLess, globals.MaxNeg, 0.2, 50.0);
-            _calcDiplegHeight = new dimnumber(this, uMgr.Length, globals.MaxNeg, 0.1, 10.0);
+            _calcDiameter = new dimnumber(this,uMgr.Length,Constants.Defines.UNKNOWN,0.0,20.0);
+            _calcLengthTanTan = new dimnumber(this, uMgr.Length, Constants.Defines.UNKNOWN, 0.0, 100.0);
+            _calcLDRatio = new dimnumber(this, uMgr.UnitLess, Constants.Defines.UNKNOWN, 0.2, 50.0);
+            _calcDiplegHeight = new dimnumber(this, uMgr.Length, Constants.Defines.UNKNOWN, 0.1, 10.0);
             _sufficientCapacity = new stringvalue(this, "", " |Yes|No");
 
-            _calcSealDepth = new dimnumber(this, uMgr.SmallLength, globals.MaxNeg, 0.001, 5.0);
-            _calcPositiveDeltaP = new dimnumber(this, uMgr.DeltaP, globals.MaxNeg, 1.0, 100000.0);
-            _calcNegativeDeltaP = new dimnumber(this, uMgr.DeltaP, globals.MaxNeg, 1.0, 100000.0);
+            _calcSealDepth = new dimnumber(this, uMgr.SmallLength, Constants.Defines.UNKNOWN, 0.001, 5.0);
+            _calcPositiveDeltaP = new dimnumber(this, uMgr.DeltaP, Constants.Defines.UNKNOWN, 1.0, 100000.0);
+            _calcNegativeDeltaP = new dimnumber(this, uMgr.DeltaP, Constants.Defines.UNKNOWN, 1.0, 100000.0);
 
-            _calcLiquidHeight = new dimnumber(this, uMgr.Length, globals.MaxNeg, 0.0, 100.0);
-            _calcLiquidVolume = new dimnumber(this, uMgr.Volume, globals.MaxNeg, 0.0, 10000.0);
-            _calcDiplegLiquidHeight = new dimnumber(this, uMgr.Length, globals.MaxNeg, 0.0, 100.0);
+            _calcLiquidHeight = new dimnumber(this, uMgr.Length, Constants.Defines.UNKNOWN, 0.0, 100.0);
+            _calcLiquidVolume = new dimnumber(this, uMgr.Volume, Constants.Defines.UNKNOWN, 0.0, 10000.0);
+            _calcDiplegLiquidHeight = new dimnumber(this, uMgr.Length, Constants.Defines.UNKNOWN, 0.0, 100.0);
 
-            _minXSectionArea = new dimnumber(this, uMgr.Area, globals.MaxNeg, 0.0, 320.0);
-            _calcXSectionArea = new dimnumber(this, uMgr.Area, globals.MaxNeg, 0.0, 320.0);
+            _minXSectionArea = new dimnumber(this, uMgr.Area, Constants.Defines.UNKNOWN, 0.0, 320.0);
+            _calcXSectionArea = new dimnumber(this, uMgr.Area, Constants.Defines.UNKNOWN, 0.0, 320.0);
 
-            _minGasDisengagementHeight = new dimnumber(this, uMgr.Length, globals.MaxNeg, 0.0, 100.0);
-            _calcGasDisengagementHeight = new dimnumber(this, uMgr.Length, globals.MaxNeg, 0.0, 100.0);
+            _minGasDisengagementHeight = new dimnumber(this, uMgr.Length, Constants.Defines.UNKNOWN, 0.0, 100.0);
+            _calcGasDisengagementHeight = new dimnumber(this, uMgr.Length, Constants.Defines.UNKNOWN, 0.0, 100.0);
 
-            _calcDropDiameter = new dimnumber(this, uMgr.SmallLength, globals.MaxNeg, 0.0, 0.1);
+            _calcDropDiameter = new dimnumber(this, uMgr.SmallLength, Constants.Defines.UNKNOWN, 0.0, 0.1);
 
-            _gasActFlowPath = new dimnumber(this, uMgr.Length, globals.MaxNeg, 0.0, 100.0);
-            _gasSuperficialVelocity = new dimnumber(this, uMgr.Velocity, globals.MaxNeg, 0.0, 200.0);
-            _dropletSettlingHeight = new dimnumber(this, uMgr.Length, globals.MaxNeg, 0.0, 100.0);
-            _dropletSettlingVelocity = new dimnumber(this, uMgr.Velocity, globals.MaxNeg, 0.0, 200.0);
-            _dropletSettlingTime = new dimnumber(this, uMgr.Time, globals.MaxNeg, 0.0, 100000.0);
-            _gasMinFlowPath = new dimnumber(this, uMgr.Length, globals.MaxNeg, 0.0, 100.0);
+            _gasActFlowPath = new dimnumber(this, uMgr.Length, Constants.Defines.UNKNOWN, 0.0, 100.0);
+            _gasSuperficialVelocity = new dimnumber(this, uMgr.Velocity, Constants.Defines.UNKNOWN, 0.0, 200.0);
+            _dropletSettlingHeight = new dimnumber(this, uMgr.Length, Constants.Defines.UNKNOWN, 0.0, 100.0);
+            _dropletSettlingVelocity = new dimnumber(this, uMgr.Velocity, Constants.Defines.UNKNOWN, 0.0, 200.0);
+            _dropletSettlingTime = new dimnumber(this, uMgr.Time, Constants.Defines.UNKNOWN, 0.0, 100000.0);
+            _gasMinFlowPath = new dimnumber(this, uMgr.Length, Constants.Defines.UNKNOWN, 0.0, 100.0);
 
             _layoutFile = new stringvalue(this, fswFlaresim.Preferences.SealLayout);
             _layoutOpt = new drumLayoutOpt();
@@ -727,33 +726,33 @@ namespace Flaresim
             if (_resultsok)
             {
                 _sufficientCapacity.Value = "";
-                _calcDiameter.Value = globals.MaxNeg;
-                _calcLengthTanTan.Value = globals.MaxNeg;
-                _calcLDRatio.Value = globals.MaxNeg;
-                _calcDiplegHeight.Value = globals.MaxNeg;
-                _calcSealDepth.Value = globals.MaxNeg;
-                _calcPositiveDeltaP.Value = globals.MaxNeg;
-                _calcNegativeDeltaP.Value = globals.MaxNeg;
-                _calcLiquidHeight.Value = globals.MaxNeg;
-                _calcLiquidVolume.Value = globals.MaxNeg;
-                _calcDiplegLiquidHeight.Value = globals.MaxNeg;
-                _minXSectionArea.Value = globals.MaxNeg;
-                _calcXSectionArea.Value = globals.MaxNeg;
-                _minGasDisengagementHeight.Value = globals.MaxNeg;
-                _calcGasDisengagementHeight.Value = globals.MaxNeg;
-                _gasActFlowPath.Value = globals.MaxNeg;
-                _gasSuperficialVelocity.Value = globals.MaxNeg;
-                _dropletSettlingHeight.Value = globals.MaxNeg;
-                _dropletSettlingVelocity.Value = globals.MaxNeg;
-                _dropletSettlingTime.Value = globals.MaxNeg;
-                _gasMinFlowPath.Value = globals.MaxNeg;
-                _calcDropDiameter.Value = globals.MaxNeg;
+                _calcDiameter.Value = Constants.Defines.UNKNOWN;
+                _calcLengthTanTan.Value = Constants.Defines.UNKNOWN;
+                _calcLDRatio.Value = Constants.Defines.UNKNOWN;
+                _calcDiplegHeight.Value = Constants.Defines.UNKNOWN;
+                _calcSealDepth.Value = Constants.Defines.UNKNOWN;
+                _calcPositiveDeltaP.Value = Constants.Defines.UNKNOWN;
+                _calcNegativeDeltaP.Value = Constants.Defines.UNKNOWN;
+                _calcLiquidHeight.Value = Constants.Defines.UNKNOWN;
+                _calcLiquidVolume.Value = Constants.Defines.UNKNOWN;
+                _calcDiplegLiquidHeight.Value = Constants.Defines.UNKNOWN;
+                _minXSectionArea.Value = Constants.Defines.UNKNOWN;
+                _calcXSectionArea.Value = Constants.Defines.UNKNOWN;
+                _minGasDisengagementHeight.Value = Constants.Defines.UNKNOWN;
+                _calcGasDisengagementHeight.Value = Constants.Defines.UNKNOWN;
+                _gasActFlowPath.Value = Constants.Defines.UNKNOWN;
+                _gasSuperficialVelocity.Value = Constants.Defines.UNKNOWN;
+                _dropletSettlingHeight.Value = Constants.Defines.UNKNOWN;
+                _dropletSettlingVelocity.Value = Constants.Defines.UNKNOWN;
+                _dropletSettlingTime.Value = Constants.Defines.UNKNOWN;
+                _gasMinFlowPath.Value = Constants.Defines.UNKNOWN;
+                _calcDropDiameter.Value = Constants.Defines.UNKNOWN;
 
                 if (_propMethod.Value != "User Specified")
                 {
-                    _gasDensity.CalculationValue = globals.MaxNeg;
-                    _gasViscosity.CalculationValue = globals.MaxNeg;
-                    _vapourFraction.CalculationValue = globals.MaxNeg;
+                    _gasDensity.CalculationValue = Constants.Defines.UNKNOWN;
+                    _gasViscosity.CalculationValue = Constants.Defines.UNKNOWN;
+                    _vapourFraction.CalculationValue = Constants.Defines.UNKNOWN;
                     UpdateFlows(null);
                 }
                 _resultsok = false;
@@ -1388,9 +1387,9 @@ namespace Flaresim
             if (_propMethod.Value != "User Specified")
             {
                 _thermoObj = fswFlaresim.CreateThermoObjectDrum(this, _propMethod.Value);
-                _gasDensity.CalculationValue = globals.MaxNeg;
-                _gasViscosity.CalculationValue = globals.MaxNeg;
-                _vapourFraction.CalculationValue = globals.MaxNeg;
+                _gasDensity.CalculationValue = Constants.Defines.UNKNOWN;
+                _gasViscosity.CalculationValue = Constants.Defines.UNKNOWN;
+                _vapourFraction.CalculationValue = Constants.Defines.UNKNOWN;
             }
             if (_sealdrumView != null)
             {
@@ -1443,11 +1442,11 @@ namespace Flaresim
         {
             if (Sender == _sealDepth)
             {
-                _liquidHeight.Value = globals.MaxNeg;
+                _liquidHeight.Value = Constants.Defines.UNKNOWN;
             }
             if (Sender == _liquidHeight)
             {
-                _sealDepth.Value = globals.MaxNeg;
+                _sealDepth.Value = Constants.Defines.UNKNOWN;
             }
         }
         
@@ -1460,18 +1459,18 @@ namespace Flaresim
         {
             if (Sender == _gasFlowMass)
             {
-                _gasFlowVolume.CalculationValue = globals.MaxNeg;
+                _gasFlowVolume.CalculationValue = Constants.Defines.UNKNOWN;
             }
             else if (Sender == _gasFlowVolume)
             {
-                _gasFlowMass.CalculationValue = globals.MaxNeg;
+                _gasFlowMass.CalculationValue = Constants.Defines.UNKNOWN;
             }
             else if (Sender == null)
             {
                 if (_gasFlowMass.Status == globals.StatusEnum.dnsCalculated)
-                    _gasFlowMass.CalculationValue = globals.MaxNeg;
+                    _gasFlowMass.CalculationValue = Constants.Defines.UNKNOWN;
                 if (_gasFlowVolume.Status == globals.StatusEnum.dnsCalculated)
-                    _gasFlowVolume.CalculationValue = globals.MaxNeg;
+                    _gasFlowVolume.CalculationValue = Constants.Defines.UNKNOWN;
             }
             if (CalcFlows())
             {
@@ -1494,7 +1493,7 @@ namespace Flaresim
                     _diplegHeightFromBase.DefaultedValue = _inNozID.Value * 1;
                 }
                 
-                _inNozCalcVelocity.CalculationValue = globals.MaxNeg;
+                _inNozCalcVelocity.CalculationValue = Constants.Defines.UNKNOWN;
                 if (CalcFlows())
                 {
                     _inNozCalcVelocity.CalculationValue = CalcNozzleVelocity(_inNozID.Value);
@@ -1502,7 +1501,7 @@ namespace Flaresim
             }
             else if (Sender == _outNozID)
             {
-                _outNozCalcVelocity.CalculationValue = globals.MaxNeg;
+                _outNozCalcVelocity.CalculationValue = Constants.Defines.UNKNOWN;
                 if (CalcFlows())
                 {
                     _outNozCalcVelocity.CalculationValue = CalcNozzleVelocity(_outNozID.Value);
@@ -1521,7 +1520,7 @@ namespace Flaresim
             {
                 if (_inUseNominal.Value)
                 {
-                    _inNozCalcVelocity.CalculationValue = globals.MaxNeg;
+                    _inNozCalcVelocity.CalculationValue = Constants.Defines.UNKNOWN;
                     _inNozND.ValidateString(_inNozSchObj.GetNomDiameter(_inNozID.Value), false);
                 }
                 else
@@ -1544,7 +1543,7 @@ namespace Flaresim
             {
                 if (_outUseNominal.Value)
                 {
-                    _outNozCalcVelocity.CalculationValue = globals.MaxNeg;
+                    _outNozCalcVelocity.CalculationValue = Constants.Defines.UNKNOWN;
                     _outNozND.ValidateString(_outNozSchObj.GetNomDiameter(_outNozID.Value), false);
                 }
                 else
@@ -2189,7 +2188,7 @@ namespace Flaresim
         private double CalcNozzleVelocity(double ID)
         {
             if (_gasFlowVolume.IsUnknown)
-                return globals.MaxNeg;
+                return Constants.Defines.UNKNOWN;
             return (_gasFlowVolume.Value * 4.0) / (ID * ID * System.Math.PI);
         }
 
@@ -2202,11 +2201,11 @@ namespace Flaresim
                 {
                     Ok = false;
                 }
-                else if (_gasFlowMass.Status == globals.StatusEnum.dnsInput)
+                else if (_gasFlowMass.Status == globals.StatusEnum.dnsSpecified)
                 {
                     _gasFlowVolume.CalculationValue = _gasFlowMass.Value / _gasDensity.Value;
                 }
-                else if (_gasFlowVolume.Status == globals.StatusEnum.dnsInput)
+                else if (_gasFlowVolume.Status == globals.StatusEnum.dnsSpecified)
                 {
                     _gasFlowMass.CalculationValue = _gasFlowVolume.Value * _gasDensity.Value;
                 }
@@ -2291,11 +2290,11 @@ namespace Flaresim
                 SD.InletNozzleDiameter = _inNozID.Value;
                 SD.OutletNozzleDiameter = _outNozID.Value;
 
-                SD.DisSpaceMultiplier = _sealdrumType.Value == "Horizontal" ? globals.MaxNeg : _vapourDisengagementMultipler.Value;
+                SD.DisSpaceMultiplier = _sealdrumType.Value == "Horizontal" ? Constants.Defines.UNKNOWN : _vapourDisengagementMultipler.Value;
 
 
-                SD.SealDP = _calcType.Value == "Sizing" ? _positiveDeltaPSize.Value : globals.MaxNeg;
-                SD.USVacuumCapacity = _calcType.Value == "Sizing" ? _negativeDeltaPSize.Value : globals.MaxNeg;
+                SD.SealDP = _calcType.Value == "Sizing" ? _positiveDeltaPSize.Value : Constants.Defines.UNKNOWN;
+                SD.USVacuumCapacity = _calcType.Value == "Sizing" ? _negativeDeltaPSize.Value : Constants.Defines.UNKNOWN;
 
 
 
@@ -2310,11 +2309,11 @@ namespace Flaresim
                 SD.ElbowCritEnabled = !(_elbowVolumeMethod.Value == "Simple API");
                 SD.ElbowRadius = _inNozID.CalculationValue * _inNozBendRatio.Value;
                 SD.HeaderOnTop = (_sealdrumType.Value == "Horizontal" || (_sealdrumType.Value == "Vertical" && _headerEntry.Value == "Top"));
-                SD.VesselLength = _calcType.Value == "Rating" ? _length.Value : globals.MaxNeg;
-                SD.VesselDiameter = _calcType.Value  == "Rating" ? _diameter.Value : globals.MaxNeg;
-                SD.DipLegHeight = _calcType.Value == "Rating" ? _diplegHeight.Value : globals.MaxNeg;
-                SD.SealDepth = _calcType.Value == "Rating" ? _sealDepth.Value : globals.MaxNeg;
-                SD.LoverD = (_calcType.Value == "Sizing" && _sealdrumType.Value == "Horizontal") ? _LDRatio.Value : globals.MaxNeg;
+                SD.VesselLength = _calcType.Value == "Rating" ? _length.Value : Constants.Defines.UNKNOWN;
+                SD.VesselDiameter = _calcType.Value  == "Rating" ? _diameter.Value : Constants.Defines.UNKNOWN;
+                SD.DipLegHeight = _calcType.Value == "Rating" ? _diplegHeight.Value : Constants.Defines.UNKNOWN;
+                SD.SealDepth = _calcType.Value == "Rating" ? _sealDepth.Value : Constants.Defines.UNKNOWN;
+                SD.LoverD = (_calcType.Value == "Sizing" && _sealdrumType.Value == "Horizontal") ? _LDRatio.Value : Constants.Defines.UNKNOWN;
 
 
             }
@@ -2365,13 +2364,13 @@ namespace Flaresim
                 else
                 {
                     // Not used
-                    _calcDropDiameter.CalculationValue = globals.MaxNeg;
-                    _gasMinFlowPath.CalculationValue = globals.MaxNeg;
-                    _gasActFlowPath.CalculationValue = globals.MaxNeg;
-                    _gasSuperficialVelocity.CalculationValue = globals.MaxNeg;
-                    _dropletSettlingHeight.CalculationValue = globals.MaxNeg;
-                    _dropletSettlingVelocity.CalculationValue = globals.MaxNeg;
-                    _dropletSettlingTime.CalculationValue = globals.MaxNeg;
+                    _calcDropDiameter.CalculationValue = Constants.Defines.UNKNOWN;
+                    _gasMinFlowPath.CalculationValue = Constants.Defines.UNKNOWN;
+                    _gasActFlowPath.CalculationValue = Constants.Defines.UNKNOWN;
+                    _gasSuperficialVelocity.CalculationValue = Constants.Defines.UNKNOWN;
+                    _dropletSettlingHeight.CalculationValue = Constants.Defines.UNKNOWN;
+                    _dropletSettlingVelocity.CalculationValue = Constants.Defines.UNKNOWN;
+                    _dropletSettlingTime.CalculationValue = Constants.Defines.UNKNOWN;
                 }
 
                 // Error / Warning Messages that arise from the results
@@ -2567,7 +2566,7 @@ namespace Flaresim
 
             foreach(csVarWrapper i in _csInputVars)
             {
-                if(i.VarType == globals.fswVariableTypes.vtDouble)
+                if(i.VarType == csVarTypeEnum.csvtDNum)
                 {
                     _csInputRangeVars.Add(i);
                 }

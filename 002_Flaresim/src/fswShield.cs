@@ -426,10 +426,10 @@ namespace Flaresim {
             // The vertices are spaced evenly on a circle. For example, 4 vertices at radius 1 give
             // angles 0, 90, 180 and 270 degrees, which are (1,0), (0,1), (-1,0) and (0,-1). A
             // vertex count of zero makes the increment infinite and the loop add nothing.
-            double incre = Math.PI * 2 / ThePoly.NumVertices.Value;
+            double incre = System.Math.PI * 2 / ThePoly.NumVertices.Value;
             for (int i = 0; i < ThePoly.NumVertices.Value; i++) {
-                double halfH = ThePoly.Radius.Value * Math.Cos(offsetangle);
-                double halfW = ThePoly.Radius.Value * Math.Sin(offsetangle);
+                double halfH = ThePoly.Radius.Value * System.Math.Cos(offsetangle);
+                double halfW = ThePoly.Radius.Value * System.Math.Sin(offsetangle);
                 TheSect.AddVertex(halfH, halfW, 0);
                 offsetangle += incre;
             }
@@ -834,8 +834,8 @@ namespace Flaresim {
 
             // put all inputs in range list
             foreach (csVarWrapper cs in _csInputVars) {
-                // Only wrappers whose type is input-range join this list. It may stay empty.
-                if (cs.VarType == csVarWrapper.csVarType.cssVWVtINPUTRANGE) {
+                // Only dimensioned-number inputs join this list. It may stay empty.
+                if (cs.VarType == csVarTypeEnum.csvtDNum) {
                     _csInputRangeVars.Add(cs);
                 }
             }

@@ -8,9 +8,7 @@ using System.Windows.Forms;
 using Flaresim.ErrorHandling;
 using Flaresim.Engineering;
 using Flaresim.FlaresimThermo;
-
-using globals;
-using PolyMath;
+using static Flaresim.globals;
 
 namespace Flaresim
 {
@@ -90,12 +88,12 @@ namespace Flaresim
 			// Screen data
 			unitmanagermain unitMgr = Flaresim.fswFlaresim.UnitMgr;
 
-			_massFlow = new dimnumber(this, unitMgr.MassFlow, INVALIDDEFAULT, 0, 10000, new dimnumber.notifyUpdate(SynchMassMoleFlow));
-			_moleFlow = new dimnumber(this, unitMgr.MoleFlow, INVALIDDEFAULT, 0, 10000, new dimnumber.notifyUpdate(SynchMassMoleFlow));
+			_massFlow = new dimnumber(this, unitMgr.MassFlow, Constants.Defines.UNKNOWN, 0, 10000, new dimnumber.notifyUpdate(SynchMassMoleFlow));
+			_moleFlow = new dimnumber(this, unitMgr.MoleFlow, Constants.Defines.UNKNOWN, 0, 10000, new dimnumber.notifyUpdate(SynchMassMoleFlow));
 			_tipLength = new dimnumber(this, unitMgr.Length, 0, 0, 100);
 
-			_calcMachNo = new dimnumber(this, unitMgr.Fraction, INVALIDDEFAULT, 0.0, 1.0);
-			_tipID = new dimnumber(this, unitMgr.SmallLength, INVALIDDEFAULT, 0.0001, 10.0);
+			_calcMachNo = new dimnumber(this, unitMgr.Fraction, Constants.Defines.UNKNOWN, 0.0, 1.0);
+			_tipID = new dimnumber(this, unitMgr.SmallLength, Constants.Defines.UNKNOWN, 0.0001, 10.0);
 
 			_useSTD = new boolvalue(this, true, new boolvalue.notifyUpdate(NotifyUseSTDRes));
 			_useSTDInput = new boolvalue(this, false, new boolvalue.notifyUpdate(NotifyUseSTDInput));
@@ -115,14 +113,14 @@ namespace Flaresim
 
 			_nBurners = new intnumber(this, 1, 1, 200);
 			_designParameter = new stringvalue(this, "Mach No.", "Mach No.|Tip ID|Static Tip DP|Total Tip DP|Static Seal DP|Total Seal DP|Static Tip Inlet Pressure|Total Tip Inlet Pressure|Static Seal Inlet Pressure|Total Seal Inlet Pressure", new stringvalue.notifyUpdate(NotifyDesignParameterChange));
-			_designParameterValue = new dimnumber(this, unitMgr.Fraction, INVALIDDEFAULT, 0.0, 1.0);
-			_calcDesignParameterValue = new dimnumber(this, unitMgr.Fraction, INVALIDDEFAULT, 0.0, 1.0);
+			_designParameterValue = new dimnumber(this, unitMgr.Fraction, Constants.Defines.UNKNOWN, 0.0, 1.0);
+			_calcDesignParameterValue = new dimnumber(this, unitMgr.Fraction, Constants.Defines.UNKNOWN, 0.0, 1.0);
 
 			// Last values
-			_lastMassFlow = new dimnumber(this, unitMgr.MassFlow, INVALIDDEFAULT, 0, 10000);
-			_lastMoleFlow = new dimnumber(this, unitMgr.MoleFlow, INVALIDDEFAULT, 0, 10000);
-			_lastCalcMachNo = new dimnumber(this, unitMgr.Fraction, INVALIDDEFAULT, 0.0, 1.0);
-			_lastTipID = new dimnumber(this, unitMgr.SmallLength, INVALIDDEFAULT, 0.0001, 10.0);
+			_lastMassFlow = new dimnumber(this, unitMgr.MassFlow, Constants.Defines.UNKNOWN, 0, 10000);
+			_lastMoleFlow = new dimnumber(this, unitMgr.MoleFlow, Constants.Defines.UNKNOWN, 0, 10000);
+			_lastCalcMachNo = new dimnumber(this, unitMgr.Fraction, Constants.Defines.UNKNOWN, 0.0, 1.0);
+			_lastTipID = new dimnumber(this, unitMgr.SmallLength, Constants.Defines.UNKNOWN, 0.0001, 10.0);
 			_lastUseSTD = new boolvalue(this, true);
 			_lastSchedule = new stringvalue(this, "");
 			_lastNomDiameter = new stringvalue(this, "");
@@ -131,8 +129,8 @@ namespace Flaresim
 			_lastUseSTDInput = new boolvalue(this, false);
 			_lastNBurners = new intnumber(this, 1, 1, 200);
 			_lastDesignParameter = new stringvalue(this, "");
-			_lastDesignParameterValue = new dimnumber(this, unitMgr.Fraction, INVALIDDEFAULT, 0.0, 1.0);
-			_lastCalcDesignParameterValue = new dimnumber(this, unitMgr.Fraction, INVALIDDEFAULT, 0.0, 1.0);
+			_lastDesignParameterValue = new dimnumber(this, unitMgr.Fraction, Constants.Defines.UNKNOWN, 0.0, 1.0);
+			_lastCalcDesignParameterValue = new dimnumber(this, unitMgr.Fraction, Constants.Defines.UNKNOWN, 0.0, 1.0);
 
 			_updateLastSavedValue = new boolvalue(this, false);
 
@@ -416,7 +414,7 @@ namespace Flaresim
 				{
 					// An unset nominal size leaves the tip ID invalid rather than keeping a stale
 					// number.
-					_tipID.FixedValue = globals.INVALIDDEFAULT;
+					_tipID.FixedValue = Constants.Defines.UNKNOWN;
 				}
 				else
 				{
@@ -442,7 +440,7 @@ namespace Flaresim
 			{
 				if (_nomDiameterRes.Value == "" || _nomDiameterRes.Value == "<Not Set>")
 				{
-					_tipID.FixedValue = globals.INVALIDDEFAULT;
+					_tipID.FixedValue = Constants.Defines.UNKNOWN;
 				}
 				else
 				{
@@ -466,9 +464,9 @@ namespace Flaresim
 			// that all calcd data is cleared
 
 			_nomDiameterRes.Value = "<Not Set>";
-			_tipID.Value = globals.INVALIDDEFAULT;
-			_calcMachNo.Value = globals.INVALIDDEFAULT;
-			_calcDesignParameterValue.Value = globals.INVALIDDEFAULT;
+			_tipID.Value = Constants.Defines.UNKNOWN;
+			_calcMachNo.Value = Constants.Defines.UNKNOWN;
+			_calcDesignParameterValue.Value = Constants.Defines.UNKNOWN;
 
 		} // public void ClearResults()
 
@@ -563,10 +561,10 @@ namespace Flaresim
 				// New dimnumber objects are created rather than reset. This switches the units
 				// back to a fraction in the 0 to 1 range for the Mach default. Anything still
 				// holding the old references will no longer see updates.
-				_designParameterValue = new dimnumber(this, unitMgr.Fraction, INVALIDDEFAULT, 0.0, 1.0);
-				_lastDesignParameterValue = new dimnumber(this, unitMgr.Fraction, INVALIDDEFAULT, 0.0, 1.0);
-				_calcDesignParameterValue = new dimnumber(this, unitMgr.Fraction, INVALIDDEFAULT, 0.0, 1.0);
-				_lastCalcDesignParameterValue = new dimnumber(this, unitMgr.Fraction, INVALIDDEFAULT, 0.0, 1.0);
+				_designParameterValue = new dimnumber(this, unitMgr.Fraction, Constants.Defines.UNKNOWN, 0.0, 1.0);
+				_lastDesignParameterValue = new dimnumber(this, unitMgr.Fraction, Constants.Defines.UNKNOWN, 0.0, 1.0);
+				_calcDesignParameterValue = new dimnumber(this, unitMgr.Fraction, Constants.Defines.UNKNOWN, 0.0, 1.0);
+				_lastCalcDesignParameterValue = new dimnumber(this, unitMgr.Fraction, Constants.Defines.UNKNOWN, 0.0, 1.0);
 
 				if (_theTip.MachNumber != null)
 				{
@@ -637,22 +635,22 @@ namespace Flaresim
 					// The four value holders are rebuilt with units and limits to suit the chosen
 					// parameter: a 0 to 1 fraction for Mach, a 0.0001 to 10 small length for ID,
 					// and a -1e6 to 1e7 pressure for the rest. Old values are discarded.
-					_designParameterValue = new dimnumber(this, unitMgr.Fraction, INVALIDDEFAULT, 0.0, 1.0);
-					_lastDesignParameterValue = new dimnumber(this, unitMgr.Fraction, INVALIDDEFAULT, 0.0, 1.0);
-					_calcDesignParameterValue = new dimnumber(this, unitMgr.Fraction, INVALIDDEFAULT, 0.0, 1.0);
-					_lastCalcDesignParameterValue = new dimnumber(this, unitMgr.Fraction, INVALIDDEFAULT, 0.0, 1.0);
+					_designParameterValue = new dimnumber(this, unitMgr.Fraction, Constants.Defines.UNKNOWN, 0.0, 1.0);
+					_lastDesignParameterValue = new dimnumber(this, unitMgr.Fraction, Constants.Defines.UNKNOWN, 0.0, 1.0);
+					_calcDesignParameterValue = new dimnumber(this, unitMgr.Fraction, Constants.Defines.UNKNOWN, 0.0, 1.0);
+					_lastCalcDesignParameterValue = new dimnumber(this, unitMgr.Fraction, Constants.Defines.UNKNOWN, 0.0, 1.0);
 					break;
 				case "Tip ID":
-					_designParameterValue = new dimnumber(this, unitMgr.SmallLength, INVALIDDEFAULT, 0.0001, 10.0);
-					_lastDesignParameterValue = new dimnumber(this, unitMgr.SmallLength, INVALIDDEFAULT, 0.0001, 10.0);
-					_calcDesignParameterValue = new dimnumber(this, unitMgr.SmallLength, INVALIDDEFAULT, 0.0001, 10.0);
-					_lastCalcDesignParameterValue = new dimnumber(this, unitMgr.SmallLength, INVALIDDEFAULT, 0.0001, 10.0);
+					_designParameterValue = new dimnumber(this, unitMgr.SmallLength, Constants.Defines.UNKNOWN, 0.0001, 10.0);
+					_lastDesignParameterValue = new dimnumber(this, unitMgr.SmallLength, Constants.Defines.UNKNOWN, 0.0001, 10.0);
+					_calcDesignParameterValue = new dimnumber(this, unitMgr.SmallLength, Constants.Defines.UNKNOWN, 0.0001, 10.0);
+					_lastCalcDesignParameterValue = new dimnumber(this, unitMgr.SmallLength, Constants.Defines.UNKNOWN, 0.0001, 10.0);
 					break;
 				default:
-					_designParameterValue = new dimnumber(this, unitMgr.Pressure, INVALIDDEFAULT, -1000000, 10000000);
-					_lastDesignParameterValue = new dimnumber(this, unitMgr.Pressure, INVALIDDEFAULT, -1000000, 10000000);
-					_calcDesignParameterValue = new dimnumber(this, unitMgr.Pressure, INVALIDDEFAULT, -1000000, 10000000);
-					_lastCalcDesignParameterValue = new dimnumber(this, unitMgr.Pressure, INVALIDDEFAULT, -1000000, 10000000);
+					_designParameterValue = new dimnumber(this, unitMgr.Pressure, Constants.Defines.UNKNOWN, -1000000, 10000000);
+					_lastDesignParameterValue = new dimnumber(this, unitMgr.Pressure, Constants.Defines.UNKNOWN, -1000000, 10000000);
+					_calcDesignParameterValue = new dimnumber(this, unitMgr.Pressure, Constants.Defines.UNKNOWN, -1000000, 10000000);
+					_lastCalcDesignParameterValue = new dimnumber(this, unitMgr.Pressure, Constants.Defines.UNKNOWN, -1000000, 10000000);
 					break;
 			}
 			// The new target defaults to the tip's current value of the chosen parameter, so a
@@ -689,18 +687,18 @@ namespace Flaresim
 			{
 				// Reset restores the defaults. An invalid last design value makes
 				// DoInitialiseCurrent treat the next opening as a first run.
-				_lastTipID.Value = INVALIDDEFAULT;
-				_lastMoleFlow.Value = INVALIDDEFAULT;
-				_lastMassFlow.Value = INVALIDDEFAULT;
+				_lastTipID.Value = Constants.Defines.UNKNOWN;
+				_lastMoleFlow.Value = Constants.Defines.UNKNOWN;
+				_lastMassFlow.Value = Constants.Defines.UNKNOWN;
 				_lastNBurners.Value = 1;
 				_lastDesignParameter.Value = "";
 				_lastSchedule.Value = "";
 				_lastNomDiameter.Value = "";
-				_lastDesignParameterValue.Value = INVALIDDEFAULT;
+				_lastDesignParameterValue.Value = Constants.Defines.UNKNOWN;
 				_lastNomDiameterRes.Value = "";
 				_lastScheduleRes.Value = "";
-				_lastCalcMachNo.Value = INVALIDDEFAULT;
-				_lastCalcDesignParameterValue.Value = INVALIDDEFAULT;
+				_lastCalcMachNo.Value = Constants.Defines.UNKNOWN;
+				_lastCalcDesignParameterValue.Value = Constants.Defines.UNKNOWN;
 				_lastUseSTD.Value = false;
 				_lastUseSTDInput.Value = false;
 			} // if (action == "Save")
@@ -743,7 +741,7 @@ namespace Flaresim
 				// Schedule snapping runs only when a valid diameter came back. The calculated ID
 				// is mapped to a nominal size, and the solve is repeated at that size's internal
 				// diameter so that Mach and the design value match the pipe actually chosen.
-				if (_useSTD.Value && (calcOuts[1] != globals.INVALIDDEFAULT))
+				if (_useSTD.Value && (calcOuts[1] != Constants.Defines.UNKNOWN))
 				{
 					// stdID refers to the same object as _tipID, not a copy. Setting its Value
 					// also sets _tipID.
@@ -817,7 +815,7 @@ namespace Flaresim
 			// next step in diameter 
 			
 			// Default return
-			double[] returnArr = { globals.INVALIDDEFAULT, globals.INVALIDDEFAULT, globals.INVALIDDEFAULT };
+			double[] returnArr = { Constants.Defines.UNKNOWN, Constants.Defines.UNKNOWN, Constants.Defines.UNKNOWN };
 
 			// Check for a good entry value
 			double targetValue = _designParameterValue.CalculationValue;
@@ -837,7 +835,7 @@ namespace Flaresim
 			// only meaningful while the dialog created in ViewData exists.
 			_stView.UpdateStatus();
 
-			if (targetValue == globals.INVALIDDEFAULT) return returnArr;
+			if (targetValue == Constants.Defines.UNKNOWN) return returnArr;
 
 			// The internal copy of the tip is what gets iterated. The real tip's diameter and
 			// results are left untouched until DoTipUpdate.
@@ -855,7 +853,7 @@ namespace Flaresim
 
 			double Y0;		// design parameter value where Tip diameter is larger
 							// Used in the gradient calcs
-			double calcValue = globals.INVALIDDEFAULT;
+			double calcValue = Constants.Defines.UNKNOWN;
 			// Stuff for the gradient calcs
 			double gradE = 0.01;				// assumed size increment for gradient calcs gievn E is fixed below
 			double maxDiffStep = 0.1; // max diff from successive iterations is 10 cm!
@@ -879,7 +877,7 @@ namespace Flaresim
 					// kg/m3, Mach 0.5 and 300 m/s give an area of 0.00667 m2 and an ID of about
 					// 0.092 m. Density and sonic velocity come from DoFluidCalcs at 101325 Pa, so
 					// they must be set before this runs.
-					CurrSize = Math.Sqrt(4.0 * (burnerMassFlow / _density) / (targetValue * _sonic) / Math.PI);
+					CurrSize = System.Math.Sqrt(4.0 * (burnerMassFlow / _density) / (targetValue * _sonic) / System.Math.PI);
 					E = 0.001;
 					break;
 				case "Tip ID":
@@ -923,7 +921,7 @@ namespace Flaresim
 					FCurr = calcValue - targetValue;
 
 					// Check what we've got & return if we're lucky
-					if (Math.Abs(FCurr) <= E && CurrSize > 0.0)
+					if (System.Math.Abs(FCurr) <= E && CurrSize > 0.0)
 					{
 						success = true;
 						break;
@@ -954,7 +952,7 @@ namespace Flaresim
 					deltaSize = -FCurr / grad;
 
 					// Apply maxDiffStep to the step size if it's bigger than that
-					if (maxDiffStep < Math.Abs(deltaSize))
+					if (maxDiffStep < System.Math.Abs(deltaSize))
 					{
 						if (deltaSize < 0.0)
 						{
@@ -1106,30 +1104,30 @@ namespace Flaresim
 			{
 
 				// Copy data
-				_lastMassFlow.XmlRead(El, "MassFlow");
-				_lastMoleFlow.XmlRead(El, "MoleFlow");
-				_lastNBurners.XmlRead(El, "NBurners");
-				_lastUseSTD.XmlRead(El, "UseSTD");
-				_lastScheduleRes.XmlRead(El, "Schedule");
+				_lastMassFlow.XmlRead(El, "MassFlow", true);
+				_lastMoleFlow.XmlRead(El, "MoleFlow", true);
+				_lastNBurners.XmlRead(El, "NBurners", true);
+				_lastUseSTD.XmlRead(El, "UseSTD", true);
+				_lastScheduleRes.XmlRead(El, "Schedule", true);
 				// The key is spelled "NomDiamter" in saved files. Renaming it would stop existing
 				// case files from loading this value.
-				_lastNomDiameterRes.XmlRead(El, "NomDiamter");
-				_lastTipID.XmlRead(El, "TipID");
-				_lastCalcMachNo.XmlRead(El, "CalcMachNo");
-				_lastSchedule.XmlRead(El, "ScheduleInp");
-				_lastUseSTDInput.XmlRead(El, "UseSTDInput");
-				_lastNomDiameter.XmlRead(El, "NomDiamterInput");
-				_lastDesignParameter.XmlRead(El, "DesignParameter");
-				_lastDesignParameterValue.XmlRead(El, "DesignParameterValue");
-				_lastCalcDesignParameterValue.XmlRead(El, "CalcDesignParameterValue");
+				_lastNomDiameterRes.XmlRead(El, "NomDiamter", true);
+				_lastTipID.XmlRead(El, "TipID", true);
+				_lastCalcMachNo.XmlRead(El, "CalcMachNo", false);
+				_lastSchedule.XmlRead(El, "ScheduleInp", true);
+				_lastUseSTDInput.XmlRead(El, "UseSTDInput", true);
+				_lastNomDiameter.XmlRead(El, "NomDiamterInput", true);
+				_lastDesignParameter.XmlRead(El, "DesignParameter", true);
+				_lastDesignParameterValue.XmlRead(El, "DesignParameterValue", true);
+				_lastCalcDesignParameterValue.XmlRead(El, "CalcDesignParameterValue", false);
 			
 				// 2023-07-02
 				// We need to check for legacy formats
 				// where the last values were MachNo but not DesignParameter
-				if (_lastCalcDesignParameterValue.Value == globals.INVALIDDEFAULT)
+				if (_lastCalcDesignParameterValue.Value == Constants.Defines.UNKNOWN)
 				{
 					_lastDesignParameter.Value = "Mach No.";
-					_lastDesignParameterValue.XmlRead(El, "MachNo");
+					_lastDesignParameterValue.XmlRead(El, "MachNo", true);
 				}
 			
 			} // Try

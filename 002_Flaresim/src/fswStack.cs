@@ -7,7 +7,6 @@ using Flaresim.Engineering;
 using Flaresim.ErrorHandling;
 using Flaresim.Math;
 using C1.Win.C1FlexGrid;
-using C1.C1Report;
 
 namespace Flaresim
 {
@@ -381,7 +380,7 @@ namespace Flaresim
                         ThisStack.Owner.UpdateView(ThisStack, globals.fswUpdateViewEnum.uvStatus);
                     }
                 }
-                fswCaseCalculationOptions CurrentOptions = GetCase().CalcOptions;
+                fswCalcOptions CurrentOptions = GetCase().CalcOptions;
                 CurrentOptions.StackToBeSized = this;
                 _isSized.SpecifiedValue = true;
 

@@ -1,7 +1,7 @@
 using System;
+using fsConstants = Flaresim.Constants.Defines;
 using System.Windows.Forms;
 
-using Flaresim.Support;
 using Flaresim.Engineering;
 using Flaresim.FlaresimThermo;
 using System.Runtime.InteropServices;
@@ -514,11 +514,11 @@ namespace Flaresim
                 // rise is the horizontal projection of the tip length, with theta1 as elevation
                 // from horizontal. theta2 then splits it into X and Y. For a length of 10 and
                 // theta1 = π/2, rise is 0 and Z gains the full 10.
-                rise = _length.Value * Math.Cos(_theta1.Value);
+                rise = _length.Value * System.Math.Cos(_theta1.Value);
 
-                _endOfTip.X.CalculationValue = b.AbsX.Value + (rise * Math.Cos(_theta2.Value));
-                _endOfTip.Y.CalculationValue = b.AbsY.Value + (rise * Math.Sin(_theta2.Value));
-                _endOfTip.Z.CalculationValue = b.AbsZ.Value + (_length.Value * Math.Sin(_theta1.Value));
+                _endOfTip.X.CalculationValue = b.AbsX.Value + (rise * System.Math.Cos(_theta2.Value));
+                _endOfTip.Y.CalculationValue = b.AbsY.Value + (rise * System.Math.Sin(_theta2.Value));
+                _endOfTip.Z.CalculationValue = b.AbsZ.Value + (_length.Value * System.Math.Sin(_theta1.Value));
                 _endOfTip.CalculateAbsCoordinates(false);
 
                 // The radiation object receives the tip end position, so this must run before any
@@ -583,7 +583,7 @@ namespace Flaresim
                 double rY = rPoint.Location.AbsY.CalculationValue;
 
                 // This is horizontal distance only. Receptor height is not part of the maximum.
-                double distance1 = Math.Sqrt(Math.Pow((tipX - rX), 2) + Math.Pow((tipY - rY), 2));
+                double distance1 = System.Math.Sqrt(System.Math.Pow((tipX - rX), 2) + System.Math.Pow((tipY - rY), 2));
                 if (distance1 > _maxDistance) _maxDistance = distance1;
             }
 
@@ -598,15 +598,15 @@ namespace Flaresim
                     case globals.fswGridOrientation.goWR:
                         // For grids lying in the horizontal plane, each axis keeps the larger of
                         // the offsets from the tip to its two grid ends.
-                        rGridX = Math.Max(rGrid.Axis1.MinValue.CalculationValue - tipX, rGrid.Axis1.MaxValue.CalculationValue - tipX);
-                        rGridY = Math.Max(rGrid.Axis2.MinValue.CalculationValue - tipY, rGrid.Axis2.MaxValue.CalculationValue - tipY);
+                        rGridX = System.Math.Max(rGrid.Axis1.MinValue.CalculationValue - tipX, rGrid.Axis1.MaxValue.CalculationValue - tipX);
+                        rGridY = System.Math.Max(rGrid.Axis2.MinValue.CalculationValue - tipY, rGrid.Axis2.MaxValue.CalculationValue - tipY);
                         break;
                     case globals.fswGridOrientation.goXZ:
-                        rGridX = Math.Max(rGrid.Axis2.MinValue.CalculationValue - tipX, rGrid.Axis2.MaxValue.CalculationValue - tipX);
+                        rGridX = System.Math.Max(rGrid.Axis2.MinValue.CalculationValue - tipX, rGrid.Axis2.MaxValue.CalculationValue - tipX);
                         rGridY = rGrid.Offset.CalculationValue - tipY;
                         break;
                     case globals.fswGridOrientation.goYZ:
-                        rGridY = Math.Max(rGrid.Axis2.MinValue.CalculationValue - tipY, rGrid.Axis2.MaxValue.CalculationValue - tipY);
+                        rGridY = System.Math.Max(rGrid.Axis2.MinValue.CalculationValue - tipY, rGrid.Axis2.MaxValue.CalculationValue - tipY);
                         rGridX = rGrid.Offset.CalculationValue - tipX;
                         break;
                     // For this orientation, both ends of the grid's second axis are turned into
@@ -614,15 +614,15 @@ namespace Flaresim
                     // lies farther from the tip is kept.
                     case globals.fswGridOrientation.goDZ:
                         // Easier to do it this way
-                        double dzXMax = rGrid.Axis2.MaxValue.CalculationValue * Math.Cos(rGrid._dwTheta) + rGrid._dwNorthOffset;
-                        double dzYMax = rGrid.Axis2.MaxValue.CalculationValue * Math.Sin(rGrid._dwTheta) + rGrid._dwEastOffset;
+                        double dzXMax = rGrid.Axis2.MaxValue.CalculationValue * System.Math.Cos(rGrid._dwTheta) + rGrid._dwNorthOffset;
+                        double dzYMax = rGrid.Axis2.MaxValue.CalculationValue * System.Math.Sin(rGrid._dwTheta) + rGrid._dwEastOffset;
 
-                        double dzMaxDist = Math.Sqrt(Math.Pow((tipX - dzXMax), 2) + Math.Pow((tipY - dzYMax), 2));
+                        double dzMaxDist = System.Math.Sqrt(System.Math.Pow((tipX - dzXMax), 2) + System.Math.Pow((tipY - dzYMax), 2));
 
-                        double dzXMin = rGrid.Axis2.MinValue.CalculationValue * Math.Cos(rGrid._dwTheta) + rGrid._dwNorthOffset;
-                        double dzYMin = rGrid.Axis2.MinValue.CalculationValue * Math.Sin(rGrid._dwTheta) + rGrid._dwEastOffset;
+                        double dzXMin = rGrid.Axis2.MinValue.CalculationValue * System.Math.Cos(rGrid._dwTheta) + rGrid._dwNorthOffset;
+                        double dzYMin = rGrid.Axis2.MinValue.CalculationValue * System.Math.Sin(rGrid._dwTheta) + rGrid._dwEastOffset;
 
-                        double dzMinDist = Math.Sqrt(Math.Pow((tipX - dzXMin), 2) + Math.Pow((tipY - dzYMin), 2));
+                        double dzMinDist = System.Math.Sqrt(System.Math.Pow((tipX - dzXMin), 2) + System.Math.Pow((tipY - dzYMin), 2));
 
                         if (dzMaxDist > dzMinDist)
                         {
@@ -637,7 +637,7 @@ namespace Flaresim
                         break;
                 }
 
-                double distance = Math.Sqrt(Math.Pow(rGridX, 2) + Math.Pow(rGridY, 2));
+                double distance = System.Math.Sqrt(System.Math.Pow(rGridX, 2) + System.Math.Pow(rGridY, 2));
                 if (distance > _maxDistance) _maxDistance = distance;
             }
         }
@@ -687,22 +687,22 @@ namespace Flaresim
                 // Reciprocal adds π so the wind's "from" direction becomes the "to" bearing the
                 // jet model expects. For example, 3π/2 becomes 5π/2, wraps to π/2 and returns 90
                 // degrees.
-                Angle += Math.PI;
+                Angle += System.Math.PI;
             }
 
             // Only one wrap is applied each way, so the result stays in 0 to 360 degrees only for
             // inputs within one turn of that range.
-            if (Angle > 2.0 * Math.PI)
+            if (Angle > 2.0 * System.Math.PI)
             {
-                Angle -= 2.0 * Math.PI;
+                Angle -= 2.0 * System.Math.PI;
             }
 
             if (Angle < 0)
             {
-                Angle += 2.0 * Math.PI;
+                Angle += 2.0 * System.Math.PI;
             }
 
-            return Angle * 180.0 / Math.PI;
+            return Angle * 180.0 / System.Math.PI;
         }
 
         #endregion // jetDisp
@@ -762,7 +762,7 @@ namespace Flaresim
                 // root is exactly 1.0, so it joins the Af >= 1 branch with no jump.
                 a = (0.41 * Af * Af) - (2 * Af);
                 b = 0.59 * Af * Af;
-                res = (-1 * a + Math.Sqrt((a * a) - 4 * b)) / 2;
+                res = (-1 * a + System.Math.Sqrt((a * a) - 4 * b)) / 2;
             }
 
             return res;

@@ -46,8 +46,8 @@ namespace Flaresim
 					// The enthalpy coefficients for indices 2 to 7 go with powers T^0 to T^5 of
 					// temperature in Kelvin. The index 2 (constant) term cancels because T^0 -
 					// 298.15^0 is 0, so only indices 3 to 7 add anything.
-					AssumedAirEnthalpyChange += P_Oxygen.GetEnthalpy(i).Value * O2MassFrac * (Math.Pow(TambF, (i - 2.0)) - Math.Pow(298.15, (i - 2.0)));
-					AssumedAirEnthalpyChange += P_Nitrogen.GetEnthalpy(i).Value * N2MassFrac * (Math.Pow(TambF, (i - 2.0)) - Math.Pow(298.15, (i - 2.0)));
+					AssumedAirEnthalpyChange += P_Oxygen.GetEnthalpy(i).Value * O2MassFrac * (System.Math.Pow(TambF, (i - 2.0)) - System.Math.Pow(298.15, (i - 2.0)));
+					AssumedAirEnthalpyChange += P_Nitrogen.GetEnthalpy(i).Value * N2MassFrac * (System.Math.Pow(TambF, (i - 2.0)) - System.Math.Pow(298.15, (i - 2.0)));
 				}
 
 				//Calculate total enthalpy change of 1st Air
@@ -56,7 +56,7 @@ namespace Flaresim
 				double AssistEnthalpyChange = 0.0;
 				if (_assistFluid != null )
 				{
-					if (_assistFluid.AssistFluidType == AssistFluidsEnum.Air)
+					if (_assistFluid.AssistFluidType == globals.fswAssistFluidTypeEnum.atAir)
 					{
 						// Air assist uses the enthalpy change per unit mass of ambient air from
 						// above, scaled by the assist rate only.
@@ -73,7 +73,7 @@ namespace Flaresim
 						for (int i = 2; i <= 7; i++)
 						{
 							AssistEnthalpyChange += P_Water.GetEnthalpy(i).Value
-								* (Math.Pow(Tsteam, (i - 2.0)) - Math.Pow(298.15, (i - 2.0)));
+								* (System.Math.Pow(Tsteam, (i - 2.0)) - System.Math.Pow(298.15, (i - 2.0)));
 
 						}
 
@@ -121,7 +121,7 @@ namespace Flaresim
 				for (int i = 1; i <= 5; i++)
 				{
 					H1 += ProdEnthalpy[i] *
-						(Math.Pow(Tflame, (i)) - Math.Pow(298.15, (i)));
+						(System.Math.Pow(Tflame, (i)) - System.Math.Pow(298.15, (i)));
 				}
 
 				H1 *= _totalCombGasMass.Value;
@@ -138,7 +138,7 @@ namespace Flaresim
 					for (int i = 1; i <= 5; i++)
 					{
 						H2 += ProdEnthalpy[i] *
-							(Math.Pow(Tflame + 0.01, (i)) - Math.Pow(298.15, (i)));
+							(System.Math.Pow(Tflame + 0.01, (i)) - System.Math.Pow(298.15, (i)));
 					}
 
 					H2 *= _totalCombGasMass.Value;
@@ -153,7 +153,7 @@ namespace Flaresim
 					for (int i = 1; i <= 5; i++)
 					{
 						H1 += ProdEnthalpy[i] *
-							(Math.Pow(Tflame, (i)) - Math.Pow(298.15, (i)));
+							(System.Math.Pow(Tflame, (i)) - System.Math.Pow(298.15, (i)));
 					}
 
 					H1 *= _totalCombGasMass.Value;
@@ -161,7 +161,7 @@ namespace Flaresim
 					diffHeat = (PropaneEnthalpy - H1) / PropaneEnthalpy;
 					count++;
 				}
-				while (Math.Abs(diffHeat) > 0.0001 && count <= 50);
+				while (System.Math.Abs(diffHeat) > 0.0001 && count <= 50);
 
 
 
@@ -190,7 +190,7 @@ namespace Flaresim
 				for (int i = 1; i <= 5; i++)
 				{
 					H1 += ProdEnthalpy[i] *
-						(Math.Pow(Tflame, (i)) - Math.Pow(298.15, (i)));
+						(System.Math.Pow(Tflame, (i)) - System.Math.Pow(298.15, (i)));
 				}
 
 				H1 *= _totalCombGasMass.Value;
@@ -203,7 +203,7 @@ namespace Flaresim
 					for (int i = 1; i <= 5; i++)
 					{
 						H2 += ProdEnthalpy[i] *
-							(Math.Pow(Tflame + 0.01, (i)) - Math.Pow(298.15, (i)));
+							(System.Math.Pow(Tflame + 0.01, (i)) - System.Math.Pow(298.15, (i)));
 					}
 
 					H2 *= _totalCombGasMass.Value;
@@ -214,7 +214,7 @@ namespace Flaresim
 					for (int i = 1; i <= 5; i++)
 					{
 						H1 += ProdEnthalpy[i] *
-							(Math.Pow(Tflame, (i)) - Math.Pow(298.15, (i)));
+							(System.Math.Pow(Tflame, (i)) - System.Math.Pow(298.15, (i)));
 					}
 
 					H1 *= _totalCombGasMass.Value;
@@ -222,7 +222,7 @@ namespace Flaresim
 					diffHeat = (PropaneEnthalpy - H1) / PropaneEnthalpy;
 					count++;
 				}
-				while (Math.Abs(diffHeat) > 0.0001 && count <= 50);
+				while (System.Math.Abs(diffHeat) > 0.0001 && count <= 50);
 
 				_flameTemperatureCalc.CalculationValue = Tflame;
 
@@ -342,10 +342,10 @@ namespace Flaresim
 			// Froude number U^2 / (d g) with g = 9.81 m/s^2. Example: U = 50 m/s and d = 0.5 m
 			// give 2500 / 4.905, about 509.7. A zero diameter makes this and S1 infinite.
 			double Fr = jetSpeed * jetSpeed / (_effectiveDiameter * 9.81);
-			double S1 = jetSpeed / Math.Pow(_effectiveDiameter, 0.55);
+			double S1 = jetSpeed / System.Math.Pow(_effectiveDiameter, 0.55);
 			// This divides by S1, so the result scales as d^0.55 / U, while the header comment
 			// writes U / d^0.55.
-			double S2 = 3.5 * Math.Pow(Fr, 0.6) / S1;
+			double S2 = 3.5 * System.Math.Pow(Fr, 0.6) / S1;
 			double sintefNO = _massFlow[FluidNum].Value * S2 / 1000.0;		//in kg/s
 			return sintefNO;
 		}
@@ -375,7 +375,7 @@ namespace Flaresim
 			// two formulas do not meet at the switch point.
 			if (rate < 1e08)
 			{
-				equ = Math.Pow(rate, (1.8)) / (2.5e13);
+				equ = System.Math.Pow(rate, (1.8)) / (2.5e13);
 			}
 			else
 			{
@@ -574,7 +574,7 @@ namespace Flaresim
 				// only the range-type inputs.
 				foreach (var item in _csInputVars)
 				{
-					if (item.VarType == VarWrapperType.wbRange)
+					if (item.VarType == csVarTypeEnum.csvtDNum)
 					{
 						_csInputRangeVars.Add(item);
 					}

@@ -2,8 +2,6 @@ using System;
 using System.Linq;
 using System.Drawing;
 
-using globals = Flaresim.Globals;
-using generics = Flaresim.Global.Generics;
 using Flaresim.ErrorHandling;
 using Flaresim.Math;
 

@@ -1,11 +1,8 @@
-using Common;
 using Flaresim.Engineering;
-using Globals;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using CalbeBexLibNet;
-using ww;
+using fss = Flaresim;
 
 namespace Flaresim
 {
@@ -45,9 +42,9 @@ namespace Flaresim
             _dPCurveDisplay = new fss.stringvalue(this, "Table", "Table;0|Plot;1", null, false);
             _DPCurveDisplayedNotSaved = new fss.boolvalue(this, false);
             _radiationMethodString = new fss.stringvalue(this, "Global", "Global|" + fswFlaresim.RadiationMethodsText, new fss.stringvalue.notifyUpdate(NotifyRadiationMethod));
-            // In expert mode the method is fixed input. Otherwise it stays not set, so the global
+            // In expert mode the method is fixed input. Otherwise it stays a fixed default, so the global
             // default applies.
-            _radiationMethodString.Status = ((fswCase)TheCase).CalcOptions.ExpertMode.Value ? globals.StatusEnum.dnsFixInput : globals.StatusEnum.dnsNotSet;
+            _radiationMethodString.Status = ((fswCase)TheCase).CalcOptions.ExpertMode.Value ? globals.StatusEnum.dnsFixInput : globals.StatusEnum.dnsFixDefault;
             _radiationMethodInfo = ((fswCase)TheCase).CalcOptions.RadiationMethodInfo;
             _fFactorMethodString = new fss.stringvalue(this, _radiationMethodInfo.DefaultFFactorMethod, fswFlaresim.FFactorMethodsText, new fss.stringvalue.notifyUpdate(NotifyFFactorMethod));
             _radiationObj = _radiationMethodInfo.CreateRadiationObject();
@@ -60,7 +57,7 @@ namespace Flaresim
             _emmisivityMax = new fss.dimnumber(this, unitMan.Fraction, 0.3, 0, 1);
             string defFlameMethod = ((fswCase)TheCase).CalcOptions.RadiationMethodInfo.DefaultFlameLengthMethod;
             _flameLengthMethodString = new fss.stringvalue(this, defFlameMethod, fswFlaresim.FlameLengthMethodsText, new fss.stringvalue.notifyUpdate(NotifyFlameLengthMethod));
-            _flameLengthMethodString.Status = ((fswCase)TheCase).CalcOptions.ExpertMode.Value ? globals.StatusEnum.dnsFixInput : globals.StatusEnum.dnsNotSet;
+            _flameLengthMethodString.Status = ((fswCase)TheCase).CalcOptions.ExpertMode.Value ? globals.StatusEnum.dnsFixInput : globals.StatusEnum.dnsFixDefault;
             _flameLengthUserMultiplier = new fss.dimnumber(this, unitMan.UnitLess, 0.00331, 0, 10);
             _flameLengthUserPower = new fss.dimnumber(this, unitMan.UnitLess, 0.4776, 0, 5);
             _combNoiseMethodString = new fss.stringvalue(this, "Acoustic Efficiency", fswFlaresim.CombNoiseMethodText, new fss.stringvalue.notifyUpdate(NotifyCombNoiseMethod));
@@ -188,11 +185,11 @@ namespace Flaresim
             _noiseDistance = new fss.dimnumber(this, unitMan.Length, -32767, 0, 1000);
 
             // These are the ten octave-band centre frequencies. Their number must equal
-            // globals.fswRP119Points, or the loop reads past the end of the array or leaves slots
+            // globals.FRQCOUNT, or the loop reads past the end of the array or leaves slots
             // null.
             double[] freqVals = { 31.25, 62.5, 125, 250, 500, 1000, 2000, 4000, 8000, 16000 };
-            _frequencies = new fss.dimnumber[globals.fswRP119Points];
-            for (int i = 0; i < globals.fswRP119Points; i++)
+            _frequencies = new fss.dimnumber[globals.FRQCOUNT];
+            for (int i = 0; i < globals.FRQCOUNT; i++)
             {
                 _frequencies[i] = new fss.dimnumber(this, unitMan.Frequency, freqVals[i], 0, 100000);
                 _frequencies[i].Status = globals.StatusEnum.dnsCalculated;
@@ -202,17 +199,17 @@ namespace Flaresim
             // The default combustion noise level for each band above, in the same order, with one
             // entry per frequency.
             double[] combNoiseDefSpectrum = { 114, 119, 118, 116, 111, 109, 104, 100, 98, 95 };
-            _combNoiseSpectrumData = new fss.dimnumber[globals.fswRP119Points];
-            for (int i = 0; i < globals.fswRP119Points; i++)
+            _combNoiseSpectrumData = new fss.dimnumber[globals.FRQCOUNT];
+            for (int i = 0; i < globals.FRQCOUNT; i++)
             {
                 _combNoiseSpectrumData[i] = new fss.dimnumber(this, unitMan.Noise, combNoiseDefSpectrum[i], 1, 200);
             }
-            _noiseSpectrum = new fss.dnumResultArray(this, unitMan.Noise, globals.fswRP119Points);
-            _combNoiseSpectrum = new fss.dnumResultArray(this, unitMan.Noise, globals.fswRP119Points);
-            _jetNoiseSpectrum = new fss.dnumResultArray(this, unitMan.Noise, globals.fswRP119Points);
+            _noiseSpectrum = new fss.dnumResultArray(this, unitMan.Noise, globals.FRQCOUNT);
+            _combNoiseSpectrum = new fss.dnumResultArray(this, unitMan.Noise, globals.FRQCOUNT);
+            _jetNoiseSpectrum = new fss.dnumResultArray(this, unitMan.Noise, globals.FRQCOUNT);
 
-            _flameShapeCurveDisplay = globals.fswShapeCurveDisplay.Table;
-            _flameShapePoints = globals.fswShapeCurvePoints.Log;
+            _flameShapeCurveDisplay = 0;    // Table
+            _flameShapePoints = 0;
             _endOfTip = new fswLocation(this, "EndOfTip", "EndOfTip", ((fswCase)TheCase).Locations.GetPointName("Origin"));
             _windspeedAtTip = new fss.dimnumber(this, unitMan.Velocity, -32767, 0, 1000);
             _purgeFluid = new fss.stringvalue(this, "Nitrogen", GetCase().Fluids, new fss.stringvalue.notifyUpdate(NotifyPurgeFluid));
@@ -336,7 +333,7 @@ namespace Flaresim
             // This also shares the source's boolvalue instance rather than copying its value,
             // unlike the DP curve flag further down, which copies only .Value.
             _NoiseCurveDisplayedNotSaved = Source.NoiseCurveDisplayedNotSaved;
-            for (int i = 0; i < globals.fswRP119Points; i++)
+            for (int i = 0; i < globals.FRQCOUNT; i++)
             {
                 _combNoiseSpectrumData[i].Value = Source.CombNoiseSpectrumData[i].Value;
             }

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing.Imaging;
 using System.Windows.Forms;
-using C1.C1Report;
-using Flaresim.Calcsource;
 
 
 namespace Flaresim
@@ -1087,11 +1085,6 @@ namespace Flaresim
         public dimnumber MachNumber
         {
             get { return _machNumber; }
-        }
-
-        public dimnumber VolumeFlow
-        {
-            get { return _volumeFlow; }
         }
 
         /// <summary>

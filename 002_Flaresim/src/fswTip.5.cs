@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Xml.Linq;
 using System.Xml.XPath;
 using Flaresim.Engineering;
-using Flaresim.UserInterface;
 
 
 namespace Flaresim

@@ -442,10 +442,10 @@ namespace Flaresim
 
                         // Mole flows attach only to components already created from a mass entry
                         // above, so a product with a mole entry but no mass entry is dropped.
-                        FlueGasComponent fgc = FindFGC(propName);
-                        if (fgc != null)
+                        dimnumber fgcMole = GetFlueGasMole(propName);
+                        if (fgcMole != null)
                         {
-                            fgc.Mole.CalculationValue = generics.ReadFileDbl(mF.Value);
+                            fgcMole.CalculationValue = generics.ReadFileDbl(mF.Value);
                         }
                     }
 
@@ -656,7 +656,7 @@ namespace Flaresim
             // added.
             if (_theta2.Value < 0.0)
             {
-                _theta2.Value += 2.0 * Math.PI;
+                _theta2.Value += 2.0 * System.Math.PI;
             }
 
             // Empty bases are given fixed defaults: seal diameter from the tip, purge area from

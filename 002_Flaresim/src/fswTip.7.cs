@@ -6,13 +6,9 @@ namespace Flaresim
     using System.Xml.Linq;
     using System.Drawing;
     using Flaresim.ErrorHandling;
-    using C1.Win.C1Report;
     using C1.Win.C1Chart;
 
-    using Flaresim.Fswd;
-    using Flaresim.Fsws;
 
-    using Canvas;
     using WW.Cad.Drawing;
 
 

@@ -1,15 +1,12 @@
 using Flaresim.ErrorHandling;
 using Flaresim.FlaresimThermo;
-using Flaresim.Print;
 using Flaresim.Engineering;
-using Flaresim.Operations;
 using System;
 using System.Collections;
 using System.Windows.Forms;
 using C1.Win.C1Chart;
 using C1.Win.C1Chart3D;
 using System.Xml.Linq;
-using Flaresim.GlobalVars;
 using fgen = Flaresim.generics;
 using System.Drawing;
 using System.Drawing.Imaging;
@@ -216,7 +213,7 @@ namespace Flaresim
             // The chart's X axis is labelled Northing and its Y axis Easting, so the stack's AbsX
             // is plotted as northing and AbsY as easting.
             chartX.Text = "Northing [" + fswFlaresim.UnitMgr.Length.InterfaceUnit.Symbol + "]";
-            chartX.AnnoFormat = FormatEnum.Generic;
+            chartX.AnnoFormat = C1.Win.C1Chart3D.FormatEnum.Generic;
 
             Chart3DAxis chartY = TheChart.ChartArea.AxisY;
             chartY.AutoMax = false;
@@ -224,7 +221,7 @@ namespace Flaresim
             chartY.Max = maxY;
             chartY.Min = minY;
             chartY.Text = "Easting [" + fswFlaresim.UnitMgr.Length.InterfaceUnit.Symbol + "]";
-            chartY.AnnoFormat = FormatEnum.Generic;
+            chartY.AnnoFormat = C1.Win.C1Chart3D.FormatEnum.Generic;
 
             Chart3DAxis chartZ = TheChart.ChartArea.AxisZ;
             chartZ.AutoMax = false;
@@ -232,7 +229,7 @@ namespace Flaresim
             chartZ.Max = maxZ;
             chartZ.Min = minZ;
             chartZ.Text = "Elevation [" + fswFlaresim.UnitMgr.Length.InterfaceUnit.Symbol + "]";
-            chartZ.AnnoFormat = FormatEnum.Generic;
+            chartZ.AnnoFormat = C1.Win.C1Chart3D.FormatEnum.Generic;
         }
 
         /// <summary>
@@ -371,7 +368,7 @@ namespace Flaresim
             double area = 0;
             if (_purgeAreaBasis.Value == "Stack")
             {
-                area = (Math.PI / 4.0) * Math.Pow(_riserDiameter.CalculationValue, 2);
+                area = (System.Math.PI / 4.0) * System.Math.Pow(_riserDiameter.CalculationValue, 2);
             }
             else if (_purgeAreaBasis.Value == "Seal")
             {
@@ -382,7 +379,7 @@ namespace Flaresim
             }
             else if (_purgeAreaBasis.Value == "Tip")
             {
-                area = (Math.PI / 4.0) * Math.Pow(_diameter.CalculationValue, 2);
+                area = (System.Math.PI / 4.0) * System.Math.Pow(_diameter.CalculationValue, 2);
             }
 
             _purgeFixVelCalcFlow.CalculationValue = _purgeFixedVel.CalculationValue * area * fluidDensity;
@@ -411,7 +408,7 @@ namespace Flaresim
                 // For the built-in gases the factor is exp(0.065 * (28.96 - MW)), with 28.96 the
                 // molecular weight of air. For nitrogen that is exp(0.065 * 0.947), about 1.06,
                 // which is then lifted to the floor.
-                specificGravBf = Math.Exp(0.065 * (28.96 - purgeMW));
+                specificGravBf = System.Math.Exp(0.065 * (28.96 - purgeMW));
             }
             if (specificGravBf < minBf)
             {
@@ -422,8 +419,8 @@ namespace Flaresim
             // results are marked bad instead of being computed.
             if ((_purgeHUSAHeight.IsUnknown) || (_purgeHUSAO2.IsUnknown))
             {
-                _purgeHUSACalcVel.CalculationValue = globals.BadDouble;
-                _purgeHUSACalcFlow.CalculationValue = globals.BadDouble;
+                _purgeHUSACalcVel.CalculationValue = Constants.Defines.UNKNOWN;
+                _purgeHUSACalcFlow.CalculationValue = Constants.Defines.UNKNOWN;
             }
             else
             {
@@ -457,7 +454,7 @@ namespace Flaresim
                 {
                     double MW = fX.Comp.MoleWt.CalculationValue;
                     double MF;
-                    if (PF.Composition.CompositionBasis == EnumCompositionBasis.enMassFraction)
+                    if (PF.Composition.CompositionBasis == globals.fswBasis.bMass)
                     {
                         // For a mass-fraction basis, each fraction is turned into a mole fraction:
                         // mass fraction times mixture molecular weight divided by component
@@ -473,13 +470,13 @@ namespace Flaresim
                     {
                         // Each component adds its mole fraction to the power 0.65, times the
                         // exponential term. With no components the sum is 0, and 0 is returned.
-                        sum += Math.Pow(MF, 0.65) * Math.Exp(0.065 * (28.96 - MW));
+                        sum += System.Math.Pow(MF, 0.65) * System.Math.Exp(0.065 * (28.96 - MW));
                     }
                     else
                     {
                         // In this method components heavier than air count negatively, and each
                         // term is held at or above -6.586.
-                        double specGrav = Math.Exp(0.065 * Math.Abs(28.96 - MW));
+                        double specGrav = System.Math.Exp(0.065 * System.Math.Abs(28.96 - MW));
                         if (MW > 28.96)
                         {
                             specGrav *= -1;
@@ -488,13 +485,13 @@ namespace Flaresim
                         {
                             specGrav = -6.586;
                         }
-                        sum += Math.Pow(MF, 0.65) * specGrav;
+                        sum += System.Math.Pow(MF, 0.65) * specGrav;
                     }
                 }
                 return sum;
             }
             // No composition, use specGrav method
-            return 6.25 * (1.0 - 0.75 * Math.Pow(PF.MoleWt.CalculationValue / 28.96, 1.5));
+            return 6.25 * (1.0 - 0.75 * System.Math.Pow(PF.MoleWt.CalculationValue / 28.96, 1.5));
         }
 
         private double CalcHUSAVel(double Bf, double Area)
@@ -507,7 +504,7 @@ namespace Flaresim
             // units before it is divided by area.
             double diameter = _riserDiameter.CalculationValue / globals.m_in;
             double height = _purgeHUSAHeight.CalculationValue / globals.ft_m;
-            double newFlow = ((0.0706800) * Math.Pow(diameter, 3.46)) * ((1.0 / height) * Math.Log(20.9 / o2)) * (Bf) * 7.86579072E-6;
+            double newFlow = ((0.0706800) * System.Math.Pow(diameter, 3.46)) * ((1.0 / height) * System.Math.Log(20.9 / o2)) * (Bf) * 7.86579072E-6;
             double newVel = newFlow / Area;
             return newVel;
         }
@@ -515,20 +512,20 @@ namespace Flaresim
         private double CalcRedHUSAVel(double Bf, double Area)
         {
             double diameter = _riserDiameter.CalculationValue / globals.m_in;
-            double newFlow = (0.0035280 * Math.Pow(diameter, 3.46)) * Bf * 7.86579072E-6;
+            double newFlow = (0.0035280 * System.Math.Pow(diameter, 3.46)) * Bf * 7.86579072E-6;
             double newVel = newFlow / Area;
             return newVel;
         }
 
         public void ClearPurgeResults(dimnumber Sender)
         {
-            _purgeFixVelCalcFlow.CalculationValue = globals.BadDouble;
-            _purgeFixVolFlowCalcVel.CalculationValue = globals.BadDouble;
-            _purgeFixVolFlowCalcFlow.CalculationValue = globals.BadDouble;
-            _purgeHUSACalcVel.CalculationValue = globals.BadDouble;
-            _purgeHUSACalcFlow.CalculationValue = globals.BadDouble;
-            _purgeRedHUSACalcVel.CalculationValue = globals.BadDouble;
-            _purgeRedHUSACalcFlow.CalculationValue = globals.BadDouble;
+            _purgeFixVelCalcFlow.CalculationValue = Constants.Defines.UNKNOWN;
+            _purgeFixVolFlowCalcVel.CalculationValue = Constants.Defines.UNKNOWN;
+            _purgeFixVolFlowCalcFlow.CalculationValue = Constants.Defines.UNKNOWN;
+            _purgeHUSACalcVel.CalculationValue = Constants.Defines.UNKNOWN;
+            _purgeHUSACalcFlow.CalculationValue = Constants.Defines.UNKNOWN;
+            _purgeRedHUSACalcVel.CalculationValue = Constants.Defines.UNKNOWN;
+            _purgeRedHUSACalcFlow.CalculationValue = Constants.Defines.UNKNOWN;
             UpdateView(this, globals.fswUpdateViewEnum.uvResults);
         }
         #region Flow
@@ -548,7 +545,7 @@ namespace Flaresim
                         thermoWelltest TWF = (thermoWelltest)_tipFluid[0].ThermoObject;
                         if (TWF.StdDensity.IsUnknown)
                         {
-                            _bblFlow.DefaultedValue = globals.BadDouble;
+                            _bblFlow.DefaultedValue = Constants.Defines.UNKNOWN;
                             return;
                         }
                         else
@@ -561,7 +558,7 @@ namespace Flaresim
                     {
                         if (_tipFluid[0].MoleWt.IsUnknown)
                         {
-                            _moleFlow[0].DefaultedValue = globals.BadDouble;
+                            _moleFlow[0].DefaultedValue = Constants.Defines.UNKNOWN;
                             return;
                         }
                         else
@@ -573,8 +570,8 @@ namespace Flaresim
                 }
                 else
                 {
-                    _bblFlow.DefaultedValue = globals.BadDouble;
-                    _moleFlow[0].DefaultedValue = globals.BadDouble;
+                    _bblFlow.DefaultedValue = Constants.Defines.UNKNOWN;
+                    _moleFlow[0].DefaultedValue = Constants.Defines.UNKNOWN;
                     return;
                 }
             }
@@ -590,7 +587,7 @@ namespace Flaresim
                 }
                 // When the fluid or its molecular weight is missing, the mass flow is set to bad
                 // rather than left stale.
-                _massFlow[0].DefaultedValue = globals.BadDouble;
+                _massFlow[0].DefaultedValue = Constants.Defines.UNKNOWN;
                 return;
             }
             if (Sender == _massFlow[1])
@@ -603,7 +600,7 @@ namespace Flaresim
                         return;
                     }
                 }
-                _moleFlow[1].DefaultedValue = globals.BadDouble;
+                _moleFlow[1].DefaultedValue = Constants.Defines.UNKNOWN;
                 return;
             }
             if (Sender == _moleFlow[1])
@@ -616,7 +613,7 @@ namespace Flaresim
                         return;
                     }
                 }
-                _massFlow[1].DefaultedValue = globals.BadDouble;
+                _massFlow[1].DefaultedValue = Constants.Defines.UNKNOWN;
                 return;
             }
         }
@@ -631,7 +628,7 @@ namespace Flaresim
                         thermoWelltest TWF = (thermoWelltest)_tipFluid[0].ThermoObject;
                         if (TWF.StdDensity.IsUnknown)
                         {
-                            _bblFlow.DefaultedValue = globals.BadDouble;
+                            _bblFlow.DefaultedValue = Constants.Defines.UNKNOWN;
                         }
                         else
                         {
@@ -640,7 +637,7 @@ namespace Flaresim
                         return;
                     }
                 }
-                _bblFlow.DefaultedValue = globals.BadDouble;
+                _bblFlow.DefaultedValue = Constants.Defines.UNKNOWN;
                 return;
             }
             if (Sender == _bblFlow)
@@ -652,7 +649,7 @@ namespace Flaresim
                         thermoWelltest TWF = (thermoWelltest)_tipFluid[0].ThermoObject;
                         if (TWF.StdDensity.IsUnknown)
                         {
-                            _massFlow[0].DefaultedValue = globals.BadDouble;
+                            _massFlow[0].DefaultedValue = Constants.Defines.UNKNOWN;
                         }
                         else
                         {
@@ -661,7 +658,7 @@ namespace Flaresim
                         return;
                     }
                 }
-                _massFlow[0].DefaultedValue = globals.BadDouble;
+                _massFlow[0].DefaultedValue = Constants.Defines.UNKNOWN;
                 return;
             }
         }
@@ -712,12 +709,12 @@ namespace Flaresim
             // bad.
             if (Sender == _assistFluidRateUser)
             {
-                _assistFluidRatio.CalculationValue = globals.BadDouble;
+                _assistFluidRatio.CalculationValue = Constants.Defines.UNKNOWN;
                 return;
             }
             if (Sender == _assistFluidRatio)
             {
-                _assistFluidRateUser.Value = globals.BadDouble;
+                _assistFluidRateUser.Value = Constants.Defines.UNKNOWN;
                 return;
             }
         }
@@ -725,12 +722,12 @@ namespace Flaresim
         {
             if ((_assistFluid == theAF))
             {
-                // Only the mass or molar basis keeps the ratio and rate; any other basis marks
+                // Only the user (mass or molar ratio) basis keeps the ratio and rate; smokeless marks
                 // both bad.
-                if (theAF.AssistFluidBasis != EnumAssistFluidBasis.enMassMolar)
+                if (theAF.AssistFluidBasis != globals.fswAssistFluidBasisEnum.abUser)
                 {
-                    _assistFluidRatio.CalculationValue = globals.BadDouble;
-                    _assistFluidRate.CalculationValue = globals.BadDouble;
+                    _assistFluidRatio.CalculationValue = Constants.Defines.UNKNOWN;
+                    _assistFluidRate.CalculationValue = Constants.Defines.UNKNOWN;
                 }
             }
         }

@@ -87,7 +87,7 @@ namespace Flaresim
                         {
                             if (_tipType.Value != "Pipe")
                                 throw new fsexFlaresimException(string.Format("Tip {0} : Smokeless calculation for air assist can only be used with Pipe tips", Name));
-                            else if (_assistFluid.SmokelessMethod == globals.fswSmokelessMethodEnum.smAPI)
+                            else if (_assistFluid.SmokelessMethod == globals.fswAssistSmokelessMethodEnum.smAPI)
                                 throw new fsexFlaresimException(string.Format("Tip {0} : API Smokeless method is not applicable for air assist fluid", Name));
                         }
 
@@ -95,7 +95,7 @@ namespace Flaresim
                         {
                             if (_tipType.Value == "Sonic" || _tipType.Value == "Combined HP/LP")
                                 throw new fsexFlaresimException(string.Format("Tip {0} : Smokeless calculation for steam assist can only be used with Pipe or WellTest tips", Name));
-                            else if (_tipType.Value == "WellTest" && _assistFluid.SmokelessMethod == globals.fswSmokelessMethodEnum.smAPI)
+                            else if (_tipType.Value == "WellTest" && _assistFluid.SmokelessMethod == globals.fswAssistSmokelessMethodEnum.smAPI)
                                 throw new fsexFlaresimException(string.Format("Tip {0} : API Smokeless method is not applicable to WellTest tips", Name));
                         }
                     }

@@ -1,17 +1,11 @@
 using System.Windows.Forms;
-using CalbeBexDotNet;
 using Flaresim.Math;
-using Flaresim.Calculation;
 using Flaresim.ErrorHandling;
 using Flaresim.Engineering;
 using System.Collections.Generic;
-using static Flaresim.DataHelpers.FlaresimSerialiser;
 using ESRjet;
 using System.ServiceModel.Channels;
 using System.ServiceModel;
-using static Flaresim.Viewing.UIHelpers;
-using static Flaresim.Viewing.FormatScalarResults;
-using Flaresim.Viewing;
 
 namespace Flaresim
 {

@@ -7,7 +7,6 @@ using C1.Win.C1Chart;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Collections.Generic;
-using static Flaresim.DataHelpers.FlaresimSerialiser;
 
 namespace Flaresim
 {
@@ -321,14 +320,14 @@ namespace Flaresim
 			{
 				// The loop stops at the first missing value. One gap is enough to mark the data as
 				// not ready.
-				if (_diTime[i] == globals.fswValueNotSpecified)
+				if (_diTime[i] == Constants.Defines.UNKNOWN)
 				{
 					status = false;
 					break;
 				}
 				if (_diMassBasis.Value) // Using the mass basis
 				{
-					if (_diHPFlowMass[i] == globals.fswValueNotSpecified)
+					if (_diHPFlowMass[i] == Constants.Defines.UNKNOWN)
 					{
 						status = false;
 						break;
@@ -336,7 +335,7 @@ namespace Flaresim
 				}
 				else // Using the mole basis
 				{
-					if (_diHPFlowMole[i] == globals.fswValueNotSpecified)
+					if (_diHPFlowMole[i] == Constants.Defines.UNKNOWN)
 					{
 						status = false;
 						break;
@@ -353,7 +352,7 @@ namespace Flaresim
 				{
 					if (_diMassBasis.Value) // Using the mass basis
 					{
-						if (_diLPFlowMass[i] == globals.fswValueNotSpecified)
+						if (_diLPFlowMass[i] == Constants.Defines.UNKNOWN)
 						{
 							status = false;
 							break;
@@ -361,7 +360,7 @@ namespace Flaresim
 					}
 					else // Using the mole basis
 					{
-						if (_diLPFlowMole[i] == globals.fswValueNotSpecified)
+						if (_diLPFlowMole[i] == Constants.Defines.UNKNOWN)
 						{
 							status = false;
 							break;
@@ -373,7 +372,7 @@ namespace Flaresim
 			// Check the temperature data
 			for (int i = 0; i < _diNumInput; i++)
 			{
-				if (_diT[i] == globals.fswValueNotSpecified)
+				if (_diT[i] == Constants.Defines.UNKNOWN)
 				{
 					status = false;
 					break;
@@ -383,7 +382,7 @@ namespace Flaresim
 			// Check the MW data
 			for (int i = 0; i < _diNumInput; i++)
 			{
-				if (_diMW[i] == globals.fswValueNotSpecified)
+				if (_diMW[i] == Constants.Defines.UNKNOWN)
 				{
 					status = false;
 					break;
@@ -393,7 +392,7 @@ namespace Flaresim
 			// Check the LHV data
 			for (int i = 0; i < _diNumInput; i++)
 			{
-				if (_diLHV[i] == globals.fswValueNotSpecified)
+				if (_diLHV[i] == Constants.Defines.UNKNOWN)
 				{
 					status = false;
 					break;
@@ -675,8 +674,8 @@ namespace Flaresim
 					// The point count is read before the arrays, so storage can be enlarged before
 					// values are written.
 					_diNumInput = generics.ExtendedExtractInt(telInp.Attribute("NumPoints").Value);
-					_diMassBasis.XmlRead(telInp, "MassBasis");
-					_diLinearInterp.XmlRead(telInp, "LinearInterpolation");
+					_diMassBasis.XmlRead(telInp, "MassBasis", true);
+					_diLinearInterp.XmlRead(telInp, "LinearInterpolation", true);
 
 					// Ensure the number of points stored is enough
 					if (_diNumInput > _diMaxInput)
@@ -716,8 +715,8 @@ namespace Flaresim
 						_diTime[i] = generics.ExtendedExtractDbl(item.Attribute("T").Value);
 						HPFlow[i] = generics.ExtendedExtractDbl(item.Attribute("HPF").Value);
 						LPFlow[i] = generics.ExtendedExtractDbl(item.Attribute("LPF").Value);
-						otherHPFlow[i] = globals.fswValueNotSpecified;
-						otherLPFlow[i] = globals.fswValueNotSpecified;
+						otherHPFlow[i] = Constants.Defines.UNKNOWN;
+						otherLPFlow[i] = Constants.Defines.UNKNOWN;
 						// Temperature, MW and LHV attributes are optional per point.
 						if (_diT != null & item.Attribute("Temp") != null)
 						{
@@ -748,7 +747,7 @@ namespace Flaresim
 					_numTimeSteps = generics.ExtendedExtractInt(telRes.Attribute("NumTimeSteps").Value);
 					_timeStep = generics.ExtendedExtractDbl(telRes.Attribute("TimeStep").Value);
 					// Reading the plot variable also calls NotifyPlotVar, as with a user change.
-					_diPlotVar.XmlReadAndNotify(telRes, "PlotVariable");
+					_diPlotVar.XmlReadAndNotify(telRes, "PlotVariable", true);
 
 					_drTime.ReDim(_numTimeSteps);
 					_drHPFlowMass.ReDim(_numTimeSteps);

@@ -56,7 +56,7 @@ namespace Flaresim
             _elevation = new dimnumber(this, um.Length, 0, -10000, 10000);
 
             // Theta1 is limited to plus or minus one full turn.
-            _theta1 = new dimnumber(this, um.PlaneAngle, 0, -2.0 * Math.PI, 2.0 * Math.PI);
+            _theta1 = new dimnumber(this, um.PlaneAngle, 0, -2.0 * System.Math.PI, 2.0 * System.Math.PI);
             // Theta2 is limited to about plus or minus a quarter turn, just over pi/2.
             _theta2 = new dimnumber(this, um.PlaneAngle, 0, -1.5707973267948965, 1.5707973267948965);
 

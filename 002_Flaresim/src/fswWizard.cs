@@ -126,7 +126,7 @@ namespace Flaresim
 
 			// environment
 			_windSpeed = new dimnumber(this, um.Velocity, 20, 0, 100);
-			_windDirection = new dimnumber(this, um.PlaneAngle, 0, 0, 2 * Math.PI, UpdateWindDir);
+			_windDirection = new dimnumber(this, um.PlaneAngle, 0, 0, 2 * System.Math.PI, UpdateWindDir);
 			_envTemperature = new dimnumber(this, um.Temperature, 273.15 + 15, 10, 500);
 			_humidity = new dimnumber(this, um.Percent, 10, 4, 100);
 			_transSpec = new dimnumber(this, um.Fraction, 1.0, 0.1, 1.0);
@@ -136,9 +136,9 @@ namespace Flaresim
 			_windDirText = "Wind direction is from North";
 
 			// stack
-			_stkToVertical = new dimnumber(this, um.PlaneAngle, Math.PI / 2, 0, Math.PI / 2 + 0.10);
+			_stkToVertical = new dimnumber(this, um.PlaneAngle, System.Math.PI / 2, 0, System.Math.PI / 2 + 0.10);
 			_stkToVertical.Status = globals.StatusEnum.dnsFixInput;
-			_stkToNorth = new dimnumber(this, um.PlaneAngle, 0, 0, 2 * Math.PI);
+			_stkToNorth = new dimnumber(this, um.PlaneAngle, 0, 0, 2 * System.Math.PI);
 			_stkLength = new dimnumber(this, um.Length, -32767, 0, 1000);
 			_userVertical = false;
 
@@ -618,38 +618,38 @@ namespace Flaresim
 			if (_diameter.IsUnknown && !_machno.IsUnknown)
 			{
 				double velocity = _sonic * _machno.Value;
-				_diameter.CalculationValue = Math.Sqrt( 4.0 * _volflow / ( velocity * Math.PI));
+				_diameter.CalculationValue = System.Math.Sqrt( 4.0 * _volflow / ( velocity * System.Math.PI));
 				_diameter.Status = globals.StatusEnum.dnsCalcDefault;
 			}
 			else if (_machno.IsUnknown && !_diameter.IsUnknown)
 			{
-				double velocity = 4.0 * _volflow / (_diameter.Value * _diameter.Value * Math.PI);
+				double velocity = 4.0 * _volflow / (_diameter.Value * _diameter.Value * System.Math.PI);
 				_machno.CalculationValue = velocity / (_sonic);
 				_machno.Status = globals.StatusEnum.dnsCalcDefault;
 			}
 			else if (Sender == _diameter)
 			{
-				double velocity = 4.0 * _volflow / (_diameter.Value * _diameter.Value * Math.PI);
+				double velocity = 4.0 * _volflow / (_diameter.Value * _diameter.Value * System.Math.PI);
 				_machno.CalculationValue = velocity / (_sonic);
 				_machno.Status = globals.StatusEnum.dnsCalcDefault;
 			}
 			else if (Sender == _machno)
 			{
 				double velocity = _sonic * _machno.Value;
-				_diameter.CalculationValue = Math.Sqrt(4.0 * _volflow / (velocity * Math.PI));
+				_diameter.CalculationValue = System.Math.Sqrt(4.0 * _volflow / (velocity * System.Math.PI));
 				_diameter.Status = globals.StatusEnum.dnsCalcDefault;
 			}
 			else if (_diameter.Status == globals.StatusEnum.dnsCalcDefault)
 			{
 					// the mass flow or pressures has changed
 				double velocity = _sonic * _machno.Value;
-				_diameter.CalculationValue = Math.Sqrt(4.0 * _volflow / (velocity * Math.PI));
+				_diameter.CalculationValue = System.Math.Sqrt(4.0 * _volflow / (velocity * System.Math.PI));
 				_diameter.Status = globals.StatusEnum.dnsCalcDefault;
 			}
 			else if (_machno.Status == globals.StatusEnum.dnsCalcDefault)
 			{
 					// the mass flow or pressures has changed
-				double velocity = 4.0 * _volflow / (_diameter.Value * _diameter.Value * Math.PI);
+				double velocity = 4.0 * _volflow / (_diameter.Value * _diameter.Value * System.Math.PI);
 				_machno.CalculationValue = velocity / (_sonic);
 				_machno.Status = globals.StatusEnum.dnsCalcDefault;
 			}
@@ -736,7 +736,7 @@ namespace Flaresim
 		{
 			// The angle is measured in units of pi, so 0.25 is NE (45 degrees); each exact compass
 			// point gets a band of plus or minus 0.001.
-			double angle = _windDirection.Value / Math.PI;
+			double angle = _windDirection.Value / System.Math.PI;
 			string compass = "";
 			if (angle > 1.999 || angle < 0.001) compass = "from North";
 			else if (0.001 < angle && angle <= 0.249) compass = "between N and NE";
@@ -798,9 +798,9 @@ namespace Flaresim
 				{
 					// Only the four preset angles map to indices 1 to 4; any other angle, or a
 					// user-entered one, gives 5.
-					if (generics.IsZero(angle - Math.PI/2)) retval = 1;
-					else if (generics.IsZero(angle - Math.PI/3)) retval = 2;
-					else if (generics.IsZero(angle - Math.PI/4)) retval = 3;
+					if (generics.IsZero(angle - System.Math.PI/2)) retval = 1;
+					else if (generics.IsZero(angle - System.Math.PI/3)) retval = 2;
+					else if (generics.IsZero(angle - System.Math.PI/4)) retval = 3;
 					else if (generics.IsZero(angle)) retval = 4;
 				}
 				return retval;
@@ -808,9 +808,9 @@ namespace Flaresim
 			set
 			{
 				_userVertical = false;
-				if (value == 1) _stkToVertical.Value = Math.PI/2;
-				else if (value == 2) _stkToVertical.Value = Math.PI/3;
-				else if (value == 3) _stkToVertical.Value = Math.PI/4;
+				if (value == 1) _stkToVertical.Value = System.Math.PI/2;
+				else if (value == 2) _stkToVertical.Value = System.Math.PI/3;
+				else if (value == 3) _stkToVertical.Value = System.Math.PI/4;
 				else if (value == 4) _stkToVertical.Value = 0;
 				else _userVertical = true;
 				

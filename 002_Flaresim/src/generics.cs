@@ -158,7 +158,7 @@ namespace Flaresim
             const double INF = 0.0000000001;    //push slightly for rounding
 
             //round down tiny numbers to prevent exponentials
-            if (Math.Abs(val) < 0.00000000001)
+            if (System.Math.Abs(val) < 0.00000000001)
                 val = 0.0;
 
             // The small upward scaling makes values just below a rounding step cross it. It is
@@ -166,33 +166,33 @@ namespace Flaresim
             val = val * (1.0 + INF);   //for .999 rounding to 1
 
             //check against expoential scaling
-            if (Math.Abs(val) > 999999.0)
+            if (System.Math.Abs(val) > 999999.0)
                 return val.ToString("0.000E+00", _cultScreen);
 
-            if (Math.Abs(val) >= 1000.0)
+            if (System.Math.Abs(val) >= 1000.0)
                 return val.ToString("###0", _cultScreen);
 
-            if (Math.Abs(val) >= 100.0)
+            if (System.Math.Abs(val) >= 100.0)
                 return val.ToString("##0.0", _cultScreen);
 
-            if (Math.Abs(val) >= 10.0)
+            if (System.Math.Abs(val) >= 10.0)
                 return val.ToString("#0.00", _cultScreen);
 
-            if (Math.Abs(val) >= 1.0)
+            if (System.Math.Abs(val) >= 1.0)
                 return val.ToString("0.000", _cultScreen);
 
-            if (Math.Abs(val) >= 0.1)
+            if (System.Math.Abs(val) >= 0.1)
                 return val.ToString("0.0000", _cultScreen);
 
-            if (Math.Abs(val) >= 0.01)
+            if (System.Math.Abs(val) >= 0.01)
                 return val.ToString("0.00000", _cultScreen);
 
-            if (Math.Abs(val) >= 0.001)
+            if (System.Math.Abs(val) >= 0.001)
                 return val.ToString("0.000000", _cultScreen);
 
             // This only catches exact zero, including tiny values that were cleared above.
             // Anything below 0.001 that is not zero goes exponential.
-            if (Math.Abs(val) == 0.0)
+            if (System.Math.Abs(val) == 0.0)
                 return val.ToString("0", _cultScreen);
 
 
@@ -508,7 +508,7 @@ namespace Flaresim
             //atan2 gives the angle with respect to the normal
             crossvec = Vector3D.CrossProduct(v1, v2);
 
-            double ang = Math.Atan2(crossvec.Length, Vector3D.DotProduct(v1, v2));
+            double ang = System.Math.Atan2(crossvec.Length, Vector3D.DotProduct(v1, v2));
 
             if (Vector3D.DotProduct(crossvec, normal) < 0.0)
                 return -ang;
@@ -545,7 +545,7 @@ namespace Flaresim
         static public bool IsZero(double Value)
         {
             //scale not relevant because mostly used with unit vectors
-            if (Math.Abs(Value) < 0.000000000001)
+            if (System.Math.Abs(Value) < 0.000000000001)
                 return true;
             else
                 return false;
@@ -554,7 +554,7 @@ namespace Flaresim
         static public bool IsDifferent(double V1, double V2)
         {
             //similar to zero test
-            if (Math.Abs(V1 - V2) > 0.000000000001)
+            if (System.Math.Abs(V1 - V2) > 0.000000000001)
                 return true;
             else
                 return false;
@@ -855,7 +855,7 @@ namespace Flaresim
                 return 0;
 
             //check for invalid sequence number beyond limit
-            Seq = Math.Min(99, R1);
+            Seq = System.Math.Min(99, R1);
 
             Result += Seq;
 
@@ -993,7 +993,7 @@ namespace Flaresim
         /// </summary>
         public static float PRound(double Value)
         {
-            return ((float)Math.Round(Value, 3, MidpointRounding.AwayFromZero));
+            return ((float)System.Math.Round(Value, 3, MidpointRounding.AwayFromZero));
         }
 
         public static bool IsNullPoint(PointF ThePoint)

@@ -179,7 +179,7 @@ namespace Flaresim {
         /// in the [grid] with the [number] value
         /// </summary>
         public static void UpdateValue(C1.Win.C1FlexGrid.C1FlexGrid Grid, int Row, int Col, dimnumber DNum,
-            string UText, string Fmt) {
+            string UText = "", string Fmt = "sigfig") {
             // A null value leaves the cell's text and style as they are.
             if (DNum != null) {
                 Grid[Row, Col] = DNum.GetValueWithFormat(UText, Fmt);

@@ -452,7 +452,7 @@ namespace Flaresim
       }
 
       // If NewValue is in the list of choices, assign that value to Value
-      public void ValidateString(string NewValue, bool AllowEmpty)
+      public void ValidateString(string NewValue, bool AllowEmpty = false)
       {
          try
          {
@@ -497,7 +497,7 @@ namespace Flaresim
       }
 
       // If NewValue is in the list of choices, assign that value to Value
-      public void ValidateString(string NewValue, string Allowed, bool AllowEmpty)
+      public void ValidateString(string NewValue, string Allowed, bool AllowEmpty = false)
       {
          try
          {

@@ -2,14 +2,6 @@ using System;
 using System.Windows.Forms;
 using Flaresim.ErrorHandling;
 using C1.Win.C1FlexGrid;
-using Flaresim.Coordinates;
-using Flaresim.Solids;
-using Flaresim.SolverLib;
-using Flaresim.Utilities;
-using Flaresim.Collections;
-using Flaresim.Radiation;
-using Flaresim.TemplateSection;
-using Flaresim.Replayer;
 
 namespace Flaresim
 {

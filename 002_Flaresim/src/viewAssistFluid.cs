@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using ABCpdf;
 using System.Data.SQLite;
 using WW.Cad.Model;
 using WW.Cad.IO;

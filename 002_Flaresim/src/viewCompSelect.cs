@@ -51,7 +51,7 @@ namespace Flaresim
 				// the composition when OK is pressed.
 				foreach (fswComponent p in lstComponents.SelectedItems) {
 					//ADD
-					_theComp.AddComponent(p);
+					_theComp.AddComponent(p, true);
 				}
 
 			}
@@ -59,7 +59,7 @@ namespace Flaresim
 			{
 
 				foreach (fswComponent p in lstComponents.SelectedItems) { 
-					_theComp.RemoveComponent(p);
+					_theComp.RemoveComponent(p, true);
 				}
 			}
 			

@@ -27,7 +27,7 @@ namespace Flaresim
 
         private void viewComposition_Load(object sender, EventArgs e)
         {
-            grids.UpdateSize(flxComposition, 12);
+            grids.UpdateSize(flxComposition, 12, true);
             flxComposition[0, 0] = "Component";
             flxComposition[0, 1] = "Fraction";
             // Leaves only the header row. UpdateData then adds one row per component.
@@ -78,7 +78,7 @@ namespace Flaresim
         {
             // Normalising needs at least one component.
             if(_theComp.Count > 0){
-                _theComp.Normalise();
+                _theComp.Normalise(false);
                 UpdateData();
                 this.flxComposition.Select(1, 1);
             }
@@ -200,7 +200,7 @@ namespace Flaresim
                                 if (str.Length < rowsToPaste) { rowsToPaste = str.Length; }
 
                                 // clear current results
-                                _theComp.ClearResults();
+                                _theComp.ClearResults(true);
 
                                 // loop through flare rows
                                 for (int i = 0; i < rowsToPaste; i++)
@@ -215,7 +215,7 @@ namespace Flaresim
                     }
 
                     // finished pasting, set the update flag on the composition to recalculate other properties
-                    _theComp.CompUpdate();
+                    _theComp.CompUpdate(null);
                     // Runs even when nothing was pasted, such as when the selection is not in
                     // column 1.
                     UpdateData();

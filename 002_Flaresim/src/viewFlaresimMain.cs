@@ -750,7 +750,7 @@ namespace Flaresim
             int viewheight = 100;
 
             // Get current license server status
-            long curLicServerStat = CalbeBex.VMGMain.vmgGetLicenseServerStatus();
+            long curLicServerStat = CalbeBex.ZENTERIOMain.vmgGetLicenseServerStatus();
             // Refreshed before the unchanged-status early return, so the status 0 message below
             // matches the current environment.
             fswFlaresim.IsPTS = fswFlaresim.CheckIsPTSEnvironment();

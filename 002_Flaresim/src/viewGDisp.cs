@@ -9,7 +9,6 @@ using Flaresim.ErrorHandling;
 using System.IO;
 using System.Drawing.Imaging;
 using System.Drawing.Drawing2D;
-using C1.Win.C1Chart.Extended;
 using Flaresim.FlaresimImage;
 
 namespace Flaresim
@@ -195,7 +194,7 @@ namespace Flaresim
         /// </summary>
         private void UpdateData_InputData()
         {
-            if (_gDispObj.SourceType == globals.fswDispSourceType.dstCombustionGas)
+            if (_gDispObj.SourceType == globals.fswDispSourceType.dstCombGas)
             {
                 this.rbCombustionGas.Checked = true;
                 this.rbFlaredFluid.Checked = false;

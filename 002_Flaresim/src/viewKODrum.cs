@@ -6,11 +6,7 @@ using System.Xml.XPath;
 using C1.Win.C1FlexGrid;
 using C1.Win.C1FlexGrid.Util;
 using Flaresim.ErrorHandling;
-using Flaresim.FlaresimReport;
 using Flaresim.FlaresimImage;
-using Flaresim.TextClasses;
-using CalbeBexDotNet;
-using Flaresim.VmgInterface;
 
 namespace Flaresim 
 {

@@ -5,11 +5,8 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
 using C1.Win.C1Chart;
-using C1.Win.C1Chart.Editor;
 using Flaresim.ErrorHandling;
 using Flaresim;
-using Flaresim.Units;
-using Flaresim.Validation;
 
 namespace Flaresim
 {

@@ -14,7 +14,6 @@ namespace Flaresim
     using C1.Win.C1FlexGrid;
     using C1.Win.C1Chart;
     using Flaresim.ErrorHandling;
-    using quantityIDs = Flaresim.globals.quantityIDs;
     /// <summary>
     /// Viewer Class for Preferences Object
     /// </summary>

@@ -1285,7 +1285,7 @@ namespace Flaresim
 			openFileDialog.Filter = "JPEG (*.jpg)|*.jpg|PNG (*.png)|*.png|Windows Bitmap (*.bmp)|*.bmp|Windows Metafile (*.wmf)|*.wmf|Enhanced Metafile (*.emf)|*.emf|PDF (*.pdf)|*.pdf|Autocad DWG (*.dwg)|*.dwg|Autocad DXF (*.dxf)|*.dxf|All Files (*.*)|*.*";
 			if (openFileDialog.ShowDialog(this) == DialogResult.OK)
 			{
-				_rgridObj.ExternalFile.ValidateString(openFileDialog.FileName, setInputFlag: true);
+				_rgridObj.ExternalFile.ValidateString(openFileDialog.FileName, true);
 				tbOverlayFile.Text = _rgridObj.ExternalFile.Value;
 				if (_rgridObj.OlayImage != null)
 				{
@@ -1306,12 +1306,12 @@ namespace Flaresim
 			{
 				if (tbOverlayFile.Text == "")
 				{
-					_rgridObj.ExternalFile.ValidateString("", setInputFlag: true);
+					_rgridObj.ExternalFile.ValidateString("", true);
 					pbPreview.Image = null;
 				}
 				else if (new System.IO.FileInfo(tbOverlayFile.Text).Exists)
 				{
-					_rgridObj.ExternalFile.ValidateString(tbOverlayFile.Text, setInputFlag: true);
+					_rgridObj.ExternalFile.ValidateString(tbOverlayFile.Text, true);
 					tbOverlayFile.Text = _rgridObj.ExternalFile.Value;
 					pbPreview.Image = new System.Drawing.Bitmap(_rgridObj.OlayImage.GetPreview());
 				}

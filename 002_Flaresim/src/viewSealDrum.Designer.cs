@@ -724,5 +724,47 @@ namespace Flaresim
 
         }
 
+        private System.Windows.Forms.TabControl tcSealDrum;
+        private System.Windows.Forms.TabPage tcpFluid;
+        private System.Windows.Forms.Button btnRecalc2;
+        private System.Windows.Forms.GroupBox grpFluidProps;
+        private C1.Win.C1FlexGrid.C1FlexGrid flxProperties;
+        private System.Windows.Forms.GroupBox grpFlowDetails;
+        private C1.Win.C1FlexGrid.C1FlexGrid flxFlowData;
+        private System.Windows.Forms.TabPage tcpComp;
+        private System.Windows.Forms.TabPage tcpVessel;
+        private System.Windows.Forms.Button btnRecalc;
+        private System.Windows.Forms.GroupBox grpResultSummary;
+        private C1.Win.C1FlexGrid.C1FlexGrid flxResSumm;
+        private System.Windows.Forms.GroupBox grpVesselInput;
+        private C1.Win.C1FlexGrid.C1FlexGrid flxVesselData;
+        private System.Windows.Forms.GroupBox grpCalcOptions;
+        private C1.Win.C1FlexGrid.C1FlexGrid flxOptions;
+        private System.Windows.Forms.TabPage tcpNozzle;
+        private System.Windows.Forms.Button btnRecalc3;
+        private System.Windows.Forms.GroupBox grpNozzle;
+        private C1.Win.C1FlexGrid.C1FlexGrid flxOutNozzleData;
+        private C1.Win.C1FlexGrid.C1FlexGrid flxInNozzleData;
+        private System.Windows.Forms.TabPage tcpResults;
+        private System.Windows.Forms.GroupBox grpResults;
+        private C1.Win.C1FlexGrid.C1FlexGrid flxResults;
+        private System.Windows.Forms.TabPage tcpReport;
+        private System.Windows.Forms.GroupBox grpSettings;
+        private System.Windows.Forms.CheckBox chkUseLayoutFile;
+        private C1.Win.C1FlexGrid.C1FlexGrid flxPlotText;
+        private C1.Win.C1FlexGrid.C1FlexGrid flxSettings;
+        private System.Windows.Forms.Button btnViewGraphicReport;
+        private System.Windows.Forms.GroupBox grpGReport;
+        private System.Windows.Forms.Label lblDesc;
+        private System.Windows.Forms.TextBox tbDesc;
+        private System.Windows.Forms.Button btnBrowseLayout;
+        private System.Windows.Forms.Label lblLayoutFile;
+        private System.Windows.Forms.TextBox tbLayoutFile;
+        private System.Windows.Forms.TextBox tbSealDrumName;
+        private System.Windows.Forms.CheckBox chkIgnoreSealDrum;
+        private System.Windows.Forms.TextBox tbSealDrumStatus;
+        private System.Windows.Forms.Button btnDelete;
+        private System.Windows.Forms.Label shldLabel;
+        private System.Windows.Forms.HelpProvider hlpFile;
     }
 }

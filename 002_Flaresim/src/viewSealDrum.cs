@@ -3,7 +3,7 @@ using C1.Win.C1FlexGrid;
 using System;
 using System.Windows.Forms;
 
-using static Flaresim.ErrorHandling;
+using Flaresim.ErrorHandling;
 
 namespace Flaresim
 {

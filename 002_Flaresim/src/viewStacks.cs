@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
 using Flaresim.ErrorHandling;
-using globals = fsw.globals;
 
 namespace Flaresim
 {
@@ -105,7 +104,7 @@ namespace Flaresim
 			this.Controls.Add(this.flxStacks);
 			this.hlpFile.SetHelpKeyword(this, "1282");
 			this.hlpFile.SetHelpNavigator(this, System.Windows.Forms.HelpNavigator.TopicId);
-			this.Icon = fsw.globals.AppIcon;
+			this.Icon = globals.AppIcon;
 			this.MinimumSize = new System.Drawing.Size(680, 288);
 			this.Name = "viewStacks";
 			this.hlpFile.SetShowHelp(this, true);

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
 using C1.Win.C1Chart;
 
-using Flaresim.Settings;
 using Flaresim.ErrorHandling;
 
 namespace Flaresim

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
 using C1.Win.C1Chart;
-using CalbeBex.UnitManager;
 using Flaresim.ErrorHandling;
 using CalbeBex;
 

@@ -1,12 +1,8 @@
 using System;
 using System.Windows.Forms;
 using Flaresim.ErrorHandling;
-using Flaresim.Globals;
-using Flaresim.MyControls;
 using C1.Win.C1FlexGrid;
-using VMGCTComp;
 using System.Drawing.Text;
-using FRIENDLY.structures;
 
 namespace Flaresim
 {
@@ -208,7 +204,7 @@ namespace Flaresim
             flxFluids[1, 0] = "Fluid";
             flxFluids.Rows[1].AllowMerging = true;
             c = flxFluids.GetCellRange(1, 1, 1, 2);
-            c.Style = grids.ValueStyle(Flaresim.Globals.globals.StatusEnum.dnsSpecified);
+            c.Style = grids.ValueStyle(globals.StatusEnum.dnsSpecified);
             flxFluids[2, 0] = "Mass Flow";
             flxFluids[3, 0] = "Mole Flow";
 
@@ -220,7 +216,7 @@ namespace Flaresim
             flxFluids.Rows[5].AllowMerging = true;
             flxFluids[5, 0] = "Secondary Fluid";
             c = flxFluids.GetCellRange(5, 1, 5, 2);
-            c.Style = grids.ValueStyle(Flaresim.Globals.globals.StatusEnum.dnsSpecified);
+            c.Style = grids.ValueStyle(globals.StatusEnum.dnsSpecified);
             flxFluids[6, 0] = "Mass Flow";
             flxFluids[7, 0] = "Mole Flow";
 
@@ -232,7 +228,7 @@ namespace Flaresim
             flxFluids[9, 0] = "Fluid";
             flxFluids.Rows[9].AllowMerging = true;
             c = flxFluids.GetCellRange(9, 1, 9, 2);
-            c.Style = grids.ValueStyle(Flaresim.Globals.globals.StatusEnum.dnsSpecified);
+            c.Style = grids.ValueStyle(globals.StatusEnum.dnsSpecified);
             flxFluids[10, 0] = "Mass Flow";
             // The assist fluid has a flow ratio in row 11 where the other fluids have a mole flow.
             flxFluids[11, 0] = "Flow Ratio";

@@ -3,19 +3,17 @@ using System;
 using System.Windows.Forms;
 
 using Flaresim.ErrorHandling;
-using globals;
-using Flaresim_LogMessages;
+using static Flaresim.globals;
 
-
-using WWHelp;
 
 
 using C1.Win.C1FlexGrid;
 namespace Flaresim
 {
-	public class viewTip : Form
+	public partial class viewTip : Form
 	{
 		private fswTip _tipObj;
+		private bool _inupdate;
 		private C1FlexGrid flxFluids;
 		private C1FlexGrid flxCombInput;
 		private C1FlexGrid flxEmissions;
@@ -509,7 +507,7 @@ namespace Flaresim
 			//For the Assist Fluid, show a flow rate
 			if(_tipObj.AssistFluid != null)
 			{
-				if(_tipObj.AssistFluid.AssistFluidBasis == fswAssistFluidBasisEnum.abMassRatio )
+				if(_tipObj.AssistFluid.AssistFluidBasis == fswAssistFluidBasisEnum.abUser )
 				{
 					// The user rate is shown when it has been entered; otherwise the calculated
 					// rate is shown.
@@ -581,7 +579,7 @@ namespace Flaresim
 			//For the Assist Fluid, show a flow rate
 			if(_tipObj.AssistFluid != null)
 			{
-				if(_tipObj.AssistFluid.AssistFluidBasis == fswAssistFluidBasisEnum.abMassRatio )
+				if(_tipObj.AssistFluid.AssistFluidBasis == fswAssistFluidBasisEnum.abUser )
 
 				{
 					if(_tipObj.AssistFluidRateUser.IsUnknown == true)

@@ -3,7 +3,6 @@ using System.Security.AccessControl;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
 using C1.Win.C1SuperTooltip;
-using Flaresim.UnitConversion;
 using Flaresim.ErrorHandling;
 
 

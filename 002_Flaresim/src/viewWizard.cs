@@ -1841,7 +1841,7 @@ namespace Flaresim
 					// whatever angle unit is active.
 					if (generics.IsZero(_vt))
 					{ _sumstring = "Horizontal"; }
-					else if (generics.IsZero(_vt - Math.PI / 2))
+					else if (generics.IsZero(_vt - System.Math.PI / 2))
 					{ _sumstring = "Vertical"; }
 					else
 					{ _sumstring = generics.ExtendedFormatDbl(_wizObj.StackToVertical.InterfaceValue, "sigfig") + " " + _wizObj.StackToVertical.InterfaceUnitSymbol; }

@@ -11,10 +11,12 @@ namespace Flaresim.Constants {
 		public const double DEG270 = 4.71238898038469;
 		// DEG180 = Pi
 		public const double DEG180 = 3.141592653589793;
+		public const double Pi = DEG180;
 		// DEG90 = (1/2) x Pi
 		public const double DEG90 = 1.5707963267948966;
 		// DEG45 = (1/4) x Pi
 		public const double DEG45 = 0.7853981633974483;
+		public const double QuarterPi = DEG45;
 		// DEG30 = (1/6) x Pi
 		public const double DEG30 = 0.5235987755982989;
 		// DEG22_5 = (1/8) x Pi
@@ -52,6 +54,8 @@ namespace Flaresim.Constants {
 		public const double COPLANAR = 1e-6;
 		// Unknown
 		public const double UNKNOWN = -32767;
+		// Reset a value to unknown
+		public const double RESET = UNKNOWN;
 		/// <summary>
 		/// IUNKNOWN is the integer form of the UNKNOWN sentinel. Results use -32767 to mark a
 		/// missing value, so it must never be treated as a real quantity.

@@ -45,7 +45,7 @@ namespace Flaresim.Engineering
 				//Transmissivity need to be a fraction between [0,1] thus
 				//divide simulated result by simulated distance (30.48)
 				//(humidity) expressed in fraction
-				Ret = 0.79*Math.Pow(1/mHumidity,0.0625)*Math.Pow(30.48/aux, 0.0625);
+				Ret = 0.79*System.Math.Pow(1/mHumidity,0.0625)*System.Math.Pow(30.48/aux, 0.0625);
 				
 				//Transmissivity can never be greater than [0,1]
              	Ret=(Ret <= 1)?Ret:1;

@@ -1,6 +1,5 @@
 using System;
 using Flaresim.Math;
-using Flaresim.Required;
 using Flaresim.ErrorHandling;
 
 namespace Flaresim.Engineering
@@ -47,7 +46,7 @@ namespace Flaresim.Engineering
 			ref Shield3DCollection Shields)
 		{
 			// Starting angles of pi/4 on both axes, with 0.1 rad steps for the minimizer.
-			double[] XY = new double[2]{Math.PI/4, Math.PI/4};
+			double[] XY = new double[2]{System.Math.PI/4, System.Math.PI/4};
             double[] DelXY = new double[2] { 0.1, 0.1 };
 			double[] OptimumAngles = new double[2]{-32767,-32767};
 			bool bOptimal=false;
@@ -225,7 +224,7 @@ namespace Flaresim.Engineering
 					// Cosine of the angle between the target normal and the line to the flame
 					// point scales the flux for target orientation.
 					CosAlpha = 
-						Math.Cos(Target.AngleBetweenNormalAndPoint(MidPoint));
+						System.Math.Cos(Target.AngleBetweenNormalAndPoint(MidPoint));
 
 					//Calculate transmissivity for api at the required point
 					TAU=
@@ -243,7 +242,7 @@ namespace Flaresim.Engineering
 
 					// Spherical point source: flux spreads over 4 pi d^2; e.g. 100 MW radiated at
 					// 50 m with transmissivity 1 gives about 3.2 kW/m2.
-					RatMass = 1/(4*Math.PI);
+					RatMass = 1/(4*System.Math.PI);
 
 					//Calculate heat released
 					HeatLoss = 

@@ -2,18 +2,6 @@ using Flaresim.ErrorHandling;
 
 namespace Flaresim.Engineering
 {
-	#region Interface
-	/// <summary>
-	/// Interface Definition for the BaseFlameLength Class.
-	/// </summary>
-	[System.Runtime.InteropServices.ComVisible(false)]
-	[System.Runtime.InteropServices.InterfaceType(
-		System.Runtime.InteropServices.ComInterfaceType.InterfaceIsDual)]
-	public interface IBaseFlameLength
-	{
-		double FlameLength{get;set;}
-	}//End of Interface IBaseFlameLength
-	#endregion
 
 	/// <summary>
 	/// This is the base class for calculation of flame length used by the API 521 class.

@@ -14,73 +14,73 @@ namespace Flaresim.Engineering
         #region Fields
         //Fields designated as protected to be inherited.
         //Other field designations to be flexible and allow user decision.
-        protected double mVesselLength = generics.FlaresimInvalidValue;
-        protected double mVesselDiameter = generics.FlaresimInvalidValue;
-        protected double mLoverD = generics.FlaresimInvalidValue;
-        protected double mVesselLengthTanTan = generics.FlaresimInvalidValue;
+        protected double mVesselLength = Constants.Defines.UNKNOWN;
+        protected double mVesselDiameter = Constants.Defines.UNKNOWN;
+        protected double mLoverD = Constants.Defines.UNKNOWN;
+        protected double mVesselLengthTanTan = Constants.Defines.UNKNOWN;
 
-        protected double mSealDP = generics.FlaresimInvalidValue;
-        protected double mUSVacuumCapacity = generics.FlaresimInvalidValue;
-        protected double mSealDepth = generics.FlaresimInvalidValue;
-        protected double mDipLegHeight = generics.FlaresimInvalidValue;
-        protected double mDistDipLegtoDrumBot = generics.FlaresimInvalidValue;
-        protected double mDisSpaceMultiplier = generics.FlaresimInvalidValue;
+        protected double mSealDP = Constants.Defines.UNKNOWN;
+        protected double mUSVacuumCapacity = Constants.Defines.UNKNOWN;
+        protected double mSealDepth = Constants.Defines.UNKNOWN;
+        protected double mDipLegHeight = Constants.Defines.UNKNOWN;
+        protected double mDistDipLegtoDrumBot = Constants.Defines.UNKNOWN;
+        protected double mDisSpaceMultiplier = Constants.Defines.UNKNOWN;
 
-        protected double mHeaderDiameter = generics.FlaresimInvalidValue;
-        protected double mHeaderWallThickness = generics.FlaresimInvalidValue;
+        protected double mHeaderDiameter = Constants.Defines.UNKNOWN;
+        protected double mHeaderWallThickness = Constants.Defines.UNKNOWN;
         protected bool mElbowCritEnabled = false;
-        protected double mElbowRadius = generics.FlaresimInvalidValue;
+        protected double mElbowRadius = Constants.Defines.UNKNOWN;
         /// <summary>
         /// mR and mr are set only inside ElbowLiquidVolumeCalculator, so they hold whatever the
         /// last elbow call left there.
         /// </summary>
-        protected double mR = generics.FlaresimInvalidValue;
-        protected double mr = generics.FlaresimInvalidValue;
+        protected double mR = Constants.Defines.UNKNOWN;
+        protected double mr = Constants.Defines.UNKNOWN;
         protected bool mHeaderOnTop = true;
 
         protected bool mDropletCritEnabled = false;
-        protected double mDropletSize = generics.FlaresimInvalidValue;
-        protected double mGasDensity = generics.FlaresimInvalidValue;
-        protected double mLiquidDensity = generics.FlaresimInvalidValue;
-        protected double mGasViscosity = generics.FlaresimInvalidValue;
-        protected double mGasMassFlowRate = generics.FlaresimInvalidValue;
+        protected double mDropletSize = Constants.Defines.UNKNOWN;
+        protected double mGasDensity = Constants.Defines.UNKNOWN;
+        protected double mLiquidDensity = Constants.Defines.UNKNOWN;
+        protected double mGasViscosity = Constants.Defines.UNKNOWN;
+        protected double mGasMassFlowRate = Constants.Defines.UNKNOWN;
 
-        protected double mInletNozzleDiameter = generics.FlaresimInvalidValue;
-        protected double mOutletNozzleDiameter = generics.FlaresimInvalidValue;
-        protected double mFractDistInNoztoVtan = generics.FlaresimInvalidValue;
+        protected double mInletNozzleDiameter = Constants.Defines.UNKNOWN;
+        protected double mOutletNozzleDiameter = Constants.Defines.UNKNOWN;
+        protected double mFractDistInNoztoVtan = Constants.Defines.UNKNOWN;
 
         //Calculated variables
-        protected double mVesselLiquidHeight = generics.FlaresimInvalidValue;
-        protected double mLiquidLevel = generics.FlaresimInvalidValue;
+        protected double mVesselLiquidHeight = Constants.Defines.UNKNOWN;
+        protected double mLiquidLevel = Constants.Defines.UNKNOWN;
 
-        protected double mVesselLiquidVolume = generics.FlaresimInvalidValue;
-        protected double mElbowLiquidVolume = generics.FlaresimInvalidValue;
-        protected double mElbowLiquidHeight = generics.FlaresimInvalidValue;
-        protected double mElbowLHtoHeaderBot = generics.FlaresimInvalidValue;
-        protected double mDipLegVolume = generics.FlaresimInvalidValue;
-        protected double mAvailLiqVolforDL = generics.FlaresimInvalidValue;
-        protected double mDipLegLiquidHeight = generics.FlaresimInvalidValue;
-        protected double mHeaderCrossSecArea = generics.FlaresimInvalidValue;
+        protected double mVesselLiquidVolume = Constants.Defines.UNKNOWN;
+        protected double mElbowLiquidVolume = Constants.Defines.UNKNOWN;
+        protected double mElbowLiquidHeight = Constants.Defines.UNKNOWN;
+        protected double mElbowLHtoHeaderBot = Constants.Defines.UNKNOWN;
+        protected double mDipLegVolume = Constants.Defines.UNKNOWN;
+        protected double mAvailLiqVolforDL = Constants.Defines.UNKNOWN;
+        protected double mDipLegLiquidHeight = Constants.Defines.UNKNOWN;
+        protected double mHeaderCrossSecArea = Constants.Defines.UNKNOWN;
 
-        protected double mVesselTotalCrossSecArea = generics.FlaresimInvalidValue;
-        protected double mMinGasFlowArea = generics.FlaresimInvalidValue;
-        protected double mGasFlowArea = generics.FlaresimInvalidValue;
+        protected double mVesselTotalCrossSecArea = Constants.Defines.UNKNOWN;
+        protected double mMinGasFlowArea = Constants.Defines.UNKNOWN;
+        protected double mGasFlowArea = Constants.Defines.UNKNOWN;
 
-        protected double mMinGasSpaceHeight = generics.FlaresimInvalidValue;
-        protected double mGasSpaceHeight = generics.FlaresimInvalidValue;
+        protected double mMinGasSpaceHeight = Constants.Defines.UNKNOWN;
+        protected double mGasSpaceHeight = Constants.Defines.UNKNOWN;
 
-        protected double mMinVesselLength = generics.FlaresimInvalidValue;
-        protected double mMinVesselDiameter = generics.FlaresimInvalidValue;
+        protected double mMinVesselLength = Constants.Defines.UNKNOWN;
+        protected double mMinVesselDiameter = Constants.Defines.UNKNOWN;
         protected bool mSufficientSize = false;
 
-        protected double mGasSuperficialVelocity = generics.FlaresimInvalidValue;
-        protected double mDropletSettlingHeight = generics.FlaresimInvalidValue;
-        protected double mSettlingVelocity = generics.FlaresimInvalidValue;
-        protected double mDropletSettlingTime = generics.FlaresimInvalidValue;
+        protected double mGasSuperficialVelocity = Constants.Defines.UNKNOWN;
+        protected double mDropletSettlingHeight = Constants.Defines.UNKNOWN;
+        protected double mSettlingVelocity = Constants.Defines.UNKNOWN;
+        protected double mDropletSettlingTime = Constants.Defines.UNKNOWN;
 
         //Var reported in the Flaresim output report, but actual not used for sizing
-        protected double mMinimumGasFlowPath = generics.FlaresimInvalidValue;
-        protected double mGasFlowPath = generics.FlaresimInvalidValue;
+        protected double mMinimumGasFlowPath = Constants.Defines.UNKNOWN;
+        protected double mGasFlowPath = Constants.Defines.UNKNOWN;
 
         protected BaseHeadType mHeadsLiquidCalculator;
         protected BaseSettlingVelocity mSettlingVelocityCalculator;
@@ -386,14 +386,14 @@ namespace Flaresim.Engineering
         public double ElbowLiquidVolumeCalculator(double ElbowLH)
         {
             UnaryFunction func = new UnaryFunction(CalculateElbowSection);
-            double lower = generics.FlaresimInvalidValue;
-            double upper = generics.FlaresimInvalidValue;
+            double lower = Constants.Defines.UNKNOWN;
+            double upper = Constants.Defines.UNKNOWN;
             // Trapezoidal integration starts with 20 panels and refines to a relative tolerance of
             // 1e-5.
             int N = 20; double e = 0.00001;
             var L = new TrapezoidalIntegration(func, lower, upper, N, e);
 
-            double result = generics.FlaresimInvalidValue;
+            double result = Constants.Defines.UNKNOWN;
             try
             {
                 // Elbow centreline radius plus wall and half bore gives the outer bend radius
@@ -424,12 +424,12 @@ namespace Flaresim.Engineering
         /// </summary>
         private double CalculateElbowSection(double y)
         {
-            double y1t = generics.FlaresimInvalidValue, y1b = generics.FlaresimInvalidValue,
-                   y2t = generics.FlaresimInvalidValue, y2b = generics.FlaresimInvalidValue;
-            double th1t = generics.FlaresimInvalidValue,
-                   th2t = generics.FlaresimInvalidValue, th2b = generics.FlaresimInvalidValue;
-            double m2t = generics.FlaresimInvalidValue, m2b = generics.FlaresimInvalidValue;
-            double c1 = generics.FlaresimInvalidValue;
+            double y1t = Constants.Defines.UNKNOWN, y1b = Constants.Defines.UNKNOWN,
+                   y2t = Constants.Defines.UNKNOWN, y2b = Constants.Defines.UNKNOWN;
+            double th1t = Constants.Defines.UNKNOWN,
+                   th2t = Constants.Defines.UNKNOWN, th2b = Constants.Defines.UNKNOWN;
+            double m2t = Constants.Defines.UNKNOWN, m2b = Constants.Defines.UNKNOWN;
+            double c1 = Constants.Defines.UNKNOWN;
             try
             {
                 y1t = mr + System.Math.Sqrt(System.Math.Pow(mr, 2) - System.Math.Pow(y, 2)) + SolverHeightParameter;
@@ -463,8 +463,8 @@ namespace Flaresim.Engineering
         public virtual double ElbowLiquidHeightCalculator(double ElbowLV)
         {
             UnaryFunction func = new UnaryFunction(ElbowLiquidVolumeCalculator);
-            double minLimit = generics.FlaresimInvalidValue;
-            double maxLimit = generics.FlaresimInvalidValue;
+            double minLimit = Constants.Defines.UNKNOWN;
+            double maxLimit = Constants.Defines.UNKNOWN;
             int maxIterations = 1000; double eps = 0.0000000001;
             BrentRootFinder Solver = new BrentRootFinder(func, maxIterations, eps);
 

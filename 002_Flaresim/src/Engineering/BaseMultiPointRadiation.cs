@@ -1,4 +1,5 @@
 using System;
+using fswConstants = Flaresim.Constants.Defines;
 using System.Runtime.InteropServices;
 
 namespace Flaresim.Engineering
@@ -269,14 +270,14 @@ namespace Flaresim.Engineering
                     uwind = WindAngle + fswConstants.Pi;
                 }
 
-                cosxw = Math.Cos(uwind);
-                sqx = Math.Sin(uwind);
+                cosxw = System.Math.Cos(uwind);
+                sqx = System.Math.Sin(uwind);
 
-                cosxj = Math.Cos(tipbuoyang);
-                sqy = Math.Sin(tipbuoyang);
+                cosxj = System.Math.Cos(tipbuoyang);
+                sqy = System.Math.Sin(tipbuoyang);
 
-                cosxx = Math.Cos(xjet);
-                sqlen = Math.Sin(xjet);
+                cosxx = System.Math.Cos(xjet);
+                sqlen = System.Math.Sin(xjet);
 
                 // With no jet velocity the step divisor u[2] could be zero, so the shape collapses
                 // onto the tip instead.
@@ -311,7 +312,7 @@ namespace Flaresim.Engineering
                         {
                             // For a WellTest tip the jet velocity falls from mUj at the tip to
                             // zero at the flame end, following (1 - (s/L)^0.8).
-                            u[1] = mUj * (1.0 - Math.Pow((slen / mFlameLength), 0.8));
+                            u[1] = mUj * (1.0 - System.Math.Pow((slen / mFlameLength), 0.8));
                         }
                         else
                         {
@@ -342,7 +343,7 @@ namespace Flaresim.Engineering
                         // the velocity, keeping lppts an arc-length table. Example: with delsrc =
                         // 2 and raw step (3,0,4) of length 5, scale = 0.4 gives (1.2,0,1.6).
                         t1 = delsrc * delsrc / ((dxj * dxj) + (dyj * dyj) + (dzj * dzj));
-                        scale = Math.Sqrt(t1);
+                        scale = System.Math.Sqrt(t1);
                         dxj = dxj * scale;
                         dyj = dyj * scale;
                         dzj = dzj * scale;

@@ -7,11 +7,11 @@ namespace Flaresim.Engineering
     abstract public class BaseSettlingVelocity : IBaseSettlingVelocity
     {
         #region Fields
-        private double mDropletSize = generics.FlaresimInvalidValue;
-        private double mGasDensity = generics.FlaresimInvalidValue;
-        private double mGasViscosity = generics.FlaresimInvalidValue;
-        private double mLiquidDensity = generics.FlaresimInvalidValue;
-        private double mSettlingVelocity = generics.FlaresimInvalidValue;
+        private double mDropletSize = Constants.Defines.UNKNOWN;
+        private double mGasDensity = Constants.Defines.UNKNOWN;
+        private double mGasViscosity = Constants.Defines.UNKNOWN;
+        private double mLiquidDensity = Constants.Defines.UNKNOWN;
+        private double mSettlingVelocity = Constants.Defines.UNKNOWN;
         #endregion
 
         #region Properties

@@ -1,4 +1,5 @@
 using System;
+using fswConstants = Flaresim.Constants.Defines;
 using System.Runtime.InteropServices;
 
 namespace Flaresim.Engineering

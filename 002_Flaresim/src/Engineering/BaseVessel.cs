@@ -323,8 +323,8 @@ namespace Flaresim.Engineering
             catch (Exception ex) { throw new fsexFlaresimException("KOD nozzle velocity calculations failed", ex); }
         }
 
-        virtual public double CalculateLiquidVolume(double LiquidHeight) { return generics.FlaresimInvalidValue; }
-        virtual public double CalculateLiquidHeight(double Volume) { return generics.FlaresimInvalidValue; }
+        virtual public double CalculateLiquidVolume(double LiquidHeight) { return Constants.Defines.UNKNOWN; }
+        virtual public double CalculateLiquidHeight(double Volume) { return Constants.Defines.UNKNOWN; }
 
         virtual public void DoRating() { }
         virtual public void DoSizing() { }

@@ -1,4 +1,5 @@
 using System;
+using fswConstants = Flaresim.Constants.Defines;
 using System.Reflection;
 using Flaresim.ErrorHandling;
 
@@ -124,8 +125,8 @@ namespace Flaresim.Engineering
                         xwind = obj.WindAngle + fswConstants.Pi;
                     }
 
-                    cwind = Math.Cos(xwind);
-                    swind = Math.Sin(xwind);
+                    cwind = System.Math.Cos(xwind);
+                    swind = System.Math.Sin(xwind);
 
                     double windspeed = obj.WindSpeed;
                     // Keeps the velocity ratio finite; PreCalculate warns the user when the wind
@@ -149,31 +150,31 @@ namespace Flaresim.Engineering
                     double exittemp = ((IFlaresimExitVelocity)obj.ExitVelocityCalculator).TipObject.ExitTemperature.Value;
                     a3 = fracg * obj.AirTemperature / exittemp;
 
-                    tzus = vrat * Math.Sqrt(a3);
+                    tzus = vrat * System.Math.Sqrt(a3);
 
                     // The LEL is given in %, so 0.01 converts it to a fraction.
                     bzussq = 0.01 * mLEL * vrat * fracg;
 
                     if (bzussq <= 0.5)
                     {
-                        lamfact = 2.04 / Math.Pow(bzussq, 1.03);
+                        lamfact = 2.04 / System.Math.Pow(bzussq, 1.03);
                         a0 = lamfact - 1.65;
-                        Math.Pow(a0, 0.28);
+                        System.Math.Pow(a0, 0.28);
                     }
                     else
                     {
-                        lamfact = 2.51 / Math.Pow(bzussq, 0.625);
+                        lamfact = 2.51 / System.Math.Pow(bzussq, 0.625);
                         if (lamfact > 2.35)
                         {
                             a0 = lamfact - 1.65;
-                            Math.Pow(a0, 0.28);
+                            System.Math.Pow(a0, 0.28);
                         }
                         else
                         {
                             xy = 0;
-                            sr1 = lamfact - (1.04 * xy) - (2.05 * Math.Pow(xy, 0.28));
+                            sr1 = lamfact - (1.04 * xy) - (2.05 * System.Math.Pow(xy, 0.28));
                             xx = lamfact;
-                            sr2 = lamfact - (1.04 * xx) - (2.05 * Math.Pow(xx, 0.28));
+                            sr2 = lamfact - (1.04 * xx) - (2.05 * System.Math.Pow(xx, 0.28));
                             // If both ends of the bracket share a sign there is no root, and a0
                             // falls back to 0 below.
                             if (sr1 * sr2 > 0.0)
@@ -200,9 +201,9 @@ namespace Flaresim.Engineering
                                 {
                                     qq = 0.5 * qq;
                                     xx = azustheta + qq;
-                                    sr2 = lamfact - (1.04 * xx) - (2.05 * Math.Pow(xx, 0.28));
+                                    sr2 = lamfact - (1.04 * xx) - (2.05 * System.Math.Pow(xx, 0.28));
                                     azustheta = (sr2 < 0.0) ? xx : azustheta;
-                                    if (Math.Abs(qq) < 1e-4 || sr2 == 0.0)
+                                    if (System.Math.Abs(qq) < 1e-4 || sr2 == 0.0)
                                     {
                                         b = true;
                                         break;
@@ -213,7 +214,7 @@ namespace Flaresim.Engineering
                             if (b)
                             {
                                 a0 = azustheta;
-                                Math.Pow(a0, 0.28);
+                                System.Math.Pow(a0, 0.28);
                             }
                             else
                             {
@@ -248,14 +249,14 @@ namespace Flaresim.Engineering
                         if (bzuspcpt[i] > 2.35)
                         {
                             dpppt[i] = bzuspcpt[i] - 1.65;
-                            brloc[i] = 2.05 * Math.Pow(dpppt[i], 0.28);
+                            brloc[i] = 2.05 * System.Math.Pow(dpppt[i], 0.28);
                         }
                         else
                         {
                             xy = 0;
-                            sr1 = bzuspcpt[i] - (1.04 * xy) - (2.05 * Math.Pow(xy, 0.28));
+                            sr1 = bzuspcpt[i] - (1.04 * xy) - (2.05 * System.Math.Pow(xy, 0.28));
                             xx = a0;
-                            sr2 = bzuspcpt[i] - (1.04 * xx) - (2.05 * Math.Pow(xx, 0.28));
+                            sr2 = bzuspcpt[i] - (1.04 * xx) - (2.05 * System.Math.Pow(xx, 0.28));
                             if (sr1 * sr2 > 0)
                             {
                                 b = false;
@@ -278,9 +279,9 @@ namespace Flaresim.Engineering
                                 {
                                     qq = 0.5 * qq;
                                     xx = azustheta + qq;
-                                    sr2 = bzuspcpt[i] - (1.04 * xx) - (2.05 * Math.Pow(xx, 0.28));
+                                    sr2 = bzuspcpt[i] - (1.04 * xx) - (2.05 * System.Math.Pow(xx, 0.28));
                                     azustheta = (sr2 < 0.0) ? xx : azustheta;
-                                    if (Math.Abs(qq) < 1e-5 || sr2 == 0.0)
+                                    if (System.Math.Abs(qq) < 1e-5 || sr2 == 0.0)
                                     {
                                         b = true;
                                         break;
@@ -291,7 +292,7 @@ namespace Flaresim.Engineering
                             if (b)
                             {
                                 dpppt[i] = azustheta;
-                                brloc[i] = 2.05 * Math.Pow(dpppt[i], 0.28);
+                                brloc[i] = 2.05 * System.Math.Pow(dpppt[i], 0.28);
                             }
                             else
                             {
@@ -343,7 +344,7 @@ namespace Flaresim.Engineering
                         // Divides back by tzus*dbpow to get a dimensionless offset. The weights
                         // here put MidPosition on the inner end, the reverse of the base class.
                         azustheta = ((obj.MidPosition * dpppt[i - 1]) + ((1.0 - obj.MidPosition) * dpppt[i])) / (tzus * dbpow);
-                        bzusreasq = 2.05 * Math.Pow(azustheta, 0.28);
+                        bzusreasq = 2.05 * System.Math.Pow(azustheta, 0.28);
                         uj = obj.ShapeVector[0].X + (azustheta * (tzus * dbpow) * cwind);
                         dv = obj.ShapeVector[0].Y + (azustheta * (tzus * dbpow) * swind);
                         qq = obj.ShapeVector[0].Z + (bzusreasq * (tzus * dbpow));

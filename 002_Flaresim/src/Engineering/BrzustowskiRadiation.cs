@@ -1,4 +1,5 @@
 using System;
+using fswConstants = Flaresim.Constants.Defines;
 using System.Runtime.InteropServices;
 using Flaresim.ErrorHandling;
 
@@ -131,7 +132,7 @@ namespace Flaresim.Engineering
                 base.PreCalculate();
 
                 // Warns unless the tip orientation is pi/2 to within 1e-6.
-                if (Math.Abs(mTipOrientation - fswConstants.QuarterPi - fswConstants.QuarterPi) > 1e-6)
+                if (System.Math.Abs(mTipOrientation - fswConstants.QuarterPi - fswConstants.QuarterPi) > 1e-6)
                 {
                     mTip.GetCase().AddErrorMessage(new fswError(fswErrorEnum.eWarning, string.Format("Brzustowski method not validated for angled tip {0}: ", mTip.Name)));
                 }
@@ -236,8 +237,8 @@ namespace Flaresim.Engineering
                         xwind = WindAngle + fswConstants.Pi;
                     }
 
-                    cwind = Math.Cos(xwind);
-                    swind = Math.Sin(xwind);
+                    cwind = System.Math.Cos(xwind);
+                    swind = System.Math.Sin(xwind);
 
                     double windspeed = WindSpeed;
                     if (windspeed < 0.001)
@@ -256,31 +257,31 @@ namespace Flaresim.Engineering
                     double exittemp = ((IFlaresimExitVelocity)ExitVelocityCalculator).TipObject.ExitTemperature.Value;
                     a3 = fracg * mAirTemperature / exittemp;
 
-                    tzus = vrat * Math.Sqrt(a3);
+                    tzus = vrat * System.Math.Sqrt(a3);
 
                     // LEL is in %, so 0.01 converts it to a fraction.
                     bzussq = 0.01 * mLEL * vrat * fracg;
 
                     if (bzussq <= 0.5)
                     {
-                        lamfact = 2.04 / Math.Pow(bzussq, 1.03);
+                        lamfact = 2.04 / System.Math.Pow(bzussq, 1.03);
                         a0 = lamfact - 1.65;
-                        Math.Pow(a0, 0.28);
+                        System.Math.Pow(a0, 0.28);
                     }
                     else
                     {
-                        lamfact = 2.51 / Math.Pow(bzussq, 0.625);
+                        lamfact = 2.51 / System.Math.Pow(bzussq, 0.625);
                         if (lamfact > 2.35)
                         {
                             a0 = lamfact - 1.65;
-                            Math.Pow(a0, 0.28);
+                            System.Math.Pow(a0, 0.28);
                         }
                         else
                         {
                             xy = 0;
-                            sr1 = lamfact - 1.04 * xy - 2.05 * Math.Pow(xy, 0.28);
+                            sr1 = lamfact - 1.04 * xy - 2.05 * System.Math.Pow(xy, 0.28);
                             xx = lamfact;
-                            sr2 = lamfact - 1.04 * xx - 2.05 * Math.Pow(xx, 0.28);
+                            sr2 = lamfact - 1.04 * xx - 2.05 * System.Math.Pow(xx, 0.28);
                             if (sr1 * sr2 > 0.0)
                             {
                                 b = false;
@@ -303,11 +304,11 @@ namespace Flaresim.Engineering
                                 {
                                     qq = 0.5 * qq;
                                     xx = azustheta + qq;
-                                    sr2 = lamfact - 1.04 * xx - 2.05 * Math.Pow(xx, 0.28);
+                                    sr2 = lamfact - 1.04 * xx - 2.05 * System.Math.Pow(xx, 0.28);
                                     azustheta = (sr2 < 0.0) ? xx : azustheta;
                                     // Bisection stops when the step falls below 1e-4, or after 100
                                     // halvings.
-                                    if (Math.Abs(qq) < 0.0001 || sr2 == 0.0)
+                                    if (System.Math.Abs(qq) < 0.0001 || sr2 == 0.0)
                                     {
                                         b = true;
                                         break;
@@ -318,7 +319,7 @@ namespace Flaresim.Engineering
                             if (b)
                             {
                                 a0 = azustheta;
-                                Math.Pow(a0, 0.28);
+                                System.Math.Pow(a0, 0.28);
                             }
                             else
                             {
@@ -347,14 +348,14 @@ namespace Flaresim.Engineering
                         if (bzuspcpt[i] > 2.35)
                         {
                             dpppt[i] = bzuspcpt[i] - 1.65;
-                            brloc[i] = 2.05 * Math.Pow(dpppt[i], 0.28);
+                            brloc[i] = 2.05 * System.Math.Pow(dpppt[i], 0.28);
                         }
                         else
                         {
                             xy = 0;
-                            sr1 = bzuspcpt[i] - 1.04 * xy - 2.05 * Math.Pow(xy, 0.28);
+                            sr1 = bzuspcpt[i] - 1.04 * xy - 2.05 * System.Math.Pow(xy, 0.28);
                             xx = a0;
-                            sr2 = bzuspcpt[i] - 1.04 * xx - 2.05 * Math.Pow(xx, 0.28);
+                            sr2 = bzuspcpt[i] - 1.04 * xx - 2.05 * System.Math.Pow(xx, 0.28);
                             if (sr1 * sr2 > 0)
                             {
                                 b = false;
@@ -377,9 +378,9 @@ namespace Flaresim.Engineering
                                 {
                                     qq = 0.5 * qq;
                                     xx = azustheta + qq;
-                                    sr2 = bzuspcpt[i] - 1.04 * xx - 2.05 * Math.Pow(xx, 0.28);
+                                    sr2 = bzuspcpt[i] - 1.04 * xx - 2.05 * System.Math.Pow(xx, 0.28);
                                     azustheta = (sr2 < 0.0) ? xx : azustheta;
-                                    if (Math.Abs(qq) < 0.0001 || sr2 == 0.0)
+                                    if (System.Math.Abs(qq) < 0.0001 || sr2 == 0.0)
                                     {
                                         b = true;
                                         break;
@@ -390,7 +391,7 @@ namespace Flaresim.Engineering
                             if (b)
                             {
                                 dpppt[i] = azustheta;
-                                brloc[i] = 2.05 * Math.Pow(dpppt[i], 0.28);
+                                brloc[i] = 2.05 * System.Math.Pow(dpppt[i], 0.28);
                             }
                             else
                             {
@@ -438,7 +439,7 @@ namespace Flaresim.Engineering
                     for (i = 1; i <= mFlameElements; i++)
                     {
                         azustheta = (mMidPosition * dpppt[i - 1] + (1.0 - mMidPosition) * dpppt[i]) / (tzus * dbpow);
-                        bzusreasq = 2.05 * Math.Pow(azustheta, 0.28);
+                        bzusreasq = 2.05 * System.Math.Pow(azustheta, 0.28);
                         uj = mShapeVector[0].X + azustheta * (tzus * dbpow) * cwind;
                         dv = mShapeVector[0].Y + azustheta * (tzus * dbpow) * swind;
                         qq = mShapeVector[0].Z + bzusreasq * (tzus * dbpow);
@@ -487,7 +488,7 @@ namespace Flaresim.Engineering
                     for (i = 0; i < n; i++)
                     {
                         hlen = MidPointVector[i].Distance(Target.Location);
-                        fang = Math.Cos(Target.AngleBetweenNormalAndPoint(MidPointVector[i]));
+                        fang = System.Math.Cos(Target.AngleBetweenNormalAndPoint(MidPointVector[i]));
                         double tranaa = TransmissivityCalculator.Calculate(hlen);
                         tranb = Shields.Transmissivity(mFlameTemperature, Target.Location, MidPointVector[i]);
                         double trn = tranaa * tranb;
@@ -495,7 +496,7 @@ namespace Flaresim.Engineering
                         // The two-stream heat release is used whatever the tip type, so index 1
                         // must exist in both arrays.
                         double hrel = RadiationHelper.HeatRelease(mMassFlow[0], mHeatingValue[0], mMassFlow[1], mHeatingValue[1]);
-                        hfirst = (1.0 / (4.0 * Math.PI * n));
+                        hfirst = (1.0 / (4.0 * System.Math.PI * n));
 
                         // Example: with trn 0.8, trns 0.2, hrel 1e6, n 10 and r 50, the result is
                         // 0.8*0.2*1e6/(4*pi*10)/2500 ≈ 0.51 times fang.

@@ -116,7 +116,7 @@ namespace Flaresim.Engineering
                 fswCalcOptions vOptions = mTip.GetCase().CalcOptions;
                 vEnv = vOptions.ActiveEnvironment;
                 vFluid = mTip.PrimaryFluid;
-                double vAATC = vOptions.AdiabaticTempCorr.Value;
+                bool vAATC = vOptions.AdiabaticTempCorr.Value;
                 // The fluid's PC value goes to vTC and TC to vTJO; vTJO is the starting value that
                 // the choked loop refines.
                 vTC = vFluid.PC.Value;

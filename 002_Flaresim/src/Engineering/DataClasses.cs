@@ -42,9 +42,9 @@ namespace Flaresim.Engineering {
 				// Scaling by the larger leg keeps the squared ratio at or below 1, so nothing
 				// overflows. For example X=3e200 and Y=4e200 give 4e200 * sqrt(1 + 0.5625) =
 				// 5e200, where squaring either leg first would overflow to infinity.
-				l = Math.Max (Math.Abs (X), Math.Abs (Y));
-				r = Math.Min (Math.Abs (X), Math.Abs (Y));
-				return l * Math.Sqrt (1 + ((r / l) * (r / l)));
+				l = System.Math.Max (System.Math.Abs (X), System.Math.Abs (Y));
+				r = System.Math.Min (System.Math.Abs (X), System.Math.Abs (Y));
+				return l * System.Math.Sqrt (1 + ((r / l) * (r / l)));
 			}
 		}
 
@@ -196,10 +196,10 @@ namespace Flaresim.Engineering {
 
 			try {
 				// Angle between must greater than or equal to 0
-				Cos = DotProduct (vec2, vec1) / Math.Sqrt (vec2.Magnitude2 () * vec1.Magnitude2 ());
+				Cos = DotProduct (vec2, vec1) / System.Math.Sqrt (vec2.Magnitude2 () * vec1.Magnitude2 ());
 				// Rounding can push Cos slightly outside [-1, 1], which also makes Acos return
 				// NaN. The result is in radians, from 0 to pi.
-				ret = Math.Max (0, Math.Acos (Cos));
+				ret = System.Math.Max (0, System.Math.Acos (Cos));
 			} catch (Exception) {
 				ret = 0;
 			}
@@ -472,21 +472,6 @@ namespace Flaresim.Engineering {
 	}
 
 	/// <summary>
-	/// The IAPITransmissivity interface
-	/// </summary>
-	[System.Runtime.InteropServices.ComVisible(false), System.Runtime.InteropServices.Guid("509634B6-6AD2-41cf-9858-8DBB4BE6EDF4")]
-	public interface IAPITransmissivity {
-		#region IAPITransmissivity methods
-		/// <summary>
-		/// Humidity feeds the optical-depth term in WayneTransmissivity.Calculate. A value of zero
-		/// or less makes that term fall back to 1.
-		/// </summary>
-		double Humidity { get; set; }    //******** Property
-		#endregion
-
-	}
-
-	/// <summary>
 	/// This is the Wayne Transmissivity class
 	/// </summary>
 	[System.Runtime.InteropServices.ComVisible(false),System.Runtime.InteropServices.ClassInterface(System.Runtime.InteropServices.ClassInterfaceType.AutoDual), System.Runtime.InteropServices.Guid("EF95E484-207B-40f5-99B7-806F0AF11301")]
@@ -567,7 +552,7 @@ namespace Flaresim.Engineering {
 					// This is a quadratic in log10 of the humidity optical depth and of the path
 					// length. For example with eta_env = 1 and PDL = 100, LN1 = 1.006 - 0.06376 +
 					// 0.004656, which is about 0.947.
-					LN1 = 1.006 - 0.01171 * Math.Log10 (eta_env) - 0.02368 * Math.Log10 (eta_env) * Math.Log10 (eta_env) - 0.03188 * Math.Log10 (PDL) + 0.001164 * Math.Log10 (PDL) * Math.Log10 (PDL);
+					LN1 = 1.006 - 0.01171 * System.Math.Log10 (eta_env) - 0.02368 * System.Math.Log10 (eta_env) * System.Math.Log10 (eta_env) - 0.03188 * System.Math.Log10 (PDL) + 0.001164 * System.Math.Log10 (PDL) * System.Math.Log10 (PDL);
 					// Only the upper end is capped at 1. No lower bound is applied.
 					ret = LN1 > 1 ? 1 : LN1;
 				}
@@ -634,12 +619,12 @@ namespace Flaresim.Engineering {
 				INVERSE = -3.49149 * (rel_temp - 1);
 
 				logarithm_water_vapour_pressure = -7.90298 * (rel_temp - 1)
-					+ 5.02808 * Math.Log10 (rel_temp)
-					- 0.00000013816 * (Math.Pow (10.0, REDUCED) - 1)
-					+ 0.0081328 * (Math.Pow (10.0, INVERSE) - 1);
+					+ 5.02808 * System.Math.Log10 (rel_temp)
+					- 0.00000013816 * (System.Math.Pow (10.0, REDUCED) - 1)
+					+ 0.0081328 * (System.Math.Pow (10.0, INVERSE) - 1);
 				// The result is 760 times a power of ten, which puts the pressure on a 760-unit
 				// scale. Calculate uses it as-is, with no unit conversion.
-				Pressure = 760.0 * Math.Pow (10.0, logarithm_water_vapour_pressure);
+				Pressure = 760.0 * System.Math.Pow (10.0, logarithm_water_vapour_pressure);
 
 			} catch (Exception ex) {
 				// Unlike Calculate, this method rethrows instead of returning UNKNOWN, and

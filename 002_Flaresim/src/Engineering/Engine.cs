@@ -3,11 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.InteropServices;
 using Flaresim.ErrorHandling;
-using globals = Flaresim.Forms.GlobalUtils;
 using globals2 = Flaresim.generics;
 using Flaresim.FlaresimThermo;
-using fsCOM = fsCOMExport;
-using vmg.Thermo;
 
 namespace Flaresim.Engineering
 {
@@ -988,7 +985,7 @@ namespace Flaresim.Engineering
                             {
                                 // Direction is in radians in steps of π/8, so index j = 4 gives
                                 // π/2. The 16 steps cover a full circle.
-                                mEnv.WindDirection.Value = j * Math.PI / 8.0;
+                                mEnv.WindDirection.Value = j * System.Math.PI / 8.0;
                                 // Each call sets the stack length for the current wind. The
                                 // largest length across all winds is kept in worstLength and
                                 // written back after the sweep.
@@ -1015,7 +1012,7 @@ namespace Flaresim.Engineering
                         {
                             //  wind speed depends on wind direction
                             mEnv.WindSpeed.Value = mEnv.GetWindDirection(j).Value;
-                            mEnv.WindDirection.Value = j * Math.PI / 8.0;
+                            mEnv.WindDirection.Value = j * System.Math.PI / 8.0;
                             if (DoSizingRun(sizeStack, limitList, false) == true)
                             {
                                 if (sizeStack.Length.Value > worstLength)
@@ -1115,7 +1112,7 @@ namespace Flaresim.Engineering
                         //  always 16 directions
                         for (int j = 0; j < 16; j++)
                         {
-                            mEnv.WindDirection.Value = j * Math.PI / 8.0;
+                            mEnv.WindDirection.Value = j * System.Math.PI / 8.0;
                             //  calculate any tips and receptors
                             foreach (fswTip tip in mTips)
                             {
@@ -1154,7 +1151,7 @@ namespace Flaresim.Engineering
                     {
                         //  wind speed depends on wind direction
                         mEnv.WindSpeed.Value = mEnv.GetWindDirection(j).Value;
-                        mEnv.WindDirection.Value = j * Math.PI / 8.0;
+                        mEnv.WindDirection.Value = j * System.Math.PI / 8.0;
                         //  calculate any tips and receptors
                         foreach (fswTip tip in mTips)
                         {
@@ -1537,7 +1534,7 @@ namespace Flaresim.Engineering
                                 sl.stackLength -= deltaLen;
                             else
                                 yt = yt2;
-                        } while (Math.Abs(deltaLen) > 0.01);
+                        } while (System.Math.Abs(deltaLen) > 0.01);
                     }
                     mCase.AddProgress(0);
                 }
@@ -1850,7 +1847,7 @@ namespace Flaresim.Engineering
                 foreach(fswRPoint rp in mOptions.FittingPointList)
                 {
                     rp.CalculateRadiation(mS3DColl);
-                    theError += Math.Pow(rp.Radiation.Value - rp.ObservedRadiation.Value, 2);
+                    theError += System.Math.Pow(rp.Radiation.Value - rp.ObservedRadiation.Value, 2);
                 }
                 mOptions.FittingResult.Value = mOptions.FittingTip.FFactorUser.Value;
                 mOptions.FittingError.Value = theError;

@@ -23,7 +23,7 @@ namespace Flaresim.Engineering
             {
                 // Levels are added as powers, not as dB: 10^(0.1*L1) + 10^(0.1*L2). Two equal 90
                 // dB sources give 10*log10(2e9) = 93.0 dB.
-                return 10 * Math.Log10(Math.Pow(10, 0.1 * no1) + Math.Pow(10, 0.1 * no2));
+                return 10 * System.Math.Log10(System.Math.Pow(10, 0.1 * no1) + System.Math.Pow(10, 0.1 * no2));
             }
         }
 
@@ -36,13 +36,13 @@ namespace Flaresim.Engineering
             sum = 0;
             for (int i = 0; i < no.Dimension1; i++)
             {
-                sum += (generics.IsUnknown(no[i])) ? 0 : Math.Pow(10, 0.1 * no[i]);
+                sum += (generics.IsUnknown(no[i])) ? 0 : System.Math.Pow(10, 0.1 * no[i]);
             }
             // When every entry is unknown or adds nothing, the sum stays zero. Log10(0) would give
             // negative infinity, so the -32767 sentinel is returned instead.
             if (!generics.IsZero(sum))
             {
-                return 10 * Math.Log10(sum);
+                return 10 * System.Math.Log10(sum);
             }
             else
             {
@@ -61,11 +61,11 @@ namespace Flaresim.Engineering
             // For an empty array the loop never runs, and the sum stays zero.
             for (int i = no.GetLowerBound(0); i <= no.GetUpperBound(0); i++)
             {
-                sum += (generics.IsUnknown(no[i])) ? 0 : Math.Pow(10, 0.1 * no[i]);
+                sum += (generics.IsUnknown(no[i])) ? 0 : System.Math.Pow(10, 0.1 * no[i]);
             }
             if (!generics.IsZero(sum))
             {
-                return 10 * Math.Log10(sum);
+                return 10 * System.Math.Log10(sum);
             }
             else
             {
@@ -85,7 +85,7 @@ namespace Flaresim.Engineering
             coeff = 5.50981405347315e-005;
             exp_ratio = 1.01004989818252;
             exp_mach = 5.33699217391476;
-            return (coeff * Math.Pow(ratio, exp_ratio) * Math.Pow(mach, exp_mach));
+            return (coeff * System.Math.Pow(ratio, exp_ratio) * System.Math.Pow(mach, exp_mach));
         }
 
         /// <summary>
@@ -96,7 +96,7 @@ namespace Flaresim.Engineering
         {
             if (!generics.IsUnknown(sp))
             {
-                return 10 * Math.Log10(sp / 1e-12);
+                return 10 * System.Math.Log10(sp / 1e-12);
             }
             else
             {
@@ -111,7 +111,7 @@ namespace Flaresim.Engineering
         {
             if (!generics.IsUnknown(db))
             {
-                return Math.Pow(10, 0.1 * db) * 1e-12;
+                return System.Math.Pow(10, 0.1 * db) * 1e-12;
             }
             else
             {
@@ -130,9 +130,9 @@ namespace Flaresim.Engineering
             if (Fpeak > 0)
             {
                 fp = f / Fpeak;
-                t1 = (1 + Math.Pow(0.5 * fp, 2));
-                t2 = (1 + Math.Pow(0.5 / fp, 4));
-                return DbTot - 10 * Math.Log10(t1 * t2) - 5.3;
+                t1 = (1 + System.Math.Pow(0.5 * fp, 2));
+                t2 = (1 + System.Math.Pow(0.5 / fp, 4));
+                return DbTot - 10 * System.Math.Log10(t1 * t2) - 5.3;
             }
             else
             {
@@ -172,7 +172,7 @@ namespace Flaresim.Engineering
             c9 = -1.2542175174398820E-11;
             // 0.3048 m per foot, so 100 m becomes about 328 ft.
             x = distm / 0.3048;
-            y = c0 + c1 * freq + c2 * x + c3 * Math.Pow(freq, 2) + c4 * Math.Pow(x, 2) + c5 * freq * x + c6 * Math.Pow(freq, 3) + c7 * Math.Pow(x, 3) + c8 * freq * Math.Pow(x, 2) + c9 * Math.Pow(freq, 2) * x;
+            y = c0 + c1 * freq + c2 * x + c3 * System.Math.Pow(freq, 2) + c4 * System.Math.Pow(x, 2) + c5 * freq * x + c6 * System.Math.Pow(freq, 3) + c7 * System.Math.Pow(x, 3) + c8 * freq * System.Math.Pow(x, 2) + c9 * System.Math.Pow(freq, 2) * x;
             attn = y;
             // The fit is held to 0..70. Outside its fitted range the polynomial can go negative or
             // grow without bound.
@@ -196,7 +196,7 @@ namespace Flaresim.Engineering
             double cp;
             try
             {
-                cp = presout / (2.0 / Math.Pow(cpcv + 1, cpcv / (cpcv - 1)));
+                cp = presout / (2.0 / System.Math.Pow(cpcv + 1, cpcv / (cpcv - 1)));
             }
             catch (Exception exp)
             {
@@ -215,7 +215,7 @@ namespace Flaresim.Engineering
             {
                 // A negative radicand makes Math.Sqrt return NaN, not throw, so the -32767 catch
                 // path is not reached by bad ratios.
-                jetmach = Math.Sqrt((cpcv + 1) * Math.Pow(presin / presout, ((cpcv - 1) / cpcv) - 2) / (cpcv - 1));
+                jetmach = System.Math.Sqrt((cpcv + 1) * System.Math.Pow(presin / presout, ((cpcv - 1) / cpcv) - 2) / (cpcv - 1));
             }
             catch (Exception exp)
             {
@@ -235,7 +235,7 @@ namespace Flaresim.Engineering
             {
                 // For smooth pipe at Re = 1e5, 5.74/Re^0.9 = 1.8e-4, log10 = -3.74, giving ff =
                 // 0.25/14.0, about 0.0179.
-                ff = 0.25 / (Math.Pow(Math.Log10((rough / (3.7 * diam)) + 5.74 / (Math.Pow(re, 0.9))), 2));
+                ff = 0.25 / (System.Math.Pow(System.Math.Log10((rough / (3.7 * diam)) + 5.74 / (System.Math.Pow(re, 0.9))), 2));
             }
             catch (Exception exp)
             {
@@ -253,7 +253,7 @@ namespace Flaresim.Engineering
             double jetmach;
             try
             {
-                jetmach = Math.Sqrt((2 / (cpcv - 1)) * (Math.Pow(presin / presout, ((cpcv - 1) / cpcv)) - 1));
+                jetmach = System.Math.Sqrt((2 / (cpcv - 1)) * (System.Math.Pow(presin / presout, ((cpcv - 1) / cpcv)) - 1));
             }
             catch (Exception exp)
             {
@@ -290,7 +290,7 @@ namespace Flaresim.Engineering
             double value;
             try
             {
-                value = (Math.Pow(Flux / 1000.0, 1.333333333) * Time);
+                value = (System.Math.Pow(Flux / 1000.0, 1.333333333) * Time);
             }
             catch (Exception exp)
             {
@@ -311,28 +311,28 @@ namespace Flaresim.Engineering
             switch (SealType)
             {
                 case "None":
-                    Area = Math.PI / 4.0 * DSeal * DSeal;
+                    Area = System.Math.PI / 4.0 * DSeal * DSeal;
                     break;
                 case "Fluidic 1":
-                    Area = Math.PI / 4.0 * DSeal * DSeal * 0.5;
+                    Area = System.Math.PI / 4.0 * DSeal * DSeal * 0.5;
                     break;
                 case "Fluidic 2":
-                    Area = Math.PI / 4.0 * DSeal * DSeal * 0.4;
+                    Area = System.Math.PI / 4.0 * DSeal * DSeal * 0.4;
                     break;
                 case "Fluidic 3":
-                    Area = Math.PI / 4.0 * DSeal * DSeal * 0.35;
+                    Area = System.Math.PI / 4.0 * DSeal * DSeal * 0.35;
                     break;
                 case "Molecular 1":
                     double DMolec1;
                     // Molecular seals use an enlarged diameter (1.7x or 2x) before taking a third
                     // of the circle's area.
                     DMolec1 = DSeal * 1.7;
-                    Area = Math.PI / 4.0 * DMolec1 * DMolec1 * 0.333;
+                    Area = System.Math.PI / 4.0 * DMolec1 * DMolec1 * 0.333;
                     break;
                 case "Molecular 2":
                     double DMolec2;
                     DMolec2 = DSeal * 2.0;
-                    Area = Math.PI / 4.0 * DMolec2 * DMolec2 * 0.333;
+                    Area = System.Math.PI / 4.0 * DMolec2 * DMolec2 * 0.333;
                     break;
             }
             return Area;
@@ -399,7 +399,7 @@ namespace Flaresim.Engineering
             fseVector Vec3 = mPoints[1].Vector - mPoints[0].Vector;
             Vec2 = mPoints[2].Vector - mPoints[0].Vector;
             Vec1 = fseVector.CrossProduct(Vec3, Vec2);
-            return (Math.Abs(0.5 * Vec1.Magnitude()));
+            return (System.Math.Abs(0.5 * Vec1.Magnitude()));
         }
         public fsePoint Centroid { get { return (mCentroid); } }
         /// <summary>
@@ -439,7 +439,7 @@ namespace Flaresim.Engineering
             DenomA = -fseVector.DotProduct(normal, TempVec10);
             DenomB = fseVector.DotProduct(normal, DestMinSrc);
             // A ray parallel to the plane gives no single intercept.
-            if (Math.Abs(DenomB) < (0.00000001))
+            if (System.Math.Abs(DenomB) < (0.00000001))
             {
                 return (false);
             }
@@ -662,7 +662,7 @@ namespace Flaresim.Engineering
             // coefficient. 0.785398 is pi/4.
             DGMin = 0.7853981633974483 * mDiameter * mDiameter * mTip.BurnerOpening.CalculationValue * mTip.BurnerCount.Value * mTip.ContractionCoeff.CalculationValue;
             // Diameter of a single circle with the same open area.
-            mSourceDiam = Math.Sqrt(4 * DGMin / 3.141592653589793);
+            mSourceDiam = System.Math.Sqrt(4 * DGMin / 3.141592653589793);
             DAMin = mTip.VolumeFlow.Value / DGMin;
             // If the velocity through the open area exceeds sonic, the exit is held at sonic and
             // the source diameter is widened to pass the flow. 1.27324 is 4/pi.
@@ -670,7 +670,7 @@ namespace Flaresim.Engineering
             {
                 mVelocity = mTip.Sonic.Value;
                 mMachNo = 1;
-                mSourceDiam = Math.Sqrt(1.2732395447351628 * mTip.VolumeFlow.Value / mVelocity);
+                mSourceDiam = System.Math.Sqrt(1.2732395447351628 * mTip.VolumeFlow.Value / mVelocity);
                 mTip.ExitChoked = true;
             }
             else if (!(mTip.Sonic.IsUnknown))
@@ -700,7 +700,7 @@ namespace Flaresim.Engineering
             if (DAMin > DSonic & DSonic != -32767)
             {
                 mTip.StartVelocity.CalculationValue = DSonic;
-                mSourceDiam = Math.Sqrt(1.2732395447351628 * (mMassFlow / DDiam) / mTip.StartVelocity.Value);
+                mSourceDiam = System.Math.Sqrt(1.2732395447351628 * (mMassFlow / DDiam) / mTip.StartVelocity.Value);
             }
             else if (DSonic != -32767)
             {
@@ -1164,7 +1164,7 @@ namespace Flaresim.Engineering
             {
                 // Fitted curve that falls with jet velocity and rises with molecular weight. The
                 // result is held to 0.1..1.0.
-                emm = -0.168083685575979 + 0.0497916620260452 * Math.Pow(mw, 0.490210880344355) + 0.104361704624194 * Math.Exp(0.769421672638749 + -0.00279613419964481 * vel);
+                emm = -0.168083685575979 + 0.0497916620260452 * System.Math.Pow(mw, 0.490210880344355) + 0.104361704624194 * System.Math.Exp(0.769421672638749 + -0.00279613419964481 * vel);
                 if (emm < 0.1)
                     emm = 0.1;
                 if (emm > 1.0)
@@ -1263,8 +1263,8 @@ namespace Flaresim.Engineering
             {
                 // The limiting term decays with velocity X[2]. The molecular-weight factor and the
                 // saturation correction (1 - X[1]) then scale it.
-                double LimitingEMM = 0.00985160278263887 * (1 + 1.17040317271629 * Math.Exp(-0.0307576151423119 * Math.Pow(X[2], 0.949253022733237)));
-                PollutionFct = Math.Pow(X[0] + 12.1413431643656, 0.694360686260705);
+                double LimitingEMM = 0.00985160278263887 * (1 + 1.17040317271629 * System.Math.Exp(-0.0307576151423119 * System.Math.Pow(X[2], 0.949253022733237)));
+                PollutionFct = System.Math.Pow(X[0] + 12.1413431643656, 0.694360686260705);
                 CorrGasIni = (1 + 0.0578008202875011 * (1 - X[1]));
                 EMM = LimitingEMM * PollutionFct * CorrGasIni;
             }

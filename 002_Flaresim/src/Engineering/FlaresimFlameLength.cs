@@ -19,31 +19,31 @@ namespace Flaresim.Engineering
         {
             //get key data from RadObj
             IBaseMultiPointRadiation mMPRad = null;
-            double mFcosB = generics.UNKNOWN;
-            double mFcosTO = generics.UNKNOWN;
-            double mFcosTA = generics.UNKNOWN;
-            double mFsinB = generics.UNKNOWN;
+            double mFcosB = Constants.Defines.UNKNOWN;
+            double mFcosTO = Constants.Defines.UNKNOWN;
+            double mFcosTA = Constants.Defines.UNKNOWN;
+            double mFsinB = Constants.Defines.UNKNOWN;
 
-            double mFsinTO = generics.UNKNOWN;
+            double mFsinTO = Constants.Defines.UNKNOWN;
             double[] velX = new double[3];
-            double mFsinTA = generics.UNKNOWN;
+            double mFsinTA = Constants.Defines.UNKNOWN;
             double[] velY = new double[3];
             double[] velZ = new double[3];
 
             int i = 0;
             double[] mLFtracker = null;
-            double mLF = generics.UNKNOWN;
-            double tipOrient = generics.UNKNOWN;
-            double mHRelease = generics.UNKNOWN;
+            double mLF = Constants.Defines.UNKNOWN;
+            double tipOrient = Constants.Defines.UNKNOWN;
+            double mHRelease = Constants.Defines.UNKNOWN;
             bool calcOk = true;
-            double mRho = generics.UNKNOWN;
-            double rotWind = generics.UNKNOWN;
-            double rotStack = generics.UNKNOWN;
+            double mRho = Constants.Defines.UNKNOWN;
+            double rotWind = Constants.Defines.UNKNOWN;
+            double rotStack = Constants.Defines.UNKNOWN;
             fsePoint[] ptCoord = null;
-            double wA = generics.UNKNOWN;
+            double wA = Constants.Defines.UNKNOWN;
             double[] vel = new double[3];
-            double targetV = generics.UNKNOWN;
-            double targetD = generics.UNKNOWN;
+            double targetV = Constants.Defines.UNKNOWN;
+            double targetD = Constants.Defines.UNKNOWN;
 
             try
             {
@@ -78,24 +78,24 @@ namespace Flaresim.Engineering
                 mFlameLength = mFlameLength * mMPRad.LengthFactor;
 
                 //compute components of wind and stack exit velocity
-                double cosRot = Math.PI / 2D - mMPRad.TipOrientation;
+                double cosRot = System.Math.PI / 2D - mMPRad.TipOrientation;
                 tipOrient = mMPRad.TipAngle;
 
-                if (mMPRad.WindAngle > Math.PI)
+                if (mMPRad.WindAngle > System.Math.PI)
                 {
-                    rotWind = mMPRad.WindAngle - Math.PI;
+                    rotWind = mMPRad.WindAngle - System.Math.PI;
                 }
                 else
                 {
-                    rotWind = mMPRad.WindAngle + Math.PI;
+                    rotWind = mMPRad.WindAngle + System.Math.PI;
                 }
 
-                mFcosB = Math.Cos(rotWind);
-                mFsinB = Math.Sin(rotWind);
-                mFcosTO = Math.Cos(cosRot);
-                mFsinTO = Math.Sin(cosRot);
-                mFcosTA = Math.Cos(tipOrient);
-                mFsinTA = Math.Sin(tipOrient);
+                mFcosB = System.Math.Cos(rotWind);
+                mFsinB = System.Math.Sin(rotWind);
+                mFcosTO = System.Math.Cos(cosRot);
+                mFsinTO = System.Math.Sin(cosRot);
+                mFcosTA = System.Math.Cos(tipOrient);
+                mFsinTA = System.Math.Sin(tipOrient);
 
                 //Flame shape computation; using stack exit velocity
                 if (generics.IsUnknown(mMPRad.ExitVelocityCalculator.JetVelocity) || generics.IsUnknown(mMPRad.ExitVelocityCalculator.SourceDiameter))
@@ -139,7 +139,7 @@ namespace Flaresim.Engineering
                             // Well-test jet speed decays with the 0.8 power of the fraction of
                             // flame length covered and is zero at the flame end. For example, a
                             // quarter of the way along gives about 0.67 * targetV.
-                            vel[1] = targetV * (1D - Math.Pow(mLFtracker[i] / mFlameLength, 0.8D));
+                            vel[1] = targetV * (1D - System.Math.Pow(mLFtracker[i] / mFlameLength, 0.8D));
                         }
                         else //use API viscous model
                         {
@@ -168,7 +168,7 @@ namespace Flaresim.Engineering
                         double h = mRho * velZ[2];
                         //Since center line length is mLF(element length), ratio velocityN(u) is linearized 
                         wA = mLF * mLF / (f * f + g * g + h * h);
-                        rotStack = Math.Sqrt(wA);
+                        rotStack = System.Math.Sqrt(wA);
                         f = f * rotStack;
                         g = g * rotStack;
                         h = h * rotStack;
@@ -221,15 +221,15 @@ namespace Flaresim.Engineering
         /// </summary>
         private void InterpolateFlameCoordinate(ref fsePoint pnt, double le, double[] lft, fsePoint[] pnts50)
         {
-            double ic = generics.UNKNOWN;
-            double sl = generics.UNKNOWN;
+            double ic = Constants.Defines.UNKNOWN;
+            double sl = Constants.Defines.UNKNOWN;
             int i = 0;
             int j = 0;
-            double le1 = generics.UNKNOWN;
-            double ax = generics.UNKNOWN;
-            double mpX = generics.UNKNOWN;
-            double mpY = generics.UNKNOWN;
-            double mpZ = generics.UNKNOWN;
+            double le1 = Constants.Defines.UNKNOWN;
+            double ax = Constants.Defines.UNKNOWN;
+            double mpX = Constants.Defines.UNKNOWN;
+            double mpY = Constants.Defines.UNKNOWN;
+            double mpZ = Constants.Defines.UNKNOWN;
 
             for (i = 1; i <= 50; i++)
             {

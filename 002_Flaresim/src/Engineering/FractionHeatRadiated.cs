@@ -1,35 +1,9 @@
 using System;
 using System.Runtime.InteropServices;
-using SIZING5;
 using Flaresim.Math;
 
 namespace Flaresim.Engineering
 {
-	#region Interface
-	/// <summary>
-	/// Interface Definition for the BaseFractionHeatRadiated Class.
-	/// </summary>
-	[System.Runtime.InteropServices.ComVisible(false)]
-	[System.Runtime.InteropServices.InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsDual)]
-	public interface IBaseFractionHeatRadiated
-	{
-		double AssistCorrection{get;set;}
-		double HpLpCorrection{get;set;}
-		double CorrectionFactor{get;}
-		double JetMach{get; set;}
-		double JetVelocity{get; set;}
-		double MaxValue{get;set;}
-		double MinValue{get;set;}
-		double MolWt{get; set;}
-		double Saturation{get; set;}
-		string TipType{get;set;}
-        fswFluid TipFluid { get; set; }
-        fswTip Tip { get; set; }
-        dimnumber[] TipMassFlow { get; set; }
-        dimnumber TipDiam { get; set; }
-		
-	}//End of Interface IBaseFractionHeatRadiated
-	#endregion
 	#region Class Definition
 
 	/// <summary>

@@ -11,9 +11,9 @@ namespace Flaresim.Engineering
 
         #endregion
         #region Private Variables
-        private double MaxDropletSizeStokes = generics.UNKNOWN_DOUBLE;
-        private double MaxDropletSizeIntermediate = generics.UNKNOWN_DOUBLE;
-        private double MaxDropletSizeNewton = generics.UNKNOWN_DOUBLE;
+        private double MaxDropletSizeStokes = Constants.Defines.UNKNOWN;
+        private double MaxDropletSizeIntermediate = Constants.Defines.UNKNOWN;
+        private double MaxDropletSizeNewton = Constants.Defines.UNKNOWN;
         #endregion
 
 
@@ -29,7 +29,7 @@ namespace Flaresim.Engineering
         #region Public Methods
         public override double CalculateSettlingVelocity(double DropletSize)
         {
-            double SettlingVelocity = generics.UNKNOWN_DOUBLE;
+            double SettlingVelocity = Constants.Defines.UNKNOWN;
 
             //simple workaround to avoid being out of the range because of precision
             if (System.Math.Abs(DROPLET_SIZE_LOWER_LIMIT- DropletSize) < 1e-12)
@@ -58,10 +58,10 @@ namespace Flaresim.Engineering
                 if (MaxDropletSizeIntermediate < DropletSize && DropletSize <= MaxDropletSizeNewton)
                     SettlingVelocity = 1.74 * System.Math.Pow(9.81 * DropletSize * (LiquidDensity - GasDensity) / GasDensity, 0.5);
 
-                // The value stays UNKNOWN_DOUBLE only when the size fits none of the three ranges,
+                // The value stays Defines.UNKNOWN only when the size fits none of the three ranges,
                 // below 5 microns or above the Newton limit; a NaN limit from rhoL <= rhoG also
                 // ends here because every comparison with NaN is false.
-                if (SettlingVelocity == generics.UNKNOWN_DOUBLE)
+                if (SettlingVelocity == Constants.Defines.UNKNOWN)
                     throw new fsexFlaresimException("Settling velocity calculation failed. \nInput droplet size is outside the range of the GPSA method applicability");
 
                 return SettlingVelocity;
@@ -78,10 +78,10 @@ namespace Flaresim.Engineering
 
         public override double CalculateDropletSize(double SettlingVelocity)
         {
-            double DropletSizeStokes = generics.UNKNOWN_DOUBLE;
-            double DropletSizeIntermediate = generics.UNKNOWN_DOUBLE;
-            double DropletSizeNewton = generics.UNKNOWN_DOUBLE;
-            double DropletSize = generics.UNKNOWN_DOUBLE;
+            double DropletSizeStokes = Constants.Defines.UNKNOWN;
+            double DropletSizeIntermediate = Constants.Defines.UNKNOWN;
+            double DropletSizeNewton = Constants.Defines.UNKNOWN;
+            double DropletSize = Constants.Defines.UNKNOWN;
 
             //simple workaround to avoid being out of the range because of precision
             if (System.Math.Abs(DROPLET_SIZE_LOWER_LIMIT - this.DropletSize) < 1e-12)
@@ -119,7 +119,7 @@ namespace Flaresim.Engineering
 
                 // No regime gave a self-consistent size, meaning the velocity is below the Stokes
                 // 5 micron value or above the Newton limit.
-                if (DropletSize == generics.UNKNOWN_DOUBLE)
+                if (DropletSize == Constants.Defines.UNKNOWN)
                     throw new fsexFlaresimException("Droplet size calculation failed. \nCalculated settling velocity is outside the range of the GPSA method applicability");
 
                 return DropletSize;

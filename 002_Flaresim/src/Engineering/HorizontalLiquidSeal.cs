@@ -118,14 +118,14 @@ namespace Flaresim.Engineering
             UnaryFunction GAErrorForDiameter = CalculateGAErrorForDiameter;
             UnaryFunction LErrorForDiameter = CalculateLErrorForDiameter;
             int MAXITR = 1000;
-            double x1 = generics.UNKNOWN_DOUBLE;
-            double x2 = generics.UNKNOWN_DOUBLE;
+            double x1 = Constants.Defines.UNKNOWN;
+            double x2 = Constants.Defines.UNKNOWN;
             // Both solvers share the fields of this object; each evaluation overwrites
             // mVesselDiameter and the related values, so after Solve they hold the last trial
             // point.
             BrentRootFinder mBrentRootFinderDiameter = new BrentRootFinder(GAErrorForDiameter, MAXITR, xacc);
             BrentRootFinder mBrentRootFinderLength = new BrentRootFinder(LErrorForDiameter, MAXITR, xacc);
-            double VesselDiam = generics.UNKNOWN_DOUBLE;
+            double VesselDiam = Constants.Defines.UNKNOWN;
 
             try
             {
@@ -222,11 +222,11 @@ namespace Flaresim.Engineering
 
         private double CalculateMinVesselLength(double VesselDiameter)
         {
-            double velSectionArea = generics.UNKNOWN_DOUBLE;
-            double vesselHeadLiquidVolume = generics.UNKNOWN_DOUBLE;
-            double tempDbl = generics.UNKNOWN_DOUBLE;
-            double packagingLength = generics.UNKNOWN_DOUBLE;
-            double tempLengthDbl = generics.UNKNOWN_DOUBLE;
+            double velSectionArea = Constants.Defines.UNKNOWN;
+            double vesselHeadLiquidVolume = Constants.Defines.UNKNOWN;
+            double tempDbl = Constants.Defines.UNKNOWN;
+            double packagingLength = Constants.Defines.UNKNOWN;
+            double tempLengthDbl = Constants.Defines.UNKNOWN;
 
             try
             {
@@ -313,7 +313,7 @@ namespace Flaresim.Engineering
 
         private double FractionalLiquidArea(double LiquidHeight)
         {
-            double theta = generics.UNKNOWN_DOUBLE;
+            double theta = Constants.Defines.UNKNOWN;
 
             try
             {
@@ -382,9 +382,9 @@ namespace Flaresim.Engineering
                 CalculateDiplegVolume();
 
                 //----------Calculate available liquid volume to DipLeg-----------
-                double vesselVolume = generics.UNKNOWN_DOUBLE;
-                double headsVolume = generics.UNKNOWN_DOUBLE;
-                double numerator = generics.UNKNOWN_DOUBLE;
+                double vesselVolume = Constants.Defines.UNKNOWN;
+                double headsVolume = Constants.Defines.UNKNOWN;
+                double numerator = Constants.Defines.UNKNOWN;
 
                 //cylindrical section
                 vesselVolume = System.Math.PI * System.Math.Pow(VesselDiameter, 2) / 4.0 * mVesselLength * (FractionalLiquidArea(mVesselLiquidHeight) - FractionalLiquidArea(mDistDipLegtoDrumBot));

@@ -19,6 +19,7 @@ namespace Flaresim.Engineering
         private const double LOVERD_LOWER_LIMIT = 1.0;//Required by code
         private const double LOVERD_UPPER_LIMIT = 50.0;//Completely arbitrary
         private const double LIQUID_HEIGHT_LOWER_LIMIT = 0;
+        private double mCylindricalVolume = -32767;
 
         //^----------------------------------------^
         //Default constructor

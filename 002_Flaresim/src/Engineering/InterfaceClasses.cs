@@ -6,67 +6,6 @@ using Flaresim.Constants;
 
 namespace Flaresim.Engineering {
 	/// <summary>
-	/// IBaseExitVelocity interface
-	/// </summary>
-	[ComVisible(false),System.Runtime.InteropServices.Guid("02121F97-9D72-425d-8DFB-6D8D43B2037C")]
-	public interface IBaseExitVelocity {
-
-		#region IBaseExitVelocity methods
-
-		/// <summary>
-		/// The ambient conditions on the exit side are used to derive the exit velocity.
-		/// </summary>
-		double AtmPressure { get; set; }    //******** Property
-
-		double AtmTemperature { get; set; }    //******** Property
-
-		/// <summary>
-		/// The ref outputs return the results in one call: velocity, jet velocity, Mach number,
-		/// source diameter and density.
-		/// </summary>
-		void Calculate (ref double Velocity, ref double JetVelocity, ref double MachNo, ref double Diameter, ref double Density);
-
-		double CpCv { get; set; }    //******** Property
-
-		double Diameter { get; set; }    //******** Property
-
-		double InletPressure { get; set; }    //******** Property
-
-		double InletTemperature { get; set; }    //******** Property
-
-		/// <summary>
-		/// IsChoked is read-only and is derived from the last calculation.
-		/// </summary>
-		bool IsChoked { get; }    //******** Property
-
-		double MachNo { get; set; }    //******** Property
-
-		double MassFlow { get; set; }    //******** Property
-
-		double MolWt { get; set; }    //******** Property
-
-		double Opening { get; set; }    //******** Property
-
-		/// <summary>
-		/// PreCalculate prepares the model before Calculate is called.
-		/// </summary>
-		void PreCalculate ();
-
-		double Velocity { get; set; }    //******** Property
-
-		/// <summary>
-		/// JetVelocity, SourceDiameter and Density are read-only results of Calculate.
-		/// </summary>
-		double JetVelocity { get; }
-
-		double SourceDiameter { get; }
-
-		double Density { get; }
-
-		#endregion
-	}
-
-	/// <summary>
 	/// IBaseFlameLength interface
 	/// </summary>
 	public interface IBaseFlameLength {
@@ -127,6 +66,14 @@ namespace Flaresim.Engineering {
 		/// TipType and Tip both identify the flare tip.
 		/// </summary>
 		fswTip Tip { get; set; }    //******** Property
+
+		double CorrectionFactor { get; }
+
+		fswFluid TipFluid { get; set; }
+
+		dimnumber[] TipMassFlow { get; set; }
+
+		dimnumber TipDiam { get; set; }
 
 		#endregion
 		

@@ -1,7 +1,6 @@
 using System;
 
 using Flaresim;
-using Flaresim.UI.Controls;
 
 namespace Flaresim.Engineering
 {

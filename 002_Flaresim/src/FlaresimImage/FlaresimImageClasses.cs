@@ -1,8 +1,6 @@
 using System;
 using System.IO;
-using ABCpdf;
 using Flaresim.Engineering;
-using globals;
 
 namespace Flaresim.FlaresimImage
 {
@@ -53,7 +51,7 @@ namespace Flaresim.FlaresimImage
         /// the ref arguments and the image is written into buff.
         /// </summary>
         bool GetOverlayPicture(ref double Xmin, ref double Xmax, ref double Ymin, ref double Ymax, MemoryStream buff);
-        fswGridOrientation GridOrientation { get; }
+        globals.fswGridOrientation GridOrientation { get; }
         double DownwindDistance(fseVector P);
         fseVector FindInterceptPoint(fseVector p1, fseVector p2);
         bool ExportIsoFile(int IsoIndex, bool UseGridAxis, string FileName);

@@ -8,7 +8,6 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Drawing.Drawing2D;
 using Flaresim.ErrorHandling;
-using C1.C1Report;
 
 namespace Flaresim.FlaresimImage
 {

@@ -187,13 +187,13 @@ namespace Flaresim.FlaresimImage
             conLocation thisLoc = conLocation.None;
             // The tests run in order and later matches overwrite earlier ones, so a point at a
             // corner is reported by its Y edge: top-left gives Top and bottom-right gives Bottom.
-            if (Math.Abs(_left - x) <= 1e-3)
+            if (System.Math.Abs(_left - x) <= 1e-3)
                 thisLoc = conLocation.Left;
-            if (Math.Abs(_right - x) <= 1e-3)
+            if (System.Math.Abs(_right - x) <= 1e-3)
                 thisLoc = conLocation.Right;
-            if (Math.Abs(_top - y) <= 1e-3)
+            if (System.Math.Abs(_top - y) <= 1e-3)
                 thisLoc = conLocation.Top;
-            if (Math.Abs(_bottom - y) <= 1e-3)
+            if (System.Math.Abs(_bottom - y) <= 1e-3)
                 thisLoc = conLocation.Bottom;
             return thisLoc;
         }

@@ -126,7 +126,7 @@ namespace Flaresim.FlaresimImage
             // The bitmap is 1.5 times the current sink size. The mapper's sink is then replaced,
             // so the new extents stay in force for later calls on this mapper.
             double _wd = (_xRight - _xLeft) * 1.5;
-            double _ht = Math.Abs(_yTop - _yBot) * 1.5;
+            double _ht = System.Math.Abs(_yTop - _yBot) * 1.5;
 
             // The Bitmap constructor throws if either size truncates to zero.
             Bitmap _Image = new Bitmap((int)_wd, (int)_ht);
@@ -152,7 +152,7 @@ namespace Flaresim.FlaresimImage
             double _yTop = 0.0;
             _DM.GetSinkExtents(ref _xLeft, ref _yBot, ref _xRight, ref _yTop);
             double _xRange = _xRight - _xLeft;
-            double _yRange = Math.Abs(_yTop - _yBot);
+            double _yRange = System.Math.Abs(_yTop - _yBot);
 
             double _width;
             double _height;
@@ -1093,7 +1093,7 @@ namespace Flaresim.FlaresimImage
                 // A 2:1 ellipsoidal head has semi-axes D/2 and D/4, so this is the head depth at
                 // half the nozzle width, (D/4)·sqrt(1 − d²/D²). For D = 2 and d = 1 it gives
                 // sqrt(0.25 × 0.75) ≈ 0.433, so the nozzle starts that far above the tangent line.
-                return Math.Sqrt(_diam / 4.0 * (_diam / 4.0) * (1 - NozzleDiam * NozzleDiam / _r));
+                return System.Math.Sqrt(_diam / 4.0 * (_diam / 4.0) * (1 - NozzleDiam * NozzleDiam / _r));
             }
             else if (_drumObj.EndType.Value == "Hemispherical")
             {
@@ -1101,7 +1101,7 @@ namespace Flaresim.FlaresimImage
                 // This equals sqrt(r² − (d/2)²), the height of the sphere at the nozzle edge. For
                 // D = 2 and d = 1 it gives cos(asin 0.5) × 1 ≈ 0.866. A nozzle wider than the
                 // shell makes Asin return NaN.
-                return Math.Cos(Math.Asin(NozzleDiam / 2.0 / _r)) * _r;
+                return System.Math.Cos(System.Math.Asin(NozzleDiam / 2.0 / _r)) * _r;
             }
             else
             {
@@ -1137,7 +1137,7 @@ namespace Flaresim.FlaresimImage
                 _radius = 0.5f * (_offset * _offset / (4.0F * _dim) + _dim);
                 // Each arc spans half the nozzle width, so the two opposite arcs below join into
                 // the S-shaped break mark across the nozzle end.
-                float _sweepAngle = (float)(2.0 * Math.Asin(_offset / (2.0f * _radius)) * 180.0 / Math.PI);
+                float _sweepAngle = (float)(2.0 * System.Math.Asin(_offset / (2.0f * _radius)) * 180.0 / System.Math.PI);
                 _centre = Start.X + _fNozD / 2.0f;
                 RectangleF _arcBox = new RectangleF(_centre - _fNozD / 4.0f - _radius, Start.Y - _HM*_fNozD - _dim,
                                                     2.0f * _radius, 2.0f * _radius);
@@ -1154,7 +1154,7 @@ namespace Flaresim.FlaresimImage
                 float _offset = _fNozD / 2.0f;
                 float _dim = _fNozD / 10.0f;
                 _radius = 0.5f * (_offset * _offset / (4.0F * _dim) + _dim);
-                float _sweepAngle = (float)(2.0 * Math.Asin(_offset / (2.0f * _radius)) * 180.0 / Math.PI);
+                float _sweepAngle = (float)(2.0 * System.Math.Asin(_offset / (2.0f * _radius)) * 180.0 / System.Math.PI);
                 _centre = Start.Y + _fNozD / 2.0f;
                 RectangleF _arcBox = new RectangleF(Start.X - _HM*_fNozD + _dim - 2.0000f * _radius, _centre - _fNozD / 4.0f - _radius, 
                                                     2.0f * _radius, 2.0f * _radius);
@@ -1174,7 +1174,7 @@ namespace Flaresim.FlaresimImage
                 float _offset = _fNozD / 2.0f;
                 float _dim = _fNozD / 10.0f;
                 _radius = 0.5f * (_offset * _offset / (4.0F * _dim) + _dim);
-                float _sweepAngle = (float)(2.0 * Math.Asin(_offset / (2.0f * _radius)) * 180.0 / Math.PI);
+                float _sweepAngle = (float)(2.0 * System.Math.Asin(_offset / (2.0f * _radius)) * 180.0 / System.Math.PI);
                 _centre = Start.Y + _fNozD / 2.0f;
                 RectangleF _arcBox = new RectangleF(Start.X + _HM*_fNozD + _dim - 2.0000f * _radius, _centre - _fNozD / 4.0f - _radius,
                                                     2.0f * _radius, 2.0f * _radius);

@@ -131,7 +131,7 @@ namespace Flaresim.FlaresimImage
 			_DM.GetSinkExtents(ref UXMin, ref UYMax, ref UXMax, ref UYMin) ;
 
 			w = (UXMax - UXMin) * 1.5 ; 
-			h = Math.Abs(UYMax - UYMin) * 1.5 ;
+			h = System.Math.Abs(UYMax - UYMin) * 1.5 ;
 			// Pixel size is truncated to int. A sink under 2/3 of a pixel in either direction
 			// gives a zero size, and Bitmap throws.
 			Bitmap Img = new Bitmap((int)w,(int)h) ;
@@ -158,7 +158,7 @@ namespace Flaresim.FlaresimImage
 			//UYMin is located at the cell's top left corner
 
 			double SinkW = UXmax - UXmin ;
-			double SinkH = Math.Abs(UYmax - UYmin) ;
+			double SinkH = System.Math.Abs(UYmax - UYmin) ;
 			// A zero-height sink gives an infinite or NaN aspect ratio, which carries through
 			// every extent set below.
 			double ar = SinkW / SinkH ; //Aspect ratio
@@ -196,7 +196,7 @@ namespace Flaresim.FlaresimImage
 				// (InNozzleLocation is a 0..1 fraction of the length), plus margin.
 				double h2= _sealObj.CalcDiplegHeight.InterfaceValue + _sealObj.CalcLengthTanTan.InterfaceValue  * (1 - _sealObj.InNozzleLocation.CalculationValue) ;
 				h2 += 1.5 * _sealObj.CalcDiameter.InterfaceValue ;
-				w = Math.Max(h1,h2) ;
+				w = System.Math.Max(h1,h2) ;
 				h = w / ar ;
 				if (h < (2 * _sealObj.CalcDiameter.InterfaceValue))
 				{
@@ -260,7 +260,7 @@ namespace Flaresim.FlaresimImage
 				// Stack-base top is a 60° cone from the shell down to the outlet bore. The same
 				// rise is used by CalculateNozzleOffset, so the nozzle sits on the cone tip.
 				double tanL = 0.5 * (_diam - Ntid );
-				double tanH = Math.Tan(Math.PI/3) * tanL ;
+				double tanH = System.Math.Tan(System.Math.PI/3) * tanL ;
 				G.DrawLine(_vesselPen,_DM.SinkFX(0),_DM.SinkFY(_len),_DM.SinkFX(tanL),_DM.SinkFY(_len + tanH)) ;
 				G.DrawLine(_vesselPen,_DM.SinkFX(_diam - tanL),_DM.SinkFY(_len + tanH),_DM.SinkFX(_diam),_DM.SinkFY(_len)) ;
 				if (_sealObj.EndType.Value == "Ellipsoidal")
@@ -664,7 +664,7 @@ namespace Flaresim.FlaresimImage
 			}
 			G.DrawString(strT,_dimFont,_dimBrush,tanW,_DM.SinkFY(0) + 0.2F * _dimDiam + 0.3F * size.Height,_stringFormat) ;
 			//liquid height.
-			double Ollen = Math.Abs(0.5 * _diam - _sealObj.CalcLiquidHeight.InterfaceValue) * 2;
+			double Ollen = System.Math.Abs(0.5 * _diam - _sealObj.CalcLiquidHeight.InterfaceValue) * 2;
 			double Ldx = CalculateNozzleOffset(Ollen) ;
 			p1 = new PointF(_DM.SinkFX(0 - Ldx),_DM.SinkFY(_sealObj.CalcLiquidHeight.InterfaceValue)); 
 			p2 = new PointF(_DM.SinkFX(_len + Ldx), _DM.SinkFY(_sealObj.CalcLiquidHeight.InterfaceValue));
@@ -766,7 +766,7 @@ namespace Flaresim.FlaresimImage
 				// the radial run. With D = 2 and nozzle 0.5: tanL = 0.75 and the offset is about
 				// 1.30.
 				double tanL = 0.5 * (_diam - NozzleDiam ) ;
-				return Math.Tan(Math.PI/3) * tanL ;
+				return System.Math.Tan(System.Math.PI/3) * tanL ;
 			}
 
 			if (_sealObj.EndType.Value == "Ellipsoidal")
@@ -775,7 +775,7 @@ namespace Flaresim.FlaresimImage
 				// NozzleDiam/2 the depth is (D/4)*sqrt(1 - (Nd/D)²). With D = 2 and Nd = 1 that is
 				// 0.5*sqrt(0.75) ≈ 0.433.
 				double ko = _diam * _diam ; 
-				return Math.Sqrt(_diam/4 * (_diam/4) * (1 - NozzleDiam* NozzleDiam/ko)) ;
+				return System.Math.Sqrt(_diam/4 * (_diam/4) * (1 - NozzleDiam* NozzleDiam/ko)) ;
 
 			}
 			if (_sealObj.EndType.Value == "Hemispherical")
@@ -783,7 +783,7 @@ namespace Flaresim.FlaresimImage
 				double Radius = _diam/2 ; 
 				// Sphere of radius D/2 at half-chord Nd/2 has height sqrt(R² - (Nd/2)²). With D =
 				// 2 and Nd = 1 that is cos(asin(0.5)) ≈ 0.866. Nd > D makes Asin return NaN.
-				return Math.Cos(Math.Asin(NozzleDiam/2 / Radius))*Radius ;
+				return System.Math.Cos(System.Math.Asin(NozzleDiam/2 / Radius))*Radius ;
 			}
 			return 0 ;
 		}
@@ -845,7 +845,7 @@ namespace Flaresim.FlaresimImage
 			// Angle swept by the break arc, in degrees (57.29578 = 180/π). With re = 7.25 and dR =
 			// 10: 2*asin(10/14.5) ≈ 87.2°. dR must stay below 2*re or Asin returns NaN. This holds
 			// while dr = dR/5.
-			float Theta = 2 * (float)Math.Asin(dR/(2*re)) * 57.29578F ;
+			float Theta = 2 * (float)System.Math.Asin(dR/(2*re)) * 57.29578F ;
 			// CreateDipleg sets _hdrCentre and _minX as side effects. The draw methods read both
 			// fields when they place the header dimension, the flow arrow and the labels, so
 			// CreateDipleg must run before those steps.
@@ -878,7 +878,7 @@ namespace Flaresim.FlaresimImage
 				
 				float dr = oW / 10 ;
 				float re = 0.5F * ((dR*dR/(4*dr) + dr)) ;
-				float Theta = 2 * (float)Math.Asin(dR/(2*re)) * 57.29578F ;
+				float Theta = 2 * (float)System.Math.Asin(dR/(2*re)) * 57.29578F ;
 				// _hdrCentre holds an X pixel here, where every other writer stores a Y pixel. Any
 				// header drawing that reads it after this call sees the nozzle value.
 				_hdrCentre = Start.X + oW/2;
@@ -895,7 +895,7 @@ namespace Flaresim.FlaresimImage
 				
 				float dr = oW / 10 ;
 				float re = 0.5F * ((dR*dR/(4*dr) + dr)) ;
-				float Theta = 2 * (float)Math.Asin(dR/(2*re)) * 57.29578F ;
+				float Theta = 2 * (float)System.Math.Asin(dR/(2*re)) * 57.29578F ;
 				_hdrCentre = Start.Y + oW/2;
 				RectangleF rr = new RectangleF(Start.X + 2*oW + dr -2*re ,_hdrCentre - oW/4 - re,2*re,2*re) ;
 				Path.AddArc(rr,(360- Theta/2),Theta) ;

@@ -12,6 +12,7 @@ using WW.Cad.Drawing;
 using WW.Cad.Drawing.GDI;
 using System.Drawing;
 using System.Drawing.Imaging;
+using Color = System.Drawing.Color;
 using WW.Math;
 
 namespace Flaresim.FlaresimImage

@@ -51,14 +51,14 @@ namespace Flaresim.FlaresimImage
             // The zoom factor is held as a percent, and CalculationValue is the fraction used in
             // the point arithmetic, such as 1.0 for 100.
             _zoomFactor        = new dimnumber(this, m.Percent, 100.0, 5.0, 400.0);
-            _scaleDistance     = new dimnumber(this, m.Length, generics.UNKNOWN, -10000.0, 10000.0, NotifyScale);
-            _axis1             = new dimnumber(this, m.Length, generics.UNKNOWN, -10000.0, 10000.0, NotifyAxis);
-            _axis2             = new dimnumber(this, m.Length, generics.UNKNOWN, -10000.0, 10000.0, NotifyAxis);
+            _scaleDistance     = new dimnumber(this, m.Length, Constants.Defines.UNKNOWN, -10000.0, 10000.0, NotifyScale);
+            _axis1             = new dimnumber(this, m.Length, Constants.Defines.UNKNOWN, -10000.0, 10000.0, NotifyAxis);
+            _axis2             = new dimnumber(this, m.Length, Constants.Defines.UNKNOWN, -10000.0, 10000.0, NotifyAxis);
             _refLocation       = GetCase().Locations.GetPointName("Origin");
             _refLocationString = new stringvalue(this, "Origin", GetCase().Locations, NotifyReferencePoint);
             _refLocationString.SetObjectChoices();
-            _loc1              = new dimnumber(this, m.Length, generics.UNKNOWN, -10000.0, 10000.0);
-            _loc2              = new dimnumber(this, m.Length, generics.UNKNOWN, -10000.0, 10000.0);
+            _loc1              = new dimnumber(this, m.Length, Constants.Defines.UNKNOWN, -10000.0, 10000.0);
+            _loc2              = new dimnumber(this, m.Length, Constants.Defines.UNKNOWN, -10000.0, 10000.0);
             _point1            = new PointF(0, 0);
             _point2            = new PointF(0, 0);
             _location          = new PointF(0.0f, 0.0f);
@@ -404,7 +404,7 @@ namespace Flaresim.FlaresimImage
         /// </summary>
         public void NotifyAxis(dimnumber N)
         {
-            _scaleDistance.FixedDefaultValue = generics.UNKNOWN;
+            _scaleDistance.FixedDefaultValue = Constants.Defines.UNKNOWN;
             if (!_location.IsEmpty)
             {
                 UpdateLocation();
@@ -441,9 +441,9 @@ namespace Flaresim.FlaresimImage
             _point2.Y = 0.0f;
             _savePoint2.X = 0.0f;
             _savePoint2.Y = 0.0f;
-            _axis1.Value = generics.UNKNOWN;
-            _axis2.Value = generics.UNKNOWN;
-            _distance = generics.UNKNOWN;
+            _axis1.Value = Constants.Defines.UNKNOWN;
+            _axis2.Value = Constants.Defines.UNKNOWN;
+            _distance = Constants.Defines.UNKNOWN;
             UpdateView(this, globals.fswUpdateViewEnum.uvData);
         }
 
@@ -453,7 +453,7 @@ namespace Flaresim.FlaresimImage
             {
                 // Measured in unzoomed pixels. With points at (0,0) and (300,400) at a zoom of
                 // 2.0, _distance is 250.
-                _distance = Math.Sqrt(Math.Pow((_point1.X - _point2.X) / _zoomFactor.CalculationValue, 2.0) + Math.Pow((_point1.Y - _point2.Y) / _zoomFactor.CalculationValue, 2.0));
+                _distance = System.Math.Sqrt(System.Math.Pow((_point1.X - _point2.X) / _zoomFactor.CalculationValue, 2.0) + System.Math.Pow((_point1.Y - _point2.Y) / _zoomFactor.CalculationValue, 2.0));
                 // Axis 1 runs along the image height and axis 2 along its width. With a 50 m scale
                 // distance over 250 px on an 800x600 image, axis 1 is 120 m and axis 2 is 160 m.
                 _axis1.DefaultedValue = _scaleDistance.CalculationValue * _imageSize.Height / _distance;
@@ -469,8 +469,8 @@ namespace Flaresim.FlaresimImage
             _location.Y = 0.0f;
             _saveLocation.X = 0.0f;
             _saveLocation.Y = 0.0f;
-            _loc1.Value = generics.UNKNOWN;
-            _loc2.Value = generics.UNKNOWN;
+            _loc1.Value = Constants.Defines.UNKNOWN;
+            _loc2.Value = Constants.Defines.UNKNOWN;
         }
 
         private void UpdateLocation()
@@ -529,8 +529,8 @@ namespace Flaresim.FlaresimImage
         //
         public void GetReferenceCoordinates(out double Coord1, out double Coord2)
         {
-            Coord1 = generics.UNKNOWN;
-            Coord2 = generics.UNKNOWN;
+            Coord1 = Constants.Defines.UNKNOWN;
+            Coord2 = Constants.Defines.UNKNOWN;
 
             // Picks grid axes for the reference point. Down-wind orientation needs an fswRGrid
             // owner for the down-wind distance.
@@ -566,7 +566,7 @@ namespace Flaresim.FlaresimImage
                 case globals.fswGridOrientation.goDZ:
                     Coord1 = _refLocation.AbsZ.CalculationValue;
                     fswRGrid RGrid = (fswRGrid)_owner;
-                    Coord2 = RGrid == null ? generics.UNKNOWN : RGrid.DownwindDistance(_refLocation.AsFSEVector);
+                    Coord2 = RGrid == null ? Constants.Defines.UNKNOWN : RGrid.DownwindDistance(_refLocation.AsFSEVector);
                     break;
             }
         }
@@ -619,9 +619,9 @@ namespace Flaresim.FlaresimImage
                 // reset to defaults.
                 if (_refLocation == null || _imageSize != _saveSize)      //Go back to defaulted image defaults, if image size has changed..
                 {
-                    _axis1.DefaultedValue = generics.UNKNOWN;
-                    _axis2.DefaultedValue = generics.UNKNOWN;
-                    _scaleDistance.DefaultedValue = generics.UNKNOWN;
+                    _axis1.DefaultedValue = Constants.Defines.UNKNOWN;
+                    _axis2.DefaultedValue = Constants.Defines.UNKNOWN;
+                    _scaleDistance.DefaultedValue = Constants.Defines.UNKNOWN;
                     _savePoint1.X = 0.0f;
                     _savePoint1.Y = 0.0f;
                     _savePoint2.X = 0.0f;

@@ -61,7 +61,7 @@ namespace Flaresim.FlaresimImage
                 P.OffsetString = O.GridOffsetString;
                 P.OffsetValue = O.Offset.InterfaceValue;
                 P.IsoUnitString = _gRep.Results.CurrentUnit.Symbol;
-                P.LengthUnitString = FlaresimImage.fswFlaresim.UnitMgr.Length.InterfaceUnit.Symbol;
+                P.LengthUnitString = fswFlaresim.UnitMgr.Length.InterfaceUnit.Symbol;
                 P.LabelIso = O.GRLabelIsopleths.Value;
                 P.PlotFlame = O.GetPlotFlame(_gRep.IsoType);
                 // Scaling has to be updated after all the strings and axes are set and before

@@ -4,13 +4,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Security.Principal;
-using Flaresim.FlaresimManual;
 using Flaresim.ErrorHandling;
-using Flaresim.XMLReportData;
-using Flaresim.FlaresimPlot;
-using Flaresim.FlaresimData;
-using Flaresim.XmlSerial;
-using Flaresim.HeadertoolDatabase;
 
 
 namespace Flaresim.FlaresimImage

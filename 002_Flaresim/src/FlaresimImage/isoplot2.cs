@@ -8,7 +8,6 @@ using System.Drawing.Imaging;
 using System.IO;
 
 using System.Xml.Linq;
-using C1.C1Report;
 using C1.Win.C1FlexGrid;
 
 namespace Flaresim.FlaresimImage
@@ -209,7 +208,7 @@ namespace Flaresim.FlaresimImage
 
             //
             _plotaspect = _rangeX / _rangeY;
-            _minRange = Math.Min(_rangeX, _rangeY);
+            _minRange = System.Math.Min(_rangeX, _rangeY);
             lprop = 0.10;
             if (_opt.YAxisDisplay)
                 lprop = lprop + _opt.YAxisSpace / 100.0;
@@ -623,7 +622,7 @@ namespace Flaresim.FlaresimImage
                                     if (ClipLine(ref x1, ref y1, ref x2, ref y2))
                                     {
                                         // If the end of stack and the tip are the same, use an ellipse
-                                        if (Math.Abs(x1 - x2) < _opt.TipThick && Math.Abs(y1 - y2) < _opt.TipThick)
+                                        if (System.Math.Abs(x1 - x2) < _opt.TipThick && System.Math.Abs(y1 - y2) < _opt.TipThick)
                                         {
                                             RectangleF R = new RectangleF((x1 + x2) / 2f - _opt.TipThick / 2,
                                                 (y1 + y2) / 2f - _opt.TipThick / 2, (float)_opt.TipThick, (float)_opt.TipThick);

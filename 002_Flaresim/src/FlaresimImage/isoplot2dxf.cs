@@ -8,8 +8,6 @@ using System.Drawing;
 
 using WW.Cad;
 
-using globals = Flaresim.FlaresimImage.globals;
-using generics = Flaresim.FlaresimImage.generics;
 
 namespace Flaresim.FlaresimImage
 {
@@ -112,7 +110,7 @@ namespace Flaresim.FlaresimImage
             // values from the last successful call.
             if (generics.IsZero(_rangeX) || generics.IsZero(_rangeY)) { return; }
             _plotaspect = _rangeX / _rangeY;
-            _minRange = Math.Min(_rangeX, _rangeY);
+            _minRange = System.Math.Min(_rangeX, _rangeY);
 
             // see what tick labels are required
             double rightarea = _opt.YAxisDisplay ? 0.1 + _opt.YAxisSpace / 100.0 : 0.1;

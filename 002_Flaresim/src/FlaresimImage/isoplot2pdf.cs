@@ -3,7 +3,6 @@ using WebSupergoo.ABCpdf13.Drawing;
 using WebSupergoo.ABCpdf13.Drawing.Drawing2D;
 using System.Collections.Generic;
 using Flaresim.ErrorHandling;
-using globals = Flaresim.FlaresimImage.globals;
 using RectangleF = System.Drawing.RectangleF;
 using PointF = System.Drawing.PointF;
 using StringAlignment = System.Drawing.StringAlignment;

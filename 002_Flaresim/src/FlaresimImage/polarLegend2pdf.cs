@@ -134,7 +134,7 @@ namespace Flaresim.FlaresimImage
                         wra.SetInterfaceUnit();
                         string Value = generics.ExtendedFormatDbl(wra[i, 0], "sigfig");
                         if (_labelIso)
-                            Value += " " + generics.FormatDbl(wra[i, 1], "F1") + generics.PercentageSign;
+                            Value += " " + generics.ExtendedFormatDbl(wra[i, 1], "F1") + "%";
                         // Text is right-aligned at 0.5 into the cell, and the sample line of the
                         // matching contour style is drawn just right of it, from 0.6 to 1.0.
                         G.DrawString(Value, fnt, brush, _PA.SinkFX(col * 1.25 + 0.5), _PA.SinkIY(TopLeft - (row * 1.25 + 0.75)), fmt);

@@ -184,7 +184,7 @@ namespace Flaresim.FlaresimImage
                 {
                     // Using sin for x and cos for y makes index 0 point up and the indices advance
                     // clockwise in 22.5 degree steps, matching the result arrays.
-                    G.DrawLine (PenL, (float) _PA.SinkFX(_Xmin + centre), (float)_PA.SinkFY(_Ymin + centre), (float) _PA.SinkFX(_Xmin + centre + centre*Math.Sin(Math.PI*dirIdx/8)) ,(float) _PA.SinkFY(_Ymin + centre + centre*Math.Cos(Math.PI*dirIdx/8)));                    
+                    G.DrawLine (PenL, (float) _PA.SinkFX(_Xmin + centre), (float)_PA.SinkFY(_Ymin + centre), (float) _PA.SinkFX(_Xmin + centre + centre*System.Math.Sin(System.Math.PI*dirIdx/8)) ,(float) _PA.SinkFY(_Ymin + centre + centre*System.Math.Cos(System.Math.PI*dirIdx/8)));                    
                     Font current_font = new Font(_opt.ScaleFont, (float) _opt.TitleFontSize);
                     //Set centre stringFormat
                     stringFormat.Alignment = StringAlignment.Center; 
@@ -194,7 +194,7 @@ namespace Flaresim.FlaresimImage
                     if ((dirIdx % 2) == 0)
                     {
                         string resString = globals.WindDir[dirIdx];
-                        G.DrawString(resString, current_font, BrTxt , _PA.SinkFX(_Xmin + centre + RadCentre*Math.Sin(Math.PI*dirIdx/8)), _PA.SinkFY(_Ymin + centre + RadCentre*Math.Cos(Math.PI*dirIdx/8)), stringFormat);
+                        G.DrawString(resString, current_font, BrTxt , _PA.SinkFX(_Xmin + centre + RadCentre*System.Math.Sin(System.Math.PI*dirIdx/8)), _PA.SinkFY(_Ymin + centre + RadCentre*System.Math.Cos(System.Math.PI*dirIdx/8)), stringFormat);
                     }
                 }
 
@@ -292,12 +292,12 @@ namespace Flaresim.FlaresimImage
                                 // The angle is pi/2 minus 22.5 degrees per index. Index 0 lies on
                                 // +y (north), index 4 on +x, and so on clockwise, matching the
                                 // grid rays.
-                                pixArray[PlotIdx].X = _PA.SinkIX(currArray[field, PlotIdx] * Math.Cos(Math.PI/2 - (Math.PI/8)*(double) PlotIdx));
-                                pixArray[PlotIdx].Y = _PA.SinkIY(currArray[field, PlotIdx] * Math.Sin(Math.PI/2 - (Math.PI/8)*(double) PlotIdx));
+                                pixArray[PlotIdx].X = _PA.SinkIX(currArray[field, PlotIdx] * System.Math.Cos(System.Math.PI/2 - (System.Math.PI/8)*(double) PlotIdx));
+                                pixArray[PlotIdx].Y = _PA.SinkIY(currArray[field, PlotIdx] * System.Math.Sin(System.Math.PI/2 - (System.Math.PI/8)*(double) PlotIdx));
                             }
                             
-                            pixArray[npts].X = _PA.SinkIX(currArray[field, 0] * Math.Cos(Math.PI/2));
-                            pixArray[npts].Y = _PA.SinkIY(currArray[field, 0] * Math.Sin(Math.PI/2));
+                            pixArray[npts].X = _PA.SinkIX(currArray[field, 0] * System.Math.Cos(System.Math.PI/2));
+                            pixArray[npts].Y = _PA.SinkIY(currArray[field, 0] * System.Math.Sin(System.Math.PI/2));
                         
                             // Contour colours are indexed by field, so the plot options must hold
                             // at least NumWRA contours.
@@ -318,12 +318,12 @@ namespace Flaresim.FlaresimImage
                         Point[] pixArray = new Point[npts + 1];
                         for (int PlotIdx = 0; PlotIdx < npts; PlotIdx++)
                         {
-                            pixArray[PlotIdx].X = _PA.SinkIX(currArray[PlotIdx] * Math.Cos(Math.PI/2 - (Math.PI/8)*(double) PlotIdx));
-                            pixArray[PlotIdx].Y = _PA.SinkIY(currArray[PlotIdx] * Math.Sin(Math.PI/2 - (Math.PI/8)*(double) PlotIdx));
+                            pixArray[PlotIdx].X = _PA.SinkIX(currArray[PlotIdx] * System.Math.Cos(System.Math.PI/2 - (System.Math.PI/8)*(double) PlotIdx));
+                            pixArray[PlotIdx].Y = _PA.SinkIY(currArray[PlotIdx] * System.Math.Sin(System.Math.PI/2 - (System.Math.PI/8)*(double) PlotIdx));
                         }
                             
-                        pixArray[npts].X = _PA.SinkIX(currArray[0] * Math.Cos(Math.PI/2));
-                        pixArray[npts].Y = _PA.SinkIY(currArray[0] * Math.Sin(Math.PI/2));
+                        pixArray[npts].X = _PA.SinkIX(currArray[0] * System.Math.Cos(System.Math.PI/2));
+                        pixArray[npts].Y = _PA.SinkIY(currArray[0] * System.Math.Sin(System.Math.PI/2));
                         // A single direction result set is always drawn with the first contour's
                         // style.
                         Pen aPen = new Pen(_opt.Contour[0].Colour, (float) _opt.Contour[0].LineWidth);

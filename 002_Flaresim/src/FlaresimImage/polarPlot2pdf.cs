@@ -168,8 +168,8 @@ namespace Flaresim.FlaresimImage
                 {
                     G.DrawLine(Pen2, _PA.SinkFX(_Xmin + stepX),
                         _PA.SinkFY(_Ymin + stepX),
-                        _PA.SinkFX(_Xmin + stepX + stepX * Math.Sin(2 * Math.PI / 16 * i)),
-                        _PA.SinkFY(_Ymin + stepX + stepX * Math.Cos(2 * Math.PI / 16 * i)));
+                        _PA.SinkFX(_Xmin + stepX + stepX * System.Math.Sin(2 * System.Math.PI / 16 * i)),
+                        _PA.SinkFY(_Ymin + stepX + stepX * System.Math.Cos(2 * System.Math.PI / 16 * i)));
                     // Only every other spoke is labelled, leaving 8 labels, although WindDir is
                     // still indexed with the 16-spoke index i.
                     if (i % 2 == 0)
@@ -179,8 +179,8 @@ namespace Flaresim.FlaresimImage
                         string text = globals.WindDir[i];
                         G.DrawString(text, TextFont,	// Value text
                             Brush1,
-                            _PA.SinkFX(_Xmin + stepX + vectorLength * Math.Sin(2 * Math.PI / 16 * i)),
-                            _PA.SinkFY(_Ymin + stepX + vectorLength * Math.Cos(2 * Math.PI / 16 * i)),
+                            _PA.SinkFX(_Xmin + stepX + vectorLength * System.Math.Sin(2 * System.Math.PI / 16 * i)),
+                            _PA.SinkFY(_Ymin + stepX + vectorLength * System.Math.Cos(2 * System.Math.PI / 16 * i)),
                             FmtString);
                     }
                 }
@@ -278,12 +278,12 @@ namespace Flaresim.FlaresimImage
                             // The angle pi/2 - i*pi/8 starts at the top and goes clockwise,
                             // matching the spoke and label order. The radius is the radiation
                             // value itself, in the same units as the axis.
-                            vtxPoint[i].X = _PA.SinkIX(workResult[c, i] * Math.Cos(Math.PI / 2 - Math.PI / 8 * i));
-                            vtxPoint[i].Y = _PA.SinkIY(workResult[c, i] * Math.Sin(Math.PI / 2 - Math.PI / 8 * i));
+                            vtxPoint[i].X = _PA.SinkIX(workResult[c, i] * System.Math.Cos(System.Math.PI / 2 - System.Math.PI / 8 * i));
+                            vtxPoint[i].Y = _PA.SinkIY(workResult[c, i] * System.Math.Sin(System.Math.PI / 2 - System.Math.PI / 8 * i));
                         }
                         // Repeats the first vertex so DrawLines closes the loop.
-                        vtxPoint[gridPnts].X = _PA.SinkIX(workResult[c, 0] * Math.Cos(Math.PI / 2)); // first point again
-                        vtxPoint[gridPnts].Y = _PA.SinkIY(workResult[c, 0] * Math.Sin(Math.PI / 2));
+                        vtxPoint[gridPnts].X = _PA.SinkIX(workResult[c, 0] * System.Math.Cos(System.Math.PI / 2)); // first point again
+                        vtxPoint[gridPnts].Y = _PA.SinkIY(workResult[c, 0] * System.Math.Sin(System.Math.PI / 2));
                         // Each grid c uses contour style c, so the options need at least NumWRA
                         // contour entries.
                         Pen Pen1 = new Pen(WebSupergoo.ABCpdf13.Drawing.Color.FromArgb(_opt.Contour[c].Colour.ToArgb()), _opt.Contour[c].LineWidth);
@@ -302,11 +302,11 @@ namespace Flaresim.FlaresimImage
                     Point[] vtxPoint = new Point[gridPnts + 1];
                     for (int i = 0; i < gridPnts; i++)
                     {
-                        vtxPoint[i].X = _PA.SinkIX(workResult[i] * Math.Cos(Math.PI / 2 - Math.PI / 8 * i));
-                        vtxPoint[i].Y = _PA.SinkIY(workResult[i] * Math.Sin(Math.PI / 2 - Math.PI / 8 * i));
+                        vtxPoint[i].X = _PA.SinkIX(workResult[i] * System.Math.Cos(System.Math.PI / 2 - System.Math.PI / 8 * i));
+                        vtxPoint[i].Y = _PA.SinkIY(workResult[i] * System.Math.Sin(System.Math.PI / 2 - System.Math.PI / 8 * i));
                     }
-                    vtxPoint[gridPnts].X = _PA.SinkIX(workResult[0] * Math.Cos(Math.PI / 2)); // first point again
-                    vtxPoint[gridPnts].Y = _PA.SinkIY(workResult[0] * Math.Sin(Math.PI / 2));
+                    vtxPoint[gridPnts].X = _PA.SinkIX(workResult[0] * System.Math.Cos(System.Math.PI / 2)); // first point again
+                    vtxPoint[gridPnts].Y = _PA.SinkIY(workResult[0] * System.Math.Sin(System.Math.PI / 2));
                     // A single WRD result always uses the first contour's style.
                     Pen Pen1 = new Pen(WebSupergoo.ABCpdf13.Drawing.Color.FromArgb(_opt.Contour[0].Colour.ToArgb()), _opt.Contour[0].LineWidth);
                     G.DrawLines(Pen1, vtxPoint);

@@ -7,7 +7,6 @@ using System.IO;
 //libs
 using WebSupergoo.ABCpdf13;
 using WebSupergoo.ABCpdf13.Drawing;
-using WebSupergoo.ABCpdf13.Atoms;
 using Flaresim.ErrorHandling;
 
 namespace Flaresim.FlaresimImage

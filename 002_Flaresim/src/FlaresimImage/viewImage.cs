@@ -6,7 +6,6 @@ using System.Xml.Linq;
 using System.IO;
 using System.Drawing;
 using Flaresim.ErrorHandling;
-using Flaresim.Propagator;
 
 namespace Flaresim.FlaresimImage {
 	public partial class viewImage : Form {

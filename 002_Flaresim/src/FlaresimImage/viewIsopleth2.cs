@@ -495,12 +495,12 @@ namespace Flaresim.FlaresimImage
                 // Each edge is converted back to metres and rounded to the nearest 5. For example,
                 // 123.4 becomes 125. Math.Round rounds midpoints to even, so 12.5 gives 10, not
                 // 15.
-                double array1Min = 5*Math.Round(_isoMap.SourceX(_prevRect.Left)/5,0);
-                double array1Max = 5*Math.Round(_isoMap.SourceX(_prevRect.Right)/5,0);
+                double array1Min = 5*System.Math.Round(_isoMap.SourceX(_prevRect.Left)/5,0);
+                double array1Max = 5*System.Math.Round(_isoMap.SourceX(_prevRect.Right)/5,0);
                 // Pixel Y grows downwards, so the rectangle's bottom edge gives the minimum and
                 // its top edge gives the maximum.
-                double array2Min = 5*Math.Round(_isoMap.SourceY(_prevRect.Bottom)/5,0);
-                double array2Max = 5*Math.Round(_isoMap.SourceY(_prevRect.Top)/5,0);
+                double array2Min = 5*System.Math.Round(_isoMap.SourceY(_prevRect.Bottom)/5,0);
+                double array2Max = 5*System.Math.Round(_isoMap.SourceY(_prevRect.Top)/5,0);
                 // The vertical extent goes to Axis1 and the horizontal extent goes to Axis2.
                 // _isoZoom is non-null here because dragging can only start while _inZoom is set,
                 // and _inZoom is set only after _isoZoom exists and is cleared together with it.

@@ -57,8 +57,8 @@ namespace Flaresim.FlaresimImage
 			}
 			foreach(fswGDisp d in _case.GDispersions) //Add Dispersions
 			{
-				// Only generic dispersions are offered in the list.
-				if (d.CalcType == globals.fswDispersionType.GenericDispersionCalc) this.lbItems.Items.Add("Dispersion:" + d.Name);
+				// Only contour dispersions are offered in the list.
+				if (d.CalcType == globals.fswDispCalcType.dctContour) this.lbItems.Items.Add("Dispersion:" + d.Name);
 			}
 
 			//Default: Show all plot types

@@ -308,7 +308,7 @@ namespace Flaresim.FlaresimThermo
         /// </summary>
         public static double AdiabaticTempFlaresim(double Pref, double Tref, double Pres, double CpCv)
         {
-            return Tref / Math.Pow(Pref / Pres, (CpCv - 1) / CpCv);
+            return Tref / System.Math.Pow(Pref / Pres, (CpCv - 1) / CpCv);
         }
 
         public static double EstimatePcFromMW(double MolWt, int Method)
@@ -362,7 +362,7 @@ namespace Flaresim.FlaresimThermo
                 }
                 else
                 {
-                    PcRatio = Math.Exp(0.6358 * Math.Log(MolWt) + 2.951);
+                    PcRatio = System.Math.Exp(0.6358 * System.Math.Log(MolWt) + 2.951);
                 }
                 if (MolWt < 120)
                 {
@@ -370,9 +370,9 @@ namespace Flaresim.FlaresimThermo
                 }
                 else
                 {
-                    PseudoVR = 0.82 - 0.6178 * Math.Exp(-MolWt / 37.83) - 0.1649 * Math.Exp(-MolWt / 175.3);
+                    PseudoVR = 0.82 - 0.6178 * System.Math.Exp(-MolWt / 37.83) - 0.1649 * System.Math.Exp(-MolWt / 175.3);
                 }
-                result = 5.5303E07 * Math.Pow(PcRatio, -2.3125) * Math.Pow(PseudoVR, 2.3201) * 100000;
+                result = 5.5303E07 * System.Math.Pow(PcRatio, -2.3125) * System.Math.Pow(PseudoVR, 2.3201) * 100000;
             }
             return result;
         }
@@ -420,7 +420,7 @@ namespace Flaresim.FlaresimThermo
                 }
                 else
                 {
-                    TcRatio = Math.Exp(0.6358 * Math.Log(MolWt) + 2.951);
+                    TcRatio = System.Math.Exp(0.6358 * System.Math.Log(MolWt) + 2.951);
                 }
                 if (MolWt < 120)
                 {
@@ -428,9 +428,9 @@ namespace Flaresim.FlaresimThermo
                 }
                 else
                 {
-                    PseudoVR = 0.82 - 0.6178 * Math.Exp(-MolWt / 37.83) - 0.1649 * Math.Exp(-MolWt / 175.3);
+                    PseudoVR = 0.82 - 0.6178 * System.Math.Exp(-MolWt / 37.83) - 0.1649 * System.Math.Exp(-MolWt / 175.3);
                 }
-                result = 19.0623 * Math.Pow(TcRatio, 0.58848) * Math.Pow(PseudoVR, 0.35960);
+                result = 19.0623 * System.Math.Pow(TcRatio, 0.58848) * System.Math.Pow(PseudoVR, 0.35960);
             }
             return result;
         }
@@ -441,7 +441,7 @@ namespace Flaresim.FlaresimThermo
         /// </summary>
         public static double SpeedOfSoundFlaresim(double CpCv, double Pres, double Rho)
         {
-            return Math.Sqrt(Math.Abs(CpCv * Pres / Rho));
+            return System.Math.Sqrt(System.Math.Abs(CpCv * Pres / Rho));
         }
 
         public static double AirDensity(double Pres, double Temp)
@@ -492,7 +492,7 @@ namespace Flaresim.FlaresimThermo
             {
                 Mach = 1.0;
             }
-            return TotalPres / Math.Pow(1 + 0.5 * (CpCv - 1) * Mach * Mach, CpCv / (CpCv - 1));
+            return TotalPres / System.Math.Pow(1 + 0.5 * (CpCv - 1) * Mach * Mach, CpCv / (CpCv - 1));
         }
 
         /// <summary>
@@ -505,7 +505,7 @@ namespace Flaresim.FlaresimThermo
             {
                 Mach = 1.0;
             }
-            return StaticPres * Math.Pow(1 + 0.5 * (CpCv - 1) * Mach * Mach, CpCv / (CpCv - 1));
+            return StaticPres * System.Math.Pow(1 + 0.5 * (CpCv - 1) * Mach * Mach, CpCv / (CpCv - 1));
         }
 
         /// <summary>
@@ -551,7 +551,7 @@ namespace Flaresim.FlaresimThermo
                         // out of the difference, so only 3 to 7 contribute.
                         for (int i = 2; i < 8; i++)
                         {
-                            Tmin = Math.Pow(Temp + 0.1, (i - 2)) - Math.Pow(Temp, (i - 2));
+                            Tmin = System.Math.Pow(Temp + 0.1, (i - 2)) - System.Math.Pow(Temp, (i - 2));
                             result += fpc * Comp.GetComponent(c).GetEnthalpy(i).Value * Tmin;
                         }
                     }
@@ -601,9 +601,9 @@ namespace Flaresim.FlaresimThermo
                 // Redlich-Kwong constants. y and d are the dimensionless A and B of the cubic Z^3
                 // - Z^2 + (A - B - B^2) Z - A B = 0.
                 gas_const = 8314.46;
-                x = 0.42748 * gas_const * gas_const * Math.Pow(Tc, 2.5) / Pc;
+                x = 0.42748 * gas_const * gas_const * System.Math.Pow(Tc, 2.5) / Pc;
                 b = 0.08664 * gas_const * Tc / Pc;
-                y = x * Pres / (gas_const * Temp * (gas_const * Temp) * Math.Sqrt(Temp));
+                y = x * Pres / (gas_const * Temp * (gas_const * Temp) * System.Math.Sqrt(Temp));
                 // d must be taken from b before b is reused below for the cubic's q term.
                 d = Pres * b / (gas_const * Temp);
                 // a, n and o are the Z^2, Z and constant coefficients. c and b become p and q of
@@ -618,30 +618,30 @@ namespace Flaresim.FlaresimThermo
                 // cube root of w avoids Math.Pow returning NaN for a negative base.
                 if (e > 0.0)
                 {
-                    j = Math.Pow(-0.5 * b + Math.Sqrt(e), 0.333333333333333);
-                    w = -0.5 * b - Math.Sqrt(e);
+                    j = System.Math.Pow(-0.5 * b + System.Math.Sqrt(e), 0.333333333333333);
+                    w = -0.5 * b - System.Math.Sqrt(e);
                     if (w > 0.0)
                     {
-                        k = Math.Pow(w, 0.333333333333333);
+                        k = System.Math.Pow(w, 0.333333333333333);
                     }
                     else
                     {
-                        k = -(Math.Pow(Math.Abs(w), 0.333333333333333));
+                        k = -(System.Math.Pow(System.Math.Abs(w), 0.333333333333333));
                     }
                     z = j + k;
                     zreal[0] = z - a / 3.0;
                 }
                 else if (e == 0.0)
                 {
-                    j = Math.Pow(-0.5 * b + Math.Sqrt(e), 0.333333333333333);
-                    w = -0.5 * b - Math.Sqrt(e);
+                    j = System.Math.Pow(-0.5 * b + System.Math.Sqrt(e), 0.333333333333333);
+                    w = -0.5 * b - System.Math.Sqrt(e);
                     if (w > 0.0)
                     {
-                        k = Math.Pow(w, 0.333333333333333);
+                        k = System.Math.Pow(w, 0.333333333333333);
                     }
                     else
                     {
-                        k = -(Math.Pow(Math.Abs(w), 0.333333333333333));
+                        k = -(System.Math.Pow(System.Math.Abs(w), 0.333333333333333));
                     }
                     z = j + k;
                     zreal[0] = z - a / 3.0;
@@ -657,13 +657,13 @@ namespace Flaresim.FlaresimThermo
                     {
                         if (b > 0.0)
                         {
-                            m = Math.Acos(-Math.Sqrt(b * b / 4.0 / (-c * c * c / 27.0)));
+                            m = System.Math.Acos(-System.Math.Sqrt(b * b / 4.0 / (-c * c * c / 27.0)));
                         }
                         else
                         {
-                            m = Math.Acos(Math.Sqrt(b * b / 4.0 / (-c * c * c / 27.0)));
+                            m = System.Math.Acos(System.Math.Sqrt(b * b / 4.0 / (-c * c * c / 27.0)));
                         }
-                        z = 2.0 * Math.Sqrt(-c / 3.0) * Math.Cos(m + 2.0943951023931953 * i);
+                        z = 2.0 * System.Math.Sqrt(-c / 3.0) * System.Math.Cos(m + 2.0943951023931953 * i);
                         zreal[i] = z - a / 3.0;
                     }
                 }

@@ -89,7 +89,7 @@ namespace Flaresim.FlaresimThermo
         {
             // The direct inputs are only required when there is no composition. With a composition
             // this returns true without checking them.
-            if (_compOwner.HasComposition == false)
+            if (((IComposition)_compOwner).HasComposition == false)
             {
                 if (_fluid != null)
                 {
@@ -291,7 +291,7 @@ namespace Flaresim.FlaresimThermo
                         // temperature, so dividing by 0.1 gives Cp. Coefficient z multiplies
                         // Temp^(z-2), so z = 2 always contributes 0. For z = 4 at Temp = 300, the
                         // difference is 60.01, which gives 600.1 (about 2·Temp).
-                        temperature = (Math.Pow(Temp + 0.1, z - 2)) - (Math.Pow(Temp, z - 2));
+                        temperature = (System.Math.Pow(Temp + 0.1, z - 2)) - (System.Math.Pow(Temp, z - 2));
                         sp += fraction * comp.GetComponent(i).GetEnthalpy(z).Value * temperature;
                     }
                 }

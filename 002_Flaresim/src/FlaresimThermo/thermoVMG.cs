@@ -7,13 +7,8 @@ using System.Linq;
 using System.Xml.Linq;
 using WW.Math;
 using WW.Cad.Drawing;
-using globals = Flaresim.FlaresimThermo.globals;
-using fsexPropCheck = Flaresim.ErrorHandling.fsexPropCheck;
-using fsexInputTooLow = Flaresim.ErrorHandling.fsexInputTooLow;
-using fsexException = Flaresim.ErrorHandling.fsexException;
 using fsexThermoException = Flaresim.ErrorHandling.fsexThermoException;
 using fsexFlaresimException = Flaresim.ErrorHandling.fsexFlaresimException;
-using errorLog = Flaresim.FlaresimThermo.errorLog;
 using System.Data.SQLite;
 
 namespace Flaresim.FlaresimThermo
@@ -57,7 +52,7 @@ namespace Flaresim.FlaresimThermo
 
 		#region " Constructors "
 
-		public thermoVMG(Flaresim.FlaresimThermo.fswFluid TheFluid)
+		public thermoVMG(fswFluid TheFluid)
 			: base(TheFluid)
 		{
 			// Preset attributes
@@ -76,7 +71,7 @@ namespace Flaresim.FlaresimThermo
 			InitExistingComponents();
 		}
 
-		public thermoVMG(Flaresim.FlaresimThermo.fswObj TheObj)
+		public thermoVMG(fswObj TheObj)
 			: base(TheObj)
 		{
 			// Preset attributes
@@ -383,7 +378,7 @@ namespace Flaresim.FlaresimThermo
 					// Mass-basis fractions convert to mole fractions as w * Mmix / Mi. For
 					// example, a component at mass fraction 0.5 with mole weight 44 in a mix of
 					// mole weight 22 gives 0.5 * 22 / 44 = 0.25.
-					foreach (Flaresim.FlaresimThermo.fswComposition.fswX FX in _kompOw.Composition.CompList)
+					foreach (fswComposition.fswX FX in _kompOw.Composition.CompList)
 					{
 						// Index into the engine's component order, not the composition order, so
 						// _moleFracs lines up with the engine's CompNames. A component with no
@@ -404,7 +399,7 @@ namespace Flaresim.FlaresimThermo
 
 				return false;
 			}
-			catch (CalbeBex.VMGException e)
+			catch (CalbeBex.ZENTERIOException e)
 			{
                 throw new Flaresim.ErrorHandling.fsexThermoException(this.MethodName, e.Message);
 			}
@@ -434,7 +429,7 @@ namespace Flaresim.FlaresimThermo
 				SetState(_vapourFraction.Value);
 				return true;
 			}
-			catch (CalbeBex.VMGException e)
+			catch (CalbeBex.ZENTERIOException e)
 			{
                 throw new Flaresim.ErrorHandling.fsexThermoException(this.MethodName, e.Message);
 			}
@@ -456,7 +451,7 @@ namespace Flaresim.FlaresimThermo
 			{
 				return _vmgIface.AdiabaticTemp(this, Pres);
 			}
-			catch (CalbeBex.VMGException e)
+			catch (CalbeBex.ZENTERIOException e)
 			{
 				throw new fsexThermoException("VMG Thermo error", e.Message);
 			}
@@ -482,7 +477,7 @@ namespace Flaresim.FlaresimThermo
 			{
 				return _vmgIface.MassDensity(this, Pres, Temp);
 			}
-			catch (CalbeBex.VMGException e)
+			catch (CalbeBex.ZENTERIOException e)
 			{
 				throw new fsexThermoException(MethodName, e.Message);
 			}
@@ -508,7 +503,7 @@ namespace Flaresim.FlaresimThermo
 			{
 				return _vmgIface.VapourFractionAt(this, Pres, Temp);
 			}
-			catch (CalbeBex.VMGException e)
+			catch (CalbeBex.ZENTERIOException e)
 			{
 				throw new fsexThermoException(MethodName, e.Message);
 			}
@@ -536,7 +531,7 @@ namespace Flaresim.FlaresimThermo
 			{
 				throw e;
 			}
-			catch (CalbeBex.VMGException e)
+			catch (CalbeBex.ZENTERIOException e)
 			{
 				throw new fsexThermoException(MethodName, e.Message);
 			}
@@ -556,7 +551,7 @@ namespace Flaresim.FlaresimThermo
 			{
 				throw e;
 			}
-			catch (CalbeBex.VMGException e)
+			catch (CalbeBex.ZENTERIOException e)
 			{
 				throw new fsexThermoException(MethodName, e.Message);
 			}
@@ -576,7 +571,7 @@ namespace Flaresim.FlaresimThermo
 			{
 				throw e;
 			}
-			catch (CalbeBex.VMGException e)
+			catch (CalbeBex.ZENTERIOException e)
 			{
 				throw new fsexThermoException(MethodName, e.Message);
 			}
@@ -597,7 +592,7 @@ namespace Flaresim.FlaresimThermo
 
 				_vmgIface.TransportProps(this, Pres, Temp, out VapourFraction, out VapourDensity, out LiquidDensity, out VapourViscosity);
 			}
-			catch (CalbeBex.VMGException e)
+			catch (CalbeBex.ZENTERIOException e)
 			{
 				VapourFraction = -32767.0;
 				VapourDensity = -32767.0;
@@ -628,7 +623,7 @@ namespace Flaresim.FlaresimThermo
 
 				_vmgIface.ExTransportProps(this, Pres, Temp, out VapourFraction, out VapourDensity, out LiquidDensity, out VapourViscosity, out LiquidViscosity, out SurfaceTension);
 			}
-			catch (CalbeBex.VMGException e)
+			catch (CalbeBex.ZENTERIOException e)
 			{
                 throw new fsexThermoException(this.MethodName, e.Message);
 			}
@@ -654,7 +649,7 @@ namespace Flaresim.FlaresimThermo
 
 				_vmgIface.UpdateTipProps(this, Pres, CalcOutEnthalpy, out Temp, out MassDensity, out SonicVelocity);
 			}
-			catch (CalbeBex.VMGException e)
+			catch (CalbeBex.ZENTERIOException e)
 			{
 				Temp = -32767.0;
 				MassDensity = -32767.0;

@@ -72,18 +72,18 @@ namespace Flaresim.FlaresimThermo
             {
                 _pkgFile = ID;
                 //create the new package number for the project
-                string n = CalbeBex.VMGMain.ScriptCommand("GetValue", "/ContainerCount");
+                string n = CalbeBex.ZENTERIOMain.ScriptCommand("GetValue", "/ContainerCount");
                 _vmgPkgHandle = Convert.ToInt32(n);
 
                 string cmd = string.Format("/?{0}, config=vmgsim, flags=-S", _pkgFile);
-                string res = CalbeBex.VMGMain.ScriptCommand("RecallThermo", cmd);
+                string res = CalbeBex.ZENTERIOMain.ScriptCommand("RecallThermo", cmd);
                 // Package name and compounds come from the recalled file, so _updateCompNames
                 // starts false and StartThermo keeps the file's compounds until a user is added or
                 // removed.
-                _flashMethod = CalbeBex.VMGMain.GetSelectedPkgName(_vmgPkgHandle);
+                _flashMethod = CalbeBex.ZENTERIOMain.GetSelectedPkgName(_vmgPkgHandle);
                 //now get compounds
                 _compNames = new List<string>();
-                string[] compList = CalbeBex.VMGMain.SelectedCompoundNames(_vmgPkgHandle);
+                string[] compList = CalbeBex.ZENTERIOMain.SelectedCompoundNames(_vmgPkgHandle);
                 int i;
                 int nc = compList.Length;
                 for (i = 0; i < nc; ++i)
@@ -95,7 +95,7 @@ namespace Flaresim.FlaresimThermo
                 _flashMethod = ID;
                 _pkgFile = "";
                 //create the new package number for the project
-                _vmgPkgHandle = CalbeBex.VMGMain.AddPkgFromName(_flashMethod);
+                _vmgPkgHandle = CalbeBex.ZENTERIOMain.AddPkgFromName(_flashMethod);
                 _compNames = new List<string>();
                 // A package made from a method name starts with no compounds; StartThermo must
                 // fill them from the users' compositions before any flash.
@@ -103,10 +103,10 @@ namespace Flaresim.FlaresimThermo
             }
 
             // generate VMG phase handles and register objects
-            _idFeed = CalbeBex.VMGMain.RegisterObject(_vmgPkgHandle, "Feed");
-            _idVap = CalbeBex.VMGMain.RegisterObject(_vmgPkgHandle, "Vapour");
-            _idHCLiq = CalbeBex.VMGMain.RegisterObject(_vmgPkgHandle, "HCLiquid");
-            _idWater = CalbeBex.VMGMain.RegisterObject(_vmgPkgHandle, "Water");
+            _idFeed = CalbeBex.ZENTERIOMain.RegisterObject(_vmgPkgHandle, "Feed");
+            _idVap = CalbeBex.ZENTERIOMain.RegisterObject(_vmgPkgHandle, "Vapour");
+            _idHCLiq = CalbeBex.ZENTERIOMain.RegisterObject(_vmgPkgHandle, "HCLiquid");
+            _idWater = CalbeBex.ZENTERIOMain.RegisterObject(_vmgPkgHandle, "Water");
             _phases = new int[] { _idVap, _idHCLiq, _idWater };
             _phaseFracs = new double[3];
 
@@ -123,11 +123,11 @@ namespace Flaresim.FlaresimThermo
         {
             if (_vmgPkgHandle >= 0)
             {
-                CalbeBex.VMGMain.UnregisterObject(_vmgPkgHandle ,_idFeed);
-                CalbeBex.VMGMain.UnregisterObject(_vmgPkgHandle ,_idVap);
-                CalbeBex.VMGMain.UnregisterObject(_vmgPkgHandle ,_idHCLiq);
-                CalbeBex.VMGMain.UnregisterObject(_vmgPkgHandle ,_idWater);
-                CalbeBex.VMGMain.DeletePkg(_vmgPkgHandle);
+                CalbeBex.ZENTERIOMain.UnregisterObject(_vmgPkgHandle ,_idFeed);
+                CalbeBex.ZENTERIOMain.UnregisterObject(_vmgPkgHandle ,_idVap);
+                CalbeBex.ZENTERIOMain.UnregisterObject(_vmgPkgHandle ,_idHCLiq);
+                CalbeBex.ZENTERIOMain.UnregisterObject(_vmgPkgHandle ,_idWater);
+                CalbeBex.ZENTERIOMain.DeletePkg(_vmgPkgHandle);
             }
         }
 
@@ -166,15 +166,15 @@ namespace Flaresim.FlaresimThermo
                     SetDllDirectoryA(fswFlaresim.Preferences.CalbeBexDir);
                     if (fswFlaresim.ServerMode)
                     {
-                        VMGMain.vmgEvaluateOption(-12327);
+                        ZENTERIOMain.vmgEvaluateOption(-12327);
                     }
-                    int ok = CalbeBex.VMGMain.InitializePkg();
+                    int ok = CalbeBex.ZENTERIOMain.InitializePkg();
                     // Set up environment
                     _isInitialized = true;
                     _vmgOK = ok == 0;
                 }
                 //seam license errors won't necessarily cause exceptions
-                catch (VMGException v)
+                catch (ZENTERIOException v)
                 {
                     throw new fsexFlaresimException("VMGException: " + v.Message);
                 }
@@ -192,7 +192,7 @@ namespace Flaresim.FlaresimThermo
                 InitCalbeBex();
                 // Licensed only when evaluating option 2 returns 2; any other result returns false
                 // and leaves b untouched.
-                if ((VMGMain.vmgEvaluateOption(2) == 2L))
+                if ((ZENTERIOMain.vmgEvaluateOption(2) == 2L))
                 {
                     // The caller's b is transformed by c so that a plain true cannot stand in for
                     // a real check. Example: b=3, c=5 gives 15; c=-2 gives 5; c=12 gives 168; c=30
@@ -220,7 +220,7 @@ namespace Flaresim.FlaresimThermo
                     return false;
                 }
             }
-            catch (VMGException v)
+            catch (ZENTERIOException v)
             {
                 throw new fsexFlaresimException("VMGException: " + v.Message);
             }
@@ -231,13 +231,13 @@ namespace Flaresim.FlaresimThermo
             try
             {
                 InitCalbeBex();
-                long erCode = VMGMain.vmgEvaluateOption(38);
+                long erCode = ZENTERIOMain.vmgEvaluateOption(38);
                 bool withTCPCInitiated = false;
                 if (erCode != 38L)
                 {
                     if (withTCPC)
                     {
-                        withTCPCInitiated = VMGMain.vmgEvaluateOption(37) == 37;
+                        withTCPCInitiated = ZENTERIOMain.vmgEvaluateOption(37) == 37;
                     }
                 }
                 // only no license or failure of premium license if asked for result in a positive license detected
@@ -267,7 +267,7 @@ namespace Flaresim.FlaresimThermo
                     return false;
                 }
             }
-            catch (VMGException v)
+            catch (ZENTERIOException v)
             {
                 throw new fsexFlaresimException("VMGException: " + v.Message);
             }
@@ -284,11 +284,11 @@ namespace Flaresim.FlaresimThermo
             {
                 if (_isInitialized)
                 {
-                    CalbeBex.VMGMain.TerminatePkg();
+                    CalbeBex.ZENTERIOMain.TerminatePkg();
                     _isInitialized = false;
                 }
             }
-            catch (VMGException v)
+            catch (ZENTERIOException v)
             {
                 throw new fsexFlaresimException("VMGException: " + v.Message);
             }
@@ -467,7 +467,7 @@ namespace Flaresim.FlaresimThermo
 
         public static double GetVMGPkgVer()
         {
-            return CalbeBex.VMGMain.GetPackageVersion();
+            return CalbeBex.ZENTERIOMain.GetPackageVersion();
         }
 
         #region "properties"
@@ -531,9 +531,9 @@ namespace Flaresim.FlaresimThermo
                     {
                         // Deletes from the highest index down so that removing one compound does
                         // not shift the indices still to be deleted.
-                        for (int i = CalbeBex.VMGMain.GetSelectedCompoundCount(_vmgPkgHandle); i > 0; i-- )
+                        for (int i = CalbeBex.ZENTERIOMain.GetSelectedCompoundCount(_vmgPkgHandle); i > 0; i-- )
                         {
-                            VMGMain.DeleteCompound(_vmgPkgHandle, i - 1);
+                            ZENTERIOMain.DeleteCompound(_vmgPkgHandle, i - 1);
                         }
                         _compNames.Clear();
                         foreach (fswObj u in _userList)
@@ -548,7 +548,7 @@ namespace Flaresim.FlaresimThermo
                         }
                         foreach (string s in _compNames)
                         {
-                            CalbeBex.VMGMain.AddCompound(_vmgPkgHandle, s);
+                            CalbeBex.ZENTERIOMain.AddCompound(_vmgPkgHandle, s);
                         }
                         _updateCompNames = false;
                         // The lock is set only after the compound list has been rebuilt
@@ -608,20 +608,20 @@ namespace Flaresim.FlaresimThermo
                 // every flash spec here. Example: 101325 Pa becomes 101.325.
                 _flashSpecs[0] = VMGObj.PRef / 1000.0;
                 _flashSpecs[1] = VMGObj.TRef;
-                CalbeBex.VMGMain.LetMultipleObjectDoubleValuesWithUnit(_vmgPkgHandle, _idFeed, _PTProps, _flashSpecs, eUnitSetEnum.enumEUSI);
-                CalbeBex.VMGMain.EquilibriumObjectFlash(_vmgPkgHandle, 0, eFlashType.enumEquilibrium, 2, 0, 0, _idFeed, _phases, _phaseFracs);
+                CalbeBex.ZENTERIOMain.LetMultipleObjectDoubleValuesWithUnit(_vmgPkgHandle, _idFeed, _PTProps, _flashSpecs, eUnitSetEnum.SeaSI);
+                CalbeBex.ZENTERIOMain.EquilibriumObjectFlash(_vmgPkgHandle, 0, eFlashType.SeaPTFlash, 2, 0, 0, _idFeed, _phases, _phaseFracs);
                 VMGObj.VapourFraction.CalculationValue = _phaseFracs[0];
-                double[] b = CalbeBex.VMGMain.GetMultipleBulkObjectDoubleValues(_vmgPkgHandle, 2, 0, 0, _idFeed, _phases, _phaseFracs, new int[] { 8, 9 }, eUnitSetEnum.enumEUSI);
+                double[] b = CalbeBex.ZENTERIOMain.GetMultipleBulkObjectDoubleValues(_vmgPkgHandle, 2, 0, 0, _idFeed, _phases, _phaseFracs, new int[] { 8, 9 }, eUnitSetEnum.SeaSI);
                 VMGObj.VMGEnthalpy = b[0];
                 VMGObj.VMGEntropy = b[1];
-                double[] c = CalbeBex.VMGMain.GetMultipleBulkObjectDoubleValues(_vmgPkgHandle, 2, 0, 0, _idFeed, _phases, _phaseFracs, new int[] { 78, 63, 64 }, eUnitSetEnum.enumEUSI);
+                double[] c = CalbeBex.ZENTERIOMain.GetMultipleBulkObjectDoubleValues(_vmgPkgHandle, 2, 0, 0, _idFeed, _phases, _phaseFracs, new int[] { 78, 63, 64 }, eUnitSetEnum.SeaSI);
                 VMGObj.VMGCpCv = c[0];
                 VMGObj.VMGTC = c[1];
                 // Critical pressure comes back in kPa and is multiplied by 1000 to return to Pa.
                 VMGObj.VMGPC = c[2] * 1000;
                 return true;
             }
-            catch (VMGException v)
+            catch (ZENTERIOException v)
             {
                 fsexThermoException fe = new fsexThermoException("VMG", v.Message);
                 return false;
@@ -673,17 +673,17 @@ namespace Flaresim.FlaresimThermo
                 SetComposition(VMGObj.MoleFracs);
                 _flashSpecs[0] = Pres / 1000.0;
                 _flashSpecs[1] = Temp;
-                CalbeBex.VMGMain.LetMultipleObjectDoubleValuesWithUnit(_vmgPkgHandle, _idFeed, _PTProps, _flashSpecs, eUnitSetEnum.enumEUSI);
-                CalbeBex.VMGMain.EquilibriumObjectFlash(_vmgPkgHandle, 0, eFlashType.enumEquilibrium, 2, 0, 0, _idFeed, _phases, _phaseFracs);
+                CalbeBex.ZENTERIOMain.LetMultipleObjectDoubleValuesWithUnit(_vmgPkgHandle, _idFeed, _PTProps, _flashSpecs, eUnitSetEnum.SeaSI);
+                CalbeBex.ZENTERIOMain.EquilibriumObjectFlash(_vmgPkgHandle, 0, eFlashType.SeaPTFlash, 2, 0, 0, _idFeed, _phases, _phaseFracs);
                 VMGObj.VapourFraction.CalculationValue = _phaseFracs[0];
-                double[] h = CalbeBex.VMGMain.GetMultipleBulkObjectDoubleValues(_vmgPkgHandle, 2, 0, 0, _idFeed, _phases, _phaseFracs, new int[] { 70, 68 }, eUnitSetEnum.enumEUSI);
+                double[] h = CalbeBex.ZENTERIOMain.GetMultipleBulkObjectDoubleValues(_vmgPkgHandle, 2, 0, 0, _idFeed, _phases, _phaseFracs, new int[] { 70, 68 }, eUnitSetEnum.SeaSI);
                 // Both values are scaled by 1000 before return. Example: an engine value of 2.5
                 // becomes 2500.
                 h[0] = h[0] * 1000;
                 h[1] = h[1] * 1000;
                 return h;
             }
-            catch (VMGException v)
+            catch (ZENTERIOException v)
             {
                 fsexThermoException fe = new fsexThermoException("VMG", v.Message);
                 // On engine error both entries are NaN rather than thrown, so callers must check
@@ -723,22 +723,22 @@ namespace Flaresim.FlaresimThermo
                 {   //calculate new H
                     _flashSpecs[0] = Pres / 1000.0;
                     _flashSpecs[1] = VMGObj.VMGEntropy;
-                    CalbeBex.VMGMain.LetMultipleObjectDoubleValues(_vmgPkgHandle, _idFeed, _PSProps, _flashSpecs);
-                    CalbeBex.VMGMain.EquilibriumObjectFlash(_vmgPkgHandle, 0, eFlashType.enumPS, 2, 0, 0, _idFeed, _phases, _phaseFracs);
-                    double[] h = CalbeBex.VMGMain.GetMultipleBulkObjectDoubleValues(_vmgPkgHandle, 2, 0, 0, _idFeed, _phases, _phaseFracs, new int[] { 8 }, eUnitSetEnum.enumEUSI);
+                    CalbeBex.ZENTERIOMain.LetMultipleObjectDoubleValues(_vmgPkgHandle, _idFeed, _PSProps, _flashSpecs);
+                    CalbeBex.ZENTERIOMain.EquilibriumObjectFlash(_vmgPkgHandle, 0, eFlashType.SeaPSFlash, 2, 0, 0, _idFeed, _phases, _phaseFracs);
+                    double[] h = CalbeBex.ZENTERIOMain.GetMultipleBulkObjectDoubleValues(_vmgPkgHandle, 2, 0, 0, _idFeed, _phases, _phaseFracs, new int[] { 8 }, eUnitSetEnum.SeaSI);
                     // Outlet enthalpy lies between inlet and isentropic enthalpy in proportion to
                     // efficiency. Example: H=100, Hs=80, eff 0.75 gives 100-20*0.75=85.
                     dHout = VMGObj.VMGEnthalpy - (VMGObj.VMGEnthalpy - h[0]) * VMGObj.IsentropicEfficiency.CalculationValue;
                 }
                 _flashSpecs[0] = Pres / 1000.0;
                 _flashSpecs[1] = dHout;
-                CalbeBex.VMGMain.LetMultipleObjectDoubleValues(_vmgPkgHandle, _idFeed, _PHProps, _flashSpecs);
-                CalbeBex.VMGMain.EquilibriumObjectFlash(_vmgPkgHandle, 0, eFlashType.enumPH, 2, 0, 0, _idFeed, _phases, _phaseFracs);
+                CalbeBex.ZENTERIOMain.LetMultipleObjectDoubleValues(_vmgPkgHandle, _idFeed, _PHProps, _flashSpecs);
+                CalbeBex.ZENTERIOMain.EquilibriumObjectFlash(_vmgPkgHandle, 0, eFlashType.SeaPHFlash, 2, 0, 0, _idFeed, _phases, _phaseFracs);
                 // Outlet temperature is read from the vapour phase even if liquid formed; this
                 // method does not check for liquid.
-                return CalbeBex.VMGMain.GetMultipleObjectDoubleValues(_vmgPkgHandle, _idVap, new int[] { -2 })[0];
+                return CalbeBex.ZENTERIOMain.GetMultipleObjectDoubleValues(_vmgPkgHandle, _idVap, new int[] { -2 })[0];
             }
-            catch (VMGException v)
+            catch (ZENTERIOException v)
             {
                 throw new fsexThermoException("VMG", v.Message);
             }
@@ -763,8 +763,8 @@ namespace Flaresim.FlaresimThermo
                 SetComposition(VMGObj.MoleFracs);
                 _flashSpecs[0] = Pres / 1000.0;
                 _flashSpecs[1] = Temp;
-                CalbeBex.VMGMain.LetMultipleObjectDoubleValues(_vmgPkgHandle, _idFeed, _PTProps, _flashSpecs);
-                CalbeBex.VMGMain.EquilibriumObjectFlash(_vmgPkgHandle, 0, eFlashType.enumEquilibrium, 2, 0, 0, _idFeed, _phases, _phaseFracs);
+                CalbeBex.ZENTERIOMain.LetMultipleObjectDoubleValues(_vmgPkgHandle, _idFeed, _PTProps, _flashSpecs);
+                CalbeBex.ZENTERIOMain.EquilibriumObjectFlash(_vmgPkgHandle, 0, eFlashType.SeaPTFlash, 2, 0, 0, _idFeed, _phases, _phaseFracs);
                 // Vapour fraction below 1 means liquid is present, and the density is refused
                 // rather than returned for a mixed stream.
                 if (_phaseFracs[0] < 1)
@@ -772,10 +772,10 @@ namespace Flaresim.FlaresimThermo
                     throw new fsexFlaresimException("Liquid found after mass density flash");
                 }
                 //kg/m3
-                return CalbeBex.VMGMain.GetMultipleBulkObjectDoubleValues(_vmgPkgHandle, 2, 0, 0, _idFeed
-                , _phases, _phaseFracs, new int[] { 3 }, eUnitSetEnum.enumEUSI)[0];
+                return CalbeBex.ZENTERIOMain.GetMultipleBulkObjectDoubleValues(_vmgPkgHandle, 2, 0, 0, _idFeed
+                , _phases, _phaseFracs, new int[] { 3 }, eUnitSetEnum.SeaSI)[0];
             }
-            catch (VMGException v)
+            catch (ZENTERIOException v)
             {
                 throw new fsexThermoException("VMG", v.Message);
             }
@@ -799,11 +799,11 @@ namespace Flaresim.FlaresimThermo
                 SetComposition(VMGObj.MoleFracs);
                 _flashSpecs[0] = Pres / 1000.0;
                 _flashSpecs[1] = Temp;
-                CalbeBex.VMGMain.LetMultipleObjectDoubleValues(_vmgPkgHandle, _idFeed, _PTProps, _flashSpecs);
-                CalbeBex.VMGMain.EquilibriumObjectFlash(_vmgPkgHandle, 0, eFlashType.enumEquilibrium, 2, 0, 0, _idFeed, _phases, _phaseFracs);
+                CalbeBex.ZENTERIOMain.LetMultipleObjectDoubleValues(_vmgPkgHandle, _idFeed, _PTProps, _flashSpecs);
+                CalbeBex.ZENTERIOMain.EquilibriumObjectFlash(_vmgPkgHandle, 0, eFlashType.SeaPTFlash, 2, 0, 0, _idFeed, _phases, _phaseFracs);
                 return _phaseFracs[0];
             }
-            catch (VMGException v)
+            catch (ZENTERIOException v)
             {
                 throw new fsexThermoException("VMG", v.Message);
             }
@@ -827,19 +827,19 @@ namespace Flaresim.FlaresimThermo
                 SetComposition(VMGObj.MoleFracs);
                 _flashSpecs[0] = Pres / 1000.0;
                 _flashSpecs[1] = Temp;
-                CalbeBex.VMGMain.LetMultipleObjectDoubleValues(_vmgPkgHandle, _idFeed, _PTProps, _flashSpecs);
-                CalbeBex.VMGMain.EquilibriumObjectFlash(_vmgPkgHandle, 0, eFlashType.enumEquilibrium, 2, 0, 0, _idFeed, _phases, _phaseFracs);
+                CalbeBex.ZENTERIOMain.LetMultipleObjectDoubleValues(_vmgPkgHandle, _idFeed, _PTProps, _flashSpecs);
+                CalbeBex.ZENTERIOMain.EquilibriumObjectFlash(_vmgPkgHandle, 0, eFlashType.SeaPTFlash, 2, 0, 0, _idFeed, _phases, _phaseFracs);
                 if (_phaseFracs[0] < 1)
                 {
                     throw new fsexThermoException("VMG", "Cannot calculate Cp, liquid present", VMGObj.TheObject.Name);
                 }
-                return CalbeBex.VMGMain.GetMultipleObjectDoubleValues(_vmgPkgHandle, _idVap, new int[] { 68 })[0];
+                return CalbeBex.ZENTERIOMain.GetMultipleObjectDoubleValues(_vmgPkgHandle, _idVap, new int[] { 68 })[0];
             }
             catch (fsexThermoException fse)
             {
                 throw fse;
             }
-            catch (VMGException v)
+            catch (ZENTERIOException v)
             {
                 throw new fsexThermoException("VMG", v.Message);
             }
@@ -856,20 +856,20 @@ namespace Flaresim.FlaresimThermo
                 SetComposition(VMGObj.MoleFracs);
                 _flashSpecs[0] = Pres / 1000.0;
                 _flashSpecs[1] = Temp;
-                CalbeBex.VMGMain.LetMultipleObjectDoubleValues(_vmgPkgHandle, _idFeed, _PTProps, _flashSpecs);
-                CalbeBex.VMGMain.EquilibriumObjectFlash(_vmgPkgHandle, 0, eFlashType.enumEquilibrium, 2, 0, 0, _idFeed, _phases, _phaseFracs);
+                CalbeBex.ZENTERIOMain.LetMultipleObjectDoubleValues(_vmgPkgHandle, _idFeed, _PTProps, _flashSpecs);
+                CalbeBex.ZENTERIOMain.EquilibriumObjectFlash(_vmgPkgHandle, 0, eFlashType.SeaPTFlash, 2, 0, 0, _idFeed, _phases, _phaseFracs);
                 if (_phaseFracs[0] < 1)
                 {
                     throw new fsexThermoException("VMG", "Cannot calculate speed of sound, liquid present", VMGObj.TheObject.Name);
                 }
 
-                return CalbeBex.VMGMain.GetMultipleObjectDoubleValues(_vmgPkgHandle, _idVap, new int[] { 22 })[0];
+                return CalbeBex.ZENTERIOMain.GetMultipleObjectDoubleValues(_vmgPkgHandle, _idVap, new int[] { 22 })[0];
             }
             catch (fsexThermoException fse)
             {
                 throw fse;
             }
-            catch (VMGException v)
+            catch (ZENTERIOException v)
             {
                 throw new fsexThermoException("VMG", v.Message);
             }
@@ -886,19 +886,19 @@ namespace Flaresim.FlaresimThermo
                 SetComposition(VMGObj.MoleFracs);
                 _flashSpecs[0] = Pres / 1000.0;
                 _flashSpecs[1] = Temp;
-                CalbeBex.VMGMain.LetMultipleObjectDoubleValues(_vmgPkgHandle, _idFeed, _PTProps, _flashSpecs);
-                CalbeBex.VMGMain.EquilibriumObjectFlash(_vmgPkgHandle, 0, eFlashType.enumEquilibrium, 2, 0, 0, _idFeed, _phases, _phaseFracs);
+                CalbeBex.ZENTERIOMain.LetMultipleObjectDoubleValues(_vmgPkgHandle, _idFeed, _PTProps, _flashSpecs);
+                CalbeBex.ZENTERIOMain.EquilibriumObjectFlash(_vmgPkgHandle, 0, eFlashType.SeaPTFlash, 2, 0, 0, _idFeed, _phases, _phaseFracs);
                 if (_phaseFracs[0] < 1)
                 {
                     throw new fsexThermoException("VMG", "Cannot calculate Z factor, liquid present", VMGObj.TheObject.Name);
                 }
-                return CalbeBex.VMGMain.GetMultipleObjectDoubleValues(_vmgPkgHandle, _idVap, new int[] { 1 })[0];
+                return CalbeBex.ZENTERIOMain.GetMultipleObjectDoubleValues(_vmgPkgHandle, _idVap, new int[] { 1 })[0];
             }
             catch (fsexThermoException fse)
             {
                 throw fse;
             }
-            catch (VMGException v)
+            catch (ZENTERIOException v)
             {
                 throw new fsexThermoException("VMG", v.Message);
             }
@@ -923,8 +923,8 @@ namespace Flaresim.FlaresimThermo
 
                 _flashSpecs[0] = Pres / 1000.0;
                 _flashSpecs[1] = Temp;
-                CalbeBex.VMGMain.LetMultipleObjectDoubleValues(_vmgPkgHandle, _idFeed, _PTProps, _flashSpecs);
-                CalbeBex.VMGMain.EquilibriumObjectFlash(_vmgPkgHandle, 0, eFlashType.enumEquilibrium, 2, 0, 0, _idFeed, _phases, _phaseFracs);
+                CalbeBex.ZENTERIOMain.LetMultipleObjectDoubleValues(_vmgPkgHandle, _idFeed, _PTProps, _flashSpecs);
+                CalbeBex.ZENTERIOMain.EquilibriumObjectFlash(_vmgPkgHandle, 0, eFlashType.SeaPTFlash, 2, 0, 0, _idFeed, _phases, _phaseFracs);
                 //do calculations at same conditions and get properties
             
                 VapourFraction = _phaseFracs[0];
@@ -933,18 +933,18 @@ namespace Flaresim.FlaresimThermo
                 // only when the vapour fraction is below 1. A two-phase stream fills both.
                 if (VapourFraction > 0)
                 {
-                    double[] b = CalbeBex.VMGMain.GetMultipleObjectDoubleValues(_vmgPkgHandle, _idVap, props);
+                    double[] b = CalbeBex.ZENTERIOMain.GetMultipleObjectDoubleValues(_vmgPkgHandle, _idVap, props);
                     VapourDensity = b[0];
                     VapourViscosity = b[1];
                 }
 
                 if (VapourFraction < 1)
                 {
-                    double[] d = CalbeBex.VMGMain.GetMultipleObjectDoubleValues(_vmgPkgHandle, _idHCLiq, props);
+                    double[] d = CalbeBex.ZENTERIOMain.GetMultipleObjectDoubleValues(_vmgPkgHandle, _idHCLiq, props);
                     LiquidDensity = d[0];
                 }
             }
-            catch (VMGException v)
+            catch (ZENTERIOException v)
             {
                 VapourFraction = -32767;
                 VapourDensity = -32767;
@@ -975,27 +975,27 @@ namespace Flaresim.FlaresimThermo
                 SurfaceTension = -32767;
                 _flashSpecs[0] = Pres / 1000.0;
                 _flashSpecs[1] = Temp;
-                CalbeBex.VMGMain.LetMultipleObjectDoubleValues(_vmgPkgHandle, _idFeed, _PTProps, _flashSpecs);
-                CalbeBex.VMGMain.EquilibriumObjectFlash(_vmgPkgHandle, 0, eFlashType.enumEquilibrium, 2, 0, 0, _idFeed, _phases, _phaseFracs);
+                CalbeBex.ZENTERIOMain.LetMultipleObjectDoubleValues(_vmgPkgHandle, _idFeed, _PTProps, _flashSpecs);
+                CalbeBex.ZENTERIOMain.EquilibriumObjectFlash(_vmgPkgHandle, 0, eFlashType.SeaPTFlash, 2, 0, 0, _idFeed, _phases, _phaseFracs);
                 VapourFraction = _phaseFracs[0];
 
                 int[] p = new int[] { 3, 19 };
                 if (VapourFraction > 0)
                 {
-                    double[] a = CalbeBex.VMGMain.GetMultipleObjectDoubleValues(_vmgPkgHandle, _idVap, p);
+                    double[] a = CalbeBex.ZENTERIOMain.GetMultipleObjectDoubleValues(_vmgPkgHandle, _idVap, p);
                     VapourDensity = a[0];
                     VapourViscosity = a[1];
                 }
                 if (VapourFraction < 1)
                 {
-                    double[] b = CalbeBex.VMGMain.GetMultipleObjectDoubleValues(_vmgPkgHandle, _idHCLiq, p);
+                    double[] b = CalbeBex.ZENTERIOMain.GetMultipleObjectDoubleValues(_vmgPkgHandle, _idHCLiq, p);
                     LiquidDensity = b[0];
                     LiquidViscosity = b[1];
-                    double[] c = CalbeBex.VMGMain.GetMultipleObjectDoubleValues(_vmgPkgHandle, _idHCLiq, new int[] { 21 });
+                    double[] c = CalbeBex.ZENTERIOMain.GetMultipleObjectDoubleValues(_vmgPkgHandle, _idHCLiq, new int[] { 21 });
                     SurfaceTension = c[0];
                 }
             }
-            catch (VMGException v)
+            catch (ZENTERIOException v)
             {
                 throw new fsexThermoException("VMG", v.Message);
             }
@@ -1039,8 +1039,8 @@ namespace Flaresim.FlaresimThermo
                     dHout = dHinit;
                     _flashSpecs[0] = Pres / 1000.0;
                     _flashSpecs[1] = VMGObj.TRef;
-                    CalbeBex.VMGMain.LetMultipleObjectDoubleValues(_vmgPkgHandle, _idFeed, _PTProps, _flashSpecs);
-                    CalbeBex.VMGMain.EquilibriumObjectFlash(_vmgPkgHandle, 0, eFlashType.enumEquilibrium, 2, 0, 0, _idFeed, _phases, _phaseFracs);
+                    CalbeBex.ZENTERIOMain.LetMultipleObjectDoubleValues(_vmgPkgHandle, _idFeed, _PTProps, _flashSpecs);
+                    CalbeBex.ZENTERIOMain.EquilibriumObjectFlash(_vmgPkgHandle, 0, eFlashType.SeaPTFlash, 2, 0, 0, _idFeed, _phases, _phaseFracs);
                     if (_phaseFracs[0] < 1)
                     {
                         throw new fsexThermoException("VMG", string.Format("Liquid detected, pressure {0:E} kPa", Pres / 1000), VMGObj.TheObject.Name);
@@ -1064,9 +1064,9 @@ namespace Flaresim.FlaresimThermo
                         {   //calculate new H
                             _flashSpecs[0] = Pres / 1000.0;
                             _flashSpecs[1] = VMGObj.VMGEntropy;
-                            CalbeBex.VMGMain.LetMultipleObjectDoubleValues(_vmgPkgHandle, _idFeed, _PSProps, _flashSpecs);
-                            CalbeBex.VMGMain.EquilibriumObjectFlash(_vmgPkgHandle, 0, eFlashType.enumPS, 2, 0, 0, _idFeed, _phases, _phaseFracs);
-                            double[] h = CalbeBex.VMGMain.GetMultipleBulkObjectDoubleValues(_vmgPkgHandle, 2, 0, 0, _idFeed, _phases, _phaseFracs, new int[] { 8 }, eUnitSetEnum.enumEUSI);
+                            CalbeBex.ZENTERIOMain.LetMultipleObjectDoubleValues(_vmgPkgHandle, _idFeed, _PSProps, _flashSpecs);
+                            CalbeBex.ZENTERIOMain.EquilibriumObjectFlash(_vmgPkgHandle, 0, eFlashType.SeaPSFlash, 2, 0, 0, _idFeed, _phases, _phaseFracs);
+                            double[] h = CalbeBex.ZENTERIOMain.GetMultipleBulkObjectDoubleValues(_vmgPkgHandle, 2, 0, 0, _idFeed, _phases, _phaseFracs, new int[] { 8 }, eUnitSetEnum.SeaSI);
                             dHout = dHinit - (dHinit - h[0]) * VMGObj.IsentropicEfficiency.CalculationValue ;
                             VMGObj.VMGOutEnthalpy = dHout;
                         }
@@ -1079,8 +1079,8 @@ namespace Flaresim.FlaresimThermo
                     }
                     _flashSpecs[0] = Pres / 1000.0;
                     _flashSpecs[1] = dHout;
-                    CalbeBex.VMGMain.LetMultipleObjectDoubleValues(_vmgPkgHandle, _idFeed, _PHProps, _flashSpecs);
-                    CalbeBex.VMGMain.EquilibriumObjectFlash(_vmgPkgHandle, 0, eFlashType.enumPH, 2, 0, 0, _idFeed, _phases, _phaseFracs);
+                    CalbeBex.ZENTERIOMain.LetMultipleObjectDoubleValues(_vmgPkgHandle, _idFeed, _PHProps, _flashSpecs);
+                    CalbeBex.ZENTERIOMain.EquilibriumObjectFlash(_vmgPkgHandle, 0, eFlashType.SeaPHFlash, 2, 0, 0, _idFeed, _phases, _phaseFracs);
                     // Both branches reject any liquid, so the temperature, density and sonic
                     // velocity read below always come from a fully vapour flash.
                     if (_phaseFracs[0] < 1)
@@ -1088,12 +1088,12 @@ namespace Flaresim.FlaresimThermo
                         throw new fsexThermoException("VMG", string.Format("Liquid detected, pressure {0:E} kPa", Pres / 1000), VMGObj.TheObject.Name);
                     }
                 }
-                double[] d = CalbeBex.VMGMain.GetMultipleObjectDoubleValues(_vmgPkgHandle, _idVap, new int[] { -2, 3, 22 });
+                double[] d = CalbeBex.ZENTERIOMain.GetMultipleObjectDoubleValues(_vmgPkgHandle, _idVap, new int[] { -2, 3, 22 });
                 Temp = d[0];
                 MassDensity = d[1];
                 SonicVelocity = d[2];
             }
-            catch (VMGException v)
+            catch (ZENTERIOException v)
             {
                 Temp = -32767;
                 MassDensity = -32767;
@@ -1119,7 +1119,7 @@ namespace Flaresim.FlaresimThermo
            // The feed is defined as vapour at fixed placeholder conditions of 101.321 kPa and 300;
            // only the mole fractions matter, because every caller then sets its own flash specs.
            // Fracs must match the package's current compound order and count.
-           CalbeBex.VMGMain.DefineObject( _vmgPkgHandle,_idFeed,ePhaseType.enumVapourPhase, 101.321, 300, Fracs,eUnitSetEnum.enumEUSI);
+           CalbeBex.ZENTERIOMain.DefineObject( _vmgPkgHandle,_idFeed,ePhaseType.SeaVapourPhase, 101.321, 300, Fracs,eUnitSetEnum.SeaSI);
 
         }
 
@@ -1135,12 +1135,12 @@ namespace Flaresim.FlaresimThermo
 
         public void AddMissingRxnCompounds()
         {
-            CalbeBex.VMGMain.AddMissingRxnCompounds(_vmgPkgHandle, "ION");
+            CalbeBex.ZENTERIOMain.AddMissingRxnCompounds(_vmgPkgHandle, "ION");
         }
 
         public bool IsAmine2Active()
         {
-            return CalbeBex.VMGMain.WithReaction(_vmgPkgHandle);
+            return CalbeBex.ZENTERIOMain.WithReaction(_vmgPkgHandle);
         }
 
         public bool RemoveComponent(string CName)
@@ -1165,7 +1165,7 @@ namespace Flaresim.FlaresimThermo
                     // The returned array follows this order: molecular weight, lower explosion
                     // limit, combustion enthalpy, critical temperature, critical pressure.
                     string[] i = new string[] { "MolecularWeight", "LowerExplosionLimitVol", "EnthalpyOfCombustionAt298", "CriticalTemperature", "CriticalPressure" };
-                    return CalbeBex.VMGMain.CompoundDoubleProperty1(_vmgPkgHandle, CName, i);
+                    return CalbeBex.ZENTERIOMain.CompoundDoubleProperty1(_vmgPkgHandle, CName, i);
                 }
                 catch (Exception e)
                 {
@@ -1193,21 +1193,21 @@ namespace Flaresim.FlaresimThermo
                 {
                     // A lookup that throws is taken to mean the compound is not in the package. It
                     // is added temporarily and then deleted once its properties are read.
-                    i = CalbeBex.VMGMain.GetCompoundIndexFromName(_vmgPkgHandle, CName);
+                    i = CalbeBex.ZENTERIOMain.GetCompoundIndexFromName(_vmgPkgHandle, CName);
                 }
                 catch
                 {
-                    CalbeBex.VMGMain.AddCompound(_vmgPkgHandle, CName);
-                    i = CalbeBex.VMGMain.GetCompoundIndexFromName(_vmgPkgHandle, CName);
+                    CalbeBex.ZENTERIOMain.AddCompound(_vmgPkgHandle, CName);
+                    i = CalbeBex.ZENTERIOMain.GetCompoundIndexFromName(_vmgPkgHandle, CName);
                     tempAdded = true;
                 }
                 string[] j = new string[] {"HCSaturation" , "CarbonNumber"};
-                double[] m = CalbeBex.VMGMain.SelectedCompoundDoubleProperty(_vmgPkgHandle, (int)i, j);
+                double[] m = CalbeBex.ZENTERIOMain.SelectedCompoundDoubleProperty(_vmgPkgHandle, (int)i, j);
                 if (tempAdded)
                 {
                     // Removes only a compound this method added, so the package's compound list is
                     // left as it was found.
-                    VMGMain.DeleteCompound(_vmgPkgHandle, (int)i);
+                    ZENTERIOMain.DeleteCompound(_vmgPkgHandle, (int)i);
                 }
                 return m;
             }
@@ -1224,7 +1224,7 @@ namespace Flaresim.FlaresimThermo
         {
             try
             {
-                return CalbeBex.VMGMain.CompoundStringProperty1(_vmgPkgHandle, CName, "ChemicalFamily");
+                return CalbeBex.ZENTERIOMain.CompoundStringProperty1(_vmgPkgHandle, CName, "ChemicalFamily");
             }
             catch (Exception)
             {
@@ -1236,7 +1236,7 @@ namespace Flaresim.FlaresimThermo
         {
             try
             {
-                return CalbeBex.VMGMain.CompoundStringProperty1(_vmgPkgHandle, CName, "Formula");
+                return CalbeBex.ZENTERIOMain.CompoundStringProperty1(_vmgPkgHandle, CName, "Formula");
             }
             catch (Exception e)
             {

@@ -143,7 +143,7 @@ namespace Flaresim.FlaresimThermo
 			_pref=_fluid.RefPressure.Value;
             // Boiling point from Watson K = Tb^(1/3)/SG with Tb in Rankine, then divided by 1.8 to
             // get Kelvin. For example, K 12 and SG 0.8 give 884.7 R, which is 491.5 K.
-            _avbp = Math.Pow((_UOPK.Value * _sg.Value), 3) / 1.8;
+            _avbp = System.Math.Pow((_UOPK.Value * _sg.Value), 3) / 1.8;
 			// A user-entered value is used as it stands. Only unknown ones are estimated and
 			// stored as calculated, so ClearResults can reset them.
 			if(_fluid.MoleWt.IsUnknown)
@@ -198,12 +198,12 @@ namespace Flaresim.FlaresimThermo
 		}
 		public override double EstimatePc()
 		{
-            return 5.5303E9 * Math.Pow(_avbp, -2.3125) * Math.Pow(_sg.Value, 2.3201) * 1000;
+            return 5.5303E9 * System.Math.Pow(_avbp, -2.3125) * System.Math.Pow(_sg.Value, 2.3201) * 1000;
 		}
 		public override double EstimateTc()
 		{
             // For example, _avbp 491.5 and SG 0.8 give about 675.
-            return 19.0623 * Math.Pow(_avbp, 0.58848) * Math.Pow(_sg.Value, 0.3596);
+            return 19.0623 * System.Math.Pow(_avbp, 0.58848) * System.Math.Pow(_sg.Value, 0.3596);
 		}
 		public override double MassDensity(double Pres, double Temp)
 		{
@@ -305,8 +305,8 @@ namespace Flaresim.FlaresimThermo
 		private double CalculateMoleWtAPI()
 		{
 			double A;
-			A=219.05 * Math.Exp(0.003924*_avbp) * Math.Exp(-3.07*_sg.Value) * 
-				Math.Pow(_avbp,0.118) * Math.Pow(_sg.Value,1.88);
+			A=219.05 * System.Math.Exp(0.003924*_avbp) * System.Math.Exp(-3.07*_sg.Value) * 
+				System.Math.Pow(_avbp,0.118) * System.Math.Pow(_sg.Value,1.88);
 			return A;
 		}
 
@@ -324,8 +324,8 @@ namespace Flaresim.FlaresimThermo
 				double RHO60M= _stdDensity.Value /1000.0;
 				double APIR = 1179.8874 / (8.34516 * RHO60M + 0.0101578) - 131.5;
 				RHO60R = 39067.5 + 126.8 * APIR;
-				RHO60R -= 0.505 * Math.Pow(APIR,2);
-				RHO60R -= 0.00442 * Math.Pow(APIR,3);
+				RHO60R -= 0.505 * System.Math.Pow(APIR,2);
+				RHO60R -= 0.00442 * System.Math.Pow(APIR,3);
 			}
 			return RHO60R * 1000.0;
 		}

@@ -24,5 +24,14 @@ namespace Flaresim.Properties {
                 this["AllowPrinter"] = value;
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://version-service.example/flaresimversion")]
+        public string UpdateVersionAddress {
+            get {
+                return ((string)(this["UpdateVersionAddress"]));
+            }
+        }
     }
 }

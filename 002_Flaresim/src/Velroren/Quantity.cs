@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using C1.Win.C1FlexGrid;     // Only for .UpdateFlexGridText
 using System.Linq;
 
-namespace Velroren
+namespace Flaresim
 {
 	/// <summary>
 	/// A physical quantity with its list of units and the calculation and interface units.

@@ -9,15 +9,15 @@ using System.Globalization;
 
 using WebSupergoo.ABCpdf13;
 
-using Velroren.ErrorHandling;
-using Velroren.Engineering;
-using Velroren.VelrorenImage;
-using Velroren.VelrorenThermo;
+using Flaresim.ErrorHandling;
+using Flaresim.Engineering;
+using Flaresim.FlaresimImage;
+using Flaresim.FlaresimThermo;
 
-namespace Velroren
+namespace Flaresim
 {
 	/// <summary>Main entry class and general function library class</summary>
-	public class fswVelroren
+	public class fswFlaresim
 	{
 		private static System.Collections.Generic.List<fswCase> _cases = new System.Collections.Generic.List<fswCase>();
 		private static System.Collections.Generic.List<RadiationInfo> _radMethods = new System.Collections.Generic.List<RadiationInfo>();
@@ -73,7 +73,7 @@ namespace Velroren
 		private static bool _closeCancel = false;
 
 		// Printer settings
-		private static VelrorenImage.printerSettings2 _savedPrintSettings;
+		private static FlaresimImage.printerSettings2 _savedPrintSettings;
 
 		// FSW Copyright statement
 		private static string _nrCopyright = "Sections of code Copyright (C) 1987-2007 Numerical Recipes Software used by permission";
@@ -85,7 +85,7 @@ namespace Velroren
 		private static ServiceHost _wcfServer = null;
 
 		// Named Pipes server
-		private static VelrorenNPServer _npServer = null;
+		private static FlaresimNPServer _npServer = null;
 		private static string _serverOption = null;
 		private static string _serverPort = null;
 		// FSW Version
@@ -315,7 +315,7 @@ namespace Velroren
 			{
 				_isPTS = value;
 				if( MainWindow != null )
-					((viewVelrorenMain)MainWindow).SetUpdateCheckVisibility(value);
+					((viewFlaresimMain)MainWindow).SetUpdateCheckVisibility(value);
 			}
 		}
 
@@ -345,7 +345,7 @@ namespace Velroren
 						_serverPort = arg;
 
 					if( arg.StartsWith("-D") )
-						fsexVelrorenException.DetailedLog = true;
+						fsexFlaresimException.DetailedLog = true;
 				}
 			}
 
@@ -359,8 +359,8 @@ namespace Velroren
 
 				// Errors are logged rather than shown, since no user is present to dismiss a
 				// dialog in server mode.
-				fsexVelrorenException.LogFlag = true;
-				fsexVelrorenException.DialogFlag = false;
+				fsexFlaresimException.LogFlag = true;
+				fsexFlaresimException.DialogFlag = false;
 
 				StartServer();
 				return;
@@ -412,7 +412,7 @@ namespace Velroren
 							// Constructing and throwing the exception is what logs or shows the
 							// message; the empty catch only stops it propagating so start-up can
 							// continue.
-							throw new fsexVelrorenException(string.Format("Read-only mode. A valid Velroren license is required to run."));
+							throw new fsexFlaresimException(string.Format("Read-only mode. A valid Flaresim license is required to run."));
 						}
 						catch { }
 					}
@@ -425,7 +425,7 @@ namespace Velroren
 				{
 					// Same pattern: the exception reports the licence failure, then Main returns
 					// without opening a window.
-					throw new fsexVelrorenException(string.Format("A valid Velroren license is required to run."));
+					throw new fsexFlaresimException(string.Format("A valid Flaresim license is required to run."));
 				}
 				catch { }
 				return;
@@ -436,7 +436,7 @@ namespace Velroren
 			// message loop in turn, so the next file opens only after the previous window closes.
 			if( args.Length == 0 )
 			{
-				Application.Run(new viewVelrorenMain());
+				Application.Run(new viewFlaresimMain());
 			}
 			else
 			{
@@ -445,7 +445,7 @@ namespace Velroren
 					// An empty string argument would throw here, since index 0 is read without a
 					// length check.
 					if( InFile[0] != '-' )
-						Application.Run(new viewVelrorenMain(InFile));
+						Application.Run(new viewFlaresimMain(InFile));
 				}
 			}
 		}
@@ -503,7 +503,7 @@ namespace Velroren
 
 				// License ABCpdf
 				if( !XSettings.InstallRedistributionLicense(@"[ABCPDF_LICENSE_KEY]") )
-					throw new fsexVelrorenException("Failed to install ABCpdf License");
+					throw new fsexFlaresimException("Failed to install ABCpdf License");
 
 				// These build the method lists; InitialiseThermoMethods reads
 				// _prefs.CalbeBexFile, so preferences must already be loaded.
@@ -560,7 +560,7 @@ namespace Velroren
 						SaveFileDialog OFD = new SaveFileDialog();
 						OFD.InitialDirectory = UserFolderPath;
 						OFD.RestoreDirectory = true;
-						OFD.Filter = "Velroren XML (*.fsw)|*.fsw|XML (*.xml)|*.xml";
+						OFD.Filter = "Flaresim XML (*.fsw)|*.fsw|XML (*.xml)|*.xml";
 						// Existing cases default to their own name with no overwrite prompt, since
 						// saving over the file is expected; new cases prompt.
 						if( !fc.NewCase )
@@ -657,8 +657,8 @@ namespace Velroren
 
 				if( EndPoint == "HTTP" )
 				{
-					baseAddress = new Uri("http://localhost:" + Port.ToString() + "/VelrorenServer/");
-					_wcfServer = new ServiceHost(typeof(VelrorenServer), baseAddress);
+					baseAddress = new Uri("http://localhost:" + Port.ToString() + "/FlaresimServer/");
+					_wcfServer = new ServiceHost(typeof(FlaresimServer), baseAddress);
 
 					// Reuses an existing metadata behaviour if the host already has one, so it is
 					// not added twice from configuration.
@@ -675,13 +675,13 @@ namespace Velroren
 
 					_wcfServer.AddServiceEndpoint("IMetadataExchange", System.ServiceModel.Description.MetadataExchangeBindings.CreateMexHttpBinding(), "mex");
 
-					_wcfServer.AddServiceEndpoint(typeof(IVelrorenServer), new WSHttpBinding(), "");
+					_wcfServer.AddServiceEndpoint(typeof(IFlaresimServer), new WSHttpBinding(), "");
 
 				}
 				else if( EndPoint == "TCP" )
 				{
-					baseAddress = new Uri("net.tcp://localhost:" + Port.ToString() + "/VelrorenServer/");
-					_wcfServer = new ServiceHost(typeof(VelrorenServer), baseAddress);
+					baseAddress = new Uri("net.tcp://localhost:" + Port.ToString() + "/FlaresimServer/");
+					_wcfServer = new ServiceHost(typeof(FlaresimServer), baseAddress);
 
 					System.ServiceModel.Description.ServiceMetadataBehavior smd = _wcfServer.Description.Behaviors.Find<System.ServiceModel.Description.ServiceMetadataBehavior>();
 					if( smd == null )
@@ -694,43 +694,43 @@ namespace Velroren
 
 					_wcfServer.AddServiceEndpoint("IMetadataExchange", System.ServiceModel.Description.MetadataExchangeBindings.CreateMexTcpBinding(), "mex");
 
-					_wcfServer.AddServiceEndpoint(typeof(IVelrorenServer), new NetTcpBinding(), "");
+					_wcfServer.AddServiceEndpoint(typeof(IFlaresimServer), new NetTcpBinding(), "");
 				}
 				else if( EndPoint == "WCFPIPE" )
 				{
-					baseAddress = new Uri("net.pipe://localhost/VelrorenServer/");
-					_wcfServer = new ServiceHost(typeof(VelrorenServer), baseAddress);
+					baseAddress = new Uri("net.pipe://localhost/FlaresimServer/");
+					_wcfServer = new ServiceHost(typeof(FlaresimServer), baseAddress);
 
 					// Security is turned off on the pipe binding; net.pipe only accepts
 					// connections from the local machine.
 					NetNamedPipeBinding npb = new NetNamedPipeBinding(NetNamedPipeSecurityMode.None);
 
-					_wcfServer.AddServiceEndpoint(typeof(IVelrorenServer), npb, "");
+					_wcfServer.AddServiceEndpoint(typeof(IFlaresimServer), npb, "");
 				}
 				else if( EndPoint == "PIPE" )
 				{
 					// The named pipe server starts on construction; _wcfServer stays null on this
 					// path, so the Open below is skipped.
-					_npServer = new VelrorenNPServer("VelrorenServer", 10, 2);
-					// Constructing fsexVelrorenException is used purely as a log write; it is
+					_npServer = new FlaresimNPServer("FlaresimServer", 10, 2);
+					// Constructing fsexFlaresimException is used purely as a log write; it is
 					// never thrown.
-					new fsexVelrorenException(String.Format("Velroren NP server started at {0}", DateTime.Now.ToString()));
+					new fsexFlaresimException(String.Format("Flaresim NP server started at {0}", DateTime.Now.ToString()));
 				}
 
 				if( _wcfServer != null )
 				{
 					_wcfServer.Open();
-					new fsexVelrorenException(String.Format("Velroren WCF server started at {0}", DateTime.Now.ToString()));
+					new fsexFlaresimException(String.Format("Flaresim WCF server started at {0}", DateTime.Now.ToString()));
 				}
 
-				viewVelrorenServer vfs = new viewVelrorenServer();
+				viewFlaresimServer vfs = new viewFlaresimServer();
 				// Blocks until Application.Exit, e.g. from StopServer; the server window's message
 				// loop keeps the process alive while requests are served.
 				Application.Run(vfs);
 			}
 			catch( System.Exception ex )
 			{
-				new fsexVelrorenException("Server Exception", ex);
+				new fsexFlaresimException("Server Exception", ex);
 				if( _wcfServer != null )
 					_wcfServer.Close();
 			}
@@ -748,12 +748,12 @@ namespace Velroren
 			if( _wcfServer != null )
 			{
 				_wcfServer.Close();
-				new fsexVelrorenException(String.Format("Velroren WCF server closed at {0}", DateTime.Now.ToString()));
+				new fsexFlaresimException(String.Format("Flaresim WCF server closed at {0}", DateTime.Now.ToString()));
 			}
 			else if( _npServer != null )
 			{
 				_npServer.Dispose();
-				new fsexVelrorenException(String.Format("Velroren Named Pipe server closed at {0}", DateTime.Now.ToString()));
+				new fsexFlaresimException(String.Format("Flaresim Named Pipe server closed at {0}", DateTime.Now.ToString()));
 			}
 		}
 
@@ -832,7 +832,7 @@ namespace Velroren
 		{
 			_recentFiles.AddRecentFile(CaseName);
 			if( _mainWindow != null )
-				((viewVelrorenMain)_mainWindow).UpdateRecentFilesMenu();
+				((viewFlaresimMain)_mainWindow).UpdateRecentFilesMenu();
 
 			// With no backslash, i is -1 and UserFolder becomes an empty string; otherwise it
 			// keeps the trailing backslash, e.g. "C:\\x\\a.fsw" gives "C:\\x\\".
@@ -938,7 +938,7 @@ namespace Velroren
 
 			// Version 2026.x.xxxx
 			if( Version.StartsWith("2026") )
-				return "VelrorenIgnitionEdition";
+				return "FlaresimIgnitionEdition";
 
 			return "NotRecognised";
 		}
@@ -1005,8 +1005,8 @@ namespace Velroren
 		{
 			RadiationInfo ri;
 
-			// Velroren
-			ri = new RadiationInfo("Velroren API", null, Type.GetType("Velroren.Engineering.ApiRadiation"));
+			// Flaresim
+			ri = new RadiationInfo("Flaresim API", null, Type.GetType("Flaresim.Engineering.ApiRadiation"));
 			ri.MultipleFlameElements = true;
 			ri.DefaultFlameElements = 1;
 			ri.VariableElementPosition = false;
@@ -1016,8 +1016,8 @@ namespace Velroren
 			ri.SinglePointFlameOrigin = true;
 			_radMethods.Add(ri);
 
-			// Velroren IPS
-			ri = new RadiationInfo("Point", null, Type.GetType("Velroren.Engineering.IpsRadiation"));
+			// Flaresim IPS
+			ri = new RadiationInfo("Point", null, Type.GetType("Flaresim.Engineering.IpsRadiation"));
 			ri.MultipleFlameElements = true;
 			ri.DefaultFlameElements = 25;
 			ri.VariableElementPosition = true;
@@ -1027,8 +1027,8 @@ namespace Velroren
 			ri.SinglePointFlameOrigin = false;
 			_radMethods.Add(ri);
 
-			// Velroren IDS
-			ri = new RadiationInfo("Diffuse", null, Type.GetType("Velroren.Engineering.IdsRadiation"));
+			// Flaresim IDS
+			ri = new RadiationInfo("Diffuse", null, Type.GetType("Flaresim.Engineering.IdsRadiation"));
 			ri.MultipleFlameElements = true;
 			ri.DefaultFlameElements = 25;
 			ri.VariableElementPosition = true;
@@ -1038,8 +1038,8 @@ namespace Velroren
 			ri.SinglePointFlameOrigin = false;
 			_radMethods.Add(ri);
 
-			// Velroren IMS
-			ri = new RadiationInfo("Mixed", null, Type.GetType("Velroren.Engineering.ImsRadiation"));
+			// Flaresim IMS
+			ri = new RadiationInfo("Mixed", null, Type.GetType("Flaresim.Engineering.ImsRadiation"));
 			ri.MultipleFlameElements = true;
 			ri.DefaultFlameElements = 25;
 			ri.VariableElementPosition = true;
@@ -1050,7 +1050,7 @@ namespace Velroren
 			_radMethods.Add(ri);
 
 			// Brzustowski
-			ri = new RadiationInfo("Brzustowski", null, Type.GetType("Velroren.Engineering.BrzustowskiRadiation"));
+			ri = new RadiationInfo("Brzustowski", null, Type.GetType("Flaresim.Engineering.BrzustowskiRadiation"));
 			ri.MultipleFlameElements = false;
 			ri.DefaultFlameElements = 1;
 			ri.VariableElementPosition = false;
@@ -1062,7 +1062,7 @@ namespace Velroren
 			_radMethods.Add(ri);
 
 			// Multipoint Brz
-			ri = new RadiationInfo("Multipoint Brzustowski", null, Type.GetType("Velroren.Engineering.BrzustowskiRadiation"));
+			ri = new RadiationInfo("Multipoint Brzustowski", null, Type.GetType("Flaresim.Engineering.BrzustowskiRadiation"));
 			ri.MultipleFlameElements = true;
 			ri.DefaultFlameElements = 25;
 			ri.VariableElementPosition = true;
@@ -1074,7 +1074,7 @@ namespace Velroren
 			_radMethods.Add(ri);
 
 			// Strict API
-			ri = new RadiationInfo("Strict API", null, Type.GetType("Velroren.Engineering.StrictApiRadiation"));
+			ri = new RadiationInfo("Strict API", null, Type.GetType("Flaresim.Engineering.StrictApiRadiation"));
 			ri.MultipleFlameElements = false;
 			ri.DefaultFlameElements = 1;
 			ri.VariableElementPosition = false;
@@ -1086,7 +1086,7 @@ namespace Velroren
 			_radMethods.Add(ri);
 
 			// Chamberlain with specific and plant F-factors
-			ri = new RadiationInfo("Chamberlain", null, Type.GetType("Velroren.Engineering.ChamberlainRadiation"));
+			ri = new RadiationInfo("Chamberlain", null, Type.GetType("Flaresim.Engineering.ChamberlainRadiation"));
 			ri.MultipleFlameElements = false;
 			ri.DefaultFlameElements = 1;
 			ri.VariableElementPosition = false;
@@ -1099,7 +1099,7 @@ namespace Velroren
 			_radMethods.Add(ri);
 
 			// Chamberlain with specific f factor
-			ri = new RadiationInfo("Modified Chamberlain-H2", null, Type.GetType("Velroren.Engineering.ChamberlainRadiation"));
+			ri = new RadiationInfo("Modified Chamberlain-H2", null, Type.GetType("Flaresim.Engineering.ChamberlainRadiation"));
 			ri.MultipleFlameElements = false;
 			ri.DefaultFlameElements = 1;
 			ri.VariableElementPosition = false;
@@ -1142,7 +1142,7 @@ namespace Velroren
 				if( TheMethod.ToLower() == "m.point brz" )
 					return GetRadiationMethodInfo("Multipoint Brzustowski");
 				else if( TheMethod.ToLower() == "api" )
-					return GetRadiationMethodInfo("Velroren API");
+					return GetRadiationMethodInfo("Flaresim API");
 			}
 			return null;
 		}
@@ -1156,7 +1156,7 @@ namespace Velroren
 		// Set up flame length methods
 		private static void InitialiseFlameLengthMethods()
 		{
-			_flameLengthMethodText = "API|Brzustowski|Velroren|User Specified A|User Specified B";
+			_flameLengthMethodText = "API|Brzustowski|Flaresim|User Specified A|User Specified B";
 		}
 
 		// Set up noise prediction methods
@@ -1178,12 +1178,12 @@ namespace Velroren
 		// Set up jet noise prediction methods
 		private static void InitialiseJetNoiseMethods()
 		{
-			_jetNoiseMethodText = "None|Velroren";
+			_jetNoiseMethodText = "None|Flaresim";
 		}
 
 		private static void InitialiseThermoMethods()
 		{
-			_thermoMethodText = "Velroren|REFPROP|Welltest API";
+			_thermoMethodText = "Flaresim|REFPROP|Welltest API";
 			_drumThermoMethodText = "User Specified|REFPROP";
 
 			// Check if the VMG file is present
@@ -1193,21 +1193,21 @@ namespace Velroren
 			if( fi != null && fi.Exists )
 			{
 				_vmgPresent = true;
-				_thermoMethodText = "Symmetry Fluids Engine|Velroren|REFPROP|Welltest API";
+				_thermoMethodText = "Symmetry Fluids Engine|Flaresim|REFPROP|Welltest API";
 				_drumThermoMethodText = "Symmetry Fluids Engine|User Specified|REFPROP";
 				thermoVMGIface.SetModelOptions();
 			}
 		}
 
 		/// <summary>Create a thermodynamic object</summary>
-		public static VelrorenThermo.thermoBase CreateThermoObject(fswFluid TheFluid, string Method)
+		public static FlaresimThermo.thermoBase CreateThermoObject(fswFluid TheFluid, string Method)
 		{
 			// Names are matched case-insensitively; an unknown method returns null, which callers
 			// must handle.
 			switch( Method.ToLower() )
 			{
 			case "velroren":
-				return new thermoVelroren(TheFluid);
+				return new thermoFlaresim(TheFluid);
 			case "refprop":
 				return new thermoRefprop(TheFluid);
 			case "welltest api":
@@ -1220,7 +1220,7 @@ namespace Velroren
 		}
 
 		/// <summary>Create a thermodynamic object for a tank</summary>
-		public static VelrorenThermo.thermoBase CreateThermoObjectDrum(fswObj TheDrum, string Method)
+		public static FlaresimThermo.thermoBase CreateThermoObjectDrum(fswObj TheDrum, string Method)
 		{
 			switch( Method.ToLower() )
 			{
@@ -1264,29 +1264,29 @@ namespace Velroren
 			// Matches the full runtime type name, so renaming or moving a class returns "" here.
 			switch( TheObj.GetType().ToString() )
 			{
-			case "Velroren.fswFluid":
+			case "Flaresim.fswFluid":
 				return "Fluid";
-			case "Velroren.fswEnvironment":
+			case "Flaresim.fswEnvironment":
 				return "Environment";
-			case "Velroren.fswStack":
+			case "Flaresim.fswStack":
 				return "Stack";
-			case "Velroren.fswTip":
+			case "Flaresim.fswTip":
 				return "Tip";
-			case "Velroren.fswRPoint":
+			case "Flaresim.fswRPoint":
 				return "Receptor Point";
-			case "Velroren.fswRGrid":
+			case "Flaresim.fswRGrid":
 				return "Receptor Grid";
-			case "Velroren.fswAssistFluid":
+			case "Flaresim.fswAssistFluid":
 				return "Assist Fluid";
-			case "Velroren.fswGDisp":
+			case "Flaresim.fswGDisp":
 				return "Dispersion";
-			case "Velroren.fswShield":
+			case "Flaresim.fswShield":
 				return "Shield";
-			case "Velroren.fswKODrum":
+			case "Flaresim.fswKODrum":
 				return "KODrum";
-			case "Velroren.fswSealDrum":
+			case "Flaresim.fswSealDrum":
 				return "SealDrum";
-			case "Velroren.fswCalcOptions":
+			case "Flaresim.fswCalcOptions":
 				return "Calculation Options";
 
 			default:

@@ -1,9 +1,8 @@
 using System;
 using System.Windows.Forms;
-using FSWorksObjects;
 using Microsoft.Win32;
 using System.Drawing;
-namespace Velroren
+namespace Flaresim
 {
 	/// <summary>
 	/// Contains global declarations and helper routines.
@@ -24,18 +23,21 @@ namespace Velroren
         public const int FRQCOUNT = 10;
 		public const int ISOCOUNT = 10;
 		public const int NRECENT = 5;
+		// Metres per inch and metres per foot
+		public const double m_in = 0.0254;
+		public const double ft_m = 0.3048;
         public static string FSWAppFolder
         {
             // Development runs use a fixed folder without version; release installs get a
             // versioned folder, with a separate base for Symmetry installations.
             get
             {
-                if (fswVelroren.InDevEnv)
+                if (fswFlaresim.InDevEnv)
                     return @"\ProgramData\";
-                else if (fswVelroren.InSymmetryInstallation)
-                    return __program_data_release_symmetry + fswVelroren.FSWVersion + @"\";
+                else if (fswFlaresim.InSymmetryInstallation)
+                    return __program_data_release_symmetry + fswFlaresim.FSWVersion + @"\";
                 else
-                    return __program_data_release + fswVelroren.FSWVersion + @"\";
+                    return __program_data_release + fswFlaresim.FSWVersion + @"\";
             }
         }
 		
@@ -50,7 +52,7 @@ namespace Velroren
                 {
                     // Substring throws when FSWVersion is shorter than four characters or null;
                     // the catch falls back to a fixed year.
-                    iYearString = fswVelroren.FSWVersion.Substring(0, 4);
+                    iYearString = fswFlaresim.FSWVersion.Substring(0, 4);
                 }
                 catch (Exception)
                 {
@@ -129,7 +131,7 @@ namespace Velroren
 
         #endregion
 
-        #region Constants recognised by VBA interface (need to be similar to second stage Velroren interface!)
+        #region Constants recognised by VBA interface (need to be similar to second stage Flaresim interface!)
         /// <summary>
         /// Enum and member names are part of the VBA interface, so renaming or reordering members
         /// breaks scripts that use them.
@@ -148,7 +150,7 @@ namespace Velroren
         public enum fswAssistSmokelessMethodEnum            // Actually smMethod, must use name in order to be interoperable
         {
             smAPI,
-            smVelroren,
+            smFlaresim,
             smUserRatio,
             smAPI2014,
             smAPIHPAir,
@@ -207,7 +209,7 @@ namespace Velroren
             emNaturalGas = 1,
             emKent = 2,
             emTan = 3,
-            emVelroren = 4,
+            emFlaresim = 4,
             emCook = 5,
             emHighEff = 6,
             emGenericPipe = 7,
@@ -217,7 +219,7 @@ namespace Velroren
         public enum fswFlameLengthMethod
         {
             flmAPI = 0,
-            flmVelroren = 1,
+            flmFlaresim = 1,
             flmBrz = 2,
             flmUser = 3,
             flmChamberlain = 4,

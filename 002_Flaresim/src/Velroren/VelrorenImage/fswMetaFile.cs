@@ -1,10 +1,10 @@
-using Velroren.ErrorHandling;
+using Flaresim.ErrorHandling;
 using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 
-namespace Velroren.VelrorenImage
+namespace Flaresim.FlaresimImage
 {
     /// <summary>
     /// Background overlay drawn from a vector metafile. The picture is rasterised on demand at any
@@ -124,7 +124,7 @@ namespace Velroren.VelrorenImage
 
                 if ((this._owner as IGraphics).GetImageProperties(ref Xmin1, ref Ymin1, ref Width1, ref Height1) == false || generics.IsUnknown(Xmin1) || generics.IsUnknown(Ymin1))
                 {
-                    throw new fsexVelrorenException("Internal error extracting image");
+                    throw new fsexFlaresimException("Internal error extracting image");
                 }
 
                 double Xmax1 = Xmin1 + Width1;
@@ -181,7 +181,7 @@ namespace Velroren.VelrorenImage
                 Bitmap ret = Source.Clone(new RectangleF(X1, Y1, X2, Y2), PixelFormat.Format32bppArgb);
                 if (ret == null)
                 {
-                    throw new fsexVelrorenException("Internal error clipping image");
+                    throw new fsexFlaresimException("Internal error clipping image");
                 }
                 // The buffer receives the BMP from its current position and is not rewound here.
                 ret.Save(Buffer, ImageFormat.Bmp);

@@ -1,5 +1,5 @@
 using WebSupergoo.ABCpdf13;
-using Velroren.ErrorHandling;
+using Flaresim.ErrorHandling;
 using System;
 using System.Drawing;
 using System.Drawing.Imaging;
@@ -7,7 +7,7 @@ using System.IO;
 using System.Threading;
 using System.Windows.Forms;
 
-namespace Velroren.VelrorenImage
+namespace Flaresim.FlaresimImage
 {
     /// <summary>
     /// Background overlay drawn from a PDF. The cropped page is rendered once to a bitmap, which is
@@ -29,7 +29,7 @@ namespace Velroren.VelrorenImage
                 // In interactive mode the conversion runs on a worker thread while this thread
                 // keeps pumping messages, so the progress window stays painted. Server mode has no
                 // window and converts inline.
-                if (fswVelroren.ServerMode == false)
+                if (fswFlaresim.ServerMode == false)
                 {
                     viewOverlayLoad msg1 = new viewOverlayLoad();
                     generics.SetWindowLocation(msg1);
@@ -147,7 +147,7 @@ namespace Velroren.VelrorenImage
 
                 if ((this._owner as IGraphics).GetImageProperties(ref Xmin1, ref Ymin1, ref Width1, ref Height1) == false || generics.IsUnknown(Xmin1) || generics.IsUnknown(Ymin1))
                 {
-                    throw new fsexVelrorenException("Internal error extracting image");
+                    throw new fsexFlaresimException("Internal error extracting image");
                 }
 
                 double Xmax1 = Xmin1 + Width1;
@@ -198,7 +198,7 @@ namespace Velroren.VelrorenImage
                 Bitmap ret = ((Bitmap)_theImage).Clone(new RectangleF(X1, Y1, X2, Y2), PixelFormat.Format32bppArgb);
                 if (ret == null)
                 {
-                    throw new fsexVelrorenException("Internal error clipping image");
+                    throw new fsexFlaresimException("Internal error clipping image");
                 }
                 ret.Save(Buffer, ImageFormat.Bmp);
                 ret.Dispose();
