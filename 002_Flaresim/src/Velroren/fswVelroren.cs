@@ -1206,7 +1206,7 @@ namespace Flaresim
 			// must handle.
 			switch( Method.ToLower() )
 			{
-			case "velroren":
+			case "flaresim":
 				return new thermoFlaresim(TheFluid);
 			case "refprop":
 				return new thermoRefprop(TheFluid);
