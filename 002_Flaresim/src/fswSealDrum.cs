@@ -439,7 +439,7 @@ namespace Flaresim
             //! Update the fswObj Explorer label
             UpdateView(this, globals.fswUpdateViewEnum.uvData);
             //! Update the Explorer listing
-            GetCase().KODrums.UpdateView(this, globals.fswUpdateViewEnum.uvData);
+            GetCase().SealDrums.UpdateView(this, globals.fswUpdateViewEnum.uvData);
             //! Sort Object out in Flaresim Manager
             GetCase().RenameItem(this);
         }
@@ -763,7 +763,7 @@ namespace Flaresim
                 GetCase().IsDirty = true;
                 UpdateView(this, globals.fswUpdateViewEnum.uvStatus);
 
-                GetCase().KODrums.UpdateView(this, globals.fswUpdateViewEnum.uvAll);
+                GetCase().SealDrums.UpdateView(this, globals.fswUpdateViewEnum.uvAll);
                 Owner.UpdateView(this, globals.fswUpdateViewEnum.uvStatus);
                 if (fswFlaresim.LastFocus != null)
                     fswFlaresim.LastFocus.Focus();
@@ -2174,7 +2174,7 @@ namespace Flaresim
                 UpdateView(this, globals.fswUpdateViewEnum.uvResults);
                 UpdateView(this, globals.fswUpdateViewEnum.uvStatus);
 
-                GetCase().KODrums.UpdateView(this, globals.fswUpdateViewEnum.uvAll);
+                GetCase().SealDrums.UpdateView(this, globals.fswUpdateViewEnum.uvAll);
                 PostCalculate();
             }
         }
