@@ -117,7 +117,7 @@ namespace Flaresim
 
 		/// <summary>Executing application path</summary>
 		public static string ExePath { get { return System.Windows.Forms.Application.StartupPath; } }
-		public static bool InDevEnv { get { return ExePath.Contains("\\bin\\"); } }
+		public static bool InDevEnv { get { return ExePath.Contains(System.IO.Path.DirectorySeparatorChar + "bin" + System.IO.Path.DirectorySeparatorChar); } }
 		public static bool InSymmetryInstallation
 		{
 			get
