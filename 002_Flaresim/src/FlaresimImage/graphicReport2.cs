@@ -445,10 +445,7 @@ namespace Flaresim.FlaresimImage
                 L.DescString = _desc;
                 L.IsoUnitString = _results.CurrentUnit.Symbol;
                 L.LabelIso = O.GRLabelIsopleths.Value;
-                if (_contourOk)
-                {
-                    L.DrawLegend(G, _contour, Con, null);
-                }
+                L.DrawLegend(G, _contour, Con, null);
                 return true;
             }
             catch (Exception Ex)
