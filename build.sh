@@ -15,13 +15,13 @@ fi
 
 dotnet build Flaresim.sln -c Release -nologo -v:q || exit 1
 
-packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
-runner="$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
+# Each test project's output folder holds the xunit console runner; native stand-ins found there too.
 results=$(mktemp -d)
 export MONO_IOMAP=all
 for dll in artifacts/bin/*.Tests/release/*.Tests.dll; do
     name=$(basename "$dll" .dll)
-    xvfb-run -a mono "$runner" "$dll" -noshadow -nologo -xml "$results/$name.xml"
+    dir=$(cd "$(dirname "$dll")" && pwd)
+    LD_LIBRARY_PATH="$dir" xvfb-run -a mono "$dir/xunit.console.exe" "$dll" -noshadow -nologo -xml "$results/$name.xml"
 done
 python3 - "$results" <<'PY'
 import glob, sys, xml.etree.ElementTree as ET
