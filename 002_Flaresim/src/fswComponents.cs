@@ -489,8 +489,7 @@ namespace Flaresim
         public Boolean IsSameComponent(fswComponent comp)
         {
             // The loop runs at most once. Each break ends the comparison on the first difference.
-            // Atom lists are compared with SequenceEqual, so order matters, and because Atom does
-            // not override Equals, only shared Atom instances compare equal.
+            // Atom lists are compared by name and number, in order.
             Boolean result = true;
             while (result)
             {
@@ -504,7 +503,7 @@ namespace Flaresim
                 if (PC.SpecifiedValue != comp.PC.SpecifiedValue) { result = false; break; }
                 if (RefPropFile.Value != comp.RefPropFile.Value) { result = false; break; }
                 if (SteamRatio.SpecifiedValue != comp.SteamRatio.SpecifiedValue) { result = false; break; }
-                if (!GetAtomList().SequenceEqual(comp.GetAtomList())) { result = false; break; }
+                if (!GetAtomList().Select(a => new { a.Name, a.Number }).SequenceEqual(comp.GetAtomList().Select(a => new { a.Name, a.Number }))) { result = false; break; }
                 for (Int32 i = 0; i < 8; i++)
                 {
                     // This break leaves only the for loop. The result is then false, so the check

@@ -675,11 +675,13 @@ namespace Flaresim
 
             for (int i = 0; i < 10; i++)
             {
-                // Each contour type sets its own quantity and bounds. Type 5 and any unlisted type
-                // leave Value unset, while colour, width and style are still filled in below.
+                // Each contour type sets its own quantity and bounds (the wind rose plot, type 5,
+                // shows radiation). Any unlisted type leaves Value unset, while colour, width and
+                // style are still filled in below.
                 switch (CType)
                 {
                     case 0:
+                    case 5:
                         _Contours[i].Value = new dimnumber(this, fswFlaresim.UnitMgr.Radiation, Rvalues[i], 0, 1.0E9);
                         break;
                     case 1:

@@ -560,8 +560,8 @@ namespace Flaresim
             _jetDispObj.releaseAngle = _theta1.GetValueWithUnits("deg");
             _jetDispObj.stackBearing = GetJetBearing(_theta2.Value, false);
             _jetDispObj.stackHeight = _endOfTip.AbsZ.Value;
-            // The jet model's X axis is North, which is Flaresim's Y, so X and Y are swapped on
-            // purpose here and in the next line.
+            // The jet model's X axis is east, Flaresim's Y (Flaresim's X is the northing), so X and
+            // Y are swapped on purpose here and in the next line.
             _jetDispObj.stackLocationX = _endOfTip.AbsY.Value; // ctrl X is North in Jet = Y in Flaresim
             _jetDispObj.stackLocationY = _endOfTip.AbsX.Value;
             _jetDispObj.orificeDiameter = _effectiveDiameter;

@@ -374,7 +374,13 @@ namespace Flaresim
         {
             // The three curve arrays are rebuilt at the source's length, so a previous curve of
             // any length is discarded. They are sized from the flow data alone, so the source's
-            // tip and seal DP arrays must be at least that long or the loop below throws.
+            // tip and seal DP arrays must be at least that long or the loop below throws. A tip
+            // without a curve has none to copy.
+            if (Source.DPCurveFlowData == null)
+            {
+                _DPCurveFlowData = _DPCurveTipDPData = _DPCurveSealDPData = null;
+                return;
+            }
             _DPCurveFlowData = new fss.dimnumber[Source.DPCurveFlowData.Count()];
             _DPCurveTipDPData = new fss.dimnumber[Source.DPCurveFlowData.Count()];
             _DPCurveSealDPData = new fss.dimnumber[Source.DPCurveFlowData.Count()];

@@ -20,6 +20,9 @@ namespace Flaresim
             this._caseObj = theCase;
             // Needed for the ImageIndex values UpdateViewMenuItem sets on menu entries.
             this.cmsOpenObject.ImageList = this.imageList1;
+            // Mono hides a shown form when it is made a child (TopLevel = false); the editors hosted
+            // in Panel2 are shown, as ViewData left them.
+            this.splitContainer2.Panel2.ControlAdded += (s, e) => e.Control.Show();
             //the Help
             this.hlpFile.HelpNamespace = fswFlaresim.HelpFile;
             this.hlpFile.SetHelpNavigator(this, HelpNavigator.TopicId);

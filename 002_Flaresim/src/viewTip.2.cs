@@ -287,7 +287,7 @@ namespace Flaresim
         /// </summary>
         private void UpdateResults_DPCurve()
         {
-            cbNoiseDisplay.Text = _tipObj.DPCurveDisplay.Value;
+            cbDPCurveDisplay.Text = _tipObj.DPCurveDisplay.Value;
             if (_tipObj.DPCurveDisplay.Value == "Table")
             {
                 flxDPCurvesData.Visible = true;

@@ -11,7 +11,8 @@
  * temperatures K, lengths m, speeds m/s, angles degrees, mass flow kg/s; concentrations (the stopping one
  * and the results) as mole fractions, the unit of the stop concentration fswTip passes and of the
  * receptor's result.
- * Axes: X north, Y east, Z up; bearings clockwise from north; the wind bearing is where the wind goes.
+ * Axes as fswTip passes them: X east (the case's AbsY), Y north (its AbsX, the case's northing), Z up;
+ * bearings clockwise from north; the wind bearing is where the wind goes.
  *
  * The model: wind at height h from the reference wind by the log law over the surface roughness; the
  * source's exit velocity from mass flow, orifice area times discharge coefficient and the gas density at
@@ -165,8 +166,8 @@ static HRESULT getConcentration(JetModel *m, double X, double Y, double Z, doubl
     b = v[WindBearing] * M_PI / 180.0;
     dx = X - v[StackX];
     dy = Y - v[StackY];
-    x = dx * cos(b) + dy * sin(b);
-    y = -dx * sin(b) + dy * cos(b);
+    x = dx * sin(b) + dy * cos(b);
+    y = dx * cos(b) - dy * sin(b);
     if (x <= 0.0)
         return S_OK;
     sigmas(m->stability, x, &sy, &sz);

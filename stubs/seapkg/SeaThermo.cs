@@ -79,7 +79,8 @@ namespace SeaPkg
             {
                 case "MolecularWeight": return MW;
                 case "LowerExplosionLimitVol": return LEL;
-                case "EnthalpyOfCombustionAt298": return HComb;
+                // Per kmol, as every molar enthalpy of the engine (the table holds kJ/mol).
+                case "EnthalpyOfCombustionAt298": return HComb * 1000.0;
                 case "CriticalTemperature": return Tc;
                 case "CriticalPressure": return Pc;
                 case "CarbonNumber": return Carbons;

@@ -538,14 +538,16 @@ namespace Flaresim.FlaresimThermo
                 {
                     for (int c = 0; c < Comp.Count; c++)
                     {
+                        // The enthalpies are per unit mass, so mole fractions become mass
+                        // fractions, x_i * MW_i / MW_mix, as in fswFluid.CalculateEnthalpyAtT.
                         double fpc = 0;
                         if (Comp.CompositionBasis == globals.fswBasis.bMole)
                         {
-                            fpc = Comp.GetFraction(c).Value;
+                            fpc = Comp.GetFraction(c).Value * Comp.GetComponent(c).MoleWt.Value / TotalMW;
                         }
                         else
                         {
-                            fpc = Comp.GetFraction(c).Value * Comp.GetComponent(c).MoleWt.Value / TotalMW;
+                            fpc = Comp.GetFraction(c).Value;
                         }
                         // Coefficients 2 to 7 multiply Temp^0 to Temp^5. The constant term drops
                         // out of the difference, so only 3 to 7 contribute.

@@ -899,10 +899,10 @@ namespace Flaresim.FlaresimThermo
 
 					fswComp.MoleWt.Value = vmgValues[0];
 					fswComp.LEL.Value = IsVMGUnknown(vmgValues[1]) ? -1.0: vmgValues[1];
-					// Converts the heat of combustion from per mole to per kg: kJ/mol * 1000 /
-					// (g/mol). For example, 802.3 kJ/mol for mole weight 16.04 gives about 50019
-					// kJ/kg.
-					fswComp.LHV.Value = IsVMGUnknown(vmgValues[2]) ? 0.0 : vmgValues[2] * 1000.0 / vmgValues[0];  // kJ/mol to kJ/kg
+					// Converts the heat of combustion from per kmol to per kg: kJ/kmol * 1000 /
+					// (kg/kmol) gives J/kg, the program's unit. For example, 802300 kJ/kmol for mole
+					// weight 16.04 gives about 5.0E7 J/kg.
+					fswComp.LHV.Value = IsVMGUnknown(vmgValues[2]) ? 0.0 : vmgValues[2] * 1000.0 / vmgValues[0];  // kJ/kmol to J/kg
 					fswComp.TC.Value = IsVMGUnknown(vmgValues[3]) ? 0.0 : vmgValues[3];
 					// Scaled by 1000 from the engine's pressure unit. -12321 means the engine has
 					// no value, and it maps to 0 here (and to -1 for LEL).

@@ -286,6 +286,9 @@ namespace Flaresim.FlaresimThermo
                 {
                     CalbeBex.ZENTERIOMain.TerminatePkg();
                     _isInitialized = false;
+                    // Their packages went with the engine, so these ifaces are not handed out again
+                    // (a later window, e.g. the next file of the command line, starts it anew).
+                    _ifaceList.Clear();
                 }
             }
             catch (ZENTERIOException v)
