@@ -65,8 +65,9 @@ namespace C1.Win.C1Chart
         {
             if ((format.Equals(ImageFormat.Emf) || format.Equals(ImageFormat.Wmf)) && SaveMetafile(fileName, size))
                 return;
-            using (Bitmap bitmap = Render(size))
-                bitmap.Save(fileName, format);
+            // The file is opened through System.IO, so a name takes the same path mapping as the program's other files.
+            using (FileStream stream = File.Create(fileName))
+                SaveImage(stream, format, size);
         }
 
         public void SaveImage(Stream stream, ImageFormat format, Size size)

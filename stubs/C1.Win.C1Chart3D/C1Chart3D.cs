@@ -64,8 +64,9 @@ namespace C1.Win.C1Chart3D
         // Metafile formats come out in the PNG encoding that Image.Save gives them.
         public void SaveImage(string fileName, ImageFormat format, Size size)
         {
-            using (Bitmap bitmap = Render(size))
-                bitmap.Save(fileName, format);
+            // The file is opened through System.IO, so a name takes the same path mapping as the program's other files.
+            using (FileStream stream = File.Create(fileName))
+                SaveImage(stream, format, size);
         }
 
         public void SaveImage(Stream stream, ImageFormat format, Size size)

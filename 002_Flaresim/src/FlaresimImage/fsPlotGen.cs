@@ -182,13 +182,15 @@ namespace Flaresim.FlaresimImage
 				G.Dispose();
 			}
 
-			// Save the plot...
+			// Save the plot... (the file is opened here, not by GDI+, so its name is read as the
+			// program's other file names are)
+			using (FileStream fs = File.Create(FileName))
 			if (FileName.EndsWith(".jpg"))
-				plotBitmap.Save(FileName, GetEncoderInfo("image/jpeg"), encoders);
+				plotBitmap.Save(fs, GetEncoderInfo("image/jpeg"), encoders);
 			else if (FileName.EndsWith(".bmp"))
-				plotBitmap.Save(FileName, GetEncoderInfo("image/bmp"), encoders);
+				plotBitmap.Save(fs, GetEncoderInfo("image/bmp"), encoders);
 			else if (FileName.EndsWith(".png"))
-				plotBitmap.Save(FileName, GetEncoderInfo("image/png"), encoders);
+				plotBitmap.Save(fs, GetEncoderInfo("image/png"), encoders);
 			plotBitmap.Dispose();
 
 			return ok;
@@ -574,12 +576,13 @@ namespace Flaresim.FlaresimImage
 
 				RPoint.CreatePolarPlot(G, true);
 
+				using (FileStream fs = File.Create(FileName))
 				if (FileName.EndsWith(".jpg"))
-					plotBitmap.Save(FileName, ImageFormat.Jpeg);
+					plotBitmap.Save(fs, ImageFormat.Jpeg);
 				else if (FileName.EndsWith(".bmp"))
-					plotBitmap.Save(FileName, ImageFormat.Bmp);
+					plotBitmap.Save(fs, ImageFormat.Bmp);
 				else if (FileName.EndsWith(".png"))
-					plotBitmap.Save(FileName, ImageFormat.Png);
+					plotBitmap.Save(fs, ImageFormat.Png);
 			}
 			catch
 			{
@@ -713,12 +716,13 @@ namespace Flaresim.FlaresimImage
 			}
 
 			// Save the plot...
+			using (FileStream fs = File.Create(FileName))
 			if (FileName.EndsWith(".jpg"))
-				plotBitmap.Save(FileName, ImageFormat.Jpeg);
+				plotBitmap.Save(fs, ImageFormat.Jpeg);
 			else if (FileName.EndsWith(".bmp"))
-				plotBitmap.Save(FileName, ImageFormat.Bmp);
+				plotBitmap.Save(fs, ImageFormat.Bmp);
 			else if (FileName.EndsWith(".png"))
-				plotBitmap.Save(FileName, ImageFormat.Png);
+				plotBitmap.Save(fs, ImageFormat.Png);
 
 			return ok;
 		}

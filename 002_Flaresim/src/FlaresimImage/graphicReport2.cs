@@ -315,16 +315,20 @@ namespace Flaresim.FlaresimImage
                     G.Clear(Color.White);
                     ret = OutputReport(G);
                 }
-                // A partly drawn page is not saved.
+                // A partly drawn page is not saved. The file is opened here, not by GDI+, so that its
+                // name is read as every other file name of the program is.
                 if (ret)
                 {
                     string name = FileName.ToLower();
-                    if (name.EndsWith(".jpg"))
-                        bm.Save(FileName, ImageFormat.Jpeg);
-                    else if (name.EndsWith(".bmp"))
-                        bm.Save(FileName, ImageFormat.Bmp);
-                    else
-                        bm.Save(FileName, ImageFormat.Png);
+                    using (FileStream fs = File.Create(FileName))
+                    {
+                        if (name.EndsWith(".jpg"))
+                            bm.Save(fs, ImageFormat.Jpeg);
+                        else if (name.EndsWith(".bmp"))
+                            bm.Save(fs, ImageFormat.Bmp);
+                        else
+                            bm.Save(fs, ImageFormat.Png);
+                    }
                 }
             }
             return ret;
