@@ -152,11 +152,10 @@ namespace Flaresim.Tests
             return fluid;
         }
 
-        // The main window as Main runs it (not in server mode), shown. Its licence heartbeat (60 s,
+        // The main window as Main runs it, shown. Its licence heartbeat (60 s,
         // behind the licence) is stopped: here the process goes on after the window.
         public static viewFlaresimMain OpenMain(string file = null)
         {
-            typeof(fswFlaresim).GetField("_serverMode", Any).SetValue(null, false);
             viewFlaresimMain main = file == null ? new viewFlaresimMain() : new viewFlaresimMain(file);
             main.Show();
             Application.DoEvents();

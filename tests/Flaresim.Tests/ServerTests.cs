@@ -44,10 +44,17 @@ namespace Flaresim.Tests
         }
     }
 
-    public class ServerTests
+    public class ServerTests : IDisposable
     {
         const BindingFlags Any = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
         static Exception _serverFailure;
+
+        // Server mode turns the program's dialogs off; the tests after these run the desktop program again.
+        public void Dispose()
+        {
+            typeof(fswFlaresim).GetField("_serverMode", Any).SetValue(null, false);
+            fsexFlaresimException.LogFlag = false;
+        }
 
         [Fact]
         public void ServerObjectAnswersTheClientSequence()
