@@ -4,14 +4,19 @@
 set -uo pipefail
 cd "$(dirname "$0")"
 
+SUDO=""; [ "$(id -u)" = 0 ] || SUDO=sudo
 need=""
-for p in mono-complete mono-4.0-service xvfb xauth libgdiplus fonts-dejavu-core poppler-utils libsqlite3-0 gcc make; do
+for p in mono-complete mono-4.0-service xvfb xauth libgdiplus fonts-dejavu-core poppler-utils libsqlite3-0 gcc make cups printer-driver-cups-pdf; do
     dpkg -s "$p" >/dev/null 2>&1 || need="$need $p"
 done
 if [ -n "$need" ]; then
-    SUDO=""; [ "$(id -u)" = 0 ] || SUDO=sudo
     $SUDO apt-get update -qq && DEBIAN_FRONTEND=noninteractive $SUDO apt-get install -y -qq $need >/dev/null || exit 1
 fi
+
+# A printer for the print jobs: CUPS with its PDF printer, which writes each print to ~/PDF.
+pgrep -x cupsd >/dev/null || $SUDO /usr/sbin/cupsd
+for i in 1 2 3 4 5; do lpstat -r >/dev/null 2>&1 && break; sleep 1; done
+lpstat -p PDF >/dev/null 2>&1 || { $SUDO lpadmin -p PDF -E -v cups-pdf:/ -m lsb/usr/cups-pdf/CUPS-PDF_opt.ppd 2>/dev/null && $SUDO lpadmin -d PDF; }
 
 dotnet build Flaresim.sln -c Release -nologo -v:q || exit 1
 

@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using Flaresim.FlaresimImage;
 using Xunit;
@@ -203,22 +204,29 @@ namespace Flaresim.Tests
             Assert.Equal(curves, System.Xml.Linq.XDocument.Load(name + ".xml").Root.Descendants("ContourSection").Count());
         }
 
-        // Without a printer (Mono finds none here) printing fails with an error message, and the
-        // print document is free again for the next print.
+        // The report prints on the machine's printer: build.sh sets up CUPS's PDF printer, which writes each
+        // print to ~/PDF. The print document is free again afterwards.
         [Fact]
-        public void PrintingAGraphicReportReleasesThePrinterWhateverHappens()
+        public void GraphicReportPrintsOnThePrinter()
         {
+            string printed = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "PDF");
+            DateTime before = DateTime.Now.AddSeconds(-1);
             fswCase c = Ui.CalculatedCase();
             viewOutputGReport2 f = new viewOutputGReport2(c);
             f.Show();
             Application.DoEvents();
             Ui.Find<ListBox>(f, "lbItems").SelectedIndex = 0;
             Ui.Find<Button>(f, "btnPrintGReports").PerformClick();
-            if (System.Drawing.Printing.PrinterSettings.InstalledPrinters.Count == 0)
-                Assert.Equal("Print Error", Flaresim.ErrorHandling.fsexFlaresimException.LastMessage);
+            f.Close();
             Assert.True(fswFlaresim.LockPrintDocument());
             fswFlaresim.ReleasePrintDocument();
-            f.Close();
+
+            string page = null;
+            for (int i = 0; i < 60 && page == null; i++, Thread.Sleep(500))
+                page = Directory.Exists(printed) ? Directory.GetFiles(printed, "*.pdf").FirstOrDefault(p => File.GetLastWriteTime(p) > before) : null;
+            Assert.NotNull(page);
+            using (Bitmap b = Ui.PdfPage(page))
+                Assert.True(Ui.Coloured(b));
         }
     }
 }
