@@ -49,6 +49,7 @@ namespace WixBundleWpfV2
             this.BundleResult = Result.None;
 
             this.pageLicense = new PageLicenseTerms(this);
+            this.pageLicense.LoadRtfDoc(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(typeof(BundleWindow).Assembly.Location), "License.rtf"));
             this.pageLisenceOverview = new PageLicenseOverView(this);
             this.pageSelectPath = new PageSelectLocation(this);
             this.pageInstalled = new PageInstalled(this);
