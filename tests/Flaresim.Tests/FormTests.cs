@@ -476,6 +476,35 @@ namespace Flaresim.Tests
             Assert.Equal(0.4, sh.RadiationTransmissivity.GetValueWithUnits(grid[2, 1].ToString()), 6);
         }
 
+        // Make Rectangle, 18 m high and 36 m wide centred 38 m north at 9 m: at 0° to north and 90°
+        // to horizontal a wall across the north line from grade to 18 m; at 90° and 45° the same
+        // plate along the north line, leaning 45°. Corners as (north, east, elevation).
+        [Fact]
+        public void ShieldRectangleSectionIsTheOneItsDialogNames()
+        {
+            fswCase c = Ui.NewCase();
+            fswShield sh = Ui.Add<fswShield>(c);
+            Form f = Ui.Open(sh);
+            Ui.Tab(f, "tcpSections");
+            double[] Corners(string name, string toNorth, string toHorizontal)
+            {
+                Ui.Answering(d =>
+                {
+                    if (!(d is viewAddRectangle)) return false;
+                    Ui.Type(Ui.Find<TextBox>(d, "tbRectangleName"), name);
+                    C1FlexGrid g = Ui.Find<C1FlexGrid>(d, "flxDetails");
+                    string[] values = { "18", "36", null, "38", "0", "9", null, toNorth, toHorizontal };
+                    for (int r = 1; r <= 9; r++)
+                        if (values[r - 1] != null) Ui.Edit(g, r, 2, values[r - 1]);
+                    return Ui.Press(d, "OK");
+                }, () => Ui.Find<Button>(f, "btnMakeRectangle").PerformClick());
+                return sh.Sections.Single(s => s.Name == name).Vertices
+                    .SelectMany(v => new[] { v.X.Value, v.Y.Value, v.Z.Value }).Select(x => System.Math.Round(x, 1)).ToArray();
+            }
+            Assert.Equal(new[] { 38, -18, 18, 38, 18, 18, 38, 18, 0, 38, -18, 0.0 }, Corners("Wall", "0", "90"));
+            Assert.Equal(new[] { 56, 6.4, 15.4, 20, 6.4, 15.4, 20, -6.4, 2.6, 56, -6.4, 2.6 }, Corners("Slope", "90", "45"));
+        }
+
         [Fact]
         public void DrumFormsEditTheirDrums()
         {
