@@ -1770,7 +1770,7 @@ namespace Flaresim
 
                 StreamWriter Str = new StreamWriter(FileName, false);
                 Str.WriteLine("\"Points List,{0}\"", Name);
-                Str.WriteLine("\"{0} Isopleth\"", GridOrientationString);
+                Str.WriteLine("\"{0} Isopleth\"", GridOrientationString.Value);
                 Str.WriteLine("\"{0} = {1:G} [{2}]\"", GridOffsetString, _offset.InterfaceValue, _offset.InterfaceUnitSymbol);
 
                 contour.conSection IP = con.FirstSection;

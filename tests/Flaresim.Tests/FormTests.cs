@@ -541,6 +541,40 @@ namespace Flaresim.Tests
             Assert.Equal(23, File.ReadAllLines(file).Length);
         }
 
+        // The plot's Customise dialog, on its Contour tab: the plot's levels in their unit; a
+        // changed level redraws the plot, a level typed twice gets the code's message.
+        [Fact]
+        public void IsoplethCustomiseLevelsReachThePlot()
+        {
+            fswCase c = Ui.CalculatedCase();
+            fswRGrid grid = c.RGrids.Cast<fswRGrid>().Single();
+            Form f = Ui.Open(grid);
+            Ui.Tab(f, "tcpRadiation");
+            Ui.Find<ComboBox>(f, "cbRadiationDisplay").Text = "Plot";
+            Control plot = Ui.Find<Control>(f, "viRadiation"), panel = Ui.Find<Control>(plot, "gPanel");
+            Ui.Find<Button>(plot, "btnCustomise").PerformClick();
+            Form d = Application.OpenForms.OfType<FlaresimImage.viewIsoCustomise2>().Single();
+            Ui.Tab(d, "tcpContour");
+            C1FlexGrid g = Ui.Find<C1FlexGrid>(d, "flxContourProps");
+            var levels = grid.PlotOptions[0].Contour;
+            string unit = levels[0].Value.InterfaceUnitSymbol;
+            Assert.Equal(unit, g[1, 0]);
+            Assert.Equal(levels.Take(10).Select(l => l.Value.GetValueWithFormat(unit, "sigfig")), Enumerable.Range(2, 10).Select(r => g[r, 0]));
+
+            Bitmap before = new Bitmap(panel.Width, panel.Height), after = new Bitmap(panel.Width, panel.Height);
+            panel.DrawToBitmap(before, new Rectangle(0, 0, before.Width, before.Height));
+            double half = levels[0].Value.GetValueWithUnits(unit) / 2;
+            Assert.True(Ui.Edit(g, 2, 0, half.ToString()));
+            Assert.Equal(half, levels[0].Value.GetValueWithUnits(unit), 6);
+            panel.DrawToBitmap(after, new Rectangle(0, 0, after.Width, after.Height));
+            Assert.True(Ui.Differ(before, after));
+
+            string message = null, second = levels[1].Value.GetValueWithFormat(unit, "sigfig");
+            Ui.Answering(m => m.Text == "Error" && (message = Ui.Field<string>(m, "msgbox_text")) != null && Ui.Press(m, "OK"), () => Ui.Edit(g, 3, 0, half.ToString()));
+            Assert.Equal("Duplicated values not allowed", message);
+            Assert.Equal(second, levels[1].Value.GetValueWithFormat(unit, "sigfig"));
+        }
+
         // The tip form's Save DP Curve asks for the curve's name: Cancel saves nothing, OK saves
         // the curve under the name typed and the tip uses it.
         [Fact]

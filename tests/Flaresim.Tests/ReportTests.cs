@@ -198,6 +198,7 @@ namespace Flaresim.Tests
             f.Close();
 
             string name = Path.Combine(c.FolderName, "Radiation - Grid 1");
+            Assert.Equal("\"" + c.RGrids.Cast<fswRGrid>().Single().GridOrientationString.Value + " Isopleth\"", File.ReadAllLines(name + ".csv")[1]);
             int curves = File.ReadAllLines(name + ".csv").Count(l => l.StartsWith("\"Radiation Curve, No. Points"));
             Assert.True(curves > 3);
             Assert.Equal(curves, File.ReadAllLines(name + ".scr").Count(l => l == "pline") - 1);   // and the flame
