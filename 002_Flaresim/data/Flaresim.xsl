@@ -1,9 +1,14 @@
 <?xml version="1.0" encoding="utf-8"?>
 <!-- Text report: turns a saved case (the .fsw XML) into an HTML page listing the case details, the
-     calculation options, every named object with its input values and results, and the messages.
+     calculation options, every named object with its input values and results, and the messages,
+     each as its report option asks.
      Values are shown in calculation (SI) units, as the case file holds them; -32767 means not known. -->
 <xsl:stylesheet version="1.0" xmlns:xsl="http://www.w3.org/1999/XSL/Transform">
   <xsl:output method="html" encoding="utf-8" indent="yes" />
+
+  <!-- The report options (File > Print Report) saved with the case: a section is shown when its switch
+       (a parent's Value attribute or a leaf's text) is True, and nothing when the report's own switch is off. -->
+  <xsl:variable name="opt" select="/*/Report_Preferences[@Value = 'True']" />
 
   <xsl:template match="/*">
     <html>
@@ -18,14 +23,36 @@
         </style>
       </head>
       <body>
-        <h1>Flaresim case report: <xsl:value-of select="@Title" /></h1>
-        <xsl:apply-templates select="CaseDetails" />
-        <xsl:apply-templates select="CalculationOptions" />
+        <xsl:if test="$opt/Page_Header = 'True'">
+          <h1>Flaresim case report: <xsl:value-of select="@Title" /></h1>
+        </xsl:if>
+        <xsl:apply-templates select="CaseDetails[$opt/QA_Sheet = 'True']" />
+        <xsl:apply-templates select="CalculationOptions[$opt/Calculation_Options = 'True']" />
         <xsl:for-each select="*[@Name]">
-          <h2><xsl:value-of select="local-name()" />: <xsl:value-of select="@Name" /></h2>
-          <xsl:call-template name="values" />
+          <!-- The report option that switches this object's section; objects of no section follow the report's own switch. -->
+          <xsl:variable name="section">
+            <xsl:choose>
+              <xsl:when test="self::Environment">Environments</xsl:when>
+              <xsl:when test="self::Stack">Stack_Configuration</xsl:when>
+              <xsl:when test="self::Fluid or self::Component">Fluid_Data</xsl:when>
+              <xsl:when test="self::AssistFluid">Assist_Fluids</xsl:when>
+              <xsl:when test="self::Tip">Tips</xsl:when>
+              <xsl:when test="self::ReceptorPoint">Receptor_Points</xsl:when>
+              <xsl:when test="self::ReceptorGrid">Receptor_Grids</xsl:when>
+              <xsl:when test="self::Shield">Shields</xsl:when>
+              <xsl:when test="self::GDispersion">Dispersions</xsl:when>
+              <xsl:when test="self::KODrum">KODrums</xsl:when>
+              <xsl:when test="self::SealDrum">SealDrums</xsl:when>
+              <xsl:when test="self::CaseStudy">Case_Studies</xsl:when>
+              <xsl:otherwise>Report_Preferences</xsl:otherwise>
+            </xsl:choose>
+          </xsl:variable>
+          <xsl:if test="($opt | $opt/*)[local-name() = $section][@Value = 'True' or not(*) and . = 'True']">
+            <h2><xsl:value-of select="local-name()" />: <xsl:value-of select="@Name" /></h2>
+            <xsl:call-template name="values" />
+          </xsl:if>
         </xsl:for-each>
-        <xsl:apply-templates select="Errors" />
+        <xsl:apply-templates select="Errors[$opt/Messages = 'True']" />
       </body>
     </html>
   </xsl:template>

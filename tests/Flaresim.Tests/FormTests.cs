@@ -633,17 +633,30 @@ namespace Flaresim.Tests
             Assert.True(drawn);
             Assert.StartsWith("<OpenSource>", openSource);
 
-            // History opens Documentation\History.txt with the desktop's program for it; Mono
-            // starts no program for a document (Win32Exception), which the menu reports.
-            string error = null;
-            Ui.Answering(d =>
+            // History hands Documentation\History.txt beside the exe to the system's opener, xdg-open
+            // (here one first on the PATH that notes the file it is given), and shows no error.
+            string error = null, bin = Ui.TempFolder(), opened = Path.Combine(bin, "opened"), path = Environment.GetEnvironmentVariable("PATH");
+            File.WriteAllText(Path.Combine(bin, "xdg-open"), "#!/bin/sh\necho \"$1\" > " + opened + "\n");
+            System.Diagnostics.Process.Start("chmod", "+x " + Path.Combine(bin, "xdg-open")).WaitForExit();
+            Environment.SetEnvironmentVariable("PATH", bin + ":" + path);
+            try
             {
-                if (d.Text != "Error")
-                    return false;
-                error = d.Text;
-                return Ui.Press(d, "OK");
-            }, () => Ui.Call(fswFlaresim.MainWindow, "HistoryToolStripMenuItem_Click", null, EventArgs.Empty));
-            Assert.Equal("Error", error);
+                Ui.Answering(d =>
+                {
+                    if (d.Text != "Error")
+                        return false;
+                    error = d.Text;
+                    return Ui.Press(d, "OK");
+                }, () => Ui.Call(fswFlaresim.MainWindow, "HistoryToolStripMenuItem_Click", null, EventArgs.Empty), false);
+                for (int i = 0; i < 50 && !File.Exists(opened); i++)
+                    System.Threading.Thread.Sleep(100);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", path);
+            }
+            Assert.Null(error);
+            Assert.Equal(Path.Combine(Application.StartupPath, "Documentation", "History.txt"), File.ReadAllText(opened).Trim());
 
             Ui.Call(fswFlaresim.MainWindow, "tsmnuRadLimits_Click", null, EventArgs.Empty);
             Ui.Call(fswFlaresim.MainWindow, "tsmnuTDULimits_Click", null, EventArgs.Empty);

@@ -124,6 +124,17 @@ namespace Flaresim.Tests
             foreach (string shown in new[] { "<h2>Fluid: Fluid 1</h2>", "(Methane)", "<h2>Stack: Stack 1</h2>", "<h2>Tip: Tip 1</h2>", "<h2>ReceptorGrid: Grid 1</h2>" })
                 Assert.Contains(shown, text);
 
+            // A section switched off in the report's options and Refresh pressed: gone; on again: back.
+            C1.Win.C1FlexGrid.C1FlexGrid opts = Ui.Find<C1.Win.C1FlexGrid.C1FlexGrid>(view, "flxReportOpts");
+            int row = Enumerable.Range(1, opts.Rows.Count - 1).Single(r => opts[r, 0].ToString() == "Receptor_Grids");
+            foreach (bool on in new[] { false, true })
+            {
+                Assert.True(Ui.Edit(opts, row, 1, on));
+                Ui.Press(view, "Refresh");
+                Assert.Equal(on, File.ReadAllText(html).Contains("<h2>ReceptorGrid: Grid 1</h2>"));
+                Assert.Contains("<h2>Tip: Tip 1</h2>", File.ReadAllText(html));
+            }
+
             view.Close();
             Assert.False(File.Exists(html));
         }
