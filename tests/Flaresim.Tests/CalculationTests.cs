@@ -663,19 +663,40 @@ namespace Flaresim.Tests
             Assert.True(drum.DropletSettlingTime.Value <= drum.GasActFlowPath.Value / drum.GasSuperficialVelocity.Value * 1.001);
             Assert.Equal(1.0 / 800.0 * 1800.0, drum.HoldupLiquidVolume.Value, 6);
 
-            // Rating the drum sized finds the design droplet again; a smaller drum separates only
-            // larger droplets.
+            // Rating the drum sized finds the design droplet again, with capacity (a refused
+            // negative density leaves 800); a smaller drum separates only larger droplets.
             double d = drum.CalcDiameter.Value, l = drum.CalcLengthTanTan.Value;
+            drum.LiquidDensity.ValidateUnitValue("-800", "kg/m3");
             drum.CalculationType.ValidateString("Rating");
             drum.Length.ValidateUnitValue(l.ToString("R"), "m");
             drum.DiameterRate.ValidateUnitValue(d.ToString("R"), "m");
+            Assert.True(drum.IsReady(true));
             drum.ClearResults(true);
             drum.Calculate(true);
             Assert.Equal(0.0003, drum.CalcDropDiameter.Value, 5);
+            Assert.Equal("Yes", drum.SufficientCapacity.Value);
             drum.DiameterRate.ValidateUnitValue((0.8 * d).ToString("R"), "m");
             drum.ClearResults(true);
             drum.Calculate(true);
             Assert.InRange(drum.CalcDropDiameter.Value, 0.00033, 0.001);
+        }
+
+        // A tip whose DP curve gives tip and seal DPs (Pipe Flare 12 in: 44.5 and 22.25 kPa at
+        // 35 kg/s, both scaled alike for the gas), on a riser a little narrower than the tip: the
+        // seal's DP is the curve's seal DP and the small widening loss, not below the tip inlet.
+        [Fact]
+        public void TipAndSealDPFollowTheirDPCurve()
+        {
+            FlaresimStart.BehindLicence();
+            fswCase c = Calc.MakeCase();
+            fswTip tip = Calc.Tip(c);
+            tip.PrimaryMassFlow.ValidateUnitValue("35", "kg/s");
+            tip.Diameter.ValidateUnitValue("0.5", "m");
+            tip.RiserDiameter.ValidateUnitValue("0.45", "m");
+            tip.DPCurveMethodString.ValidateString("Pipe Flare 12 in");
+            tip.DPCurveTypeUsedString.ValidateString("Tip & Seal DP");
+            Assert.True(Calc.Run(c), Calc.Messages(c));
+            Assert.InRange(tip.SealTotalDP.Value / tip.TipTotalDP.Value, 0.5, 0.52);
         }
 
         // Stack base seal drum, user-specified gas: its CalculateLocal refuses at the licence check;

@@ -845,6 +845,7 @@ namespace Flaresim.Engineering
 
             } else if ((m_RiserDiameter < tipflowdia)) {
                 //Pipe into a larger pipe or "sonic diffuser"
+                pref = m_Pressures[1].Total;
                 theta = (riserarea / tipflowarea);
                 exitloss = ((1 - theta) * (1 - theta));
                 error = true;
