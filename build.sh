@@ -6,7 +6,7 @@ cd "$(dirname "$0")"
 
 SUDO=""; [ "$(id -u)" = 0 ] || SUDO=sudo
 need=""
-for p in mono-complete mono-4.0-service xvfb xauth libgdiplus fonts-dejavu-core poppler-utils libsqlite3-0 gcc make cups printer-driver-cups-pdf; do
+for p in mono-complete mono-4.0-service xvfb xauth libgdiplus fonts-dejavu-core poppler-utils libsqlite3-0 sqlite3 gcc make cups printer-driver-cups-pdf; do
     dpkg -s "$p" >/dev/null 2>&1 || need="$need $p"
 done
 if [ -n "$need" ]; then

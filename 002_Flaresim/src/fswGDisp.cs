@@ -1314,10 +1314,11 @@ namespace Flaresim
                     in GetCase().Components.GetCombustionAtomList())
                 {
                     // Oxygen, nitrogen and argon are left out of the combustion products offered
-                    // as pollutants.
+                    // as pollutants, and so is a product the fluids have already listed.
                     if (ca.ProductName == "Oxygen"
                         || ca.ProductName == "Nitrogen"
-                        || ca.ProductName == "Argon")
+                        || ca.ProductName == "Argon"
+                        || _polLimits.Exists(l => l.Pollutant == ca.ProductName))
                     {
                         //don't include
                     }

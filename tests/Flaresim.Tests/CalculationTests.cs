@@ -574,6 +574,7 @@ namespace Flaresim.Tests
             fswCase c = Calc.MakeCase();
             c.CalcOptions.GaussianDispersion.Value = true;
             fswGDisp disp = Calc.Add(c, new fswGDisp(c));
+            Assert.Single(disp.Pollutants, p => p.Pollutant == "Methane");    // the fluid's, and the flame's unburnt
             disp.Pollutants.First(p => p.Pollutant == "Carbon dioxide").UseLimit.Value = true;
             disp.CalcTypeString.ValidateString("DownwindLine");
             disp.LineOriginString.ValidateString(Calc.Tip(c).Name);

@@ -356,6 +356,7 @@ namespace Flaresim.Tests
             Assert.Equal(4.63e6, fluid.PC.Value, 4.63e4);
             Assert.Equal(1.295, fluid.CpCv.Value, 0.01);
             Assert.Equal(0.7087, fluid.ThermoObject.MassDensity(101325, 300), 0.007);
+            Assert.Equal(2191, fluid.ThermoObject.SpecificHeat(2e5, 313.15), 22.0);      // J/kg K
             fluid.PostCalculate();
             c.Delete(false);
         }
@@ -375,6 +376,43 @@ namespace Flaresim.Tests
             int code = 1;
             Assert.False(FlaresimThermo.thermoVMGIface.CheckLicense(ref code, 25, false));
             Assert.Equal(1, code);
+            c.Delete(false);
+        }
+
+        // Add Component on an engine fluid: the picker lists the engine's compounds from its
+        // database in groups, its search finds them, and the ones added make the composition.
+        [Fact]
+        public void EnginePickerListsItsCompoundsAndAddsThemToTheComposition()
+        {
+            FlaresimStart.BehindLicence();
+            fswCase c = fswFlaresim.CreateNewCase();
+            fswFluid fluid = (fswFluid)CaseJobs.Add(c, "Fluid");
+            fluid.ThermoMethod.ValidateString(fswFlaresim.ThermoMethodText.Split('|')[0]);
+            string[] listed = null, groups = null, aromatics = null, found = null;
+            Ui.Answering(d =>
+            {
+                if (!(d is FlaresimThermo.viewThermoVMGCompSel))
+                    return false;
+                ListBox picker = Ui.Find<ListBox>(d, "lbPicker");
+                ComboBox group = Ui.Find<ComboBox>(d, "cbGroup");
+                Func<string[]> shown = () => picker.Items.Cast<object>().Select(picker.GetItemText).ToArray();
+                listed = shown();
+                groups = group.Items.Cast<string>().ToArray();
+                group.SelectedItem = "Aromatics";
+                aromatics = shown();
+                group.SelectedItem = "All";
+                Ui.Find<TextBox>(d, "tbSearch").Text = "Meth";
+                found = shown();
+                return Ui.Press(d, "Add ->") && Ui.Press(d, "OK");
+            }, () => fluid.Composition.SelectComponent(true));
+            Assert.Equal(23, listed.Length);
+            Assert.Equal(new[] { "All", "Paraffins", "Olefins", "Aromatics", "Inorganics" }, groups);
+            Assert.Equal(new[] { "Benzene", "Toluene" }, aromatics);
+            Assert.Equal(new[] { "Methane" }, found);
+            Assert.Equal(new[] { "vmg_Methane" }, fluid.Composition.CompList.Select(x => x.Comp.Name));
+            fluid.Composition.GetFraction(0).ValidateUnitValue("1", "");
+            Assert.Equal(16.043, fluid.MoleWt.Value, 3);
+            Assert.Equal(5.003e7, fluid.LHV.Value, 5e4);
             c.Delete(false);
         }
 

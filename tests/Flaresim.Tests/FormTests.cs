@@ -158,10 +158,10 @@ namespace Flaresim.Tests
             Assert.True(done || !mustAnswer, "no dialog was answered");
         }
 
-        // Types the file name into a save dialog and presses its Save button.
-        public static bool SaveAs(Form f, string file)
+        // Types the file name into a save (or open) dialog and presses its Save (or Open) button.
+        public static bool SaveAs(Form f, string file, string button = "Save")
         {
-            Button save = All(f).OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == "Save");
+            Button save = All(f).OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == button);
             ComboBox name = All(f).OfType<ComboBox>().FirstOrDefault(b => b.DropDownStyle == ComboBoxStyle.DropDown);
             if (save == null || name == null)
                 return false;
@@ -539,6 +539,36 @@ namespace Flaresim.Tests
             string file = Path.Combine(Ui.TempFolder(), "radiation.csv");
             Ui.Answering(d => Ui.SaveAs(d, file), () => Ui.Find<Button>(f, "btnRadiationExport").PerformClick());
             Assert.Equal(23, File.ReadAllLines(file).Length);
+        }
+
+        // The Fluids window exports the marked fluid to a fluid file; another case's imports it,
+        // and a second import asks for a new name for the fluid it already has.
+        [Fact]
+        public void FluidsWindowExportsAndImportsAFluidFile()
+        {
+            fswCase c = Ui.NewCase();
+            fswFluid fl = Ui.Add<fswFluid>(c);
+            fl.Export = true;
+            Form f = Ui.Open(c.Fluids);
+            Assert.True(f is viewFluids && f.Visible);
+            // A lower-case folder: SaveCase lower-cases the folder it makes, which MONO_IOMAP may take for another.
+            string file = Path.Combine(CaseJobs.TempDir(), "gas.fsf");
+            Ui.Answering(d => Ui.SaveAs(d, file), () => Ui.Find<Button>(f, "btnExport").PerformClick());
+
+            fswCase other = Ui.NewCase();
+            Form g = Ui.Open(other.Fluids);
+            Ui.Answering(d => Ui.SaveAs(d, file, "Open"), () => Ui.Find<Button>(g, "btnImport").PerformClick());
+            string asked = null;
+            Ui.Answering(d =>
+            {
+                if (!(d is viewQuestion q))
+                    return Ui.SaveAs(d, file, "Open") && false;
+                asked = q.Text;
+                q.Answer = "Gas B";
+                return Ui.Press(d, "OK");
+            }, () => Ui.Find<Button>(g, "btnImport").PerformClick());
+            Assert.Equal("Duplicate Fluid Name", asked);
+            Assert.Equal(new[] { fl.Name, "Gas B" }, other.Fluids.Cast<fswFluid>().Select(x => x.Name));
         }
 
         // The tip form's Save DP Curve asks for the curve's name: Cancel saves nothing, OK saves

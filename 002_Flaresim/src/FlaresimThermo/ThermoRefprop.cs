@@ -761,8 +761,8 @@ namespace Flaresim.FlaresimThermo
                 // with any liquid, an exception is thrown.
                 if (q > 1.0)  //No liquid present
                 {
-                    // Molar Cp is multiplied by molar mass to give a mass basis.
-                    return cp * _fluid.MoleWt.Value;
+                    // Molar Cp (J/mol K) is divided by molar mass (g/mol) and multiplied by 1000 to give J/kg K.
+                    return cp / _fluid.MoleWt.Value * 1000;
                 }
                 else
                 {

@@ -836,7 +836,7 @@ namespace Flaresim.FlaresimThermo
                 {
                     throw new fsexThermoException("VMG", "Cannot calculate Cp, liquid present", VMGObj.TheObject.Name);
                 }
-                return CalbeBex.ZENTERIOMain.GetMultipleObjectDoubleValues(_vmgPkgHandle, _idVap, new int[] { 68 })[0];
+                return CalbeBex.ZENTERIOMain.GetMultipleObjectDoubleValues(_vmgPkgHandle, _idVap, new int[] { 68 })[0] * 1000;
             }
             catch (fsexThermoException fse)
             {
