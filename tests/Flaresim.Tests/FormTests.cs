@@ -274,13 +274,6 @@ namespace Flaresim.Tests
             return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(here), "..", ".."));
         }
 
-        public static string TempFolder()
-        {
-            string d = Path.Combine(Path.GetTempPath(), "FlaresimUi" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(d);
-            return d;
-        }
-
         public static bool Has(Bitmap b, Color c)
         {
             for (int y = 0; y < b.Height; y++)
@@ -294,7 +287,7 @@ namespace Flaresim.Tests
         public static Bitmap PdfPage(string pdf)
         {
             Assert.True(File.Exists(pdf), pdf);
-            string png = Path.Combine(TempFolder(), "page");
+            string png = Path.Combine(CaseJobs.TempDir(), "page");
             using (System.Diagnostics.Process p = System.Diagnostics.Process.Start("pdftoppm", "-png -r 40 -f 1 -l 1 -singlefile \"" + pdf + "\" \"" + png + "\""))
                 p.WaitForExit();
             using (Bitmap b = new Bitmap(png + ".png"))
@@ -369,7 +362,7 @@ namespace Flaresim.Tests
             Assert.Equal("Table", tip.NoiseDisplay.Value);
             Assert.True(Ui.Find<Control>(f, "ch2dDPCurvePlot").Visible);
 
-            string file = Path.Combine(Ui.TempFolder(), "dp.png");
+            string file = Path.Combine(CaseJobs.TempDir(), "dp.png");
             Ui.Answering(d => Ui.SaveAs(d, file), () => Ui.Find<Button>(f, "btnDPCurveExport").PerformClick());
             using (Bitmap b = new Bitmap(file))
             {
@@ -565,7 +558,7 @@ namespace Flaresim.Tests
             Assert.InRange(double.Parse(t[12, 11].ToString()), centre * 0.99, centre * 1.01);
             Assert.False(Ui.Edit(t, 12, 11, "0"));
 
-            string file = Path.Combine(Ui.TempFolder(), "radiation.csv");
+            string file = Path.Combine(CaseJobs.TempDir(), "radiation.csv");
             Ui.Answering(d => Ui.SaveAs(d, file), () => Ui.Find<Button>(f, "btnRadiationExport").PerformClick());
             Assert.Equal(23, File.ReadAllLines(file).Length);
         }
@@ -677,7 +670,7 @@ namespace Flaresim.Tests
         {
             fswCase c = Ui.NewCase();
             c.CalcOptions.WindChill.Value = true;
-            string file = Path.Combine(Ui.TempFolder(), "chill.fsw");
+            string file = Path.Combine(CaseJobs.TempDir(), "chill.fsw");
             Assert.True(c.SaveCase(file));
             string notice = null;
             fswCase read = null;
@@ -728,7 +721,7 @@ namespace Flaresim.Tests
 
             // History hands Documentation\History.txt beside the exe to the system's opener, xdg-open
             // (here one first on the PATH that notes the file it is given), and shows no error.
-            string error = null, bin = Ui.TempFolder(), opened = Path.Combine(bin, "opened"), path = Environment.GetEnvironmentVariable("PATH");
+            string error = null, bin = CaseJobs.TempDir(), opened = Path.Combine(bin, "opened"), path = Environment.GetEnvironmentVariable("PATH");
             File.WriteAllText(Path.Combine(bin, "xdg-open"), "#!/bin/sh\necho \"$1\" > " + opened + "\n");
             System.Diagnostics.Process.Start("chmod", "+x " + Path.Combine(bin, "xdg-open")).WaitForExit();
             Environment.SetEnvironmentVariable("PATH", bin + ":" + path);

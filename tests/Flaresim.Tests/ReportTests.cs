@@ -21,7 +21,7 @@ namespace Flaresim.Tests
         public void GraphicReportsOfAGridAndAWindRoseSaveAsJpgAndAsPdfShowingThePlots()
         {
             fswCase c = Ui.CalculatedCase(true);
-            string folder = Ui.TempFolder();
+            string folder = CaseJobs.TempDir();
             Assert.True(c.SaveCase(Path.Combine(folder, "Report.fsw")));
             Directory.CreateDirectory(c.FolderName);
             viewOutputGReport2 f = new viewOutputGReport2(c);
@@ -73,7 +73,7 @@ namespace Flaresim.Tests
             Ui.Tab(f, "tcpRadiation");
             Ui.Find<ComboBox>(f, "cbRadiationDisplay").Text = "Plot";
             Assert.True(Ui.Find<Control>(f, "viRadiation").Visible);
-            string folder = Ui.TempFolder(), file = Path.Combine(folder, "radiation." + type);
+            string folder = CaseJobs.TempDir(), file = Path.Combine(folder, "radiation." + type);
             if (type == "emf")
                 Ui.WriteEmf(file);
             else
@@ -184,7 +184,7 @@ namespace Flaresim.Tests
                 panel.DrawToBitmap(shown, new Rectangle(0, 0, panel.Width, panel.Height));
                 Assert.True(Ui.Coloured(shown));
             }
-            string pdf = Path.Combine(Ui.TempFolder(), "drum.pdf");
+            string pdf = Path.Combine(CaseJobs.TempDir(), "drum.pdf");
             Ui.Answering(d => Ui.SaveAs(d, pdf), () => Ui.Find<Button>(report, "btnSaveToFile").PerformClick());
             using (Bitmap page = Ui.PdfPage(pdf))
                 Assert.True(Ui.Coloured(page));
@@ -198,7 +198,7 @@ namespace Flaresim.Tests
         public void IsoplethPointsExportAsCsvXmlAndScriptWithTheSameCurves()
         {
             fswCase c = Ui.CalculatedCase();
-            Assert.True(c.SaveCase(Path.Combine(Ui.TempFolder(), "Points.fsw")));
+            Assert.True(c.SaveCase(Path.Combine(CaseJobs.TempDir(), "Points.fsw")));
             Directory.CreateDirectory(c.FolderName);
             viewOutputGReport2 f = new viewOutputGReport2(c);
             f.Show();
@@ -209,8 +209,9 @@ namespace Flaresim.Tests
             f.Close();
 
             string name = Path.Combine(c.FolderName, "Radiation - Grid 1");
-            Assert.Equal("\"" + c.RGrids.Cast<fswRGrid>().Single().GridOrientationString.Value + " Isopleth\"", File.ReadAllLines(name + ".csv")[1]);
-            int curves = File.ReadAllLines(name + ".csv").Count(l => l.StartsWith("\"Radiation Curve, No. Points"));
+            string[] csv = File.ReadAllLines(name + ".csv");
+            Assert.Equal("\"" + c.RGrids.Cast<fswRGrid>().Single().GridOrientationString.Value + " Isopleth\"", csv[1]);
+            int curves = csv.Count(l => l.StartsWith("\"Radiation Curve, No. Points"));
             Assert.True(curves > 3);
             Assert.Equal(curves, File.ReadAllLines(name + ".scr").Count(l => l == "pline") - 1);   // and the flame
             Assert.Equal(curves, System.Xml.Linq.XDocument.Load(name + ".xml").Root.Descendants("ContourSection").Count());
