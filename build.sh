@@ -22,6 +22,8 @@ dotnet build Flaresim.sln -c Release -nologo -v:q || exit 1
 
 # Each test project's output folder holds the xunit console runner; native stand-ins found there too.
 results=$(mktemp -d)
+# Mono's file dialogs start in the last folder they saw (~/.mono/mwf_config); one from an earlier run may be gone.
+rm -f "$HOME/.mono/mwf_config"
 export MONO_IOMAP=all
 for dll in artifacts/bin/*.Tests/release/*.Tests.dll; do
     name=$(basename "$dll" .dll)
