@@ -96,7 +96,7 @@ namespace Flaresim
 
             try
             {
-                XDocument MyDPCurvesFile = XDocument.Load(fswFlaresim.Preferences.DPCurves);
+                XDocument MyDPCurvesFile = XDocument.Load(DPCurvesFile);
 
                 if (MyDPCurvesFile != null)
                 {
@@ -174,6 +174,7 @@ namespace Flaresim
 
         public DPCurve SaveCurve(fswTip TheTip, DPCurve TheCurve, string TheName)
         {
+            int OriginalCount = _DPCurveList.Count;
             try
             {
                 //1. Load the file
@@ -237,8 +238,14 @@ namespace Flaresim
                 return TheDPCurve;
 
             }
-            catch 
+            catch (Exception EX)
             {
+                if (_DPCurveList.Count > OriginalCount)
+                {
+                    _DPCurveList.RemoveAt(_DPCurveList.Count - 1);
+                    UpdateDPCurveText();
+                }
+                new fsexFileException(string.Format("Unable to save DP curve {0} to {1}", TheName, DPCurvesFile), EX);
                 return TheCurve;
             }
 
