@@ -58,6 +58,8 @@ namespace Flaresim.Engineering
 				//Transmissivity need to be a fraction between [0,1] thus
 				//divide simulated result by simulated distance (30.48)
 				//(humidity) expressed in fraction
+				if (this.mHumidity == 0)
+					throw new DivideByZeroException();
 				Ret = 0.79 * System.Math.Pow(1/this.mHumidity,0.0625)*
 					System.Math.Pow(30.48/aux, 0.0625);
 				
