@@ -334,7 +334,7 @@ namespace Flaresim.Engineering
                         fz[2] = 0.5 * (fz[0] + fz[1]);
                         u[2] = 0.5 * (u[0] + u[1]);
 
-                        pnext = delsrc / u[2];
+                        pnext = delsrc / System.Math.Abs(u[2]);
                         dxj = pnext * fx[2];
                         dyj = pnext * fy[2];
                         dzj = pnext * fz[2];
@@ -368,11 +368,10 @@ namespace Flaresim.Engineering
                 }
                 else
                 {
-                    // This copies from FlameStart, which is mShapeVector[0], still UNKNOWN from
-                    // CreateShapeVectors; no tip location is set on this branch.
+                    // Every shape point is placed at the tip location on this branch.
                     for (int i = 0; i <= mFlameElements; i++)
                     {
-                        mShapeVector[i].MoveTo(this.FlameStart.X, FlameStart.Y, FlameStart.Z);
+                        mShapeVector[i].MoveTo(TipLocation.X, TipLocation.Y, TipLocation.Z);
                     }
                 }
 
