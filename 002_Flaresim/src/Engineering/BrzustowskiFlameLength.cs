@@ -342,8 +342,8 @@ namespace Flaresim.Engineering
                     for (i = 1; i <= obj.FlameElements; i++)
                     {
                         // Divides back by tzus*dbpow to get a dimensionless offset. The weights
-                        // here put MidPosition on the inner end, the reverse of the base class.
-                        azustheta = ((obj.MidPosition * dpppt[i - 1]) + ((1.0 - obj.MidPosition) * dpppt[i])) / (tzus * dbpow);
+                        // here put MidPosition on the outer end, as in the base class.
+                        azustheta = (((1.0 - obj.MidPosition) * dpppt[i - 1]) + (obj.MidPosition * dpppt[i])) / (tzus * dbpow);
                         bzusreasq = 2.05 * System.Math.Pow(azustheta, 0.28);
                         uj = obj.ShapeVector[0].X + (azustheta * (tzus * dbpow) * cwind);
                         dv = obj.ShapeVector[0].Y + (azustheta * (tzus * dbpow) * swind);
