@@ -55,8 +55,8 @@ namespace Flaresim.Engineering
         /// <summary>
         /// For a fixed target orientation this is a single flux evaluation. For Max, the receptor's
         /// two rotation angles are searched to maximise flux by minimising the negated flux.
-        /// Returns true only when that search converges, so the fixed-orientation path always
-        /// returns false.
+        /// For Max, returns true only when that search converges; the fixed-orientation path
+        /// returns true once the flux is computed.
         /// </summary>
         public override bool Calculate(ref Receptor3D Target, ref Shield3DCollection Shields)
         {
@@ -72,6 +72,7 @@ namespace Flaresim.Engineering
                 if (Target.PlaneOrientation != Receptor3D.Orientation.Max)
                 {
                     mHeatFlux = CalculateHeatFlux(ref Target, ref Shields);
+                    converged = true;
                 }
                 else
                 {
@@ -438,7 +439,7 @@ namespace Flaresim.Engineering
                 {
                     for (i = 1; i <= mFlameElements; i++)
                     {
-                        azustheta = (mMidPosition * dpppt[i - 1] + (1.0 - mMidPosition) * dpppt[i]) / (tzus * dbpow);
+                        azustheta = ((1.0 - mMidPosition) * dpppt[i - 1] + mMidPosition * dpppt[i]) / (tzus * dbpow);
                         bzusreasq = 2.05 * System.Math.Pow(azustheta, 0.28);
                         uj = mShapeVector[0].X + azustheta * (tzus * dbpow) * cwind;
                         dv = mShapeVector[0].Y + azustheta * (tzus * dbpow) * swind;
