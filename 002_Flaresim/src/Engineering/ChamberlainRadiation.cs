@@ -520,11 +520,11 @@ namespace  Flaresim.Engineering
             try
             {
                 beta = VelocityRatio (WindSpeed, uj);
-                // The result of this call is not used.
-                Richardson (Ds, Ds, uj);
+                // Richardson number based on the source diameter.
+                double ri = Richardson (Ds, Ds, uj);
                 exA = (0.8 + 1000 * System.Math.Exp (- 100 * beta)) * beta;
                 phi  = 1.5 + 13.5 * System.Math.Exp(-6 * beta);
-                expPhi = -70 * System.Math.Pow(Ds, exA);
+                expPhi = -70 * System.Math.Pow(ri, exA);
                 // Density ratio term: expW = 1 - sqrt(rho_air/rho_j)/15.
                 expW = 1 - System.Math.Sqrt(thermoBase.AirDensity(mAtmPressure, mAirTemperature)/ rhoj) / 15;
                 exp = 1 - expW * System.Math.Exp(expPhi);
