@@ -230,12 +230,12 @@ namespace Flaresim.Engineering
                             switch (mActiveCaseStudy.DoThisGrid(grid))
                             {
                                 case 1: // do max radiation
-                                    // Each grid's result overwrites functionReturn. A failure on
-                                    // an earlier grid is lost if a later grid succeeds.
-                                    functionReturn = DoMaxRadiationCalcs(grid);
+                                    // Each grid's result is combined into functionReturn, so a
+                                    // failure on any grid is kept while later grids still run.
+                                    functionReturn = DoMaxRadiationCalcs(grid) && functionReturn;
                                     break;
                                 case 2: // do full profile
-                                    functionReturn = DoGridCalcs(grid);
+                                    functionReturn = DoGridCalcs(grid) && functionReturn;
                                     break;
                             }
                         }
