@@ -183,7 +183,7 @@ namespace Flaresim.Engineering
                         // to exactly mLF, so only the direction of the averaged velocity matters.
                         // If the speeds sum to zero, this gives an infinity or NaN, which then
                         // runs into the coordinates.
-                        mRho = mLF / vel[2];
+                        mRho = mLF / System.Math.Abs(vel[2]);
                         double f = mRho * velX[2];
                         double g = mRho * velY[2];
                         double h = mRho * velZ[2];
