@@ -78,7 +78,7 @@ namespace Flaresim.Engineering
 
 		/// <summary>
 		/// Factor 1 + S/(P+S); e.g. primary 3 and secondary 1 give 1.25. With both flows zero the
-		/// division yields NaN, not an exception, so the fallback of 1 is not used.
+		/// division yields NaN, not an exception, and the fallback of 1 is used.
 		/// </summary>
 		public static double CalculateHpLpFactor(double PrimaryFlow, double SecondaryFlow)
 		{
@@ -87,7 +87,7 @@ namespace Flaresim.Engineering
 			try
 			{
 				Aux = SecondaryFlow/(PrimaryFlow+SecondaryFlow);
-				Ret = 1+Aux;
+				Ret = double.IsNaN(Aux) ? 1 : 1+Aux;
 			}
 			catch(Exception)
 			{
