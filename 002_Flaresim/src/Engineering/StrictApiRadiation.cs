@@ -42,6 +42,7 @@ namespace Flaresim.Engineering
                 if (Target.PlaneOrientation != Receptor3D.Orientation.Max)
                 {
                     mHeatFlux = CalculateHeatFlux(ref Target, ref Shields);
+                    foundResult = true;
                 }
                 else
                 {
