@@ -366,10 +366,12 @@ namespace Flaresim.ErrorHandling
 		private int _upperlimit;
 		private int _value;
 		private intnumber _inum;
+		private bool _fromText;
 		override public string Message
 		{
 			get 
 			{			
+				if (_fromText) return base.Message;
 				// For example, a value of 12 with limits 1 and 10 reads "Value 12 is not in
 				// required range 1 to 10".
 				return mLastMsg = string.Format("Value {0} is not in required range {1} to {2}",_value,_lowlimit,_upperlimit);
@@ -381,9 +383,11 @@ namespace Flaresim.ErrorHandling
 		}
 		public fsexIntRangeException( string message ) : base( message ) 
 		{
+			_fromText = true;
 		}
 		public fsexIntRangeException( string message, Exception inner ) : base( message, inner ) 
 		{
+			_fromText = true;
 		}
 
 		public fsexIntRangeException(intnumber INum, int NewValue, int Lower, int Upper)
@@ -409,10 +413,12 @@ namespace Flaresim.ErrorHandling
 	{
 		private string _duffValue;
 		private stringvalue _strValue;
+		private bool _fromText;
 		override public string Message
 		{
 			get 
 			{			
+				if (_fromText) return base.Message;
 				return mLastMsg = string.Format("Value {0} is not a valid selection",_duffValue);
 			}
 		}
@@ -421,9 +427,11 @@ namespace Flaresim.ErrorHandling
 		}
 		public fsexChoiceException( string message ) : base( message ) 
 		{
+			_fromText = true;
 		}
 		public fsexChoiceException( string message, Exception inner ) : base( message, inner ) 
 		{
+			_fromText = true;
 		}
 		public fsexChoiceException(stringvalue SVal, string DuffValue)
 		{
