@@ -467,7 +467,7 @@ namespace Flaresim
 
 			fswLocation OriginalRef = ReferencePoint;
 			fswLocation TryLoc = this;
-			TryLoc.ReferencePoint = GetCase().Locations.GetPointName( NewReference );
+			TryLoc.RawReferencePoint = GetCase().Locations.GetPointName( NewReference );
 			int Count = GetCase().Locations.Count();
 			while( TryLoc.ReferencePoint != null && Count > 0 )
 			{
@@ -479,7 +479,7 @@ namespace Flaresim
 			}
 			if( Count <= 0 )
 				retValue = false;
-			ReferencePoint = OriginalRef;
+			RawReferencePoint = OriginalRef;
 			return retValue;
 		}
 
