@@ -259,9 +259,9 @@ namespace Flaresim.FlaresimImage
                 do
                 {
                     DoSomething = false;
-                    // The upper bound is _maxContour - 1, so the pair (_maxContour - 1,
-                    // _maxContour) is never compared.
-                    for (int i = _minContour; i < _maxContour - 1; i++)
+                    // The upper bound is _maxContour, so the last pair compared is
+                    // (_maxContour - 1, _maxContour).
+                    for (int i = _minContour; i < _maxContour; i++)
                     {
                         List<conSummary> Lower = _summList[i + 1];
                         List<conSummary> Larger = _summList[i];
@@ -506,13 +506,13 @@ namespace Flaresim.FlaresimImage
                 pathSummary p2 = TheList[i + 1];
                 direction dir1 = p1.StartLoc == Edge ? p1.StartDirection : p1.EndDirection;
                 // Only a clockwise end followed by an anticlockwise end, next to each other on the
-                // edge, can be joined. The first pair that does not match ends the search on this
-                // edge.
+                // edge, can be joined. A pair that does not match is skipped and the search goes
+                // on along this edge.
                 if (dir1 != direction.Clockwise)
-                    break;
+                    continue;
                 direction dir2 = p2.StartLoc == Edge ? p2.StartDirection : p2.EndDirection;
                 if (dir2 != direction.AntiClockwise)
-                    break;
+                    continue;
                 // The four branches cover the ways the two facing ends can sit. Sections are
                 // reversed and flagged where needed, so p1 always ends up running from its far
                 // end, across the edge, to p2's far end, and p2 is dropped.
@@ -520,10 +520,10 @@ namespace Flaresim.FlaresimImage
                 {
                     /// reverse p1
                     p1.SectionList.Reverse(0, p1.SectionList.Count);
-                    // The flag is set to true, not toggled, so a section that was already reversed
-                    // is not turned back by a second reversal.
+                    // The flag is toggled, so a section that was already reversed is turned back
+                    // by a second reversal.
                     foreach (conSummary cs in p1.SectionList)
-                        cs.Reverse = true;
+                        cs.Reverse = !cs.Reverse;
                     foreach (conSummary cs in p2.SectionList)
                         p1.SectionList.Add(cs);
                     p1.StartLoc = p1.EndLoc;
@@ -541,11 +541,11 @@ namespace Flaresim.FlaresimImage
                     /// reverse both sections
                     p1.SectionList.Reverse(0, p1.SectionList.Count);
                     foreach (conSummary cs in p1.SectionList)
-                        cs.Reverse = true;
+                        cs.Reverse = !cs.Reverse;
                     p2.SectionList.Reverse(0, p2.SectionList.Count);
                     foreach (conSummary cs in p2.SectionList)
                     {
-                        cs.Reverse = true;
+                        cs.Reverse = !cs.Reverse;
                         p1.SectionList.Add(cs);
                     }
                     p1.StartLoc = p1.EndLoc;
@@ -576,7 +576,7 @@ namespace Flaresim.FlaresimImage
                     p2.SectionList.Reverse(0, p2.SectionList.Count);
                     foreach (conSummary cs in p2.SectionList)
                     {
-                        cs.Reverse = true;
+                        cs.Reverse = !cs.Reverse;
                         p1.SectionList.Add(cs);
                     }
                     p1.EndLoc = p2.StartLoc;
@@ -830,12 +830,14 @@ namespace Flaresim.FlaresimImage
                 foreach (pathSummary ps in _pathList[Index])
                 {
                     // A section is joined only when its start meets the path's end or its end
-                    // meets the path's start. Each section is placed in one pass, so two pieces
-                    // that meet only through a later section stay separate until ProcessPaths
-                    // merges them along an edge.
+                    // meets the path's start. When a later section makes the path meet another
+                    // piece, the two pieces are joined at once.
                     Added = ps.AddSummary(cs);
                     if (Added)
+                    {
+                        JoinPaths(Index, ps);
                         break;
+                    }
                 }
                 if(!Added)
                 {
@@ -847,6 +849,34 @@ namespace Flaresim.FlaresimImage
             /// having created potential paths we have to decide when one path is closed and another should be begun
             Reponse = ProcessPaths(Index);
             return Reponse;
+        }
+
+        /// <summary>Joins to Path another path of the same contour whose start meets its end or whose end meets its start</summary>
+        /// <param name="Index">The index of the contour list</param>
+        /// <param name="Path">The path that has just been extended</param>
+        private void JoinPaths(int Index, pathSummary Path)
+        {
+            foreach (pathSummary other in _pathList[Index])
+            {
+                if (other == Path || other.SectionList == null)
+                    continue;
+                if (other.StartPoint == Path.EndPoint)
+                {
+                    Path.SectionList.AddRange(other.SectionList);
+                    Path.EndPoint = other.EndPoint;
+                    Path.EndLoc = other.EndLoc;
+                }
+                else if (other.EndPoint == Path.StartPoint)
+                {
+                    Path.SectionList.InsertRange(0, other.SectionList);
+                    Path.StartPoint = other.StartPoint;
+                    Path.StartLoc = other.StartLoc;
+                }
+                else
+                    continue;
+                _pathList[Index].Remove(other);
+                return;
+            }
         }
 
         /// <summary>Holds condensed information about each inter-grid section of paths</summary>
