@@ -301,7 +301,10 @@ namespace Flaresim.FlaresimImage
 				}
 			}
 
-			metafile.Save(FileName);
+			IntPtr hEnhMetaFile = metafile.GetHenhmetafile();
+
+			fswGraphics.CopyEnhMetaFile(hEnhMetaFile, FileName);
+			fswGraphics.DeleteEnhMetaFile(hEnhMetaFile);
 			metafile.Dispose();
 
 			return ok;
