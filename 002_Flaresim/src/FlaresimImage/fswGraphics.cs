@@ -219,6 +219,7 @@ namespace Flaresim.FlaresimImage
                     return new fswBitmap(Owner, Nm);
 
                 case "Metafile":
+                case "MetaFile":
                     return new fswMetaFile(Owner, Nm);
 
                 case "PDFFile":
@@ -293,6 +294,7 @@ namespace Flaresim.FlaresimImage
                     return new fswBitmap(Owner, Nm);
 
                 case "Metafile":
+                case "MetaFile":
                     return new fswMetaFile(Owner, Nm);
 
                 case "PDFFile":
@@ -300,6 +302,7 @@ namespace Flaresim.FlaresimImage
 
                 case "DXFFile":
                 case "fswACadFile":
+                case "ACadFile":
                     return new fswACadFile(Owner, Nm, Source);
 
                 default:
