@@ -1003,7 +1003,7 @@ namespace Flaresim.FlaresimImage
             int NPTS = Points.Count;
             PointF[] L = new PointF[NPTS + 1];
             if (GP.PointCount == 0)
-                L[0] = Points[0];
+                L[0] = new PointF((float)_PA.SinkFX(Points[0].X), (float)_PA.SinkFY(Points[0].Y));
             else
                 L[0] = GP.GetLastPoint();
             for (int j = 0, loopTo = NPTS - 1; j <= loopTo; j++)
