@@ -820,45 +820,45 @@ namespace Flaresim.FlaresimImage
             {
                 // The end is moved along the segment to x = _minXpa. For example, (-10, 0) to (10,
                 // 20) with a bound of 0 becomes (0, 10).
-                y1 = (int)(y1 + ((_minXpa - x1) / (x2 - x1) * (y2 - y1)));
-                x1 = (int)_minXpa;
+                y1 = (float)(y1 + ((_minXpa - x1) / (x2 - x1) * (y2 - y1)));
+                x1 = (float)_minXpa;
             }
             if ((x2 <= _minXpa) && (generics.IsDifferent(x1, x2)) && (generics.IsDifferent(y1, y2)))
             {
-                y2 = (int)(y2 + ((_minXpa - x2) / (x1 - x2) * (y1 - y2)));
-                x2 = (int)_minXpa;
+                y2 = (float)(y2 + ((_minXpa - x2) / (x1 - x2) * (y1 - y2)));
+                x2 = (float)_minXpa;
             }
             if ((x1 >= _maxXpa) && (generics.IsDifferent(x1, x2)) && (generics.IsDifferent(y1, y2)))
             {
-                y1 = (int)(y1 + ((_maxXpa - x1) / (x2 - x1) * (y2 - y1)));
-                x1 = (int)_maxXpa;
+                y1 = (float)(y1 + ((_maxXpa - x1) / (x2 - x1) * (y2 - y1)));
+                x1 = (float)_maxXpa;
             }
             if ((x2 >= _maxXpa) && (generics.IsDifferent(x1, x2)) && (generics.IsDifferent(y1, y2)))
             {
-                y2 = (int)(y2 + ((_maxXpa - x2) / (x1 - x2) * (y1 - y2)));
-                x2 = (int)_maxXpa;
+                y2 = (float)(y2 + ((_maxXpa - x2) / (x1 - x2) * (y1 - y2)));
+                x2 = (float)_maxXpa;
             }
 
             //Y
             if ((y1 <= _minYpa) && (generics.IsDifferent(x1, x2)) && (generics.IsDifferent(y1, y2)))
             {
-                x1 = (int)(x1 + ((_minYpa - y1) / (y2 - y1) * (x2 - x1)));
-                y1 = (int)_minYpa;
+                x1 = (float)(x1 + ((_minYpa - y1) / (y2 - y1) * (x2 - x1)));
+                y1 = (float)_minYpa;
             }
             if ((y2 <= _minYpa) && (generics.IsDifferent(x1, x2)) && (generics.IsDifferent(y1, y2)))
             {
-                x2 = (int)(x2 + ((_minYpa - y2) / (y1 - y2) * (x1 - x2)));
-                y2 = (int)_minYpa;
+                x2 = (float)(x2 + ((_minYpa - y2) / (y1 - y2) * (x1 - x2)));
+                y2 = (float)_minYpa;
             }
             if ((y1 >= _maxYpa) && (generics.IsDifferent(x1, x2)) && (generics.IsDifferent(y1, y2)))
             {
-                x1 = (int)(x1 + ((_maxYpa - y1) / (y2 - y1) * (x2 - x1)));
-                y1 = (int)_maxYpa;
+                x1 = (float)(x1 + ((_maxYpa - y1) / (y2 - y1) * (x2 - x1)));
+                y1 = (float)_maxYpa;
             }
             if ((y2 >= _maxYpa) && (generics.IsDifferent(x1, x2)) && (generics.IsDifferent(y1, y2)))
             {
-                x2 = (int)(x2 + ((_maxYpa - y2) / (y1 - y2) * (x1 - x2)));
-                y2 = (int)_maxYpa;
+                x2 = (float)(x2 + ((_maxYpa - y2) / (y1 - y2) * (x1 - x2)));
+                y2 = (float)_maxYpa;
             }
 
             return true;
