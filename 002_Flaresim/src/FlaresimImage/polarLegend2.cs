@@ -165,11 +165,11 @@ namespace Flaresim.FlaresimImage
 						stringFormat.LineAlignment = StringAlignment.Center;
                         string resString = string.Format("{0}", globals.WindDir[dirIdx]);
 
-                        G.DrawString(resString, rFont2, brMain, _PA.SinkFX(col * 1.25 + 0.55), _PA.SinkFY(maxY - (row + RadStart) * 1.25), stringFormat);
+                        G.DrawString(resString, rFont2, brMain, _PA.SinkFX(col * 1.25 + 0.55), _PA.SinkFY(maxY - ((row * 1.25) + 0.75)), stringFormat);
 						stringFormat.Alignment = StringAlignment.Near;
 						stringFormat.LineAlignment = StringAlignment.Center;
 						resString = string.Format("{0}", generics.ExtendedFormatDbl(flArray[dirIdx], "sigfig"));
-                        G.DrawString(resString, rFont2, brMain, _PA.SinkFX(col * 1.25 + 0.6), _PA.SinkFY(maxY - (row + RadStart) * 1.25), stringFormat);                        
+                        G.DrawString(resString, rFont2, brMain, _PA.SinkFX(col * 1.25 + 0.6), _PA.SinkFY(maxY - ((row * 1.25) + 0.75)), stringFormat);                        
                         row = row + 1;
                         // When a column fills, its unit caption is written in the header row,
                         // before the column advances.
