@@ -178,11 +178,11 @@ namespace Flaresim.FlaresimImage
                         fmt.LineAlignment = StringAlignment.Center;
                         string Value = string.Format("{0}", globals.WindDir[i]);
                         G.DrawString(Value, fnt1, brush,
-                            _PA.SinkFX(col * 1.25 + 0.55), _PA.SinkFY(TopLeft - (row + Rows) * 1.25), fmt);
+                            _PA.SinkFX(col * 1.25 + 0.55), _PA.SinkFY(TopLeft - (row * 1.25 + 0.75)), fmt);
                         fmt.Alignment = StringAlignment.Near;
                         Value = string.Format("{0}", generics.ExtendedFormatDbl(wrd[i], "sigfig"));
                         G.DrawString(Value, fnt1, brush,
-                            _PA.SinkFX(col * 1.25 + 0.6), _PA.SinkFY(TopLeft - (row + Rows) * 1.25), fmt);
+                            _PA.SinkFX(col * 1.25 + 0.6), _PA.SinkFY(TopLeft - (row * 1.25 + 0.75)), fmt);
                         row++;
                         // The unit label is written only when a column fills. A last column left
                         // partly full gets no unit label.
