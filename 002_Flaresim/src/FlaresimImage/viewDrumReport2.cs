@@ -111,6 +111,7 @@ namespace Flaresim.FlaresimImage
         /// <param name="Mode">Integer to indicate whether the report should be sent to modal dialog or modeless dialog.  1=modeless dialog required</param>
         private void PrintReport(int Mode)
         {
+            bool locked = false;
             try
             {
                 // A false return means another print is in progress, so nothing is printed.
@@ -119,6 +120,7 @@ namespace Flaresim.FlaresimImage
                     MessageBox.Show("Flaresim is already busy printing");
                     return;
                 }
+                locked = true;
                 PrintDocument pd = new PrintDocument();
                 pd.PrintPage +=
                     new PrintPageEventHandler(pd_PrintPage);
@@ -137,7 +139,10 @@ namespace Flaresim.FlaresimImage
             }
             finally
             {
-                fswFlaresim.ReleasePrintDocument();
+                if (locked)
+                {
+                    fswFlaresim.ReleasePrintDocument();
+                }
             }
         }
 
