@@ -415,10 +415,6 @@ namespace Flaresim.FlaresimImage
             catch
             { // ignore flaresimExceptions and generic errors
             }
-            finally
-            {
-                gp.Dispose();
-            }
         }
 
         private void gPanel_MouseDown(object sender, MouseEventArgs e)
