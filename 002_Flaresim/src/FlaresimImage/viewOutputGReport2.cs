@@ -171,7 +171,7 @@ namespace Flaresim.FlaresimImage
 					{
                         // Wind-rose reports are added only under the same wind options that made
                         // Load list the points.
-                        if (_case.CalcOptions.ActiveEnvironment.DoWindSpeedArray.Value || _case.CalcOptions.ActiveEnvironment.DoWindSpeedvsDirection.Value)
+                        if (_case.CalcOptions.ActiveEnvironment != null && (_case.CalcOptions.ActiveEnvironment.DoWindSpeedArray.Value || _case.CalcOptions.ActiveEnvironment.DoWindSpeedvsDirection.Value))
 						{
 							gReportItem pr = new gReportItem(globals.fswGraphicReportType.grtPoint, rp, 0, rp.LayoutFileFull); 
 							_reportList.Add(pr);
@@ -244,7 +244,7 @@ namespace Flaresim.FlaresimImage
 				// Pages through _reportList with _lastReport as cursor. Each call prints one
 				// entry, and HasMorePages stays true only while entries remain, so 3 entries give
 				// exactly 3 pages.
-				if(_reportList.Count == 0 || _lastReport > _reportList.Count) 
+				if(_reportList.Count == 0 || _lastReport >= _reportList.Count) 
 				{
 					ev.HasMorePages = false;
 				}
