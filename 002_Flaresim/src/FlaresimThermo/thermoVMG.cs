@@ -987,20 +987,24 @@ namespace Flaresim.FlaresimThermo
 			{
 				if (!FS.Name.StartsWith("X"))
 				{
-					// Only the first occurrence of the symbol is counted, and a match can sit
-					// inside a longer symbol. For example, "C" is found within "Cl".
+					// Only the first occurrence of the symbol is counted. A match inside a longer
+					// symbol is skipped. For example, "C" is not taken from "Cl".
 					int i = Formula.IndexOf(FS.Name);
+					while (i >= 0 && i + FS.Name.Length < Formula.Length && char.IsLower(Formula[i + FS.Name.Length]))
+					{
+						i = Formula.IndexOf(FS.Name, i + 1);
+					}
 					if (i >= 0)
 					{
 						int numDigits = 0;
-						// The count is the run of digits right after a one-character symbol. For
+						// The count is the run of digits right after the symbol. For
 						// example, "CH4" gives C=1 and H=4. A missing count means 1.
-						while (i + numDigits + 1 < Formula.Length && char.IsDigit(Formula[i + numDigits + 1]))
+						while (i + numDigits + FS.Name.Length < Formula.Length && char.IsDigit(Formula[i + numDigits + FS.Name.Length]))
 						{
 							numDigits++;
 						}
 
-						int num = (numDigits == 0) ? 1 : Convert.ToInt32(Formula.Substring(i + 1, numDigits));
+						int num = (numDigits == 0) ? 1 : Convert.ToInt32(Formula.Substring(i + FS.Name.Length, numDigits));
 						fswComponent.Atom newAtom = new fswComponent.Atom();
 						newAtom.Name = FS.Name;
 						newAtom.Number = num;
