@@ -523,7 +523,7 @@ namespace Flaresim.FlaresimThermo
             }
             // A new case may take the iface even while another case holds it. Otherwise only the
             // case named in _lockCase may use it until EndThermo clears the lock.
-            if (_lockCase == "" || TheCase.NewCase)
+            if (_lockCase == "" || (TheCase != null && TheCase.NewCase))
             {
                 // Compound list is rebuilt from every current user's composition whenever users or
                 // components have changed since the last start. Names are de-duplicated, so two
@@ -556,7 +556,7 @@ namespace Flaresim.FlaresimThermo
                         _updateCompNames = false;
                         // The lock is set only after the compound list has been rebuilt
                         // successfully; on failure the lock stays as it was and false is returned.
-                        _lockCase = TheCase.Name;
+                        _lockCase = TheCase == null ? "" : TheCase.Name;
                         return true;
                     }
                     catch (Exception e)
@@ -567,14 +567,14 @@ namespace Flaresim.FlaresimThermo
                 }
                 else
                 {
-                    _lockCase = TheCase.Name;
+                    _lockCase = TheCase == null ? "" : TheCase.Name;
                     return true;
                 }
             }
             else
             {
                 // The same case calling again is accepted without re-checking compounds.
-                if (_lockCase == TheCase.Name)
+                if (TheCase != null && _lockCase == TheCase.Name)
                 {
                     return true;
                 }
