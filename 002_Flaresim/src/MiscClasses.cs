@@ -555,7 +555,7 @@ namespace Flaresim
                     // caught below and leaves the stored value unchanged.
                     if (!generics.IsUnknown(_min) || !generics.IsUnknown(_max))
                     {
-                        if ((NewValue < _min) || (NewValue > _max))
+                        if ((!generics.IsUnknown(_min) && (NewValue < _min)) || (!generics.IsUnknown(_max) && (NewValue > _max)))
                             throw new fsexInputRangeException(new dimnumber(Owner, Quantity, NewValue, _min, _max), NewValue, _min, _max);
                     }
 
