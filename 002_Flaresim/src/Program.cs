@@ -52,7 +52,7 @@ namespace Flaresim
         {
             try
             {
-                XDocument xDoc = XDocument.Load(fswFlaresim.Preferences.NoiseCurves);
+                XDocument xDoc = XDocument.Load(NoiseCurvesFile);
                 if (xDoc != null)
                 {
                     XElement Arch = xDoc.Element("NoiseCurve_Definitions");
@@ -135,6 +135,7 @@ namespace Flaresim
         /// </summary>
         public NoiseCurve SaveCurve(fswTip TheTip, NoiseCurve TheCurve, string TheName)
         {
+            int OriginalCount = _noiseCurveList.Count;
             try
             {
                 XDocument xDoc = XDocument.Load(NoiseCurvesFile);
@@ -176,8 +177,14 @@ namespace Flaresim
                 xDoc.Save(NoiseCurvesFile);
                 return nc;
             }
-            catch
+            catch (Exception EX)
             {
+                if (_noiseCurveList.Count > OriginalCount)
+                {
+                    _noiseCurveList.RemoveAt(_noiseCurveList.Count - 1);
+                    UpdateNoiseCurveText();
+                }
+                new fsexFileException(string.Format("Unable to save noise curve {0} to {1}", TheName, NoiseCurvesFile), EX);
                 return TheCurve;
             }
         }
