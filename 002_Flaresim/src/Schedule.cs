@@ -142,14 +142,13 @@ namespace Flaresim
             return mNomDiameterList[0].NDName;
 
          // Scans downward; the first bore below ID means the next entry up is the smallest that
-         // fits. If no bore is below ID, the loop ends and "" is returned, even though the
-         // smallest size would fit.
+         // fits. If no bore is below ID, the loop ends and the smallest size is returned.
          for (int i = mNomDiameterList.Count - 1; i >= 0; i--)
          {
             if (mNomDiameterList[i].InternalDiameter < ID)
                return mNomDiameterList[i + 1].NDName;
          }
-         return "";
+         return mNomDiameterList[0].NDName;
       }
 
       public class NomDiameter
