@@ -282,11 +282,10 @@ namespace Flaresim
                 quantity Qty = fswFlaresim.UnitMgr.GetQtyMenuName(MenuName);
                 if (Qty != null)
                 {
-                    // The item's symbol is recorded even if SetInterfaceUnit rejects the symbol,
-                    // because its result is not checked.
-                    Qty.SetInterfaceUnit(Symbol);
+                    // The item's symbol is recorded only if SetInterfaceUnit accepts the symbol.
+                    bool Accepted = Qty.SetInterfaceUnit(Symbol);
                     unitItem Item = GetItem(Qty.Key);
-                    if (Item != null)
+                    if (Item != null && Accepted)
                     {
                         Item.Symbol = Symbol;
                     }
