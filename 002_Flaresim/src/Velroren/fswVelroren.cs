@@ -576,6 +576,8 @@ namespace Flaresim
 							String FileToOpen = OFD.FileName;
 							fc.SaveCase(FileToOpen);
 						}
+						else
+							return true;
 					}
 				}
 
