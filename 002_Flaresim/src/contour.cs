@@ -346,6 +346,7 @@ namespace Flaresim
          double v3;
          if (IX1 == 0)
          {
+            if (IY1 == _numY) return _results[_numY - 1, 0];
             r00 = _results[IY1 - 1, 0];
             r01 = _results[IY1, 0];
             // Spacing is taken from the axis extents, e.g. 0 to 100 over 11 points gives 10 per
@@ -357,6 +358,7 @@ namespace Flaresim
 
          if (IY1 == 0)
          {
+            if (IX1 == _numX) return _results[0, _numX - 1];
             r00 = _results[0, IX1 - 1];
             r01 = _results[0, IX1];
             v1 = (_axis2.MaxValue.InterfaceValue - _axis2.MinValue.InterfaceValue) / (_numX - 1);
