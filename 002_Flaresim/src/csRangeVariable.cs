@@ -62,11 +62,14 @@ namespace Flaresim
             _baseValue = _wrapper.TheVar.DuplicateForCaseStudy();
             _min = new dimnumber(Source.Min);
             _max = new dimnumber(Source.Max);
-            _npts = new intnumber(Source.NumberOfPoints);
+            _npts = new intnumber(Owner, 11, 2, 1001, new intnumber.notifyUpdate(NotifyNumPoints));
+            _npts.CopyValueAndStatus(Source.NumberOfPoints);
             _step = new dimnumber(Source._step);
             _active = new boolvalue(Source._active);
 
-            _min.NotifyMethod = new dimnumber.notifyUpdate(NotifyStep);
+            _min.NotifyMethod = new dimnumber.notifyUpdate(NotifyMinMax);
+            _max.NotifyMethod = new dimnumber.notifyUpdate(NotifyMinMax);
+            _step.NotifyMethod = new dimnumber.notifyUpdate(NotifyStep);
 
             if (_wrapper.VarType == csVarTypeEnum.csvtDNum)
             {
