@@ -128,8 +128,8 @@ namespace Flaresim
             #region Assist Factor
 
             // This has the same layout as _airLength, with row 0 as the ascending ratio and row 1
-            // as the flame factor. The search in CalcFFactorCorrection has no upper index bound,
-            // so ratios at or above the last entry run past the table.
+            // as the flame factor. The search in CalcFFactorCorrection is bounded to index 6,
+            // so ratios at or above the last entry interpolate on the last segment.
             _airFactor = new double[2, 7];
 
             _airFactor[0, 0] = 0.0;     _airFactor[1, 0] = 1.00;
@@ -273,7 +273,7 @@ namespace Flaresim
         public override Control ViewData()
         {
             // The form is created lazily on first view. A reused form is refreshed only when
-            // hidden, because a visible form is kept current by UpdateView.
+            // hidden or minimised, because a visible form is kept current by UpdateView.
             if (_AFView == null)
             {
                 _AFView = new viewAssistFluid(this);
@@ -281,7 +281,7 @@ namespace Flaresim
             }
             else
             {
-                if (!_AFView.Visible)
+                if (!_AFView.Visible || _AFView.WindowState == System.Windows.Forms.FormWindowState.Minimized)
                 {
                     _AFView.UpdateData();
                     _AFView.UpdateStatus();
@@ -946,7 +946,7 @@ namespace Flaresim
                         // the point after it.
                         lHigher = lLower;
                         lLower++;
-                    } while (_airFactor[0, lLower] <= AFRatio);
+                    } while (lLower < 6 && _airFactor[0, lLower] <= AFRatio);
 
                     double AFGrad = (_airFactor[1, lLower] - _airFactor[1, lHigher]) / (_airFactor[0, lLower] - _airFactor[0, lHigher]);
                     double AFLInt = _airFactor[1, lHigher] - AFGrad * _airFactor[0, lHigher];
