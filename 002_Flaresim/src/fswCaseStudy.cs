@@ -1278,10 +1278,10 @@ namespace Flaresim
             int ny = GV2.NumberOfPoints.Value;
             double x0 = GV1.Min.InterfaceValue;
             double y0 = GV2.Min.InterfaceValue;
-            // The grid spacing divides the span by the point count, not by the point count minus
-            // one. For example, Min 0, Max 10 and 5 points give dx = 2.
-            double dx = (GV1.Max.InterfaceValue - x0) / nx;
-            double dy = (GV2.Max.InterfaceValue - y0) / ny;
+            // The grid spacing divides the span by the point count minus one, so the last point
+            // lies on Max. For example, Min 0, Max 10 and 5 points give dx = 2.5.
+            double dx = (GV1.Max.InterfaceValue - x0) / (nx > 1 ? nx - 1 : 1);
+            double dy = (GV2.Max.InterfaceValue - y0) / (ny > 1 ? ny - 1 : 1);
             
             Z.SetInterfaceUnit();
             data = (double[,])Array.CreateInstance(typeof(double), nx, ny);
