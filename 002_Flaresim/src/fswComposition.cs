@@ -493,7 +493,7 @@ namespace Flaresim
         public bool IsThermoCompatible(string Key)
         {
             // used in db source and sink views
-            if ((_owner != null) && (((IComposition)_owner).ThermoObject.MethodName != "Symmetry Fluids Engine") && (Key.Contains("vmg")))
+            if ((_owner != null) && (((IComposition)_owner).ThermoObject != null) && (((IComposition)_owner).ThermoObject.MethodName != "Symmetry Fluids Engine") && (Key.Contains("vmg")))
             {
                 return false;
             }
@@ -665,7 +665,7 @@ namespace Flaresim
         {
             // The Symmetry Fluids Engine needs every component to be a vmg_ component; every other
             // method except Welltest needs none of them to be.
-            if (ThermoObject.MethodName == "Symmetry Fluids Engine")
+            if (ThermoObject != null && ThermoObject.MethodName == "Symmetry Fluids Engine")
             {
                 foreach (fswX X in _clist)
                 {
@@ -676,7 +676,7 @@ namespace Flaresim
                     }
                 }
             }
-            else if (ThermoObject.MethodName != "Welltest")
+            else if (ThermoObject != null && ThermoObject.MethodName != "Welltest")
             {
                 foreach (fswX X in _clist)
                 {
@@ -876,10 +876,11 @@ namespace Flaresim
                         {
                             // still want to add the component if hidden etc
                             AddComponent(tmpcomp, true);
-                            // The fraction is read at position i, the count of CompX elements read
-                            // so far, which is only the new entry when the list had nothing before
-                            // this read and no name repeated.
-                            GetFraction(i).XmlRead(CompXEl, true);
+                            // The fraction is read into the entry that now holds this name,
+                            // wherever it sits in the list.
+                            idx = GetComponentIdx(name);
+                            if (idx >= 0)
+                                GetFraction(idx).XmlRead(CompXEl, true);
                         }
                     }
                     else
