@@ -913,22 +913,22 @@ namespace Flaresim
             if (TF < 30) TF = 30;
             if (TF > 80) return 0;
 
-            // Vi ends on the first table row whose temperature is at or above TF, and Tii is the
+            // Vi ends on the last table row whose temperature is at or below TF, and Tii is the
             // row after it. TF is clamped to 30..80 above, so the scan stops by row 6. Example: TF
             // 55 gives Vi 3 (50°F) and Tii 4 (60°F).
             Vi = 1;
-            while (_dataWindChill[Vi, 0] < TF) Vi++;
+            while (Vi < 6 && _dataWindChill[Vi + 1, 0] <= TF) Vi++;
             Tii = Vi + 1;
-            // Converts m/s to mph. Dividing by 0.3048 gives ft/s, and multiplying by 0.592 gives
-            // about 0.682 mph per ft/s. Example: 10 m/s becomes about 19.4 mph.
-            Vmph = GetWindVelocity(Height) / .3048 * .592;//m/s to mph kph * .592		
+            // Converts m/s to mph. Dividing by 0.3048 gives ft/s, and multiplying by 3600/5280 gives
+            // about 0.682 mph per ft/s. Example: 10 m/s becomes about 22.4 mph.
+            Vmph = GetWindVelocity(Height) / .3048 * 3600.0 / 5280.0;//m/s to mph		
             // Speeds above the table's last column of 35 are clamped so the column scan below
             // cannot run past index 8.
             if (Vmph > 35) Vmph = 35;
-            // Ti ends on the first column whose speed is at or above Vmph, and Vii is the column
-            // after it. Example: 19.4 mph gives Ti 5 (20) and Vii 6 (25).
+            // Ti ends on the last column whose speed is at or below Vmph, and Vii is the column
+            // after it. Example: 22.4 mph gives Ti 5 (20) and Vii 6 (25).
             Ti = 1;
-            while (_dataWindChill[0, Ti] < Vmph) Ti++;
+            while (Ti < 8 && _dataWindChill[0, Ti + 1] <= Vmph) Ti++;
             Vii = Ti + 1;
             // When Vii runs past the last column, the value at column 8 is used with no
             // interpolation.
