@@ -15,6 +15,7 @@ namespace Flaresim
     {
         private List<fswEnvironment> _environments;
         private Flaresim.viewEnvironments _envsView;
+        private bool _envsViewMinimised;
 
         public fswEnvironments(fswObj Case) : base(Case, "Environments")
         {
@@ -143,19 +144,20 @@ namespace Flaresim
         }
 
         /// <summary>
-        /// Creates the view on first use; an existing view that was hidden is brought up to date
-        /// before being shown again, because updates are skipped while it is not visible.
+        /// Creates the view on first use; an existing view that was hidden or minimised is brought
+        /// up to date before being shown again, because updates are skipped while it is not visible.
         /// </summary>
         public override Control ViewData()
         {
             if (_envsView == null)
             {
                 _envsView = new Flaresim.viewEnvironments(this);
+                _envsView.Resize += EnvsView_Resize;
                 _fswView = _envsView;
             }
             else
             {
-                if (!_envsView.Visible)
+                if (!_envsView.Visible || _envsView.WindowState == FormWindowState.Minimized)
                 {
                     _envsView.UpdateColumns(_environments.Count);
                     _envsView.UpdateData();
@@ -167,9 +169,22 @@ namespace Flaresim
             return _fswView;
         }
 
+        private void EnvsView_Resize(object sender, EventArgs e)
+        {
+            if (_envsView.WindowState == FormWindowState.Minimized)
+            {
+                _envsViewMinimised = true;
+            }
+            else if (_envsViewMinimised)
+            {
+                _envsViewMinimised = false;
+                UpdateView(this, globals.fswUpdateViewEnum.uvAll);
+            }
+        }
+
         /// <summary>
         /// Updates are dropped with no view, during calculation, or while the view is hidden or
-        /// minimised; ViewData catches a hidden view up when it is shown.
+        /// minimised; a hidden or minimised view is caught up when it is shown or restored.
         /// </summary>
         public override void UpdateView(fswObj Source, Flaresim.globals.fswUpdateViewEnum Scope)
         {
