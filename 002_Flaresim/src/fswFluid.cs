@@ -1006,7 +1006,7 @@ public double GetMoleFraction(string component)
 
             // Fluid files saved under these methods leave out the stored properties, because the
             // thermo package supplies them. XmlSave writes the same reduced set.
-            if (!importFluidFile || (_thermoMethod.Value != "Symmetry Fluids Engine" && _thermoMethod.Value != "REFPROP"))
+            if (!importFluidFile || (_thermoMethod.Value != "Symmetry Fluids Engine" && _thermoMethod.Value != "REFPROP" && _thermoMethod.Value != "Welltest API"))
             {
                 _moleWt.XmlRead(TheEl, "MW", true);
                 _LHV.XmlRead(TheEl, "LHV", true);
