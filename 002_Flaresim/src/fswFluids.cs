@@ -140,7 +140,7 @@ namespace Flaresim
 
         /// <summary>
         /// The view is built once and then reused. A view that already exists is refreshed only
-        /// when it is hidden, because a visible one is kept current by UpdateView.
+        /// when it is hidden or minimised, because a visible one is kept current by UpdateView.
         /// </summary>
         public override Control ViewData()
         {
@@ -149,7 +149,7 @@ namespace Flaresim
                 _fluidsView = new viewFluids(this);
                 _fswView = _fluidsView;
             }
-            else if (!_fluidsView.Visible)
+            else if (!_fluidsView.Visible || _fluidsView.WindowState == FormWindowState.Minimized)
             {
                 _fluidsView.UpdateColumns(_fluids.Count);
                 _fluidsView.UpdateData();
@@ -693,24 +693,29 @@ namespace Flaresim
 
             TheGrid[1, 1] = "";
             TheGrid[2, 1] = "";
-            TheGrid[3, 1] = "";
-            TheGrid[4, 1] = "";
-            TheGrid[5, 1] = fswFlaresim.UnitMgr.Fraction.InterfaceUnit.Symbol;
-            TheGrid[7, 1] = fswFlaresim.UnitMgr.SmallLength.InterfaceUnit.Symbol;
-            TheGrid[8, 1] = fswFlaresim.UnitMgr.Percent.InterfaceUnit.Symbol;
-            TheGrid[9, 1] = fswFlaresim.UnitMgr.SmallLength.InterfaceUnit.Symbol;
-            TheGrid[10, 1] = "";
-            TheGrid[11, 1] = fswFlaresim.UnitMgr.MassFlow.InterfaceUnit.Symbol;
-            TheGrid[13, 1] = fswFlaresim.UnitMgr.Velocity.InterfaceUnit.Symbol;
-            TheGrid[14, 1] = fswFlaresim.UnitMgr.UnitLess.InterfaceUnit.Symbol;
-            TheGrid[15, 1] = fswFlaresim.UnitMgr.VolumeFlow.InterfaceUnit.Symbol;
-            TheGrid[16, 1] = fswFlaresim.UnitMgr.Fraction.InterfaceUnit.Symbol;
-            TheGrid[17, 1] = fswFlaresim.UnitMgr.Power.InterfaceUnit.Symbol;
-            TheGrid[18, 1] = fswFlaresim.UnitMgr.Length.InterfaceUnit.Symbol;
-            TheGrid[19, 1] = fswFlaresim.UnitMgr.Length.InterfaceUnit.Symbol;
-            TheGrid[20, 1] = fswFlaresim.UnitMgr.Noise.InterfaceUnit.Symbol;
-            TheGrid[21, 1] = fswFlaresim.UnitMgr.Pressure.InterfaceUnit.Symbol;
-            TheGrid[22, 1] = fswFlaresim.UnitMgr.Pressure.InterfaceUnit.Symbol;
+            TheGrid[3, 1] = fswFlaresim.UnitMgr.Temperature.InterfaceUnit.Symbol;
+            TheGrid[4, 1] = fswFlaresim.UnitMgr.Pressure.InterfaceUnit.Symbol;
+            TheGrid[5, 1] = "";
+            TheGrid[6, 1] = "";
+            TheGrid[7, 1] = fswFlaresim.UnitMgr.MassEnergy.InterfaceUnit.Symbol;
+            TheGrid[8, 1] = "";
+            TheGrid[9, 1] = fswFlaresim.UnitMgr.Pressure.InterfaceUnit.Symbol;
+            TheGrid[10, 1] = fswFlaresim.UnitMgr.Temperature.InterfaceUnit.Symbol;
+            TheGrid[11, 1] = "";
+            TheGrid[12, 1] = "";
+            int col = 1;
+            foreach (fswFluid fl in _fluids)
+            {
+                col++;
+                TheGrid[0, col] = fl.Name;
+                grids.UpdateString(TheGrid, 1, col, fl.ThermoMethod);
+                grids.UpdateValue(TheGrid, 3, col, fl.Temperature, TheGrid[3, 1].ToString(), "sigfig");
+                grids.UpdateValue(TheGrid, 4, col, fl.RefPressure, TheGrid[4, 1].ToString(), "sigfig");
+                grids.UpdateValue(TheGrid, 6, col, fl.MoleWt, "", "sigfig");
+                grids.UpdateValue(TheGrid, 7, col, fl.LHV, TheGrid[7, 1].ToString(), "sigfig");
+                grids.UpdateValue(TheGrid, 9, col, fl.PC, TheGrid[9, 1].ToString(), "sigfig");
+                grids.UpdateValue(TheGrid, 10, col, fl.TC, TheGrid[10, 1].ToString(), "sigfig");
+            }
 
             grids.SaveGrid(FileName, TheAction.Option, TheGrid);
         }
