@@ -358,6 +358,10 @@ namespace Flaresim
 				}
 			}
 
+			_fluidTemperature.CopyValueAndStatus(Source.Temperature);
+			_fluidPressure.CopyValueAndStatus(Source.Pressure);
+			_compBasis.CopyValueAndStatus(Source._compBasis);
+
 			fswComposition comp = Source.Composition;
 			_fluidComp.CompositionBasis = comp.CompositionBasis;
 			for (int i = 0; i < comp.Count; i++)
