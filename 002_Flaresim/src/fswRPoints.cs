@@ -250,7 +250,8 @@ namespace Flaresim
 
         /// <summary>
         /// A visible view is already kept current by UpdateView, so a full refresh is needed only
-        /// when a hidden view is shown again. While hidden, UpdateView skips all updates.
+        /// when a hidden or minimised view is shown again. While hidden or minimised, UpdateView
+        /// skips all updates.
         /// </summary>
         public override Control ViewData()
         {            
@@ -261,7 +262,7 @@ namespace Flaresim
             }
             else
             {
-                if (!_rpointsView.Visible)
+                if (!_rpointsView.Visible || _rpointsView.WindowState == FormWindowState.Minimized)
                 {
                     _rpointsView.UpdateColumns(this._rPoints.Count);
                     _rpointsView.UpdateReferences();
