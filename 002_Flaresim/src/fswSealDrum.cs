@@ -320,6 +320,9 @@ namespace Flaresim
         public void Copy(fswSealDrum Source)
         {
             _gasDensity.CopyValueAndStatus(Source.GasDensity);
+            _fluidTemperature.CopyValueAndStatus(Source.Temperature);
+            _fluidPressure.CopyValueAndStatus(Source.Pressure);
+            _compBasis.CopyValueAndStatus(Source._compBasis);
             _gasViscosity.CopyValueAndStatus(Source.GasViscosity);
             _sealLiqDensity.CopyValueAndStatus(Source.SealLiquidDensity);
 
@@ -393,10 +396,9 @@ namespace Flaresim
             if (_propMethod.Value != "User Specified")
             {
                 _thermoObj = fswFlaresim.CreateThermoObjectDrum(this, _propMethod.Value);
-                _thermoObj.UseCustomCompSelect = Source.ThermoObject.UseCustomCompSelect;
-
                 if (Source._thermoObj != null)
                 {
+                    _thermoObj.UseCustomCompSelect = Source.ThermoObject.UseCustomCompSelect;
                     _thermoObj.Copy(Source.ThermoObject);
                 }
             }
