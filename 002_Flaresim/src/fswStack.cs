@@ -683,8 +683,8 @@ namespace Flaresim
             _rPoint.Location.RawReferencePoint = _baseLocation;
             _rPoint.PreCalculate();
 
-            double TempWindDir = 0;
-            double TempStackTheta2 = 0;
+            double TempWindDir = TheCase.CalcOptions.ActiveEnvironment.WindDirection.Value;
+            double TempStackTheta2 = _theta2.Value;
             Dictionary<string, double> TipTemp = new Dictionary<string, double>();
             Dictionary<string, bool> StackState = new Dictionary<string, bool>();
             // Any exception in the search is swallowed, so limits not yet solved keep whatever
@@ -852,7 +852,7 @@ namespace Flaresim
                 TheCase.CalcOptions.ActiveEnvironment.WindDirection.Value = TempWindDir;
                 foreach (fswTip ThisTip in TheCase.Tips)
                 {
-                    if ((ThisTip.OnStack == this) && (ThisTip.IsActive))
+                    if ((ThisTip.OnStack == this) && (ThisTip.IsActive) && TipTemp.ContainsKey(ThisTip.Name))
                     {
                         ThisTip.Theta2.Value = TipTemp[ThisTip.Name];
                         if (ThisTip.IsActive)
@@ -862,7 +862,7 @@ namespace Flaresim
                 _theta2.Value = TempStackTheta2;
                 foreach (fswStack OtherStack in TheCase.Stacks)
                 {
-                    if (OtherStack != this)
+                    if (OtherStack != this && StackState.ContainsKey(OtherStack.Name))
                         OtherStack.IsActiveV.Value = StackState[OtherStack.Name];
                 }
             }
