@@ -115,9 +115,9 @@ namespace Flaresim
 				double Tflame = 2200;
 				double H1;
 
-				// ProdEnthalpy[0] is added as a constant and not multiplied by a temperature
-				// difference, unlike the air and steam sums, which drop their constant term.
-				H1 = ProdEnthalpy[0];
+				// ProdEnthalpy[0] is the constant term and cancels against the 298.15 K reference,
+				// as in the air and steam sums, so each sum starts at zero.
+				H1 = 0.0;
 				for (int i = 1; i <= 5; i++)
 				{
 					H1 += ProdEnthalpy[i] *
@@ -134,7 +134,7 @@ namespace Flaresim
 
 				do
 				{
-					H2 = ProdEnthalpy[0];
+					H2 = 0.0;
 					for (int i = 1; i <= 5; i++)
 					{
 						H2 += ProdEnthalpy[i] *
@@ -149,7 +149,7 @@ namespace Flaresim
 					// or infinity.
 					Tflame = Tflame + ((PropaneEnthalpy - H1) / (H2 - H1)) * 0.01;
 
-					H1 = ProdEnthalpy[0];
+					H1 = 0.0;
 					for (int i = 1; i <= 5; i++)
 					{
 						H1 += ProdEnthalpy[i] *
@@ -186,7 +186,7 @@ namespace Flaresim
 				// Recalc based on given Emmisivity
 				Tflame = 2200;
 
-				H1 = ProdEnthalpy[0];
+				H1 = 0.0;
 				for (int i = 1; i <= 5; i++)
 				{
 					H1 += ProdEnthalpy[i] *
@@ -199,7 +199,7 @@ namespace Flaresim
 				do
 				{
 
-					H2 = ProdEnthalpy[0];
+					H2 = 0.0;
 					for (int i = 1; i <= 5; i++)
 					{
 						H2 += ProdEnthalpy[i] *
@@ -210,7 +210,7 @@ namespace Flaresim
 
 					Tflame = Tflame + ((PropaneEnthalpy - H1) / (H2 - H1)) * 0.01;
 
-					H1 = ProdEnthalpy[0];
+					H1 = 0.0;
 					for (int i = 1; i <= 5; i++)
 					{
 						H1 += ProdEnthalpy[i] *
