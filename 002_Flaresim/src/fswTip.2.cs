@@ -260,6 +260,7 @@ namespace Flaresim
 				this._drHeatRelease.ReDim(this._numTimeSteps);
 
 				// Sort by time with flows, T, MW - complicated if combined
+				double[] origTime = this._diTime.Values.ToArray();
 				dnumResultArray tempFlow = this._diMassBasis.Value ? this._diHPFlowMass : this._diHPFlowMole;
 				if (this._tipType.Value == "Combined HP/LP")
 				{
@@ -272,12 +273,12 @@ namespace Flaresim
 					ShellSort.shell2(this._diTime.Values, tempFlow.Values, this._diNumInput);
 
 				dnumResultArray tempT = this._diT;
-				// Each later sort runs on times that are already in order, so it reorders only the
-				// array passed with them. LHV is never passed to a sort, so its rows keep their
-				// entered order.
-				ShellSort.shell2(this._diTime.Values, tempT.Values, this._diNumInput);
+				// Each later sort runs on a copy of the times in their entered order, so it
+				// reorders the array passed with them the same way.
+				ShellSort.shell2(origTime.ToArray(), tempT.Values, this._diNumInput);
 				dnumResultArray tempMW = this._diMW;
-				ShellSort.shell2(this._diTime.Values, tempMW.Values, this._diNumInput);
+				ShellSort.shell2(origTime.ToArray(), tempMW.Values, this._diNumInput);
+				ShellSort.shell2(origTime.ToArray(), this._diLHV.Values, this._diNumInput);
 
 				// Initialize interpolating functions
 				this._diTime.SetToCalculationUnit();
@@ -365,9 +366,9 @@ namespace Flaresim
 					this._diLPFlowMole.SetToCalculationUnit();
 					if (!this._diMassBasis.Value)
 					{
-						// The LP conversion uses the HP fluid's mole weight (_tipFluid[0]).
+						// The LP conversion uses the LP fluid's mole weight (_tipFluid[1]).
 						// SetDynInputBasis uses _tipFluid[1] for the same conversion.
-						double MW = this._tipFluid[0].MoleWt.Value;
+						double MW = this._tipFluid[1].MoleWt.Value;
 						for (int I1 = 0; I1 < this._diNumInput; ++I1)
 							this._diLPFlowMass[I1] = this._diLPFlowMole[I1] * MW;
 					}
