@@ -346,11 +346,10 @@ namespace Flaresim
             _DPCurveMassFlowUnit.Value = Source.DPCurveMassFlowUnit.Value;
             _DPCurveDPUnit.Value = Source.DPCurveDPUnit.Value;
             _DPCurveInterpolationBasis.Value = Source.DPCurveInterpolationBasis.Value;
-            // This assigns the source's stringvalue object itself, not a copy of its value, so
-            // afterwards both tips hold the same instance. A later change to one tip's DP curve
-            // method shows on the other. Every other setting here copies value and status into
-            // this tip's own instance.
-            _DPCurveMethodString = Source.DPCurveMethodString;
+            // This copies the source's value and status into this tip's own instance, so a later
+            // change to one tip's DP curve method does not show on the other. The property fills
+            // this tip's choices with the DP curves first, so a named curve is kept.
+            DPCurveMethodString.CopyValueAndStatus(Source.DPCurveMethodString);
             _dPCurveDisplay.Value = Source.DPCurveDisplay.Value;
             CopyDPCurveData(Source);
             _purgeFluid.CopyValueAndStatus(Source.PurgeFluid);
