@@ -945,9 +945,8 @@ namespace Flaresim
                     S1 = string.Format("{0:0.########}", InVal);
                     break;
                 case 9:
-                    // The '#' before the point makes values below 1 lose their leading zero, which
-                    // the parse back still accepts.
-                    S1 = string.Format("{0:#.#########}", InVal);
+                    // The '0' before the point keeps the leading zero, so zero formats as "0".
+                    S1 = string.Format("{0:0.#########}", InVal);
                     break;
                 default:
                     S1 = string.Format("{0:0.###}", InVal);
