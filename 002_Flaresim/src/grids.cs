@@ -572,10 +572,10 @@ namespace Flaresim {
         /// </summary>
         public static void FormatColsAsString(C1.Win.C1FlexGrid.C1FlexGrid Grid, int StartRow, int EndRow) {
             C1.Win.C1FlexGrid.CellRange Cr = Grid.GetCellRange(StartRow, 0, EndRow, Grid.Cols.Count - 1);
-            // This sets the data type and alignment on the range's style, which may be shared with
-            // other cells that use the same style.
-            Cr.Style.DataType = typeof(string);
-            Cr.Style.TextAlign = C1.Win.C1FlexGrid.TextAlignEnum.LeftCenter;
+            // A new style for the range, so styles shared with other cells are left as they are.
+            C1.Win.C1FlexGrid.CellStyle Cs = Cr.StyleNew;
+            Cs.DataType = typeof(string);
+            Cs.TextAlign = C1.Win.C1FlexGrid.TextAlignEnum.LeftCenter;
         }
     }
 }
