@@ -267,13 +267,25 @@ namespace Flaresim
          }
          set
          {
-            // The setter indexes raw entries, not distinct values, so with aliases it is not the
-            // inverse of the getter. It throws when there is no choice list or the value is
-            // negative.
-            if (value >= _choices.Count)
-               this._value = "";
-            else
-               this._value = _choices[value].Value;
+            // The setter counts distinct values in the same way as the getter, so it is the
+            // inverse of the getter. It throws when there is no choice list; an index out of
+            // range stores "".
+            int i = -1;
+            string currentmatch = null;
+            foreach (choice s in _choices)
+            {
+               if (s.Value != currentmatch)
+               {
+                  currentmatch = s.Value;
+                  i++;
+                  if (i == value)
+                  {
+                     this._value = s.Value;
+                     return;
+                  }
+               }
+            }
+            this._value = "";
          }
       }
 
