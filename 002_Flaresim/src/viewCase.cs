@@ -650,7 +650,7 @@ namespace Flaresim
         {
             // Direct children of CaseSummary are the collection and option nodes, and they are
             // never deleted here.
-            if (this.treeView1.SelectedNode.Parent.Name == "CaseSummary")
+            if (this.treeView1.SelectedNode.Parent == null || this.treeView1.SelectedNode.Parent.Name == "CaseSummary")
             {
                 return;
             }
@@ -1343,6 +1343,11 @@ namespace Flaresim
                     {
                         String FilePath = SDlg.FileName;
                         this._caseObj.SaveCase(FilePath);
+                    }
+                    else
+                    {
+                        fswFlaresim.CloseCancel = true;
+                        e.Cancel = true;
                     }
                 }
                 else
