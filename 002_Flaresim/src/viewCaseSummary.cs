@@ -266,6 +266,13 @@ namespace Flaresim
 			_summaryObj.ClearActiveCase();
 		}
 
+		//Refresh the newly selected tab
+		private void tcCaseSummary_SelectedIndexChanged(object sender, System.EventArgs e)
+		{
+			UpdateData();
+			UpdateResults();
+		}
+
 		//Update Tab
 		public void UpdateData()
 		{
@@ -376,6 +383,7 @@ namespace Flaresim
 			this.tcCaseSummary.SelectedIndex = 0;
 			this.tcCaseSummary.Size = new System.Drawing.Size(466, 435);
 			this.tcCaseSummary.TabIndex = 20;
+			this.tcCaseSummary.SelectedIndexChanged += new System.EventHandler(this.tcCaseSummary_SelectedIndexChanged);
 			// 
 			// tcpCase
 			// 
