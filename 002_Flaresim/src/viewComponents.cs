@@ -322,7 +322,7 @@ namespace Flaresim
 
 		/// <summary>
 		/// A count of 0 removes the atom from the component; any other count adds it or updates it.
-		/// Text that is not an integer makes Convert.ToInt32 throw.
+		/// Text that is not an integer is discarded and the stored count is redisplayed.
 		/// </summary>
 		private void flxStructure_AfterEdit(object sender, RowColEventArgs e)
 		{
@@ -330,7 +330,12 @@ namespace Flaresim
 			
 			if (e.Col == 1)
 			{
-				int number = Convert.ToInt32(flxStructure[e.Row, 1].ToString());
+				int number;
+				if (!int.TryParse(Convert.ToString(flxStructure[e.Row, 1]), out number))
+				{
+					UpdateData();
+					return;
+				}
 				if (number == 0)
 				{
 					_activeComp.RemoveAtom(flxStructure[e.Row, 0].ToString());
@@ -626,9 +631,9 @@ namespace Flaresim
 				// afterwards.
 				int index = lstComponents.SelectedIndex;
 
+				_newcomp = false;
 				lstComponents.Items.Remove(_activeComp);
 				lstComponents.SelectedIndex = index - 1;
-				_newcomp = false;
 			}
 			else
 			{
