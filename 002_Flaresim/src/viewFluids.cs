@@ -244,6 +244,22 @@ public class viewFluids : Form
 							flag = true;
 						}
 						break;
+					case 9:
+						if (!fluidName.HasComposition)
+						{
+							fluidName.PC.ValidateUnitValue(flxFluids[9, e.Col].ToString(), flxFluids[9, 1].ToString(), true);
+							grids.UpdateValue(flxFluids, 9, e.Col, fluidName.PC, flxFluids[9, 1].ToString(), "sigfig");
+							flag = true;
+						}
+						break;
+					case 10:
+						if (!fluidName.HasComposition)
+						{
+							fluidName.TC.ValidateUnitValue(flxFluids[10, e.Col].ToString(), flxFluids[10, 1].ToString(), true);
+							grids.UpdateValue(flxFluids, 10, e.Col, fluidName.TC, flxFluids[10, 1].ToString(), "sigfig");
+							flag = true;
+						}
+						break;
 					case 12:
 						// The export row is a bool cell. Each edit flips the fluid's Export flag
 						// rather than reading the cell, so the flag and the checkbox must start
