@@ -1019,7 +1019,7 @@ namespace Flaresim
 							//	Value is set in after edit column 2 - although not neceassry, better to 
 							//	capture all the code together rather than creating a separate function just
 							//	for this value update.
-                            this._gDispObj.OlayReferenceLocationString.ValidateString(flxOlayFileExtents[7, 2].ToString(), false);
+                            this._gDispObj.OlayReferenceLocationString.ValidateString(flxOlayFileExtents[7, 1].ToString(), false);
                             CellRange cr = this.flxOlayFileExtents.GetCellRange(7, 1, 7, 2);
                             cr.Data = this._gDispObj.OlayReferenceLocationString.Value;
                             cr.Style = grids.ValueStyle(this._gDispObj.OlayReferenceLocationString.Status);
@@ -1140,10 +1140,10 @@ namespace Flaresim
             GraphicsUnit gu = GraphicsUnit.Pixel;
             float	PicW, PicH, pWidth, pHeight,
 		            xOrigin, yOrigin, PicAR, ScrnAR;
-            // When OlayImage is set, pbPreview.Image must already hold its preview, or GetBounds
-            // is called on null.
-            PicW = (this._gDispObj.OlayImage == null ? (float)XSize : pbPreview.Image.GetBounds(ref gu).Width) ;
-            PicH = (this._gDispObj.OlayImage == null ? (float)YSize : pbPreview.Image.GetBounds(ref gu).Height);
+            // Without an overlay or a preview image in the box, the source extents give the
+            // picture size.
+            PicW = (this._gDispObj.OlayImage == null || pbPreview.Image == null ? (float)XSize : pbPreview.Image.GetBounds(ref gu).Width) ;
+            PicH = (this._gDispObj.OlayImage == null || pbPreview.Image == null ? (float)YSize : pbPreview.Image.GetBounds(ref gu).Height);
             pWidth  = (float)(this.pbPreview.ClientRectangle.Width);
             pHeight = (float)(this.pbPreview.ClientRectangle.Height);
 
@@ -1215,8 +1215,11 @@ namespace Flaresim
 				{
 					this._gDispObj.ExternalFile.ValidateString(tbOverlayFile.Text, true);
 					this.tbOverlayFile.Text = this._gDispObj.ExternalFile.Value;
-					// Relies on validation of an existing file having set OlayImage.
-					this.pbPreview.Image = new Bitmap(this._gDispObj.OlayImage.GetPreview());
+					// If validation leaves no overlay image, the previous preview stays.
+					if (this._gDispObj.OlayImage != null)
+					{
+						this.pbPreview.Image = new Bitmap(this._gDispObj.OlayImage.GetPreview());
+					}
 				}
 				else
 				{
@@ -2316,6 +2319,7 @@ namespace Flaresim
             this.pbPreview.SizeMode = System.Windows.Forms.PictureBoxSizeMode.Zoom;
             this.pbPreview.TabIndex = 30;
             this.pbPreview.TabStop = false;
+            this.pbPreview.Paint += new System.Windows.Forms.PaintEventHandler(this.pbPreview_Paint);
             // 
             // btnSetupWizard
             // 
