@@ -35,9 +35,9 @@ namespace Flaresim
                             // Row 1 merges columns 1 and 2 for the method. The change is only
                             // applied when the text actually differs, because UpdateData_Fluid
                             // rebuilds the grid and changes its row count.
-                            if (_drumObj.PropertyMethod.Value != flxProperties[2, 1].ToString())
+                            if (_drumObj.PropertyMethod.Value != flxProperties[1, 2].ToString())
                             {
-                                _drumObj.PropertyMethod.ValidateString(flxProperties[2, 1].ToString());
+                                _drumObj.PropertyMethod.ValidateString(flxProperties[1, 2].ToString());
                                 this.UpdateData_Fluid();
                             }
                             break;
