@@ -213,8 +213,8 @@ namespace Flaresim
         private void flxResSumm_BeforeEdit(object sender, C1.Win.C1FlexGrid.RowColEventArgs e)
         {
 
-            // Result units can only be changed for horizontal vessel types. For other types, this
-            // handler changes nothing.
+            // Result units can only be changed for horizontal vessel types. For other types, the
+            // edit is cancelled.
             if (_drumObj.VesselType.Value == "Horizontal" || _drumObj.VesselType.Value == "Horizontal 1in-2out" || _drumObj.VesselType.Value == "Horizontal 2in-1out")
             {
                 if (e.Col == 1)
@@ -243,6 +243,10 @@ namespace Flaresim
                             break;
                     }
                 }
+            }
+            else
+            {
+                e.Cancel = true;
             }
         }
 
