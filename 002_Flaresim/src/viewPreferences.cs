@@ -130,8 +130,8 @@ namespace Flaresim
         /// </summary>
         private void viewPreferences_Load(object sender, EventArgs e)
         {
-            // Six entries, filled in Initialise_Plots.
-            _plotText = new string[6];
+            // Eight entries, one per plot type, filled in Initialise_Plots.
+            _plotText = new string[8];
             CellRange cr = flxUnitSelect.GetCellRange(0, 0, 0, 2);
             cr.Style = grids.HeaderStyle;
             Initialise_Units();
@@ -830,6 +830,8 @@ namespace Flaresim
             _plotText[3] = fswFlaresim.UnitMgr.MoleFraction.FlexGridText;
             _plotText[4] = fswFlaresim.UnitMgr.MassConc.FlexGridText;
             _plotText[5] = fswFlaresim.UnitMgr.Radiation.FlexGridText;
+            _plotText[6] = fswFlaresim.UnitMgr.TraceVolumeConc.FlexGridText;
+            _plotText[7] = fswFlaresim.UnitMgr.Percent.FlexGridText;
 
             // Setting SelectedIndex raises cbPlotType_SelectedIndexChanged, which runs
             // UpdateData_Plots. _plotText and every plot grid must therefore be set up before this
@@ -1416,16 +1418,19 @@ namespace Flaresim
                 // Fallback values if the selected row matches none of the cases.
                 string fnt = "";
                 int fntsize = 8;
+                FontStyle fntstyle = FontStyle.Regular;
 
                 switch (flxPlotText.RowSel)
                 {
                     case 1:
                         fnt = _curOpts.TitleFont;
                         fntsize = _curOpts.TitleFontSize;
+                        fntstyle = generics.GetFontStyle(_curOpts.TitleFontStyle);
                         break;
                     case 2:
                         fnt = _curOpts.DescFont;
                         fntsize = _curOpts.DescFontSize;
+                        fntstyle = generics.GetFontStyle(_curOpts.DescFontStyle);
                         break;
                     case 3:
                         fnt = _curOpts.ScaleFont;
@@ -1434,10 +1439,12 @@ namespace Flaresim
                     case 4:
                         fnt = _curOpts.XAxisFont;
                         fntsize = _curOpts.XAxisFontSize;
+                        fntstyle = generics.GetFontStyle(_curOpts.XAxisFontStyle);
                         break;
                     case 5:
                         fnt = _curOpts.YAxisFont;
                         fntsize = _curOpts.YAxisFontSize;
+                        fntstyle = generics.GetFontStyle(_curOpts.YAxisFontStyle);
                         break;
                     case 6:
                         fnt = _curOpts.LegendFont;
@@ -1446,11 +1453,12 @@ namespace Flaresim
                     case 7:
                         fnt = _curOpts.LegDescFont;
                         fntsize = _curOpts.LegDescFontSize;
+                        fntstyle = generics.GetFontStyle(_curOpts.LegDescFontStyle);
                         break;
                 }
 
-                // The font dialog opens on the row's stored font name and size.
-                Font ft = new Font(fnt, fntsize, generics.GetFontStyle("style"));
+                // The font dialog opens on the row's stored font name, size and style.
+                Font ft = new Font(fnt, fntsize, fntstyle);
                 FontDialog fd = new FontDialog();
                 fd.Font = ft;
                 if (fd.ShowDialog() == DialogResult.OK)
