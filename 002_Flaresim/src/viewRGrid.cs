@@ -1129,7 +1129,7 @@ namespace Flaresim
 						break;
 					case 7:
 					{
-						_rgridObj.OlayReferenceLocationString.ValidateString(flxOlayFileExtents[7, 2].ToString());
+						_rgridObj.OlayReferenceLocationString.ValidateString(flxOlayFileExtents[7, 1].ToString());
 						C1.Win.C1FlexGrid.CellRange cellRange2 = flxOlayFileExtents.GetCellRange(7, 1, 7, 2);
 						cellRange2.Data = _rgridObj.OlayReferenceLocationString.Value;
 						cellRange2.Style = grids.ValueStyle(_rgridObj.OlayReferenceLocationString.Status);
@@ -1248,8 +1248,8 @@ namespace Flaresim
 			}
 			_PM.SetSourceExtents(xmin, ymin, xmin + width, ymin + height);
 			System.Drawing.GraphicsUnit graphicsUnit = System.Drawing.GraphicsUnit.Pixel;
-			float num = ((_rgridObj.OlayImage == null) ? ((float)width) : pbPreview.Image.GetBounds(ref graphicsUnit).Width);
-			float num2 = ((_rgridObj.OlayImage == null) ? ((float)height) : pbPreview.Image.GetBounds(ref graphicsUnit).Height);
+			float num = ((_rgridObj.OlayImage == null || pbPreview.Image == null) ? ((float)width) : pbPreview.Image.GetBounds(ref graphicsUnit).Width);
+			float num2 = ((_rgridObj.OlayImage == null || pbPreview.Image == null) ? ((float)height) : pbPreview.Image.GetBounds(ref graphicsUnit).Height);
 			float num3 = pbPreview.ClientRectangle.Width;
 			float num4 = pbPreview.ClientRectangle.Height;
 			float num5 = num / num2;
@@ -1313,7 +1313,7 @@ namespace Flaresim
 				{
 					_rgridObj.ExternalFile.ValidateString(tbOverlayFile.Text, true);
 					tbOverlayFile.Text = _rgridObj.ExternalFile.Value;
-					pbPreview.Image = new System.Drawing.Bitmap(_rgridObj.OlayImage.GetPreview());
+					pbPreview.Image = ((_rgridObj.OlayImage != null) ? new System.Drawing.Bitmap(_rgridObj.OlayImage.GetPreview()) : null);
 				}
 				else
 				{
