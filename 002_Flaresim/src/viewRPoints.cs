@@ -112,8 +112,8 @@ public partial class viewRPoints : System.Windows.Forms.Form
         }
 
         // no user entry boxes selected.
-        if (!e.NewRange.ContainsRow(0) & !e.NewRange.ContainsRow(5) &
-            !e.NewRange.ContainsRow(12) & !e.NewRange.ContainsRow(18))
+        if (e.NewRange.ContainsRow(0) | e.NewRange.ContainsRow(5) |
+            e.NewRange.ContainsRow(12) | e.NewRange.ContainsRow(18))
         {
             e.Cancel = true;
         }
