@@ -524,9 +524,11 @@ namespace Flaresim
                 // Calculated Velocities
                 switch (e.Row)
                 {
-                    // Rows 4 and 5 both get the velocity unit list, although the after-edit
-                    // handler formats row 4 as internal diameter.
+                    // Row 4 gets the small-length unit list for internal diameter, and row 5
+                    // gets the velocity unit list.
                     case 4:
+                        flxOutNozzleData.Cols[1].ComboList = fswFlaresim.UnitMgr.SmallLength.FlexGridText;
+                        break;
                     case 5:
                         flxOutNozzleData.Cols[1].ComboList = fswFlaresim.UnitMgr.Velocity.FlexGridText;
                         break;
