@@ -107,7 +107,7 @@ namespace Flaresim
                 e.Cancel = true;
             }
 
-            if (e.NewRange.ContainsRow(0) || e.NewRange.ContainsRow(5) || e.NewRange.ContainsRow(17))
+            if (e.NewRange.ContainsRow(0) || e.NewRange.ContainsRow(15))
             {
                 e.Cancel = true;
             }
