@@ -784,6 +784,8 @@ namespace Flaresim
             // Noise transmissivity in row 9 is shown for every screen method.
             flxDetails[9, 1] = anUnitMgr.Fraction.InterfaceUnit.Symbol;
             grids.UpdateValue(flxDetails, 9, 2, _shldObj.NoiseTransmissivity, flxDetails[9, 1].ToString());
+
+            _inupdate = false;
         }
 
         public void UpdateData_Sections(fsw3DPolygon SelectSection)
