@@ -489,6 +489,7 @@ namespace Flaresim
             grids.UpdateValue(flxData, 2, 3, _stObj.MoleFlow, flxData[2, 1].ToString(), "sigfig");
             grids.UpdateInt(flxData, 3, 3, _stObj.NumBurners);
             grids.UpdateString(flxData, 5, 3, _stObj.DesignParameter);
+            grids.UpdateYesNo(flxData, 6, 3, _stObj.UseStdInput);
             grids.UpdateString(flxData, 7, 3, _stObj.Schedule);
             grids.UpdateString(flxData, 8, 3, _stObj.NomDiameter);
             grids.UpdateValue(flxData, 9, 3, _stObj.DesignParameterValue, flxData[9, 1].ToString(), "sigfig");
