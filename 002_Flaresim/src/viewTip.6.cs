@@ -340,12 +340,12 @@ namespace Flaresim
                             // same; only its display changes.
                             if (_tipObj.CombGasMethod.Value == "Combustion Efficiency")
                                 grids.UpdateValue(flxEmissions, 3, 2, _tipObj.CombustionEfficiency, flxEmissions[3, 1].ToString(), "sigfig");
-                            else if (flxEmissions[3, 2].ToString() != _tipObj.NOxBasis.Value)
+                            else if (flxEmissions[3, 1].ToString() != _tipObj.NOxBasis.Value)
                             {
-                                // This reads the value column, not the unit column just edited. So
-                                // the NOx basis is updated only if column 2 differs from the
+                                // This reads the unit column just edited. So
+                                // the NOx basis is updated only if column 1 differs from the
                                 // stored basis.
-                                _tipObj.NOxBasis.ValidateString(flxEmissions[3, 2].ToString(), false);
+                                _tipObj.NOxBasis.ValidateString(flxEmissions[3, 1].ToString(), false);
                                 UpdateData_Emissions();
                             }
                             break;
@@ -358,9 +358,9 @@ namespace Flaresim
                         case 5:  // CO Basis
                             if (_tipObj.CombGasMethod.Value == "Combustion Efficiency")
                                 grids.UpdateValue(flxEmissions, 5, 2, _tipObj.HydrocarbonEfficiency, flxEmissions[5, 1].ToString(), "sigfig");
-                            else if (flxEmissions[5, 2].ToString() != _tipObj.COBasis.Value)
+                            else if (flxEmissions[5, 1].ToString() != _tipObj.COBasis.Value)
                             {
-                                _tipObj.COBasis.ValidateString(flxEmissions[5, 2].ToString(), false);
+                                _tipObj.COBasis.ValidateString(flxEmissions[5, 1].ToString(), false);
                                 UpdateData_Emissions();
                             }
                             break;
@@ -373,9 +373,9 @@ namespace Flaresim
                         case 7:  // HC basis
                             if (_tipObj.CombGasMethod.Value == "Combustion Efficiency")
                                 grids.UpdateValue(flxEmissions, 7, 2, _tipObj.H2SEfficiency, flxEmissions[7, 1].ToString(), "sigfig");
-                            else if (flxEmissions[7, 2].ToString() != _tipObj.HCBasis.Value)
+                            else if (flxEmissions[7, 1].ToString() != _tipObj.HCBasis.Value)
                             {
-                                _tipObj.HCBasis.ValidateString(flxEmissions[7, 2].ToString(), false);
+                                _tipObj.HCBasis.ValidateString(flxEmissions[7, 1].ToString(), false);
                                 UpdateData_Emissions();
                             }
                             break;
