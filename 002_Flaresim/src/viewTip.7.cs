@@ -417,15 +417,15 @@ namespace Flaresim
 
             _tipObj.GetCase().Components.GetCombustionAtomList();
 
-            // Rows 1 to FlueGases.Count are looked up by the component name shown in column 0, not
+            // Rows above the last grid row are looked up by the component name shown in column 0, not
             // by position. The chosen unit in column 1 is used to redraw the value in column 2.
-            if (e.Row > 0 && e.Row <= _tipObj.FlueGases.Count)
+            if (e.Row > 0 && e.Row < flxCombResMass.Rows.Count - 1)
             {
                 var mass = _tipObj.GetFlueGasMass(flxCombResMass[e.Row, 0].ToString());
                 grids.UpdateValue(flxCombResMass, e.Row, 2, mass, flxCombResMass[e.Row, 1].ToString(), "sigfig");
             }
-            // Only the row at FlueGases.Count + 1 is redrawn from the stored total.
-            if (e.Row == _tipObj.FlueGases.Count + 1)
+            // Only the last grid row is redrawn from the stored total.
+            if (e.Row == flxCombResMass.Rows.Count - 1)
             {
                 grids.UpdateValue(flxCombResMass, e.Row, 2, _tipObj.TotalCombustionGasMass, flxCombResMass[e.Row, 1].ToString(), "sigfig");
             }
@@ -463,13 +463,13 @@ namespace Flaresim
             fswFlaresim.LastFocus = flxCombResMole;
 
             // This uses the same row rule as the mass grid: data rows are found by component name,
-            // and only the row at Count + 1 is treated as the total.
-            if (e.Row > 0 && e.Row <= _tipObj.FlueGases.Count)
+            // and only the last grid row is treated as the total.
+            if (e.Row > 0 && e.Row < flxCombResMole.Rows.Count - 1)
             {
                 var mol = _tipObj.GetFlueGasMole(flxCombResMole[e.Row, 0].ToString());
                 grids.UpdateValue(flxCombResMole, e.Row, 2, mol, flxCombResMole[e.Row, 1].ToString(), "sigfig");
             }
-            if (e.Row == _tipObj.FlueGases.Count + 1)
+            if (e.Row == flxCombResMole.Rows.Count - 1)
             {
                 grids.UpdateValue(flxCombResMole, e.Row, 2, _tipObj.TotalCombustionGasMole,
                     flxCombResMole[e.Row, 1].ToString(), "sigfig");
@@ -500,6 +500,10 @@ namespace Flaresim
             {
                 if (gasComp.Component.Name.Contains("vmg_"))
                 {
+                    if (!gasComp.Report)
+                    {
+                        continue;
+                    }
                     bool found = false;
                     foreach (var gasCompAtom in _tipObj.FlueGases)
                     {
