@@ -204,6 +204,7 @@ namespace Flaresim
                             break;
                     }
                 }
+                UpdateStatus();
             }
             catch (Exception ex)
             {
