@@ -11,9 +11,9 @@ namespace WixBundleMain.Devices {
                         // Capacity is a byte count that WMI returns as a ulong; a module that does
                         // not report it makes the cast throw.
                         ulong totalMemoryInBytes = (ulong)((ManagementObject)item).GetPropertyValue("Capacity");
-                        // Integer division truncates each module separately, so a 1.5 GB module
-                        // adds 1 and a 512 MB module adds 0.
-                        totalMemoryInGigaBytes += totalMemoryInBytes / 1024 / 1024 / 1024;
+                        // Floating-point division keeps fractional sizes, so a 1.5 GB module
+                        // adds 1.5 and a 512 MB module adds 0.5.
+                        totalMemoryInGigaBytes += totalMemoryInBytes / 1024.0 / 1024 / 1024;
                     }
                 }
             }
