@@ -693,10 +693,10 @@ namespace WixBundleUI
             try
             {
                 var blockUpgradeLowerThan = new Version(this.Engine.StringVariables["BlockUpgradeLowerThan"]);
-                // The comparison is inclusive. Example: with BlockUpgradeLowerThan "1.0", an
-                // installed 1.0 is blocked too. An unparsable value only logs and allows the
+                // The comparison is strict. Example: with BlockUpgradeLowerThan "1.0", an
+                // installed 1.0 is not blocked. An unparsable value only logs and allows the
                 // upgrade; other exceptions from Version are not caught here.
-                if (args.Version <= blockUpgradeLowerThan)
+                if (args.Version < blockUpgradeLowerThan)
                 {
                     return true;
                 }
