@@ -32,9 +32,6 @@ namespace WixBundleWpfV2.Pages
 		{
 			MainWindow.setActionButtonText("_Next");
 			MainWindow.setOptionButtonText("_Cancel");
-			// Runs before the checkbox is set up, so on first load Next is blank until the box
-			// reads as ticked.
-			SetNextButton();
 			velrorenCheckbox.FontFamily = new FontFamily("Segoe UI");
 			velrorenCheckbox.Text = "I _accept the terms."; 
 			velrorenCheckbox.FontSize = 12;
@@ -45,6 +42,7 @@ namespace WixBundleWpfV2.Pages
 			// Starts with the tick state of the checkbox on the page held in pageLisenceOverview,
 			// so the choice carries over between the two licence pages.
 			velrorenCheckbox.SetCheckedState = MainWindow.pageLisenceOverview.velrorenCheckbox.IsChecked;
+			SetNextButton();
 
 			// the control
 			velrorenCheckbox.Checked += velrorenCheckbox_Checked;
