@@ -162,7 +162,7 @@ namespace Flaresim.Engineering
                         vel[2] = 0.5D * (vel[0] + vel[1]);
 
                         //compute Flaresim flame shape
-                        mRho = mLF / vel[2];
+                        mRho = mLF / System.Math.Abs(vel[2]);
                         double f = mRho * velX[2];
                         double g = mRho * velY[2];
                         double h = mRho * velZ[2];
