@@ -110,6 +110,7 @@ namespace Flaresim.FlaresimImage
         /// <param name="Mode">Integer to indicate whether the report should be sent to modal dialog or modeless dialog.  1=modeless dialog required</param>
         private void PrintReport(int Mode)
         {
+            bool locked = false;
             try
             {
                 // A false return means another print is in progress, so nothing is printed.
@@ -118,6 +119,7 @@ namespace Flaresim.FlaresimImage
                     MessageBox.Show("Flaresim is already busy printing");
                     return;
                 }
+                locked = true;
                 PrintDocument pd = new PrintDocument();
                 pd.PrintPage +=
                     new PrintPageEventHandler(pd_PrintPage);
@@ -136,7 +138,10 @@ namespace Flaresim.FlaresimImage
             }
             finally
             {
-                fswFlaresim.ReleasePrintDocument();
+                if (locked)
+                {
+                    fswFlaresim.ReleasePrintDocument();
+                }
             }
         }
 
