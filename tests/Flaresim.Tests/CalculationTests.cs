@@ -202,6 +202,10 @@ namespace Flaresim.Tests
                 Assert.Equal(s.ContourValue < 15, closed);
             }
 
+            // Beyond a corner of the grid the value is that corner's.
+            Assert.Equal(25.0, con.GetValueAt(-25, 20), 6);
+            Assert.Equal(25.0, con.GetValueAt(25, -20), 6);
+
             // Every level above the field's maximum, then none strictly inside its range.
             for (int i = 0; i < 4; i++)
                 opts.Contour[i].Value.Value = 30 + i;
@@ -484,6 +488,25 @@ namespace Flaresim.Tests
             if (expected < 0)
                 expected = 0.11 + 0.21 * System.Math.Exp(-0.00323 * tip.ExitVelocity.Value);
             Assert.Equal(expected, tip.FFactor.Value, 4);
+        }
+
+        // Chamberlain's flame base width: W1 = Ds (13.5 e^-6R + 1.5) (1 - (1 - sqrt(rho_air / rho_j) / 15)
+        // e^(-70 Ri^(C R))), C = 1000 e^-100R + 0.8, Ri the Richardson number on Ds; a 0.3 m jet at
+        // 300 m/s in a 5 m/s wind.
+        [Fact]
+        public void ChamberlainFlameBaseWidthFollowsTheSourceRichardsonNumber()
+        {
+            FlaresimStart.BehindLicence();
+            ChamberlainRadiation rad = new ChamberlainRadiation { WindSpeed = 5.0, AtmPressure = 101325.0, AirTemperature = 288.15 };
+            Calc.Set(rad, "Ds", 0.3);
+            Calc.Set(rad, "uj", 300.0);
+            Calc.Set(rad, "rhoj", 0.65);
+            Calc.Call(rad, "CalculateFrustumBase");
+            double r = 5.0 / 300.0, ri = 0.3 * System.Math.Pow(9.81 / (0.3 * 0.3 * 300.0 * 300.0), 1.0 / 3.0);
+            double air = Flaresim.FlaresimThermo.thermoBase.AirDensity(101325.0, 288.15);
+            double w1 = 0.3 * (13.5 * System.Math.Exp(-6 * r) + 1.5)
+                * (1 - (1 - System.Math.Sqrt(air / 0.65) / 15) * System.Math.Exp(-70 * System.Math.Pow(ri, (1000 * System.Math.Exp(-100 * r) + 0.8) * r)));
+            Assert.Equal(w1, Calc.Get<double>(rad, "W1"), 6);
         }
 
         // Exit velocity: the mass flow through the tip at the exit gas density, the Mach number
