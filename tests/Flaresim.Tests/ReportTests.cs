@@ -109,6 +109,10 @@ namespace Flaresim.Tests
             Assert.True(grid.ExportIsoFile(1, true, after));
             using (Bitmap b0 = new Bitmap(before), b1 = new Bitmap(after))
                 Assert.True(Ui.Coloured(b1) && Ui.Differ(b0, b1));
+
+            // A copy of the grid (the case tree's Copy) keeps the overlay.
+            fswRGrid copy = (fswRGrid)c.CopyObject(grid.Key);
+            Assert.NotNull(copy.OlayImage);
         }
 
         [Fact]
@@ -188,6 +192,11 @@ namespace Flaresim.Tests
             Ui.Answering(d => Ui.SaveAs(d, pdf), () => Ui.Find<Button>(report, "btnSaveToFile").PerformClick());
             using (Bitmap page = Ui.PdfPage(pdf))
                 Assert.True(Ui.Coloured(page));
+            // Print while another print holds the print document: refused, and the other keeps it.
+            Assert.True(fswFlaresim.LockPrintDocument());
+            Ui.Answering(d => Ui.Press(d, "OK"), () => Ui.Find<Button>(report, "btnPrint").PerformClick());
+            Assert.False(fswFlaresim.LockPrintDocument());
+            fswFlaresim.ReleasePrintDocument();
             report.Close();
             using (Process p = Process.Start(new ProcessStartInfo("pdftotext", "-layout \"" + pdf + "\" -") { RedirectStandardOutput = true, UseShellExecute = false }))
                 return p.StandardOutput.ReadToEnd();
