@@ -746,5 +746,33 @@ namespace Flaresim.Tests
             Assert.Equal(30000.0 / (1000.0 * 9.80665), drum.CalcDiplegLiquidHeight.Value, 2);
             Assert.Equal("Yes", drum.SufficientCapacity.Value);
         }
+
+        // Wind chill at 55 F and 10 m/s (22.37 mph): the table rows for 50 and 60 F, each read
+        // between its 20 and 25 mph columns, then the mean of the two rows.
+        [Fact]
+        public void WindChillInterpolatesBetweenTheRowsAndColumnsAroundIt()
+        {
+            FlaresimStart.BehindLicence();
+            fswCase c = fswFlaresim.CreateNewCase();
+            fswEnvironment env = Calc.Add(c, new fswEnvironment(c));
+            env.Temperature.Value = (55.0 + 459.67) / 1.8;
+            env.WindSpeed.Value = 10.0;
+            double f = (10.0 / 0.3048 * 3600.0 / 5280.0 - 20.0) / 5.0;
+            Assert.Equal(2.955 * ((210.0 + 15.0 * f) + (145.0 + 10.0 * f)) / 2.0, env.WindChill(0.0), 6);
+            c.Delete(false);
+        }
+
+        // An air assist ratio of 80, the table's last entry (the user ratio allows up to 100),
+        // gives the last flame factor.
+        [Fact]
+        public void AirAssistFlameFactorAtTheLastTableRatio()
+        {
+            FlaresimStart.BehindLicence();
+            fswCase c = fswFlaresim.CreateNewCase();
+            fswAssistFluid air = new fswAssistFluid(c);
+            Assert.Equal(0.15, air.CalcFFactorCorrection(1.0, 80.0), 6);
+            Assert.Equal(0.675, air.CalcFFactorCorrection(1.0, 4.0), 6);
+            c.Delete(false);
+        }
     }
 }
