@@ -332,6 +332,59 @@ namespace Flaresim.Tests
             Assert.Equal(20.0, tip.PrimaryMassFlow.Value);
         }
 
+        // Points entered out of time order (450, 0, 900 s): each point's temperature stays with its
+        // time, so the gas is hottest at 450 s.
+        [Fact]
+        public void TipDynamicsKeepsEachPointsValuesWithItsTime()
+        {
+            FlaresimStart.BehindLicence();
+            fswCase c = Calc.MakeCase();
+            fswTip tip = Calc.Tip(c);
+            double[] time = { 450, 0, 900 }, flow = { 30, 10, 20 }, temp = { 350, 300, 300 };
+            for (int i = 0; i < 3; i++)
+            {
+                tip.DynAddPoint();
+                tip.DynInputTime[i] = time[i];
+                tip.DynInputHPMassFlow[i] = flow[i];
+                tip.DynInputT[i] = temp[i];
+                tip.DynInputMW[i] = 16.043;
+                tip.DynInputLHV[i] = 50.0e6;
+            }
+            c.CalcOptions.DynamicsCalcs.Value = true;
+            c.CalcOptions.TimeSteps.Value = 10;
+            Assert.True(Calc.Run(c), Calc.Messages(c));
+            Assert.Equal(new[] { 10.0, 30.0, 20.0 }, new[] { 0, 5, 10 }.Select(i => System.Math.Round(tip.DynResHPMassFlow[i], 6)));
+            Assert.True(tip.DynResTemperature[5] > tip.DynResTemperature[0] + 10, tip.DynResTemperature[0] + " " + tip.DynResTemperature[5]);
+            Assert.Equal(tip.DynResTemperature[0], tip.DynResTemperature[10], 6);
+        }
+
+        // A copied tip keeps its named DP curve, and a later change to the copy's leaves the
+        // original's alone.
+        [Fact]
+        public void CopiedTipKeepsItsOwnDPCurveMethod()
+        {
+            FlaresimStart.BehindLicence();
+            fswCase c = Calc.MakeCase();
+            fswTip tip = Calc.Tip(c);
+            tip.DPCurveMethodString.ValidateString("Pipe Flare 12 in");
+            fswTip copy = (fswTip)c.CopyObject(tip.Key);
+            Assert.Equal("Pipe Flare 12 in", copy.DPCurveMethodString.Value);
+            copy.DPCurveMethodString.ValidateString("User Reference");
+            Assert.Equal("User Reference", copy.DPCurveMethodString.Value);
+            Assert.Equal("Pipe Flare 12 in", tip.DPCurveMethodString.Value);
+        }
+
+        // A bore below the schedule's smallest gives its smallest size; one above its largest none.
+        [Fact]
+        public void ScheduleGivesTheSmallestSizeThatFits()
+        {
+            FlaresimStart.BehindLicence();
+            Schedule std = fswFlaresim.Schedules.GetSchedule("STD");
+            Assert.Equal("1/2 in", std.GetNomDiameter(0.01));
+            Assert.Equal("1 1/2 in", std.GetNomDiameter(0.03));
+            Assert.Equal("", std.GetNomDiameter(10.0));
+        }
+
         [Fact]
         public void CaseStudyRunsEachCaseAndKeepsItsResults()
         {
