@@ -562,6 +562,15 @@ namespace Flaresim.Tests
                 prefs.ActiveUnitSet.ApplyUnitItem("Temperature", "C");
                 Assert.Equal(new object[] { "C", "46.85" }, new[] { shown[3, 1], shown[3, 2] });
 
+                // The contour unit of the last two plot types offers their own units.
+                C1.Win.C1FlexGrid.C1FlexGrid contours = CaseJobs.Field<C1.Win.C1FlexGrid.C1FlexGrid>(view2, "flxContourProps");
+                CaseJobs.Field<ComboBox>(view2, "cbPlotType").SelectedIndex = 6;
+                CaseJobs.Call(view2, "flxContourProps_BeforeEdit", contours, new C1.Win.C1FlexGrid.RowColEventArgs(1, 0));
+                Assert.Equal(fswFlaresim.UnitMgr.TraceVolumeConc.FlexGridText, contours.Cols[0].ComboList);
+                CaseJobs.Field<ComboBox>(view2, "cbPlotType").SelectedIndex = 7;
+                CaseJobs.Call(view2, "flxContourProps_BeforeEdit", contours, new C1.Win.C1FlexGrid.RowColEventArgs(1, 0));
+                Assert.Equal(fswFlaresim.UnitMgr.Percent.FlexGridText, contours.Cols[0].ComboList);
+
                 prefs.SaveFile(file);
                 fswPreferences read = new fswPreferences();
                 read.SetDefaults();

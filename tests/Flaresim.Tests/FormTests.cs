@@ -511,6 +511,9 @@ namespace Flaresim.Tests
             C1FlexGrid vessel = Ui.Find<C1FlexGrid>(f, "flxVesselData");
             Assert.True(Ui.Edit(vessel, 3, 2, "20"));
             Assert.Equal(20, ko.LiquidHoldUpTimeSize.GetValueWithUnits(vessel[3, 1].ToString()), 6);
+            Ui.Tab(f, "tcpFluid");
+            Assert.True(Ui.Edit(Ui.Find<C1FlexGrid>(f, "flxProperties"), 1, 2, "REFPROP"));
+            Assert.Equal("REFPROP", ko.PropertyMethod.Value);
 
             fswSealDrum seal = Ui.Add<fswSealDrum>(c);
             f = Ui.Open(seal);

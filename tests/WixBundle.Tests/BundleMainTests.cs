@@ -36,6 +36,18 @@ namespace WixBundle.Tests
         }
 
         [Theory]
+        [InlineData("1.0.0.0", 0)]
+        [InlineData("0.9.0.0", 1602)]
+        public void UpgradeIsBlockedOnlyBelowBlockUpgradeLowerThan(string relatedVersion, int exitCode)
+        {
+            HostEngine engine = new HostEngine(null);
+            engine.SetVariable("BlockUpgradeLowerThan", "1.0.0.0");
+            engine.RelatedBundleVersion = new Version(relatedVersion);
+
+            Assert.Equal(exitCode, engine.Run(LaunchAction.Install, Display.None));
+        }
+
+        [Theory]
         [InlineData(LaunchAction.Install, "x64", 1, "SdiDriver32=None SdiDriver64=Install ApplicationHelp.msi=Install")]
         [InlineData(LaunchAction.Install, "x86", 0, "SdiDriver32=None SdiDriver64=Install ApplicationHelp.msi=None")]
         [InlineData(LaunchAction.Uninstall, "x64", 1, "SdiDriver32=Uninstall SdiDriver64=Uninstall ApplicationHelp.msi=Uninstall")]
