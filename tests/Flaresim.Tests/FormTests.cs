@@ -465,8 +465,51 @@ namespace Flaresim.Tests
             grid = Ui.Find<C1FlexGrid>(f, "flxDetails");
             Assert.True(Ui.Edit(grid, 1, 2, "User"));
             Assert.Equal("Specified Transmissivity", grid[2, 0]);
+            // After a change of method the shield's name can still be changed.
+            Assert.True(Ui.Edit(grid, 1, 2, "Solid"));
+            Ui.Type(Ui.Find<TextBox>(f, "tbShieldName"), "Wall A");
+            Assert.Equal("Wall A", sh.Name);
             Assert.True(Ui.Edit(grid, 2, 2, "0.4"));
             Assert.Equal(0.4, sh.RadiationTransmissivity.GetValueWithUnits(grid[2, 1].ToString()), 6);
+        }
+
+        // A stored flue gas given twice, under the atom name and the engine's vmg_ name: the
+        // combustion results show them as one row, the same on every refresh.
+        [Fact]
+        public void TipCombustionResultsFoldEngineNamesOnce()
+        {
+            fswCase c = Ui.NewCase();
+            fswTip tip = Ui.Add<fswTip>(c);
+            fswComponent co2 = new fswComponent(c, "CO2", "CO2", false);
+            co2.VMGName.SpecifiedValue = "CO2";
+            fswTip.FlueGasComponent atom = new fswTip.FlueGasComponent(tip, co2);
+            fswTip.FlueGasComponent engine = new fswTip.FlueGasComponent(tip, new fswComponent(c, "vmg_CO2", "vmg_CO2", false, true));
+            atom.Mass.Value = 1.0;
+            engine.Mass.Value = 2.0;
+            tip.FlueGases.Add(atom);
+            tip.FlueGases.Add(engine);
+            Form f = Ui.Open(tip);
+            Ui.Tab(f, "tcpCombResults");
+            Ui.Call(f, "UpdateResults");
+            Assert.Equal(3.0, tip.GetFlueGasMass("CO2").Value, 6);
+            C1FlexGrid mass = Ui.Find<C1FlexGrid>(f, "flxCombResMass");
+            Assert.Equal(3, mass.Rows.Count);
+            Assert.Equal("CO2", mass[1, 0]);
+        }
+
+        // The receptor points table: a data cell can be selected, a section header cannot.
+        [Fact]
+        public void ReceptorPointsTableSelectsItsDataCells()
+        {
+            fswCase c = Ui.NewCase();
+            fswRPoint p = Ui.Add<fswRPoint>(c);
+            Form f = Ui.Open(p);
+            Assert.IsType<viewRPoints>(f);
+            C1FlexGrid grid = Ui.Find<C1FlexGrid>(f, "flxRPoints");
+            grid.Select(6, 2);
+            Assert.Equal(6, grid.Selection.r1);
+            grid.Select(5, 2);
+            Assert.Equal(6, grid.Selection.r1);
         }
 
         // Make Rectangle, 18 m high and 36 m wide centred 38 m north at 9 m: at 0° to north and 90°
