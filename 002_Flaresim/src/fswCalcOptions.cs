@@ -229,7 +229,7 @@ namespace Flaresim
             }
             else
             {
-                if (!_optionView.Visible)
+                if (!_optionView.Visible || _optionView.WindowState == FormWindowState.Minimized)
                 {
                     _optionView.UpdateReferences();
                     _optionView.UpdateData();

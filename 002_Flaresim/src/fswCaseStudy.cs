@@ -437,7 +437,7 @@ namespace Flaresim
                 _caseStudyView = new viewCaseStudy(this);
                 _fswView = _caseStudyView;
             }
-            else if (!_caseStudyView.Visible)
+            else if (!_caseStudyView.Visible || _caseStudyView.WindowState == FormWindowState.Minimized)
             {                
                 _caseStudyView.UpdateReferences();
                 _caseStudyView.UpdateData();

@@ -70,9 +70,9 @@ namespace Flaresim
             }
             else
             {
-                // A hidden view is refreshed before it is shown again. A view that is already
+                // A hidden or minimised view is refreshed before it is shown again. A view that is already
                 // visible is only brought up.
-                if (!_descView.Visible)
+                if (!_descView.Visible || _descView.WindowState == FormWindowState.Minimized)
                 {
                     // This form only need to be visible once - if created update the data
                     _descView.UpdateData();

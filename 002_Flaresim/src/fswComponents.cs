@@ -598,7 +598,7 @@ namespace Flaresim
                 _fswView = _compsView;
             }
             else
-                if (!_compsView.Visible) _compsView.UpdateData(); // recreate data
+                if (!_compsView.Visible || _compsView.WindowState == FormWindowState.Minimized) _compsView.UpdateData(); // recreate data
             _compsView.Show();
             return _fswView;
         }

@@ -433,7 +433,7 @@ namespace Flaresim
 				_envView = new viewEnvironment(this);
 				_fswView = _envView;
 			}
-			else if (!_envView.Visible)
+			else if (!_envView.Visible || _envView.WindowState == FormWindowState.Minimized)
 			{
 				_envView.UpdateData();
 				_envView.UpdateResults();

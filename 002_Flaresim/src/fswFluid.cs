@@ -185,7 +185,7 @@ namespace Flaresim
                 _fluidView = new viewFluid(this);
                 _fswView = _fluidView;
             }
-            else if (!_fluidView.Visible)
+            else if (!_fluidView.Visible || _fluidView.WindowState == System.Windows.Forms.FormWindowState.Minimized)
             {
                 _fluidView.UpdateData();
                 _fluidView.UpdateResults();

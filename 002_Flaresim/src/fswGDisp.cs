@@ -501,7 +501,7 @@ namespace Flaresim
             {
                 // Updates are skipped while the view is hidden, so everything is refreshed here
                 // before it is shown again.
-                if (!_gDispView.Visible)
+                if (!_gDispView.Visible || _gDispView.WindowState == FormWindowState.Minimized)
                 {
                     _gDispView.UpdateReferences();
                     _gDispView.UpdateData();

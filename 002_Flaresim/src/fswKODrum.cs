@@ -581,7 +581,7 @@ namespace Flaresim
 			}
 			else
 			{
-				if (!_kodrumView.Visible)
+				if (!_kodrumView.Visible || _kodrumView.WindowState == System.Windows.Forms.FormWindowState.Minimized)
 				{
 					_kodrumView.UpdateData();
 					_kodrumView.UpdateResults();

@@ -153,7 +153,7 @@ namespace Flaresim
 				_koDrumsView = new viewKODrums(this);
 				_fswView = _koDrumsView;
 			}
-			else if (!_koDrumsView.Visible)
+			else if (!_koDrumsView.Visible || _koDrumsView.WindowState == FormWindowState.Minimized)
 			{
 				_koDrumsView.UpdateColumns(_koDrums.Count);
 				_koDrumsView.UpdateReferences();

@@ -59,7 +59,7 @@ namespace Flaresim
                 _noteView = new viewNote(this);
                 _fswView = _noteView;
             }
-            else if (!_noteView.Visible)
+            else if (!_noteView.Visible || _noteView.WindowState == FormWindowState.Minimized)
             {
                 _noteView.UpdateData();
                 _noteView.UpdateResults();

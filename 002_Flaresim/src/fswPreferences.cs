@@ -389,7 +389,7 @@ namespace Flaresim
             {
                 _prefView = new viewPreferences(this);
             }
-            else if (!_prefView.Visible)
+            else if (!_prefView.Visible || _prefView.WindowState == FormWindowState.Minimized)
             {
                 UpdateView(globals.fswUpdateViewEnum.uvAll);
             }

@@ -401,7 +401,7 @@ namespace Flaresim
                 _rgridView = new viewRGrid(this);
                 _fswView = _rgridView;
             }
-            else if (!_rgridView.Visible)
+            else if (!_rgridView.Visible || _rgridView.WindowState == FormWindowState.Minimized)
             {
                 _rgridView.UpdateData();
                 _rgridView.UpdateResults();

@@ -284,7 +284,7 @@ namespace Flaresim
             {
                 _dynView = new viewRPointDyn(this);
             }
-            else if (!_dynView.Visible)
+            else if (!_dynView.Visible || _dynView.WindowState == FormWindowState.Minimized)
             {
                 _dynView.UpdateData();
                 _dynView.UpdateResults();

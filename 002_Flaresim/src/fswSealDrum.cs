@@ -656,7 +656,7 @@ namespace Flaresim
                 _sealdrumView = new viewSealDrum(this);
                 _fswView = _sealdrumView;
             }
-            else if (!_sealdrumView.Visible)
+            else if (!_sealdrumView.Visible || _sealdrumView.WindowState == FormWindowState.Minimized)
             {
                 _sealdrumView.UpdateData();
                 _sealdrumView.UpdateResults();

@@ -176,8 +176,8 @@ namespace Flaresim
         public override Control ViewData()
         {
 
-            // The view is built once and then reused. A hidden view is refreshed in full before it
-            // is shown again, because UpdateView skips hidden views.
+            // The view is built once and then reused. A hidden or minimised view is refreshed in full before it
+            // is shown again, because UpdateView skips hidden and minimised views.
             if (this._sealDrumsView == null)
             {
                 this._sealDrumsView = new viewSealDrums(this);
@@ -185,7 +185,7 @@ namespace Flaresim
             }
             else
             {
-                if (!this._sealDrumsView.Visible)
+                if (!this._sealDrumsView.Visible || this._sealDrumsView.WindowState == FormWindowState.Minimized)
                 {
                     this._sealDrumsView.UpdateColumns(_sealDrums.Count);
                     this._sealDrumsView.UpdateReferences();

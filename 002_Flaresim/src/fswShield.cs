@@ -215,7 +215,7 @@ namespace Flaresim {
             if (_shieldView == null) {
                 _shieldView = new viewShield(this);
                 _fswView = _shieldView;
-            } else if (!_shieldView.Visible) {
+            } else if (!_shieldView.Visible || _shieldView.WindowState == FormWindowState.Minimized) {
                 _shieldView.UpdateData();
                 _shieldView.UpdateResults();
                 _shieldView.UpdateStatus();

@@ -229,7 +229,7 @@ namespace Flaresim
                 _stackView = new viewStack(this);
                 _fswView = _stackView;
             }
-            else if (!_stackView.Visible)
+            else if (!_stackView.Visible || _stackView.WindowState == FormWindowState.Minimized)
             {
                 // A hidden view is refreshed in full before it is shown, because UpdateView skips
                 // views that are not visible.

@@ -168,7 +168,7 @@ namespace Flaresim
             }
             else
             {
-                if (!_stacksView.Visible)
+                if (!_stacksView.Visible || _stacksView.WindowState == FormWindowState.Minimized)
                 {
                     _stacksView.UpdateColumns(_stacks.Count);
                     _stacksView.UpdateReferences();

@@ -270,7 +270,7 @@ namespace Flaresim
             }
             else
             {
-                if (!_tipView.Visible)
+                if (!_tipView.Visible || _tipView.WindowState == FormWindowState.Minimized)
                 {
                     _tipView.UpdateReferences();
                     _tipView.UpdateData();

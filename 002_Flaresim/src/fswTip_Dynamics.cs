@@ -246,7 +246,7 @@ namespace Flaresim
 			}
 			else
 			{
-				if (!_dynView.Visible)
+				if (!_dynView.Visible || _dynView.WindowState == FormWindowState.Minimized)
 				{
 					_dynView.UpdateData();
 					_dynView.UpdateResults();

@@ -271,7 +271,7 @@ namespace Flaresim
                 _tipsView = new viewTips(this);
                 _fswView = _tipsView;
             }
-            else if (!_tipsView.Visible)
+            else if (!_tipsView.Visible || _tipsView.WindowState == FormWindowState.Minimized)
             {
                 // Columns must be sized to the tip count before the references, data and results
                 // are written into them.

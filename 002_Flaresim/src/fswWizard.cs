@@ -203,7 +203,7 @@ namespace Flaresim
 				_wizardView = new viewWizard(this);
 				_fswView = _wizardView;
 			}
-			else if (!_wizardView.Visible)
+			else if (!_wizardView.Visible || _wizardView.WindowState == System.Windows.Forms.FormWindowState.Minimized)
 			{
 				// data input before the user closed the view window, so refresh
 				_wizardView.UpdateData();
