@@ -13,7 +13,7 @@ namespace Flaresim.Engineering
 		BaseTransmissivity, IAPITransmissivity
 	{
 		#region Private Fields
-		private double mHumidity=-32767;
+		private double mHumidity=Constants.Defines.UNKNOWN;
 		#endregion
 
 		#region Constructor
@@ -57,7 +57,7 @@ namespace Flaresim.Engineering
 			catch(Exception)
 			{
 				// -32767 signals failure to the caller instead of throwing.
-				Ret=-32767;
+				Ret=Constants.Defines.UNKNOWN;
 			}
 			return Ret;		
 		}//End of Method Calculate

@@ -18,8 +18,8 @@ namespace Flaresim.Engineering
 
         public override double CalculateSettlingVelocity(double DropletSize)
         {
-            double Re = -32767;
-            double Cre2 = -32767;
+            double Re = Constants.Defines.UNKNOWN;
+            double Cre2 = Constants.Defines.UNKNOWN;
 
             try
             {
@@ -62,14 +62,14 @@ namespace Flaresim.Engineering
             // Return Result.
             Flaresim.Math.UnaryFunction func = new Flaresim.Math.UnaryFunction(CalculateSettlingVelocityFunction);
             int ITMAX = 1000;
-            double Cre2Bound = -32767;
-            double DLower = -32767;
-            double DUpper = -32767;
-            double VLower = -32767;
-            double VUpper = -32767;
+            double Cre2Bound = Constants.Defines.UNKNOWN;
+            double DLower = Constants.Defines.UNKNOWN;
+            double DUpper = Constants.Defines.UNKNOWN;
+            double VLower = Constants.Defines.UNKNOWN;
+            double VUpper = Constants.Defines.UNKNOWN;
             Flaresim.Math.BrentRootFinder iteration = new Flaresim.Math.BrentRootFinder(func, ITMAX, xacc);
             //-----------------------------------------------------------------------------
-            double Root = -32767;
+            double Root = Constants.Defines.UNKNOWN;
             mInternalSettlingVelocity = SettlingVelocity;
             //-----------------------------------------------------------------------------
             try

@@ -48,7 +48,7 @@ namespace Flaresim.Engineering
 			// Starting angles of pi/4 on both axes, with 0.1 rad steps for the minimizer.
 			double[] XY = new double[2]{System.Math.PI/4, System.Math.PI/4};
             double[] DelXY = new double[2] { 0.1, 0.1 };
-			double[] OptimumAngles = new double[2]{-32767,-32767};
+			double[] OptimumAngles = new double[2]{Constants.Defines.UNKNOWN,Constants.Defines.UNKNOWN};
 			bool bOptimal=false;
 			
 			try 
@@ -97,7 +97,7 @@ namespace Flaresim.Engineering
 			catch(System.Exception)
 			{				
 				// Failures are reported as -32767 flux and false, not as an exception.
-				mHeatFlux = -32767;
+				mHeatFlux = Constants.Defines.UNKNOWN;
 				return false;
 			}		
 
@@ -156,7 +156,7 @@ namespace Flaresim.Engineering
 			}
 			catch(System.Exception)
 			{				
-				mHeatFlux = -32767;
+				mHeatFlux = Constants.Defines.UNKNOWN;
 				return false;
 			}
 			return true;
@@ -174,19 +174,19 @@ namespace Flaresim.Engineering
 		protected override double CalculateHeatFlux(
 			ref Receptor3D Target, ref Shield3DCollection Shields)
 		{	
-			double Distance=-32767;
+			double Distance=Constants.Defines.UNKNOWN;
 
-			double HeatFlux=-32767;
-			double MulFactor=-32767;
-			double HeatLoss=-32767;
-			double HeatRelease=-32767;
+			double HeatFlux=Constants.Defines.UNKNOWN;
+			double MulFactor=Constants.Defines.UNKNOWN;
+			double HeatLoss=Constants.Defines.UNKNOWN;
+			double HeatRelease=Constants.Defines.UNKNOWN;
 
 			int MidElements=0;
-			double TAU=-32767;
-			double Trans=-32767;
-			double RatMass=-32767;
+			double TAU=Constants.Defines.UNKNOWN;
+			double Trans=Constants.Defines.UNKNOWN;
+			double RatMass=Constants.Defines.UNKNOWN;
 			fsePoint MidPoint;
-			double CosAlpha=-32767;
+			double CosAlpha=Constants.Defines.UNKNOWN;
 			double fhr;
 
 			try 

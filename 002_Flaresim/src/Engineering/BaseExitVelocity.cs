@@ -49,29 +49,29 @@ namespace Flaresim.Engineering
 		//Equipment data
 
 		//Pipeline equipment information
-		protected double mAtmPres = -32767;	//Atmospheric pressure (barg)
+		protected double mAtmPres = Constants.Defines.UNKNOWN;	//Atmospheric pressure (barg)
 		/// <summary>
 		/// Units of atmospheric pressure are barg, consistent with the inlet pressure.
 		/// </summary>
-		protected double mAtmTemp = -32767;	//Atmospheric Temperature
-		protected double mCpCv = -32767;	//Cp/Cv ratio
-		protected double mDensity = -32767;	//Leak Vapour density at atmospheric temperature
-		protected double mDiameter = -32767;//Jet diameter
-		protected double mInletPressure = -32767;	//Leak pressure (barg)
-		protected double mInletTemperature = -32767;//Inlet Temperature
-		protected double mMachNo = -32767;	//Mach Number
-		protected double mMassFlow = -32767;//Mass Flow
-		protected double mMolWt =-32767;	//Molecular weight
+		protected double mAtmTemp = Constants.Defines.UNKNOWN;	//Atmospheric Temperature
+		protected double mCpCv = Constants.Defines.UNKNOWN;	//Cp/Cv ratio
+		protected double mDensity = Constants.Defines.UNKNOWN;	//Leak Vapour density at atmospheric temperature
+		protected double mDiameter = Constants.Defines.UNKNOWN;//Jet diameter
+		protected double mInletPressure = Constants.Defines.UNKNOWN;	//Leak pressure (barg)
+		protected double mInletTemperature = Constants.Defines.UNKNOWN;//Inlet Temperature
+		protected double mMachNo = Constants.Defines.UNKNOWN;	//Mach Number
+		protected double mMassFlow = Constants.Defines.UNKNOWN;//Mass Flow
+		protected double mMolWt =Constants.Defines.UNKNOWN;	//Molecular weight
 		/// <summary>
 		/// Opening is a fraction of the hole area in the range 0 to 1.
 		/// </summary>
-		protected double mOpening = -32767;	//Fractional hole opening [0,1]
-		protected double mSourceDiam=-32767;//Source pipe diameter
-		protected double mVelocity = -32767;	//Vapour Velocity
+		protected double mOpening = Constants.Defines.UNKNOWN;	//Fractional hole opening [0,1]
+		protected double mSourceDiam=Constants.Defines.UNKNOWN;//Source pipe diameter
+		protected double mVelocity = Constants.Defines.UNKNOWN;	//Vapour Velocity
 		/// <summary>
 		/// Jet velocity and density are read-only here and are set only by the derived Calculate.
 		/// </summary>
-		protected double mJetVelocity = -32767;//Jet velocity at temperature of T=InletTemperature
+		protected double mJetVelocity = Constants.Defines.UNKNOWN;//Jet velocity at temperature of T=InletTemperature
 		#endregion
 
 		#region Constructors

@@ -17,8 +17,8 @@ namespace Flaresim.Engineering
 		public BaseFlameLength()
 		{
 			// -32767 marks length and heat release as not yet calculated.
-			mFlameLength = -32767;
-			mHeatRelease = -32767;
+			mFlameLength = Constants.Defines.UNKNOWN;
+			mHeatRelease = Constants.Defines.UNKNOWN;
 		}
 		#endregion
 		#region Instance Methods

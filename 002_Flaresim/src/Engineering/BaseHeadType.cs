@@ -9,8 +9,8 @@ namespace Flaresim.Engineering
         /// <summary>
         /// Both properties read -32767 until set.
         /// </summary>
-        private double mVesselDiameter = -32767.0;
-        private double mLiquidHeight = -32767.0;
+        private double mVesselDiameter = Constants.Defines.UNKNOWN;
+        private double mLiquidHeight = Constants.Defines.UNKNOWN;
 
         public BaseHeadType()
         {

@@ -18,53 +18,53 @@ namespace Flaresim.Engineering
         protected BaseHeadType mHeadsLiquidVolumeCalculator;
         protected BaseSettlingVelocity mSettlingVelocityCalculator;
 
-        protected double mDropletSize = -32767;
-        protected double mGasDensity = -32767;
-        protected double mGasViscosity = -32767;
-        protected double mLiquidDensity = -32767;
+        protected double mDropletSize = Constants.Defines.UNKNOWN;
+        protected double mGasDensity = Constants.Defines.UNKNOWN;
+        protected double mGasViscosity = Constants.Defines.UNKNOWN;
+        protected double mLiquidDensity = Constants.Defines.UNKNOWN;
 
-        protected double mGasMassFlowRate = -32767;
-        protected double mLiquidMassFlowRate = -32767;
-        protected double mPumpOutMassFlowRate = -32767;
+        protected double mGasMassFlowRate = Constants.Defines.UNKNOWN;
+        protected double mLiquidMassFlowRate = Constants.Defines.UNKNOWN;
+        protected double mPumpOutMassFlowRate = Constants.Defines.UNKNOWN;
 
-        protected double mLiquidHoldUpTime = -32767;
-        protected double mLiquidLevel = -32767;
-        protected double mInitialLiquidLevel = -32767;
-        protected double mMaximumAllowedLiquidLevel = -32767;
+        protected double mLiquidHoldUpTime = Constants.Defines.UNKNOWN;
+        protected double mLiquidLevel = Constants.Defines.UNKNOWN;
+        protected double mInitialLiquidLevel = Constants.Defines.UNKNOWN;
+        protected double mMaximumAllowedLiquidLevel = Constants.Defines.UNKNOWN;
 
-        protected double mMaxInletNozzleVelocity = -32767;
-        protected double mMaxOutletNozzleVelocity = -32767;
-        protected double mInletNozzleDiameter = -32767;
-        protected double mOutletNozzleDiameter = -32767;
+        protected double mMaxInletNozzleVelocity = Constants.Defines.UNKNOWN;
+        protected double mMaxOutletNozzleVelocity = Constants.Defines.UNKNOWN;
+        protected double mInletNozzleDiameter = Constants.Defines.UNKNOWN;
+        protected double mOutletNozzleDiameter = Constants.Defines.UNKNOWN;
 
-        protected double mVesselLength = -32767;
-        protected double mVesselDiameter = -32767;
-        protected double mLoverD = -32767;
-        protected double mInitialLoverD = -32767;
-        protected double mVesselLengthTanTan = -32767;
+        protected double mVesselLength = Constants.Defines.UNKNOWN;
+        protected double mVesselDiameter = Constants.Defines.UNKNOWN;
+        protected double mLoverD = Constants.Defines.UNKNOWN;
+        protected double mInitialLoverD = Constants.Defines.UNKNOWN;
+        protected double mVesselLengthTanTan = Constants.Defines.UNKNOWN;
 
-        protected double mGasFlowPath = -32767;
+        protected double mGasFlowPath = Constants.Defines.UNKNOWN;
 
-        protected double mSlopDrainLiquidVolume = -32767;
-        protected double mHoldUpLiquidVolume = -32767;
-        protected double mPumpOutLiquidVolume = -32767;
-        protected double mTotalLiquidVolume = -32767;
-        protected double mSolverLiquidVolume = -32767;
+        protected double mSlopDrainLiquidVolume = Constants.Defines.UNKNOWN;
+        protected double mHoldUpLiquidVolume = Constants.Defines.UNKNOWN;
+        protected double mPumpOutLiquidVolume = Constants.Defines.UNKNOWN;
+        protected double mTotalLiquidVolume = Constants.Defines.UNKNOWN;
+        protected double mSolverLiquidVolume = Constants.Defines.UNKNOWN;
 
-        protected double mTotalCrossSecArea = -32767;
-        protected double mLiquidCrossSecArea = -32767;
-        protected double mGasCrossSecArea = -32767;
-        protected double mGasSuperficialVelocity = -32767;
+        protected double mTotalCrossSecArea = Constants.Defines.UNKNOWN;
+        protected double mLiquidCrossSecArea = Constants.Defines.UNKNOWN;
+        protected double mGasCrossSecArea = Constants.Defines.UNKNOWN;
+        protected double mGasSuperficialVelocity = Constants.Defines.UNKNOWN;
 
-        protected double mDropletSettlingHeight = -32767;
-        protected double mSettlingVelocity = -32767;
-        protected double mDropletSettlingTime = -32767;
+        protected double mDropletSettlingHeight = Constants.Defines.UNKNOWN;
+        protected double mSettlingVelocity = Constants.Defines.UNKNOWN;
+        protected double mDropletSettlingTime = Constants.Defines.UNKNOWN;
 
-        protected double mMinimumGasFlowPath = -32767;
-        protected double mMinimumVesselLength = -32767;
+        protected double mMinimumGasFlowPath = Constants.Defines.UNKNOWN;
+        protected double mMinimumVesselLength = Constants.Defines.UNKNOWN;
 
-        protected double mExtraTimeLiquidHoldUp = -32767;
-        protected double mVesselVolume = -32767;
+        protected double mExtraTimeLiquidHoldUp = Constants.Defines.UNKNOWN;
+        protected double mVesselVolume = Constants.Defines.UNKNOWN;
 
         #endregion
 
@@ -336,8 +336,8 @@ namespace Flaresim.Engineering
         /// </summary>
         public static double CalculateMaxGasVelocity(double LiquidDensity, double LiquidViscosity, double LiquidSurfaceTension, double GasDensity)
         {
-            double PhysicalPropertyNumber = -32767;
-            double MaxGasVelocity = -32767;
+            double PhysicalPropertyNumber = Constants.Defines.UNKNOWN;
+            double MaxGasVelocity = Constants.Defines.UNKNOWN;
             try
             {
                 PhysicalPropertyNumber = (0.001 * LiquidViscosity / System.Math.Pow(LiquidDensity * LiquidSurfaceTension * System.Math.Pow(LiquidSurfaceTension / (9.81 * (LiquidDensity - GasDensity)), .5), .5));

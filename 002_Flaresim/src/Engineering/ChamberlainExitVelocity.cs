@@ -124,7 +124,7 @@ namespace Flaresim.Engineering
                 vP0 = mInletPressure;
                 // -32767.0 means no inlet pressure was set, so the fluid's reference pressure is
                 // used.
-                if (vP0 == -32767.0) 
+                if (vP0 == Constants.Defines.UNKNOWN) 
                     vP0 = vFluid.RefPressure.CalculationValue;
 
                 thermoBase vSpecies = vFluid.ThermoObject;
@@ -165,7 +165,7 @@ namespace Flaresim.Engineering
                     mVelocity = vDENSA;
                      // Mach number cannot be formed without a speed of sound, so it is marked
                      // unknown.
-                     mMachNo =  -32767.0;
+                     mMachNo =  Constants.Defines.UNKNOWN;
                     mTip.ExitChoked = false;
                 }
 
@@ -184,7 +184,7 @@ namespace Flaresim.Engineering
                 vFM =  mMassFlow / vDENSA / vFC;
 
                 // A -32767.0 speed of sound sends the calculation to the unchoked branch.
-                if (vFM > vC26 && vC26 != -32767.0)
+                if (vFM > vC26 && vC26 != Constants.Defines.UNKNOWN)
                 {
                     vM2 = mMachNo;
                     vBIGMT = vT;
@@ -256,10 +256,10 @@ namespace Flaresim.Engineering
             {
                 // On any failure the outputs are set to -32767.0; mJetVelocity and the tip fields
                 // keep whatever was last set.
-                mDensity = -32767.0;
-                mVelocity = -32767.0;
-                mMachNo = -32767.0;
-                mSourceDiam = -32767.0;
+                mDensity = Constants.Defines.UNKNOWN;
+                mVelocity = Constants.Defines.UNKNOWN;
+                mMachNo = Constants.Defines.UNKNOWN;
+                mSourceDiam = Constants.Defines.UNKNOWN;
             }
         }
         #endregion methods

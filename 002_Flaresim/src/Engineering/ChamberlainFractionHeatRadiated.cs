@@ -23,7 +23,7 @@ namespace Flaresim.Engineering
 		/// </summary>
 		public override double Calculate()
         {
-            double vFs = -32767.0;
+            double vFs = Constants.Defines.UNKNOWN;
 
             try
             {

@@ -29,41 +29,41 @@ namespace  Flaresim.Engineering
 		/// <summary>
 		/// All results start at -32767.0, meaning not yet calculated; ClearResults restores this.
 		/// </summary>
-		private double alpha = -32767.0;
+		private double alpha = Constants.Defines.UNKNOWN;
 		
-		private double alphab = -32767.0;
+		private double alphab = Constants.Defines.UNKNOWN;
 		
-		private double b = -32767.0;
+		private double b = Constants.Defines.UNKNOWN;
 		
-		private double Ds = -32767.0;
+		private double Ds = Constants.Defines.UNKNOWN;
 		
-		private double Fs = -32767.0;
+		private double Fs = Constants.Defines.UNKNOWN;
 		
-		private double Lb = -32767.0;
+		private double Lb = Constants.Defines.UNKNOWN;
 		
-		private double Lb0 = -32767.0;
+		private double Lb0 = Constants.Defines.UNKNOWN;
 		
-		private double mj = -32767.0;
+		private double mj = Constants.Defines.UNKNOWN;
 		
-		private double Rl = -32767.0;
+		private double Rl = Constants.Defines.UNKNOWN;
 		
-		private double rhoj = -32767.0;
+		private double rhoj = Constants.Defines.UNKNOWN;
 		
-		private double sep = -32767.0;
+		private double sep = Constants.Defines.UNKNOWN;
 		
-		private double tau = -32767.0;
+		private double tau = Constants.Defines.UNKNOWN;
 		
-		private double thetajv = -32767.0;
+		private double thetajv = Constants.Defines.UNKNOWN;
 		
-		private double uj = -32767.0;
+		private double uj = Constants.Defines.UNKNOWN;
 		
-		private double vel = -32767.0;
+		private double vel = Constants.Defines.UNKNOWN;
 		
-		private double VF = -32767.0;
+		private double VF = Constants.Defines.UNKNOWN;
 		
-		private double W1 = -32767.0;
+		private double W1 = Constants.Defines.UNKNOWN;
 		
-		private double W2 = -32767.0;
+		private double W2 = Constants.Defines.UNKNOWN;
 
 		#endregion fields
 
@@ -111,23 +111,23 @@ namespace  Flaresim.Engineering
 		{
 			try 
 			{
-                alpha   = -32767.0;
-                alphab  = -32767.0;
-                b       = -32767.0;
-                Ds      = -32767.0;
-                Fs      = -32767.0;
-                Lb      = -32767.0;
-                Lb0     = -32767.0;
-                mj      = -32767.0;
-                Rl      = -32767.0;
-                rhoj    = -32767.0;
-                sep     = -32767.0;
-                thetajv = -32767.0;
-                tau     = -32767.0;
-                uj      = -32767.0;
-                VF      = -32767.0;
-                W1      = -32767.0;
-                W2      = -32767.0;
+                alpha   = Constants.Defines.UNKNOWN;
+                alphab  = Constants.Defines.UNKNOWN;
+                b       = Constants.Defines.UNKNOWN;
+                Ds      = Constants.Defines.UNKNOWN;
+                Fs      = Constants.Defines.UNKNOWN;
+                Lb      = Constants.Defines.UNKNOWN;
+                Lb0     = Constants.Defines.UNKNOWN;
+                mj      = Constants.Defines.UNKNOWN;
+                Rl      = Constants.Defines.UNKNOWN;
+                rhoj    = Constants.Defines.UNKNOWN;
+                sep     = Constants.Defines.UNKNOWN;
+                thetajv = Constants.Defines.UNKNOWN;
+                tau     = Constants.Defines.UNKNOWN;
+                uj      = Constants.Defines.UNKNOWN;
+                VF      = Constants.Defines.UNKNOWN;
+                W1      = Constants.Defines.UNKNOWN;
+                W2      = Constants.Defines.UNKNOWN;
                 
                 return true;
             }
@@ -148,7 +148,7 @@ namespace  Flaresim.Engineering
             
             double[] initialGuess = new double[] {0.1, 0.1};
             
-            double[] result = new double[] { -32767.0, -32767.0 };
+            double[] result = new double[] { Constants.Defines.UNKNOWN, Constants.Defines.UNKNOWN };
             
             bool converge = true;
             
@@ -191,7 +191,7 @@ namespace  Flaresim.Engineering
             }
             catch (Exception)
             {
-                mHeatFlux = -32767.0;
+                mHeatFlux = Constants.Defines.UNKNOWN;
                 return false;
             }
             return converge;
@@ -269,7 +269,7 @@ namespace  Flaresim.Engineering
 			}
 			catch (Exception)
 			{
-				mHeatFlux = -32767.0;
+				mHeatFlux = Constants.Defines.UNKNOWN;
                 return false;
 			}
             return true;

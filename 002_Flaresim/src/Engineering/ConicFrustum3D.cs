@@ -7,9 +7,9 @@ namespace Flaresim.Engineering
 	/// </summary>
 	public class ConicFrustum3D : Flaresim.Engineering.Solid3D, IConicFrustum3D
 	{
- 		private double mDiameterBase = -32767.0;
-		private double mDiameterTop  = -32767.0;
-		private double mLength = -32767.0;
+ 		private double mDiameterBase = Constants.Defines.UNKNOWN;
+		private double mDiameterTop  = Constants.Defines.UNKNOWN;
+		private double mLength = Constants.Defines.UNKNOWN;
 
 		/// <summary>
 		/// Constructor.
@@ -196,7 +196,7 @@ namespace Flaresim.Engineering
 			{
 				// If an exception is thrown, -32767 is returned instead of an area. Double
 				// arithmetic here gives NaN or infinity rather than throwing.
-				return -32767.0;
+				return Constants.Defines.UNKNOWN;
 			}
 
 			return dbxSurfaceArea;

@@ -11,7 +11,7 @@ namespace Flaresim.Engineering
 	[Guid("23431C96-D68C-4092-8AF9-F04E7475731B")]
 	public class ConstantExitVelocity : Flaresim.Engineering.BaseExitVelocity, Flaresim.Engineering.IConstantExitVelocity
 	{
-		private double mUserDensity = -32767.0;
+		private double mUserDensity = Constants.Defines.UNKNOWN;
 
 		public ConstantExitVelocity()
 		{

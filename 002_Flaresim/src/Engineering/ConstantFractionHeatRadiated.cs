@@ -11,7 +11,7 @@ namespace Flaresim.Engineering
 	[Guid("DF8D3795-D748-481b-9850-B3A38B491900")]
 	public class ConstantFractionHeatRadiated : Flaresim.Engineering.BaseFractionHeatRadiated, Flaresim.Engineering.IConstantFractionHeatRadiated
 	{
-		private double mValue = -32767.0;
+		private double mValue = Constants.Defines.UNKNOWN;
 
 		/// <summary>
 		/// constructor
@@ -27,7 +27,7 @@ namespace Flaresim.Engineering
 		/// <returns>the Fraction Heat radiated</returns>
 		public override double Calculate()
 		{
-			double dbxValue = -32767.0;
+			double dbxValue = Constants.Defines.UNKNOWN;
 
 			try
 			{

@@ -11,7 +11,7 @@ namespace Flaresim.Engineering
 	[Guid("59879E9E-316D-46a9-8219-215D15DE09BC")]
 	public class ConstantTransmissivity : Flaresim.Engineering.BaseTransmissivity, Flaresim.Engineering.IConstantTransmissivity
 	{
-		private double mValue = -32767.0;
+		private double mValue = Constants.Defines.UNKNOWN;
 
 		public ConstantTransmissivity()
 		{

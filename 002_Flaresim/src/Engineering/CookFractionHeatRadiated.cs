@@ -25,7 +25,7 @@ namespace Flaresim.Engineering
 		/// <returns>the Fraction Heat radiated</returns>
 		public override double Calculate()
 		{
-			double dbxValue = -32767.0;
+			double dbxValue = Constants.Defines.UNKNOWN;
 
 			try
 			{

@@ -8,8 +8,8 @@ namespace Flaresim.Engineering
 	/// </summary>
 	public class Cylinder3D : Flaresim.Engineering.Solid3D, ICylinder3D
 	{
-		private double mDiameter = -32767.0;
-		private double mLength = -32767.0;
+		private double mDiameter = Constants.Defines.UNKNOWN;
+		private double mLength = Constants.Defines.UNKNOWN;
 
 		/// <summary>
 		/// Constructor.

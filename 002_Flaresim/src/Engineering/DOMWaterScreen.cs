@@ -26,7 +26,7 @@ namespace Flaresim.Engineering
         #region Fields
         private double mCalcValue = 1.0;
         private double mDropletDiameter = 2.0;
-        private double mThickness = -32767;
+        private double mThickness = Constants.Defines.UNKNOWN;
         private double mFlameTemperature = 1500.0;
         private double mConcentration;
         #endregion

@@ -95,9 +95,9 @@ namespace Flaresim.Engineering {
 			// The -32767 seeds equal Defines.UNKNOWN, but they are never returned. Any failure
 			// leaves the result null instead.
 			fseVector vec = null;
-			double x = -32767;
-			double y = -32767;
-			double z = -32767;
+			double x = Defines.UNKNOWN;
+			double y = Defines.UNKNOWN;
+			double z = Defines.UNKNOWN;
 
 			try {
 				// Reading X, Y and Z through the properties and rebuilding through the public
@@ -120,9 +120,9 @@ namespace Flaresim.Engineering {
 		/// <returns></returns>
 		public static fseVector operator - (fseVector pnt1, fseVector pnt2) {
 			fseVector vec = null;
-			double x = -32767;
-			double y = -32767;
-			double z = -32767;
+			double x = Defines.UNKNOWN;
+			double y = Defines.UNKNOWN;
+			double z = Defines.UNKNOWN;
 
 			try {
 				// The subtraction is component-wise in public axes, so pnt1 - pnt2 points from
@@ -144,9 +144,9 @@ namespace Flaresim.Engineering {
 		/// <returns>New vector scaled by fac</returns>
 		public static fseVector operator * (double fac, fseVector pnt) {
 			fseVector vec = null;
-			double x = -32767;
-			double y = -32767;
-			double z = -32767;
+			double x = Defines.UNKNOWN;
+			double y = Defines.UNKNOWN;
+			double z = Defines.UNKNOWN;
 
 			try {
 				// A null pnt makes the product null rather than throwing, so callers that chain
@@ -168,9 +168,9 @@ namespace Flaresim.Engineering {
 		/// <returns>New vector scaled by fac</returns>
 		public static fseVector operator * (fseVector pnt, double fac) {
 			fseVector vec = null;
-			double x = -32767;
-			double y = -32767;
-			double z = -32767;
+			double x = Defines.UNKNOWN;
+			double y = Defines.UNKNOWN;
+			double z = Defines.UNKNOWN;
 
 			try {
 				// This operator gives the same result as fac * pnt, so scalar multiplication works

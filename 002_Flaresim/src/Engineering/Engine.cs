@@ -1046,7 +1046,7 @@ namespace Flaresim.Engineering
                 {
                     // Any failed wind case makes the whole sizing fail and writes the -32767
                     // marker, instead of keeping a partial worst case.
-                    sizeStack.Length.CalculationValue = -32767.0;
+                    sizeStack.Length.CalculationValue = Constants.Defines.UNKNOWN;
                     if (ReportAll)
                         mCase.AddErrorMessage(new fswError(fswErrorEnum.eError, "Wind rose sizing calculations failed"));
                     return false;
@@ -1552,8 +1552,8 @@ namespace Flaresim.Engineering
                 {
                     // force length to -32767 to show error
                     mCase.AddErrorMessage(new fswError(fswErrorEnum.eTerminal, "Sizing calculation failed : Stack higher than maximum height specified in Calculation Options"));
-                    Stack.Length.CalculationValue = -32767.0;
-                    mOptions.StackCalcLength.CalculationValue = -32767.0;
+                    Stack.Length.CalculationValue = Constants.Defines.UNKNOWN;
+                    mOptions.StackCalcLength.CalculationValue = Constants.Defines.UNKNOWN;
                     return false;
                 }
                 if (maxStkLength < minLen)
@@ -1561,15 +1561,15 @@ namespace Flaresim.Engineering
                     if (MinError)
                     {
                         mCase.AddErrorMessage(new fswError(fswErrorEnum.eTerminal, "Sizing calculation failed : Stack lower than minimum height specified in Calculation Options"));
-                        Stack.Length.CalculationValue = -32767.0;
-                        mOptions.StackCalcLength.CalculationValue = -32767.0;
+                        Stack.Length.CalculationValue = Constants.Defines.UNKNOWN;
+                        mOptions.StackCalcLength.CalculationValue = Constants.Defines.UNKNOWN;
                         return false;
                     }
                     else
                     {
                         // don't report if a lower length  - there will be an "optimum" somewhere in the wind rose
-                        mOptions.StackCalcLength.CalculationValue = -32767.0;
-                        Stack.Length.CalculationValue = -32767.0;
+                        mOptions.StackCalcLength.CalculationValue = Constants.Defines.UNKNOWN;
+                        Stack.Length.CalculationValue = Constants.Defines.UNKNOWN;
                         return true;
                     }
                 }
@@ -1862,7 +1862,7 @@ namespace Flaresim.Engineering
             catch (Exception ex)
             {
                 mCase.AddErrorMessage(new fswError(fswErrorEnum.eError, ex.Message));
-                return -32767.0;
+                return Constants.Defines.UNKNOWN;
             }
         }
         #endregion

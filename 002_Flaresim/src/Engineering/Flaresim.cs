@@ -46,7 +46,7 @@ namespace Flaresim.Engineering
             }
             else
             {
-                return -32767;
+                return Constants.Defines.UNKNOWN;
             }
         }
 
@@ -69,7 +69,7 @@ namespace Flaresim.Engineering
             }
             else
             {
-                return -32767;
+                return Constants.Defines.UNKNOWN;
             }
         }
 
@@ -200,7 +200,7 @@ namespace Flaresim.Engineering
             }
             catch (Exception exp)
             {
-                cp = -32767;
+                cp = Constants.Defines.UNKNOWN;
             }
             return cp;
         }
@@ -219,7 +219,7 @@ namespace Flaresim.Engineering
             }
             catch (Exception exp)
             {
-                jetmach = -32767;
+                jetmach = Constants.Defines.UNKNOWN;
             }
             return jetmach;
         }
@@ -239,7 +239,7 @@ namespace Flaresim.Engineering
             }
             catch (Exception exp)
             {
-                ff = -32767;
+                ff = Constants.Defines.UNKNOWN;
             }
             return ff;
         }
@@ -257,7 +257,7 @@ namespace Flaresim.Engineering
             }
             catch (Exception exp)
             {
-                jetmach = -32767;
+                jetmach = Constants.Defines.UNKNOWN;
             }
             return jetmach;
 
@@ -276,7 +276,7 @@ namespace Flaresim.Engineering
             }
             catch (Exception exp)
             {
-                Re = -32767;
+                Re = Constants.Defines.UNKNOWN;
             }
             return Re;
         }
@@ -294,7 +294,7 @@ namespace Flaresim.Engineering
             }
             catch (Exception exp)
             {
-                value = -32767;
+                value = Constants.Defines.UNKNOWN;
             }
             return value;
 
@@ -307,7 +307,7 @@ namespace Flaresim.Engineering
         public static double CalcSealArea(string SealType, double DSeal)
         {
             double Area;
-            Area = -32767;
+            Area = Constants.Defines.UNKNOWN;
             switch (SealType)
             {
                 case "None":
@@ -647,7 +647,7 @@ namespace Flaresim.Engineering
             // -32767 marks an unset inlet pressure, and the fluid's reference pressure is used
             // instead.
             DPressure = mInletPressure;
-            if (DPressure == -32767)
+            if (DPressure == Constants.Defines.UNKNOWN)
             {
                 DPressure = FluidObject.RefPressure.CalculationValue;
             }
@@ -682,7 +682,7 @@ namespace Flaresim.Engineering
             else
             {
                 mVelocity = DAMin;
-                mMachNo = -32767;
+                mMachNo = Constants.Defines.UNKNOWN;
                 mTip.ExitChoked = false;
             }
              DPressure = mInletPressure;
@@ -697,12 +697,12 @@ namespace Flaresim.Engineering
             DAMin = DAMin / DGMin;
             // Sonic-limited again at ambient. The source diameter then comes from the ambient
             // volume flow, overriding the value set above.
-            if (DAMin > DSonic & DSonic != -32767)
+            if (DAMin > DSonic & DSonic != Constants.Defines.UNKNOWN)
             {
                 mTip.StartVelocity.CalculationValue = DSonic;
                 mSourceDiam = System.Math.Sqrt(1.2732395447351628 * (mMassFlow / DDiam) / mTip.StartVelocity.Value);
             }
-            else if (DSonic != -32767)
+            else if (DSonic != Constants.Defines.UNKNOWN)
             {
                 mTip.StartVelocity.CalculationValue = DAMin;
             }
@@ -1005,9 +1005,9 @@ namespace Flaresim.Engineering
     [ComVisible(false)]
     class FlowPipe : FlowElement, IFlowPipe
     {
-        protected double mDiameter = -32767;
-        protected double mLength = -32767;
-        protected double mRoughness = -32767;
+        protected double mDiameter = Constants.Defines.UNKNOWN;
+        protected double mLength = Constants.Defines.UNKNOWN;
+        protected double mRoughness = Constants.Defines.UNKNOWN;
         public FlowPipe()
         {
             CommonConstructor();
@@ -1056,15 +1056,15 @@ namespace Flaresim.Engineering
     public class FlowPort : ObjectBase, IFlowPort
     {
        protected List<FlowElement> mFlowElements;
-        protected double mCpCv = -32767;
-        protected double mDensity = -32767;
-        protected double mDiameter = -32767;
-        protected double mMassFlow = -32767;
-        protected double mMolWt = -32767;
-        protected double mStaticPressure = -32767;
-        protected double mTemperature = -32767;
-        protected double mTotalPressure = -32767;
-        protected double mVelocity = -32767;
+        protected double mCpCv = Constants.Defines.UNKNOWN;
+        protected double mDensity = Constants.Defines.UNKNOWN;
+        protected double mDiameter = Constants.Defines.UNKNOWN;
+        protected double mMassFlow = Constants.Defines.UNKNOWN;
+        protected double mMolWt = Constants.Defines.UNKNOWN;
+        protected double mStaticPressure = Constants.Defines.UNKNOWN;
+        protected double mTemperature = Constants.Defines.UNKNOWN;
+        protected double mTotalPressure = Constants.Defines.UNKNOWN;
+        protected double mVelocity = Constants.Defines.UNKNOWN;
         public FlowPort()
         {
             CommonConstructor();
@@ -1142,7 +1142,7 @@ namespace Flaresim.Engineering
         /// </summary>
         public override double Calculate()
         {
-            double FLvalue = -32767;
+            double FLvalue = Constants.Defines.UNKNOWN;
             try
             {
                 FLvalue = GenericEmm(MolWt, JetVelocity);
@@ -1159,7 +1159,7 @@ namespace Flaresim.Engineering
 
         private double GenericEmm(double mw, double vel)
         {
-            double emm = -32767;
+            double emm = Constants.Defines.UNKNOWN;
             try
             {
                 // Fitted curve that falls with jet velocity and rises with molecular weight. The
@@ -1188,7 +1188,7 @@ namespace Flaresim.Engineering
         }
         public override double Calculate()
         {
-            double FLvalue = -32767;
+            double FLvalue = Constants.Defines.UNKNOWN;
             try
             {
                 if (TipType == "Sonic")
@@ -1215,10 +1215,10 @@ namespace Flaresim.Engineering
         }
         private double FsEmm(double MW, double VE, double SA)
         {
-            double EMM = -32767;
-            double A = -32767;
-            double B = -32767;
-            double C = -32767;
+            double EMM = Constants.Defines.UNKNOWN;
+            double A = Constants.Defines.UNKNOWN;
+            double B = Constants.Defines.UNKNOWN;
+            double C = Constants.Defines.UNKNOWN;
             double[] X = new double[3];
             try
             {
@@ -1256,9 +1256,9 @@ namespace Flaresim.Engineering
         }
         private double NewFlaresimEmm(double[] X)
         {
-            double EMM = -32767;
-            double PollutionFct = -32767;
-            double CorrGasIni = -32767;
+            double EMM = Constants.Defines.UNKNOWN;
+            double PollutionFct = Constants.Defines.UNKNOWN;
+            double CorrGasIni = Constants.Defines.UNKNOWN;
             try
             {
                 // The limiting term decays with velocity X[2]. The molecular-weight factor and the

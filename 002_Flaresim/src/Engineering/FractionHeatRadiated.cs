@@ -16,14 +16,14 @@ namespace Flaresim.Engineering
 	public abstract class BaseFractionHeatRadiated: IBaseFractionHeatRadiated
 	{
 		#region Instance Fields
-		private double mAssistCorrection = -32767;
-		private double mHpLpCorrection = -32767;
-		private double mJetMach = -32767;
-		private double mJetVelocity = -32767;
-		private double mMaxValue = -32767;
-		private double mMinValue = -32767;
-		private double mMolWt = -32767;
-		private double mSaturation = -32767;
+		private double mAssistCorrection = Constants.Defines.UNKNOWN;
+		private double mHpLpCorrection = Constants.Defines.UNKNOWN;
+		private double mJetMach = Constants.Defines.UNKNOWN;
+		private double mJetVelocity = Constants.Defines.UNKNOWN;
+		private double mMaxValue = Constants.Defines.UNKNOWN;
+		private double mMinValue = Constants.Defines.UNKNOWN;
+		private double mMolWt = Constants.Defines.UNKNOWN;
+		private double mSaturation = Constants.Defines.UNKNOWN;
 		private string mTipType = string.Empty;
         private fswFluid mTipFluid = null;
         private fswTip mTip = null;
@@ -82,8 +82,8 @@ namespace Flaresim.Engineering
 		/// </summary>
 		public static double CalculateHpLpFactor(double PrimaryFlow, double SecondaryFlow)
 		{
-			double Aux=-32767;
-			double Ret=-32767;
+			double Aux=Constants.Defines.UNKNOWN;
+			double Ret=Constants.Defines.UNKNOWN;
 			try
 			{
 				Aux = SecondaryFlow/(PrimaryFlow+SecondaryFlow);
@@ -104,7 +104,7 @@ namespace Flaresim.Engineering
 		{
 			get
 			{
-				double Ret=-32767;
+				double Ret=Constants.Defines.UNKNOWN;
 				try
 				{
 					Ret = mAssistCorrection*mHpLpCorrection;

@@ -19,7 +19,7 @@ namespace Flaresim.Engineering
         private const double LOVERD_LOWER_LIMIT = 1.0;//Required by code
         private const double LOVERD_UPPER_LIMIT = 50.0;//Completely arbitrary
         private const double LIQUID_HEIGHT_LOWER_LIMIT = 0;
-        private double mCylindricalVolume = -32767;
+        private double mCylindricalVolume = Constants.Defines.UNKNOWN;
 
         //^----------------------------------------^
         //Default constructor
@@ -122,11 +122,11 @@ namespace Flaresim.Engineering
         {
             try
             {
-                double GasLiquidMassFlowRate = -32767.0;
-                double GasMassFlowRate = -32767.0;
+                double GasLiquidMassFlowRate = Constants.Defines.UNKNOWN;
+                double GasMassFlowRate = Constants.Defines.UNKNOWN;
 
                 //Reset the vessel volume
-                mVesselVolume = -32767.0;
+                mVesselVolume = Constants.Defines.UNKNOWN;
 
                 //update the settling velocity calculator with latest thermo data
                 mSettlingVelocityCalculator.GasDensity = mGasDensity;
@@ -140,7 +140,7 @@ namespace Flaresim.Engineering
 
                 //Work out vessel the nozzle size for inlet nozzle
                 //if user has not given a nozzle diameter, calculate it from the maximum velocity
-                if (mInletNozzleDiameter == -32767.0)
+                if (mInletNozzleDiameter == Constants.Defines.UNKNOWN)
                 {
                     mInletNozzleDiameter = NozzleDiameterFromVelocity(GasLiquidMassFlowRate, mMaxInletNozzleVelocity);
                 }//if
@@ -153,7 +153,7 @@ namespace Flaresim.Engineering
 
                 //Now work out the nozzle size for the gas outlet
                 //if user has not given a nozzle diameter, calculate it from the maximum velocity
-                if (mOutletNozzleDiameter == -32767.0)
+                if (mOutletNozzleDiameter == Constants.Defines.UNKNOWN)
                 {
                     mOutletNozzleDiameter = NozzleDiameterFromVelocity(GasMassFlowRate, mMaxOutletNozzleVelocity);
                 }//if
@@ -179,10 +179,10 @@ namespace Flaresim.Engineering
         {
             UnaryFunction LoverDCheck = new UnaryFunction(CalculateGFPErrorForLoverD);
             int maxit = 1000;
-            double lower = -32767.0;
-            double upper = -32767.0;
+            double lower = Constants.Defines.UNKNOWN;
+            double upper = Constants.Defines.UNKNOWN;
             BrentRootFinder LoverDRootFinder = new BrentRootFinder(LoverDCheck, maxit, xacc);
-            double LoverDCalc = -32767.0;
+            double LoverDCalc = Constants.Defines.UNKNOWN;
 
             try
             {
@@ -302,13 +302,13 @@ namespace Flaresim.Engineering
             UnaryFunction DiameterCheck2 = new UnaryFunction(CalculateGFPErrorForDiameter);
 
             int maxit = 1000;
-            double lower = -32767.0;
-            double upper = -32767.0;
+            double lower = Constants.Defines.UNKNOWN;
+            double upper = Constants.Defines.UNKNOWN;
 
             BrentRootFinder DiameterRootFinder = new BrentRootFinder(DiameterCheck, maxit, xacc);
             BrentRootFinder DiameterRootFinder2 = new BrentRootFinder(DiameterCheck2, maxit, xacc);
 
-            double DiameterCalc = -32767.0;
+            double DiameterCalc = Constants.Defines.UNKNOWN;
             try
             {
                 //^------------------------------^
@@ -423,12 +423,12 @@ namespace Flaresim.Engineering
         //^--------------------------------------------------------------------^
         private double CalculateMinimumLOverD(double VDiameter)
         {
-            double HeadVolume = -32767.0;
-            double NetLiquidVolume = -32767.0;
-            double VesselLength = -32767.0;
+            double HeadVolume = Constants.Defines.UNKNOWN;
+            double NetLiquidVolume = Constants.Defines.UNKNOWN;
+            double VesselLength = Constants.Defines.UNKNOWN;
 
-            double InitialLiquidAreaFraction = -32767.0;
-            double HighLiquidAreaFraction = -32767.0;
+            double InitialLiquidAreaFraction = Constants.Defines.UNKNOWN;
+            double HighLiquidAreaFraction = Constants.Defines.UNKNOWN;
 
             try
             {
@@ -502,9 +502,9 @@ namespace Flaresim.Engineering
         public override double CalculateLiquidVolume(double LiquidHeight)
         {
 
-            double HeadVolume = -32767.0;
-            double CylindricalVolume = -32767.0;
-            double FractionalLevel = -32767.0;
+            double HeadVolume = Constants.Defines.UNKNOWN;
+            double CylindricalVolume = Constants.Defines.UNKNOWN;
+            double FractionalLevel = Constants.Defines.UNKNOWN;
 
             try
             {
@@ -527,10 +527,10 @@ namespace Flaresim.Engineering
         {
             UnaryFunction LiqCheck = new UnaryFunction(CalculateVolErrorForLiquidHeight);
             int maxit = 1000;
-            double lower = -32767.0;
-            double upper = -32767.0;
+            double lower = Constants.Defines.UNKNOWN;
+            double upper = Constants.Defines.UNKNOWN;
             BrentRootFinder LiquidRootFinder = new BrentRootFinder(LiqCheck, maxit, xacc);
-            double LiqCalc = -32767.0;
+            double LiqCalc = Constants.Defines.UNKNOWN;
 
             // The error callback reads the target volume from this field, so it must be set before
             // Solve.
@@ -557,8 +557,8 @@ namespace Flaresim.Engineering
         //^------------------------------------------------------------------^
         private double CalculateVolErrorForLiquidHeight(double LiqHeightRet)
         {
-            double HeadVolume = -32767.0;
-            double CylindricalVolume = -32767.0;
+            double HeadVolume = Constants.Defines.UNKNOWN;
+            double CylindricalVolume = Constants.Defines.UNKNOWN;
 
             try
             {
@@ -577,7 +577,7 @@ namespace Flaresim.Engineering
         //^----------------------------------------------------------------^
         private double FractionalLiquidArea(double LiquidHeight)
         {
-            double theta = -32767;
+            double theta = Constants.Defines.UNKNOWN;
             try
             {
                 // The fraction uses the half-angle theta = 2·atan(1/√(D/h − 1)) and returns (θ −
@@ -604,15 +604,15 @@ namespace Flaresim.Engineering
         //^-------------------------------------------------------------------------^
         public double Rating()
         {
-            double HLLVolume = -32767.0;
-            double FullVolume = -32767.0;
+            double HLLVolume = Constants.Defines.UNKNOWN;
+            double FullVolume = Constants.Defines.UNKNOWN;
             try
             {
             //^------------------------------^
             //INITIALISE
             //^------------------------------^
             //Check that the liquid level is not less than the initial liquid level
-            if (mLiquidLevel < mInitialLiquidLevel && mLiquidLevel != -32767)
+            if (mLiquidLevel < mInitialLiquidLevel && mLiquidLevel != Constants.Defines.UNKNOWN)
             {
                 throw new fsexFlaresimException("KOD rating calculation failed. \n" +
                     "Input liquid level cannot be lower than initial liquid level");
@@ -640,7 +640,7 @@ namespace Flaresim.Engineering
                 }
 
                 //if level not specified need to calculate it
-                if (mLiquidLevel == -32767.0)
+                if (mLiquidLevel == Constants.Defines.UNKNOWN)
                 {
                     mHoldUpLiquidVolume = mLiquidMassFlowRate * mLiquidHoldUpTime / mLiquidDensity;
                     mPumpOutLiquidVolume = mPumpOutMassFlowRate * mLiquidHoldUpTime / mLiquidDensity;

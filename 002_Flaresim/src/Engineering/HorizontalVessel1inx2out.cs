@@ -82,10 +82,10 @@ namespace Flaresim.Engineering
 		{
             try
             {
-                double GasFlowRate = -32767.0F;
-                double LiquidFlowRate = -32767.0F;
+                double GasFlowRate = Constants.Defines.UNKNOWN;
+                double LiquidFlowRate = Constants.Defines.UNKNOWN;
 
-                mVesselVolume = -32767.0F;
+                mVesselVolume = Constants.Defines.UNKNOWN;
                 mSettlingVelocityCalculator.GasDensity = mGasDensity;
                 mSettlingVelocityCalculator.GasViscosity = mGasViscosity;
                 mSettlingVelocityCalculator.LiquidDensity = mLiquidDensity;
@@ -97,7 +97,7 @@ namespace Flaresim.Engineering
 
                 // -32767 means the value was not given. Whichever of diameter or velocity is
                 // missing is derived from the other.
-                if (mInletNozzleDiameter == -32767.0F)
+                if (mInletNozzleDiameter == Constants.Defines.UNKNOWN)
                 {
                     mInletNozzleDiameter = NozzleDiameterFromVelocity(GasFlowRate, mMaxInletNozzleVelocity);
                 }
@@ -105,7 +105,7 @@ namespace Flaresim.Engineering
                 {
                     mMaxInletNozzleVelocity = NozzleVelocityFromDiameter(GasFlowRate, mInletNozzleDiameter);
                 }
-                if (mOutletNozzleDiameter == -32767.0F)
+                if (mOutletNozzleDiameter == Constants.Defines.UNKNOWN)
                 {
                     mOutletNozzleDiameter = NozzleDiameterFromVelocity(LiquidFlowRate, mMaxOutletNozzleVelocity);
                 }
@@ -129,10 +129,10 @@ namespace Flaresim.Engineering
 			UnaryFunction f = new UnaryFunction(CalculateGFPErrorForLoverD);
 
 			int ITMAX = 1000;
-			double TempLow = -32767.0F;
-			double TempHigh = -32767.0F;
+			double TempLow = Constants.Defines.UNKNOWN;
+			double TempHigh = Constants.Defines.UNKNOWN;
 			BrentRootFinder BrentFunction = new BrentRootFinder(f, ITMAX, xacc);
-			double RootValue = -32767.0F;
+			double RootValue = Constants.Defines.UNKNOWN;
 
             try
             {
@@ -241,11 +241,11 @@ namespace Flaresim.Engineering
 			UnaryFunction g = new UnaryFunction(CalculateGFPErrorForDiameter);
 
 			int ITMAX = 1000;
-			double TempLow = -32767.0F;
-			double TempHigh = -32767.0F;
+			double TempLow = Constants.Defines.UNKNOWN;
+			double TempHigh = Constants.Defines.UNKNOWN;
 			BrentRootFinder BrentFunction = new BrentRootFinder(f, ITMAX, xacc);
 			BrentRootFinder BrentFunctionGasFlowPath = new BrentRootFinder(g, ITMAX, xacc);
-			double RootValue = -32767.0F;
+			double RootValue = Constants.Defines.UNKNOWN;
 
             try
             {
@@ -343,11 +343,11 @@ namespace Flaresim.Engineering
 
 		private double CalculateMinimumLOverD(double VDiameter)
 		{
-			double InitialTotalLiquidVolume = -32767.0F;
-			double NecessaryVolume = -32767.0F;
-			double MinVesselLength = -32767.0F;
-			double InitialTotalFracLiquidArea = -32767.0F;
-			double MaxTotalFracLiquidArea = -32767.0F;
+			double InitialTotalLiquidVolume = Constants.Defines.UNKNOWN;
+			double NecessaryVolume = Constants.Defines.UNKNOWN;
+			double MinVesselLength = Constants.Defines.UNKNOWN;
+			double InitialTotalFracLiquidArea = Constants.Defines.UNKNOWN;
+			double MaxTotalFracLiquidArea = Constants.Defines.UNKNOWN;
 
             try
             {
@@ -420,8 +420,8 @@ namespace Flaresim.Engineering
 			UnaryFunction f = new UnaryFunction(CalculateVolErrorForLiquidHeight);
 
 			int ITMAX = 1000;
-			double TempLow = -32767.0F;
-			double TempHigh = -32767.0F;
+			double TempLow = Constants.Defines.UNKNOWN;
+			double TempHigh = Constants.Defines.UNKNOWN;
 			BrentRootFinder BrentFunction = new BrentRootFinder(f, ITMAX, xacc);
 
 			// The target volume is held in a field because the solver callback takes only the
@@ -465,7 +465,7 @@ namespace Flaresim.Engineering
 
 		private double FractionalLiquidArea(double LiquidHeight)
 		{
-			double Teta = -32767.0F;
+			double Teta = Constants.Defines.UNKNOWN;
 
             try
             {
@@ -491,13 +491,13 @@ namespace Flaresim.Engineering
 
 		public double Rating()
 		{
-			double MaxCalculatedLiquidVolume = -32767.0F;
+			double MaxCalculatedLiquidVolume = Constants.Defines.UNKNOWN;
 
             try
             {
                 // -32767 marks a liquid level that was not supplied. A supplied level below the
                 // initial level would mean a negative hold-up.
-                if (mLiquidLevel < mInitialLiquidLevel & mLiquidLevel != -32767f)
+                if (mLiquidLevel < mInitialLiquidLevel & mLiquidLevel != Constants.Defines.UNKNOWN)
                 {
                     throw (new fsexFlaresimException("KOD rating calculation failed. \nInput liquid level cannot be lower than initial liquid level"));
                 }
@@ -518,7 +518,7 @@ namespace Flaresim.Engineering
                     throw (new fsexFlaresimException("KOD rating calculation failed. \nMinimum gas flow path exceeded."));
                 }
 
-                if (mLiquidLevel == -32767f)
+                if (mLiquidLevel == Constants.Defines.UNKNOWN)
                 {
                     mHoldUpLiquidVolume = mLiquidMassFlowRate * mLiquidHoldUpTime / mLiquidDensity;
                     mPumpOutLiquidVolume = mPumpOutMassFlowRate * mLiquidHoldUpTime / mLiquidDensity;

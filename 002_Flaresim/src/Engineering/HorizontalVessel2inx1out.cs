@@ -93,9 +93,9 @@ namespace Flaresim.Engineering
                 // Fields here hold -32767.0 while unset, and later code compares against that
                 // value to tell a given input from one still to be worked out.
                 double avgDensity, avgMassFlowRate;
-                avgDensity = -32767.0;
-                avgMassFlowRate = -32767.0;
-                mVesselVolume = -32767.0;
+                avgDensity = Constants.Defines.UNKNOWN;
+                avgMassFlowRate = Constants.Defines.UNKNOWN;
+                mVesselVolume = Constants.Defines.UNKNOWN;
 
                 // The settling calculator reads these properties, so they must be copied before
                 // any settling velocity or droplet size is asked for.
@@ -113,7 +113,7 @@ namespace Flaresim.Engineering
                 
                 // A nozzle diameter left at the unset value is sized from the allowed velocity; a
                 // given diameter instead sets the velocity that results.
-                if (mInletNozzleDiameter == -32767.0)
+                if (mInletNozzleDiameter == Constants.Defines.UNKNOWN)
                 {
                     mInletNozzleDiameter = NozzleDiameterFromVelocity(avgDensity, mMaxInletNozzleVelocity);
                 }
@@ -122,7 +122,7 @@ namespace Flaresim.Engineering
                     mMaxInletNozzleVelocity = NozzleVelocityFromDiameter(avgDensity, mInletNozzleDiameter);
                 }
 
-                if (mOutletNozzleDiameter == -32767.0)
+                if (mOutletNozzleDiameter == Constants.Defines.UNKNOWN)
                 {
                     mOutletNozzleDiameter = NozzleDiameterFromVelocity(avgMassFlowRate, mMaxOutletNozzleVelocity);
                 }
@@ -152,10 +152,10 @@ namespace Flaresim.Engineering
             UnaryFunction function = new UnaryFunction(CalculateGFPErrorForLoverD);
             int ITMAX = 1000;
             double LOF, HOF;
-            LOF = -32767.0;
-            HOF = -32767.0;
+            LOF = Constants.Defines.UNKNOWN;
+            HOF = Constants.Defines.UNKNOWN;
             BrentRootFinder solver = new BrentRootFinder(function, ITMAX, xacc);
-            double LReturn = -32767.0;
+            double LReturn = Constants.Defines.UNKNOWN;
 
             try
             {
@@ -270,11 +270,11 @@ namespace Flaresim.Engineering
             UnaryFunction functionGFP = new UnaryFunction(CalculateGFPErrorForDiameter);
             int ITMAX = 1000;
             double LOF, HOF;
-            LOF = -32767.0;
-            HOF = -32767.0;
+            LOF = Constants.Defines.UNKNOWN;
+            HOF = Constants.Defines.UNKNOWN;
             BrentRootFinder solverVD = new BrentRootFinder(functionVD, ITMAX, xacc);
             BrentRootFinder solverGFP = new BrentRootFinder(functionGFP, ITMAX, xacc);
-            double DReturn = -32767.0;
+            double DReturn = Constants.Defines.UNKNOWN;
 
             try
             {
@@ -370,11 +370,11 @@ namespace Flaresim.Engineering
         /// </summary>
         double CalculateMinimumLOverD(double VDiameter)
         {
-            double H1RetHud = -32767.0;
-            double H4Tot = -32767.0;
-            double Htot = -32767.0;
-            double LiqCSAH = -32767.0;
-            double LiqCSAV = -32767.0;
+            double H1RetHud = Constants.Defines.UNKNOWN;
+            double H4Tot = Constants.Defines.UNKNOWN;
+            double Htot = Constants.Defines.UNKNOWN;
+            double LiqCSAH = Constants.Defines.UNKNOWN;
+            double LiqCSAV = Constants.Defines.UNKNOWN;
 
             try
             {
@@ -456,8 +456,8 @@ namespace Flaresim.Engineering
             UnaryFunction function = new UnaryFunction(CalculateVolErrorForLiquidHeight);
             int ITMAX = 1000;
             double LOF, HOF;
-            LOF = -32767.0;
-            HOF = -32767.0;
+            LOF = Constants.Defines.UNKNOWN;
+            HOF = Constants.Defines.UNKNOWN;
             BrentRootFinder solver = new BrentRootFinder(function, ITMAX, xacc);
 
             // Held in a field because the solver's function takes only the trial height.
@@ -508,7 +508,7 @@ namespace Flaresim.Engineering
         /// </summary>
         double FractionalLiquidArea(double LiquidHeight)
         {
-            double Theta = -32767.0;
+            double Theta = Constants.Defines.UNKNOWN;
 
             try
             {
@@ -533,13 +533,13 @@ namespace Flaresim.Engineering
         /// </summary>
         public double Rating()
         {
-            double allowedLiquidVol = -32767;
+            double allowedLiquidVol = Constants.Defines.UNKNOWN;
             
             try
             {
                 // A given level may not sit below the initial liquid level; the unset value skips
                 // this check.
-                if ((mLiquidLevel < mInitialLiquidLevel) && (mLiquidLevel!=-32767.0))
+                if ((mLiquidLevel < mInitialLiquidLevel) && (mLiquidLevel!=Constants.Defines.UNKNOWN))
                 {
                     throw new fsexFlaresimException("KOD rating calculation failed. \nInput liquid level cannot be lower than initial liquid level");
                 }
@@ -559,7 +559,7 @@ namespace Flaresim.Engineering
 
                 // With no level given, the level follows from the holdup volume; a volume above
                 // the full vessel leaves the level unset and fails the capacity check below.
-                if (mLiquidLevel == -32767.0)
+                if (mLiquidLevel == Constants.Defines.UNKNOWN)
                 {
                     mHoldUpLiquidVolume = mLiquidMassFlowRate * mLiquidHoldUpTime / mLiquidDensity;
                     mPumpOutLiquidVolume = mPumpOutMassFlowRate * mLiquidHoldUpTime / mLiquidDensity;

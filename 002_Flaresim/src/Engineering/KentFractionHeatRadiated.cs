@@ -31,7 +31,7 @@ namespace Flaresim.Engineering
         /// </summary>
         public override double Calculate()
         {
-            double FracQ = -32767;
+            double FracQ = Constants.Defines.UNKNOWN;
 
             try
             {

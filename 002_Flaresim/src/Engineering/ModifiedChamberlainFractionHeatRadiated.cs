@@ -27,7 +27,7 @@ namespace Flaresim.Engineering
 
         public override double Calculate()
         {
-            double vFs = -32767.0;
+            double vFs = Constants.Defines.UNKNOWN;
 
             try
             {

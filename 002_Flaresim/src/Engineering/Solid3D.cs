@@ -179,7 +179,7 @@ namespace Flaresim.Engineering
             }
             catch (Exception)
             {
-                return -32767;
+                return Constants.Defines.UNKNOWN;
             }
             return surfaceArea;
         }
@@ -360,7 +360,7 @@ namespace Flaresim.Engineering
             }
             catch (Exception)
             {
-                return -32767;
+                return Constants.Defines.UNKNOWN;
             }
 
             return vFactor;

@@ -15,12 +15,12 @@ namespace Flaresim.Engineering
         public override bool Calculate(IRadiation RadObj)
         {
             IBaseMultiPointRadiation rad = null;
-            double a = -32767;
-            double b = -32767;
-            double LD = -32767, l;
-            double wind_ratio = -32767, windAngle;
+            double a = Constants.Defines.UNKNOWN;
+            double b = Constants.Defines.UNKNOWN;
+            double LD = Constants.Defines.UNKNOWN, l;
+            double wind_ratio = Constants.Defines.UNKNOWN, windAngle;
             double eX, eY;
-            double vJet = -32767;
+            double vJet = Constants.Defines.UNKNOWN;
 
             try
             {
@@ -90,7 +90,7 @@ namespace Flaresim.Engineering
             }
             catch (Exception ex)
             {
-                mFlameLength = -32767;
+                mFlameLength = Constants.Defines.UNKNOWN;
 
                 return false;
             }

@@ -14,7 +14,7 @@ namespace Flaresim.Engineering
     {
         private fsePoint[] mMidPointVector;
         private fsePoint[] mShapeVector;
-        private double mHeatRelease = -32767;
+        private double mHeatRelease = Constants.Defines.UNKNOWN;
 
         public StrictApiRadiation()
         {
@@ -34,7 +34,7 @@ namespace Flaresim.Engineering
             // The search starts at 45 and 45 with step 5 in each angle.
             double[] vector = new double[] { 45, 45 };
             double[] e = new double[] { 5, 5 };
-            double[] result = new double[] { -32767, -32767 };
+            double[] result = new double[] { Constants.Defines.UNKNOWN, Constants.Defines.UNKNOWN };
             bool foundResult = false;
 
             try
@@ -72,7 +72,7 @@ namespace Flaresim.Engineering
             }
             catch (Exception ex)
             {
-                mHeatFlux = -32767;
+                mHeatFlux = Constants.Defines.UNKNOWN;
 
                 return false;
             }
@@ -96,19 +96,19 @@ namespace Flaresim.Engineering
         {
             try
             {
-                double a = -32767;
-                double b = -32767;
-                double c = -32767;
-                double d = -32767;
-                double e = -32767;
-                double f = -32767;
-                double g = -32767;
-                double h = -32767;
-                double i = -32767;
-                double j = -32767;
-                double l = -32767;
-                double m = -32767;
-                double n = -32767;
+                double a = Constants.Defines.UNKNOWN;
+                double b = Constants.Defines.UNKNOWN;
+                double c = Constants.Defines.UNKNOWN;
+                double d = Constants.Defines.UNKNOWN;
+                double e = Constants.Defines.UNKNOWN;
+                double f = Constants.Defines.UNKNOWN;
+                double g = Constants.Defines.UNKNOWN;
+                double h = Constants.Defines.UNKNOWN;
+                double i = Constants.Defines.UNKNOWN;
+                double j = Constants.Defines.UNKNOWN;
+                double l = Constants.Defines.UNKNOWN;
+                double m = Constants.Defines.UNKNOWN;
+                double n = Constants.Defines.UNKNOWN;
 
                 // Only tips within 1E-8 radians of vertical are accepted.
                 if (Math.Abs(mTipOrientation - Math.PI / 2) > 1E-8)
@@ -156,7 +156,7 @@ namespace Flaresim.Engineering
             }
             catch (Exception ex)
             {
-                mHeatFlux = -32767;
+                mHeatFlux = Constants.Defines.UNKNOWN;
 
                 return false;
             }
@@ -201,13 +201,13 @@ namespace Flaresim.Engineering
 
         protected override double CalculateHeatFlux(ref Receptor3D Target, ref Shield3DCollection Shields)
         {
-            double d = -32767;
-            double frc = -32767;
-            double constant = -32767;
-            double rel = -32767;
-            double heatFlux = -32767;
-            double trans = -32767;
-            double cosAngle = -32767;
+            double d = Constants.Defines.UNKNOWN;
+            double frc = Constants.Defines.UNKNOWN;
+            double constant = Constants.Defines.UNKNOWN;
+            double rel = Constants.Defines.UNKNOWN;
+            double heatFlux = Constants.Defines.UNKNOWN;
+            double trans = Constants.Defines.UNKNOWN;
+            double cosAngle = Constants.Defines.UNKNOWN;
 
             try
             {
@@ -271,13 +271,13 @@ namespace Flaresim.Engineering
                 mMidPointVector = new fsePoint[Nelements];
                 for (i = 0; i < Nelements; i++)
                 {
-                    mMidPointVector[i] = new fsePoint(-32767, -32767, -32767);
+                    mMidPointVector[i] = new fsePoint(Constants.Defines.UNKNOWN, Constants.Defines.UNKNOWN, Constants.Defines.UNKNOWN);
                 }
 
                 mShapeVector = new fsePoint[Nelements + 1];
                 for (i = 0; i <= Nelements; i++)
                 {
-                    mShapeVector[i] = new fsePoint(-32767, -32767, -32767);
+                    mShapeVector[i] = new fsePoint(Constants.Defines.UNKNOWN, Constants.Defines.UNKNOWN, Constants.Defines.UNKNOWN);
                 }
             }
             catch (Exception ex)

@@ -14,8 +14,8 @@ namespace Flaresim.Engineering
 
         public UserSpecifiedFlameLength()
         {
-            mUserMultiplier = -32767;
-            mUserPower = -32767;
+            mUserMultiplier = Constants.Defines.UNKNOWN;
+            mUserPower = Constants.Defines.UNKNOWN;
             mCalcUsingAPI = false;
         }
 
@@ -44,38 +44,38 @@ namespace Flaresim.Engineering
         public override bool Calculate(IRadiation RadObj)
         {
             IBaseMultiPointRadiation rad = null;
-            double cosWind = -32767;
-            double cosBuoy = -32767;
-            double cosAngle = -32767;
-            double sinWind = -32767;
-            double sinBuoy = -32767;
-            double sinAngle = -32767;
+            double cosWind = Constants.Defines.UNKNOWN;
+            double cosBuoy = Constants.Defines.UNKNOWN;
+            double cosAngle = Constants.Defines.UNKNOWN;
+            double sinWind = Constants.Defines.UNKNOWN;
+            double sinBuoy = Constants.Defines.UNKNOWN;
+            double sinAngle = Constants.Defines.UNKNOWN;
 
             double[] axisX = new double[3];
-            double jetX = -32767;
+            double jetX = Constants.Defines.UNKNOWN;
             double[] axisY = new double[3];
-            double jetY = -32767;
+            double jetY = Constants.Defines.UNKNOWN;
             double[] axisZ = new double[3];
-            double jetZ = -32767;
+            double jetZ = Constants.Defines.UNKNOWN;
             int fNCells = 0;
             double[] lft50 = null;
             int pI50 = 0;
-            double deltaL = -32767;
-            double incrL = -32767;
+            double deltaL = Constants.Defines.UNKNOWN;
+            double incrL = Constants.Defines.UNKNOWN;
             fsePoint[] pnts50 = null;
-            double heatRel = -32767;
+            double heatRel = Constants.Defines.UNKNOWN;
             bool bLenOk = true;
 
-            double qc1 = -32767;
-            double dCorr = -32767;
-            double distRad = -32767;
-            double vJet = -32767;
-            double dJet = -32767;
+            double qc1 = Constants.Defines.UNKNOWN;
+            double dCorr = Constants.Defines.UNKNOWN;
+            double distRad = Constants.Defines.UNKNOWN;
+            double vJet = Constants.Defines.UNKNOWN;
+            double dJet = Constants.Defines.UNKNOWN;
             double[] vJet50 = new double[3];
-            double percLen = -32767;
-            double fL = -32767;
-            double windSpeed = -32767;
-            double flameBuoyancy = -32767;
+            double percLen = Constants.Defines.UNKNOWN;
+            double fL = Constants.Defines.UNKNOWN;
+            double windSpeed = Constants.Defines.UNKNOWN;
+            double flameBuoyancy = Constants.Defines.UNKNOWN;
 
             try
             {
@@ -145,7 +145,7 @@ namespace Flaresim.Engineering
                     lft50[0] = distRad;
                     pnts50[0].MoveTo(rad.TipLocation.X, rad.TipLocation.Y, rad.TipLocation.Z);
 
-                    double fApiLength = -32767;
+                    double fApiLength = Constants.Defines.UNKNOWN;
                     // With API checking on, the longer of this length and the API length sets how
                     // the jet velocity decays.
                     if (!mCalcUsingAPI)
@@ -251,18 +251,18 @@ namespace Flaresim.Engineering
         /// </summary>
         void InterpolateFlameCoordinate(ref fsePoint pnt, double le, double[] lft, fsePoint[] pnts50)
         {
-            double yInt = -32767;
-            double slope = -32767;
+            double yInt = Constants.Defines.UNKNOWN;
+            double slope = Constants.Defines.UNKNOWN;
             int pI50 = 0;
             int fNCells = 0;
 
-            double xa = -32767;
-            double xb = -32767;
-            double x = -32767;
-            double y = -32767;
-            double z = -32767;
-            double ya = -32767;
-            double yb = -32767;
+            double xa = Constants.Defines.UNKNOWN;
+            double xb = Constants.Defines.UNKNOWN;
+            double x = Constants.Defines.UNKNOWN;
+            double y = Constants.Defines.UNKNOWN;
+            double z = Constants.Defines.UNKNOWN;
+            double ya = Constants.Defines.UNKNOWN;
+            double yb = Constants.Defines.UNKNOWN;
 
             for (pI50 = 1; pI50 <= 50; pI50++)
             {

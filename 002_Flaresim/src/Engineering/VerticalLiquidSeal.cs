@@ -111,7 +111,7 @@ namespace Flaresim.Engineering
 
         public double Sizing()
         {
-            double MinVesDiaFromDL = -32767.0, MinVesDiaFromHDR = -32767.0, MinVesDiaFromDR = -32767.0, MinHeaderAreaFromVacuumCapacity = -32767.0, MinHeaderAreaFromGasRate = -32767.0;
+            double MinVesDiaFromDL = Constants.Defines.UNKNOWN, MinVesDiaFromHDR = Constants.Defines.UNKNOWN, MinVesDiaFromDR = Constants.Defines.UNKNOWN, MinHeaderAreaFromVacuumCapacity = Constants.Defines.UNKNOWN, MinHeaderAreaFromGasRate = Constants.Defines.UNKNOWN;
 
             try
             {
@@ -277,8 +277,8 @@ namespace Flaresim.Engineering
 
 
                 double LiquidVolume, remainingLiquidVolume;
-                LiquidVolume = -32767.0;
-                remainingLiquidVolume = -32767.0;
+                LiquidVolume = Constants.Defines.UNKNOWN;
+                remainingLiquidVolume = Constants.Defines.UNKNOWN;
 
                 //first calculate the available volume for the diplegs
                 mAvailLiqVolforDL = (System.Math.PI * System.Math.Pow(mVesselDiameter, 2) * mSealDepth / 4.0);

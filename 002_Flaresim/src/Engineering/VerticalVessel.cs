@@ -90,10 +90,10 @@ namespace Flaresim.Engineering
 		{
 			try 
 			{
-				double InitLiquidFlow = -32767.0;
-				double InitVapourFlow = -32767.0;
+				double InitLiquidFlow = Constants.Defines.UNKNOWN;
+				double InitVapourFlow = Constants.Defines.UNKNOWN;
 
-				mVesselVolume = -32767.0;
+				mVesselVolume = Constants.Defines.UNKNOWN;
 
 				// The settling velocity calculator must receive the fluid properties before Sizing
 				// or Rating asks it for a velocity or a droplet size.
@@ -107,7 +107,7 @@ namespace Flaresim.Engineering
 				InitVapourFlow = this.mGasMassFlowRate / this.mGasDensity;
 
 				//Calulate default inlet nozzle diameter
-				if(mInletNozzleDiameter == -32767.0)
+				if(mInletNozzleDiameter == Constants.Defines.UNKNOWN)
 				{
 					mInletNozzleDiameter = this.NozzleDiameterFromVelocity(InitLiquidFlow, mMaxInletNozzleVelocity);
 				}
@@ -117,7 +117,7 @@ namespace Flaresim.Engineering
 				}//End of default inlet diameter calculation
 
 				//Calculate default outlet nozzle diameter
-				if(mOutletNozzleDiameter == -32767.0)
+				if(mOutletNozzleDiameter == Constants.Defines.UNKNOWN)
 				{
 					mOutletNozzleDiameter = this.NozzleDiameterFromVelocity(InitVapourFlow, mMaxOutletNozzleVelocity);
 				}
@@ -145,10 +145,10 @@ namespace Flaresim.Engineering
 			//Declarations
 			UnaryFunction f = new UnaryFunction(this.CalculateLenErrorForDiameter);
 			int ItMax = 1000;
-			double DiameterIni = -32767d;
-			double DiameterMax = -32767d;
+			double DiameterIni = Constants.Defines.UNKNOWN;
+			double DiameterMax = Constants.Defines.UNKNOWN;
 			BrentRootFinder zbrent = new BrentRootFinder(f, ItMax, xacc);
-			double RecommendedDiameter = -32767d;
+			double RecommendedDiameter = Constants.Defines.UNKNOWN;
 
 			try
 			{	
@@ -345,14 +345,14 @@ namespace Flaresim.Engineering
 		public double Rating()
 		{
 			//Declarations
-			double LiquidVolMaxLvl = -32767;
-			double LiquidVolTotal = -32767;
+			double LiquidVolMaxLvl = Constants.Defines.UNKNOWN;
+			double LiquidVolTotal = Constants.Defines.UNKNOWN;
 			
 			try
 			{
 				//Check inputs
 				if(this.mLiquidLevel < this.mInitialLiquidLevel && 
-					this.mLiquidLevel != -32767.0)
+					this.mLiquidLevel != Constants.Defines.UNKNOWN)
 				{
 					throw new fsexFlaresimException("KOD rating calculation failed. \nInput liquid level cannot be lower than initial liquid level");
 				}//End of Check inputs
@@ -370,7 +370,7 @@ namespace Flaresim.Engineering
 				mVesselLengthTanTan = mVesselLength;
 
 				//Liquid level (fraction of total height)
-				if(mLiquidLevel == -32767)
+				if(mLiquidLevel == Constants.Defines.UNKNOWN)
 				{
 					//Calculate Hold up liquid volume
 					this.mHoldUpLiquidVolume = this.mLiquidMassFlowRate * this.mLiquidHoldUpTime / this.mLiquidDensity;

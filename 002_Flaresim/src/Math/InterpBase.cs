@@ -52,7 +52,7 @@ namespace Flaresim.Math
         /// </summary>
         public virtual double rawinterp(int JLO, double X)
         {
-            double r = -32767;
+            double r = Constants.Defines.UNKNOWN;
             return r;
         }
 
