@@ -52,8 +52,7 @@ namespace Flaresim.Math
         /// </summary>
         public virtual double rawinterp(int JLO, double X)
         {
-            double r = Constants.Defines.UNKNOWN;
-            return r;
+            return Constants.Defines.UNKNOWN;
         }
 
         /// <summary>
