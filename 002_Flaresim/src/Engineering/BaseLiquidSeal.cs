@@ -330,26 +330,26 @@ namespace Flaresim.Engineering
             // Hydrostatic head h = dP / (rho * g) with g = 9.81 m/s2, e.g. 5000 Pa over 1000 kg/m3
             // gives about 0.51 m. Double division by zero yields infinity or NaN rather than
             // throwing, so the catch does not cover a zero density.
-            try { return SealDP / (LiquidDensity * 9.81); }
+            try { return SealDP / (LiquidDensity * Constants.Defines.GRAVCONST); }
             catch (Exception ex) { throw new fsexFlaresimException("Liquid seal depth calculations failed", ex); }
         }
         public static double SealDPFromSealDepth(double LiquidDensity, double SealDepth)
         {
             // Inverse of SealDepthFromSealDP: dP = h * rho * g, e.g. 0.51 m of 1000 kg/m3 liquid
             // gives about 5000 Pa.
-            try { return SealDepth * LiquidDensity * 9.81; }
+            try { return SealDepth * LiquidDensity * Constants.Defines.GRAVCONST; }
             catch (Exception ex) { throw new fsexFlaresimException("Liquid seal pressure drop calculations failed", ex); }
         }
         public static double SealDipLegHeightFromUSVacuumCapacity(double LiquidDensity, double USVacuumCapacity)
         {
             // Same hydrostatic relation as the seal depth, here turning vacuum capacity into the
             // dip leg height that the liquid column must reach.
-            try { return USVacuumCapacity / (LiquidDensity * 9.81); }
+            try { return USVacuumCapacity / (LiquidDensity * Constants.Defines.GRAVCONST); }
             catch (Exception ex) { throw new fsexFlaresimException("Seal dipleg height calculations failed", ex); }
         }
         public static double USVacuumCapacityFromDipLegHeight(double LiquidDensity, double DipLegHeight)
         {
-            try { return DipLegHeight * LiquidDensity * 9.81; }
+            try { return DipLegHeight * LiquidDensity * Constants.Defines.GRAVCONST; }
             catch (Exception ex) { throw new fsexFlaresimException("Seal US vacuum capacity calculations failed", ex); }
         }
 

@@ -340,7 +340,7 @@ namespace Flaresim.Engineering
             double MaxGasVelocity = Constants.Defines.UNKNOWN;
             try
             {
-                PhysicalPropertyNumber = (0.001 * LiquidViscosity / System.Math.Pow(LiquidDensity * LiquidSurfaceTension * System.Math.Pow(LiquidSurfaceTension / (9.81 * (LiquidDensity - GasDensity)), .5), .5));
+                PhysicalPropertyNumber = (0.001 * LiquidViscosity / System.Math.Pow(LiquidDensity * LiquidSurfaceTension * System.Math.Pow(LiquidSurfaceTension / (Constants.Defines.GRAVCONST * (LiquidDensity - GasDensity)), .5), .5));
                 // Below 0.0667 the velocity rises with the property number to the power 0.8. Above
                 // it the velocity is taken as independent of that number.
                 if (PhysicalPropertyNumber <= 0.0667)

@@ -176,7 +176,7 @@ namespace Flaresim.Engineering
                 
                 // Molecular weight in g/mol becomes kg/mol, so it matches R = 8.31446 J/(mol K).
                 vBIGX = 0.001 * vFluid.MoleWt.CalculationValue;
-                vCS1 = System.Math.Sqrt(vFluid.CpCv.CalculationValue * 8.31446 * vT / vBIGX);
+                vCS1 = System.Math.Sqrt(vFluid.CpCv.CalculationValue * Constants.Defines.RGAS * vT / vBIGX);
 
                 vRM = vFluid.CpCv.CalculationValue - 1;
                 vDENSA = vSpecies.MassDensity(vP0, vT);
@@ -207,12 +207,12 @@ namespace Flaresim.Engineering
                             break;
                         vM2 = vM1;
                     }
-                    vVE = vM1 * System.Math.Sqrt(vFluid.CpCv.CalculationValue * 8.31446 * vBIGMT / vBIGX);
+                    vVE = vM1 * System.Math.Sqrt(vFluid.CpCv.CalculationValue * Constants.Defines.RGAS * vBIGMT / vBIGX);
 
                     // Source diameter worked out from the mass flow at the ambient pressure and
                     // the Mach number found.
                     vSmCpL = System.Math.Sqrt(4 * mMassFlow / (System.Math.PI * vP0 * vM1) * 
-                        System.Math.Sqrt(8.31446 * vBIGMT / (vBIGX * vFluid.CpCv.CalculationValue)));
+                        System.Math.Sqrt(Constants.Defines.RGAS * vBIGMT / (vBIGX * vFluid.CpCv.CalculationValue)));
 
                     vRHOE = 	thermoBase.IdealGasDensity(vP0,vBIGMT,vFluid.MoleWt.CalculationValue); 
                     mTip.StartVelocity.CalculationValue = vVE;
@@ -235,10 +235,10 @@ namespace Flaresim.Engineering
                         break;
                     vM2 = vM1;
                     } 
-                    vVE = vM1 * System.Math.Sqrt(vFluid.CpCv.CalculationValue * 8.31446 * vBIGMT / vBIGX);
+                    vVE = vM1 * System.Math.Sqrt(vFluid.CpCv.CalculationValue * Constants.Defines.RGAS * vBIGMT / vBIGX);
 
                     vSmCpL = System.Math.Sqrt(4 * mMassFlow / (System.Math.PI * vP0 * vM1) * 
-                        System.Math.Sqrt(8.31446 * vBIGMT / (vBIGX * vFluid.CpCv.CalculationValue )));
+                        System.Math.Sqrt(Constants.Defines.RGAS * vBIGMT / (vBIGX * vFluid.CpCv.CalculationValue )));
 
                     vRHOE = 	thermoBase.IdealGasDensity(vP0,vBIGMT,vFluid.MoleWt.CalculationValue); 
                     mTip.StartVelocity.CalculationValue = vVE;

@@ -838,7 +838,7 @@ namespace  Flaresim.Engineering
             {
                 // Non-positive jet velocity is replaced by 1e-6 to avoid division by zero.
                 u = Uj > 0.0 ? Uj : 1e-6;
-                r = Len * System.Math.Pow(9.81 / (Ds * Ds * u * u),1.0/3.0);
+                r = Len * System.Math.Pow(Constants.Defines.GRAVCONST / (Ds * Ds * u * u),1.0/3.0);
             }
             catch (Exception e)
             {

@@ -662,7 +662,7 @@ namespace Flaresim.Engineering
             // coefficient. 0.785398 is pi/4.
             DGMin = 0.7853981633974483 * mDiameter * mDiameter * mTip.BurnerOpening.CalculationValue * mTip.BurnerCount.Value * mTip.ContractionCoeff.CalculationValue;
             // Diameter of a single circle with the same open area.
-            mSourceDiam = System.Math.Sqrt(4 * DGMin / 3.141592653589793);
+            mSourceDiam = System.Math.Sqrt(4 * DGMin / System.Math.PI);
             DAMin = mTip.VolumeFlow.Value / DGMin;
             // If the velocity through the open area exceeds sonic, the exit is held at sonic and
             // the source diameter is widened to pass the flow. 1.27324 is 4/pi.

@@ -38,12 +38,12 @@ namespace Flaresim.Engineering
             try
             {
                 //Calculate Droplet Limits
-                MaxDropletSizeStokes = 0.033 * System.Math.Pow(((System.Math.Pow(GasViscosity, 2)) / (9.81 * GasDensity * (LiquidDensity - GasDensity))), 0.33);
+                MaxDropletSizeStokes = 0.033 * System.Math.Pow(((System.Math.Pow(GasViscosity, 2)) / (Constants.Defines.GRAVCONST * GasDensity * (LiquidDensity - GasDensity))), 0.33);
                 // The three regime limits share one group, (mu^2 / (g * rhoG * (rhoL -
                 // rhoG)))^0.33, scaled by 0.033, 0.435 and 23.64, so Stokes < intermediate <
                 // Newton for any positive group and the ranges below do not overlap.
-                MaxDropletSizeIntermediate = 0.435 * System.Math.Pow(((System.Math.Pow(GasViscosity, 2)) / (9.81 * GasDensity * (LiquidDensity - GasDensity))), 0.33);
-                MaxDropletSizeNewton = 23.64 * System.Math.Pow(((System.Math.Pow(GasViscosity, 2)) / (9.81 * GasDensity * (LiquidDensity - GasDensity))), 0.33);
+                MaxDropletSizeIntermediate = 0.435 * System.Math.Pow(((System.Math.Pow(GasViscosity, 2)) / (Constants.Defines.GRAVCONST * GasDensity * (LiquidDensity - GasDensity))), 0.33);
+                MaxDropletSizeNewton = 23.64 * System.Math.Pow(((System.Math.Pow(GasViscosity, 2)) / (Constants.Defines.GRAVCONST * GasDensity * (LiquidDensity - GasDensity))), 0.33);
 
                 //Calculate settling velocity
                 //Stokes
@@ -52,11 +52,11 @@ namespace Flaresim.Engineering
 
                 //Intermediate
                 if (MaxDropletSizeStokes < DropletSize && DropletSize <= MaxDropletSizeIntermediate)
-                    SettlingVelocity = 2.94 * System.Math.Pow(9.81, 0.71) * System.Math.Pow(DropletSize, 1.14) * System.Math.Pow(LiquidDensity - GasDensity, 0.71) / (System.Math.Pow(GasDensity, 0.29) * System.Math.Pow(GasViscosity, 0.43));
+                    SettlingVelocity = 2.94 * System.Math.Pow(Constants.Defines.GRAVCONST, 0.71) * System.Math.Pow(DropletSize, 1.14) * System.Math.Pow(LiquidDensity - GasDensity, 0.71) / (System.Math.Pow(GasDensity, 0.29) * System.Math.Pow(GasViscosity, 0.43));
 
                 //Newton
                 if (MaxDropletSizeIntermediate < DropletSize && DropletSize <= MaxDropletSizeNewton)
-                    SettlingVelocity = 1.74 * System.Math.Pow(9.81 * DropletSize * (LiquidDensity - GasDensity) / GasDensity, 0.5);
+                    SettlingVelocity = 1.74 * System.Math.Pow(Constants.Defines.GRAVCONST * DropletSize * (LiquidDensity - GasDensity) / GasDensity, 0.5);
 
                 // The value stays Defines.UNKNOWN only when the size fits none of the three ranges,
                 // below 5 microns or above the Newton limit; a NaN limit from rhoL <= rhoG also
@@ -91,18 +91,18 @@ namespace Flaresim.Engineering
             {
 
                 //Calculate Droplet Limits
-                MaxDropletSizeStokes = 0.033 * System.Math.Pow(((System.Math.Pow(GasViscosity, 2)) / (9.81 * GasDensity * (LiquidDensity - GasDensity))), 0.33);
-                MaxDropletSizeIntermediate = 0.435 * System.Math.Pow(((System.Math.Pow(GasViscosity, 2)) / (9.81 * GasDensity * (LiquidDensity - GasDensity))), 0.33);
-                MaxDropletSizeNewton = 23.64 * System.Math.Pow(((System.Math.Pow(GasViscosity, 2)) / (9.81 * GasDensity * (LiquidDensity - GasDensity))), 0.33);
+                MaxDropletSizeStokes = 0.033 * System.Math.Pow(((System.Math.Pow(GasViscosity, 2)) / (Constants.Defines.GRAVCONST * GasDensity * (LiquidDensity - GasDensity))), 0.33);
+                MaxDropletSizeIntermediate = 0.435 * System.Math.Pow(((System.Math.Pow(GasViscosity, 2)) / (Constants.Defines.GRAVCONST * GasDensity * (LiquidDensity - GasDensity))), 0.33);
+                MaxDropletSizeNewton = 23.64 * System.Math.Pow(((System.Math.Pow(GasViscosity, 2)) / (Constants.Defines.GRAVCONST * GasDensity * (LiquidDensity - GasDensity))), 0.33);
 
                 //Calclate Droplet size
                 //Stokes
                 DropletSizeStokes = System.Math.Pow(18.0 * GasViscosity * SettlingVelocity / (9810.0 * (LiquidDensity - GasDensity)), 0.5);
 
                 //Intermediate
-                DropletSizeIntermediate = System.Math.Pow(System.Math.Pow(GasDensity, 0.29) * System.Math.Pow(GasViscosity, 0.43) * SettlingVelocity / (2.94 * System.Math.Pow(9.81, 0.71) * System.Math.Pow(LiquidDensity - GasDensity, 0.71)), 1 / 1.14);
+                DropletSizeIntermediate = System.Math.Pow(System.Math.Pow(GasDensity, 0.29) * System.Math.Pow(GasViscosity, 0.43) * SettlingVelocity / (2.94 * System.Math.Pow(Constants.Defines.GRAVCONST, 0.71) * System.Math.Pow(LiquidDensity - GasDensity, 0.71)), 1 / 1.14);
                 //Newton
-                DropletSizeNewton = GasDensity * (System.Math.Pow(SettlingVelocity, 2)) / (1.74 * 1.74 * 9.81 * (LiquidDensity - GasDensity));
+                DropletSizeNewton = GasDensity * (System.Math.Pow(SettlingVelocity, 2)) / (1.74 * 1.74 * Constants.Defines.GRAVCONST * (LiquidDensity - GasDensity));
 
                 //Check for answers within valid range
                 if (DROPLET_SIZE_LOWER_LIMIT <= DropletSizeStokes && DropletSizeStokes <= MaxDropletSizeStokes)

@@ -356,7 +356,7 @@ namespace Flaresim.Engineering
                         vFactor = vFactor + area * angle / (dist * dist);
                 }
                 // -32767 is returned if any face calculation throws.
-                vFactor = vFactor / 3.141592653589793;
+                vFactor = vFactor / System.Math.PI;
             }
             catch (Exception)
             {
