@@ -58,11 +58,11 @@ namespace Flaresim.Math
                     d[i] = hp * den;
                     c[i] = ho * den;
                 }
-                double foo = y;
+                double previousY = y;
                 // Takes the correction path that stays nearest the middle of the tableau. ns was
                 // shifted down by one so the indices match the zero-based arrays.
                 dy = ((2 * (ns + 1) < (mm - m)) ? c[ns + 1] : d[ns--]);
-               y = foo + dy;
+               y = previousY + dy;
 
             }
             return y;
