@@ -210,11 +210,11 @@ namespace Flaresim.Engineering
 					{
 						if(MidElements%2 == 0)
 						{
-							MidPoint = new fsePoint(this.ShapeVector[(int)(MidElements/2)].Vector);
+							MidPoint = new fsePoint(this.ShapeVector[MidElements/2].Vector);
 						}
 						else
 						{
-							MidPoint = new fsePoint(this.MidPointVector[(int)(MidElements/2)].Vector);
+							MidPoint = new fsePoint(this.MidPointVector[MidElements/2].Vector);
 						}
 					}
 

@@ -114,7 +114,7 @@ namespace Flaresim.Engineering
 		{
 			get
 			{
-				return (double)(mDiameterBase);
+				return mDiameterBase;
 			}
 			set
 			{
@@ -131,7 +131,7 @@ namespace Flaresim.Engineering
 		{
 			get
 			{
-				return (double)(mDiameterTop);
+				return mDiameterTop;
 			}
 			set
 			{
@@ -162,7 +162,7 @@ namespace Flaresim.Engineering
 		{
 			get
 			{
-				return (double)(mLength);
+				return mLength;
 			}
 			set
 			{

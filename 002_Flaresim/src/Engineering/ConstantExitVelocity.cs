@@ -51,12 +51,12 @@ namespace Flaresim.Engineering
 		{
 			get
 			{
-				return (double)(mUserDensity);
+				return mUserDensity;
 			}
 			set
 			{
 				// This value is kept only here. Calculate returns mDensity, not this field.
-				mUserDensity = (double)(value);
+				mUserDensity = value;
 			}
 		}
 		/// <summary>
@@ -66,13 +66,13 @@ namespace Flaresim.Engineering
 		{
 			get
 			{
-				return (double)(MachNo);
+				return MachNo;
 			}
 			// This passes through to the base MachNo property, so the value is shared with the one
 			// Calculate returns.
 			set
 			{
-				MachNo = (double)(value);
+				MachNo = value;
 			}
 		}
 		/// <summary>
@@ -82,11 +82,11 @@ namespace Flaresim.Engineering
 		{
 			get
 			{
-				return (double)(SourceDiameter);
+				return SourceDiameter;
 			}
 			set
 			{
-				SourceDiameter = (double)(value);
+				SourceDiameter = value;
 			}
 		}
 		/// <summary>
@@ -96,11 +96,11 @@ namespace Flaresim.Engineering
 		{
 			get
 			{
-				return (double)(Velocity);
+				return Velocity;
 			}
 			set
 			{
-				Velocity = (double)(value);
+				Velocity = value;
 			}
 		}
 	}

@@ -54,11 +54,11 @@ namespace Flaresim.Engineering
 		{
 			get
 			{
-				return (double)(mValue);
+				return mValue;
 			}
 			set
 			{
-				mValue = (double)(value);
+				mValue = value;
 			}
 		}
 	}

@@ -99,7 +99,7 @@ namespace Flaresim.Engineering
 		{
 			get
 			{
-				return (double)(mLength);
+				return mLength;
 			}
 			set
 			{

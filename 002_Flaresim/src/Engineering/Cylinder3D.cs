@@ -106,7 +106,7 @@ namespace Flaresim.Engineering
 		{
 			get
 			{
-				return (double)(mDiameter);
+				return mDiameter;
 			}
 			set
 			{
@@ -139,7 +139,7 @@ namespace Flaresim.Engineering
 		{
 			get
 			{
-				return (double)(mLength);
+				return mLength;
 			}
 			set
 			{
