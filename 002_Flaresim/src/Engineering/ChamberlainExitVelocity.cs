@@ -124,7 +124,7 @@ namespace Flaresim.Engineering
                 vP0 = mInletPressure;
                 // -32767.0 means no inlet pressure was set, so the fluid's reference pressure is
                 // used.
-                if (vP0 == -32767.0) 
+                if (vP0 == Constants.Defines.UNKNOWN) 
                     vP0 = vFluid.RefPressure.CalculationValue;
 
                 thermoBase vSpecies = vFluid.ThermoObject;
@@ -165,7 +165,7 @@ namespace Flaresim.Engineering
                     mVelocity = vDENSA;
                      // Mach number cannot be formed without a speed of sound, so it is marked
                      // unknown.
-                     mMachNo =  -32767.0;
+                     mMachNo =  Constants.Defines.UNKNOWN;
                     mTip.ExitChoked = false;
                 }
 
@@ -176,7 +176,7 @@ namespace Flaresim.Engineering
                 
                 // Molecular weight in g/mol becomes kg/mol, so it matches R = 8.31446 J/(mol K).
                 vBIGX = 0.001 * vFluid.MoleWt.CalculationValue;
-                vCS1 = System.Math.Sqrt(vFluid.CpCv.CalculationValue * 8.31446 * vT / vBIGX);
+                vCS1 = System.Math.Sqrt(vFluid.CpCv.CalculationValue * Constants.Defines.RGAS * vT / vBIGX);
 
                 vRM = vFluid.CpCv.CalculationValue - 1;
                 vDENSA = vSpecies.MassDensity(vP0, vT);
@@ -184,7 +184,7 @@ namespace Flaresim.Engineering
                 vFM =  mMassFlow / vDENSA / vFC;
 
                 // A -32767.0 speed of sound sends the calculation to the unchoked branch.
-                if (vFM > vC26 && vC26 != -32767.0)
+                if (vFM > vC26 && vC26 != Constants.Defines.UNKNOWN)
                 {
                     vM2 = mMachNo;
                     vBIGMT = vT;
@@ -207,12 +207,12 @@ namespace Flaresim.Engineering
                             break;
                         vM2 = vM1;
                     }
-                    vVE = vM1 * System.Math.Sqrt(vFluid.CpCv.CalculationValue * 8.31446 * vBIGMT / vBIGX);
+                    vVE = vM1 * System.Math.Sqrt(vFluid.CpCv.CalculationValue * Constants.Defines.RGAS * vBIGMT / vBIGX);
 
                     // Source diameter worked out from the mass flow at the ambient pressure and
                     // the Mach number found.
                     vSmCpL = System.Math.Sqrt(4 * mMassFlow / (System.Math.PI * vP0 * vM1) * 
-                        System.Math.Sqrt(8.31446 * vBIGMT / (vBIGX * vFluid.CpCv.CalculationValue)));
+                        System.Math.Sqrt(Constants.Defines.RGAS * vBIGMT / (vBIGX * vFluid.CpCv.CalculationValue)));
 
                     vRHOE = 	thermoBase.IdealGasDensity(vP0,vBIGMT,vFluid.MoleWt.CalculationValue); 
                     mTip.StartVelocity.CalculationValue = vVE;
@@ -235,10 +235,10 @@ namespace Flaresim.Engineering
                         break;
                     vM2 = vM1;
                     } 
-                    vVE = vM1 * System.Math.Sqrt(vFluid.CpCv.CalculationValue * 8.31446 * vBIGMT / vBIGX);
+                    vVE = vM1 * System.Math.Sqrt(vFluid.CpCv.CalculationValue * Constants.Defines.RGAS * vBIGMT / vBIGX);
 
                     vSmCpL = System.Math.Sqrt(4 * mMassFlow / (System.Math.PI * vP0 * vM1) * 
-                        System.Math.Sqrt(8.31446 * vBIGMT / (vBIGX * vFluid.CpCv.CalculationValue )));
+                        System.Math.Sqrt(Constants.Defines.RGAS * vBIGMT / (vBIGX * vFluid.CpCv.CalculationValue )));
 
                     vRHOE = 	thermoBase.IdealGasDensity(vP0,vBIGMT,vFluid.MoleWt.CalculationValue); 
                     mTip.StartVelocity.CalculationValue = vVE;
@@ -256,10 +256,10 @@ namespace Flaresim.Engineering
             {
                 // On any failure the outputs are set to -32767.0; mJetVelocity and the tip fields
                 // keep whatever was last set.
-                mDensity = -32767.0;
-                mVelocity = -32767.0;
-                mMachNo = -32767.0;
-                mSourceDiam = -32767.0;
+                mDensity = Constants.Defines.UNKNOWN;
+                mVelocity = Constants.Defines.UNKNOWN;
+                mMachNo = Constants.Defines.UNKNOWN;
+                mSourceDiam = Constants.Defines.UNKNOWN;
             }
         }
         #endregion methods

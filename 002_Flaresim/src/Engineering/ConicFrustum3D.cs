@@ -7,9 +7,9 @@ namespace Flaresim.Engineering
 	/// </summary>
 	public class ConicFrustum3D : Flaresim.Engineering.Solid3D, IConicFrustum3D
 	{
- 		private double mDiameterBase = -32767.0;
-		private double mDiameterTop  = -32767.0;
-		private double mLength = -32767.0;
+ 		private double mDiameterBase = Constants.Defines.UNKNOWN;
+		private double mDiameterTop  = Constants.Defines.UNKNOWN;
+		private double mLength = Constants.Defines.UNKNOWN;
 
 		/// <summary>
 		/// Constructor.
@@ -114,7 +114,7 @@ namespace Flaresim.Engineering
 		{
 			get
 			{
-				return (double)(mDiameterBase);
+				return mDiameterBase;
 			}
 			set
 			{
@@ -131,7 +131,7 @@ namespace Flaresim.Engineering
 		{
 			get
 			{
-				return (double)(mDiameterTop);
+				return mDiameterTop;
 			}
 			set
 			{
@@ -162,7 +162,7 @@ namespace Flaresim.Engineering
 		{
 			get
 			{
-				return (double)(mLength);
+				return mLength;
 			}
 			set
 			{
@@ -196,7 +196,7 @@ namespace Flaresim.Engineering
 			{
 				// If an exception is thrown, -32767 is returned instead of an area. Double
 				// arithmetic here gives NaN or infinity rather than throwing.
-				return -32767.0;
+				return Constants.Defines.UNKNOWN;
 			}
 
 			return dbxSurfaceArea;

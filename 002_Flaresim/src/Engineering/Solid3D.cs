@@ -179,7 +179,7 @@ namespace Flaresim.Engineering
             }
             catch (Exception)
             {
-                return -32767;
+                return Constants.Defines.UNKNOWN;
             }
             return surfaceArea;
         }
@@ -356,11 +356,11 @@ namespace Flaresim.Engineering
                         vFactor = vFactor + area * angle / (dist * dist);
                 }
                 // -32767 is returned if any face calculation throws.
-                vFactor = vFactor / 3.141592653589793;
+                vFactor = vFactor / System.Math.PI;
             }
             catch (Exception)
             {
-                return -32767;
+                return Constants.Defines.UNKNOWN;
             }
 
             return vFactor;

@@ -52,8 +52,7 @@ namespace Flaresim.Math
         /// </summary>
         public virtual double rawinterp(int JLO, double X)
         {
-            double r = -32767;
-            return r;
+            return Constants.Defines.UNKNOWN;
         }
 
         /// <summary>
