@@ -538,10 +538,10 @@ namespace Flaresim.FlaresimImage
             {
                 // These act as sentinel values. The extent comes from the owner, and unknown
                 // origins are rejected below before any division uses width or height.
-                double xo = -32767d;
-                double yo = -32767d;
-                double width = -32767d;
-                double height = -32767d;
+                double xo = Constants.Defines.UNKNOWN;
+                double yo = Constants.Defines.UNKNOWN;
+                double width = Constants.Defines.UNKNOWN;
+                double height = Constants.Defines.UNKNOWN;
 
                 // The owner must implement IGraphics. If it does not, the cast throws, and the
                 // catch returns false.

@@ -70,7 +70,7 @@ namespace Flaresim.FlaresimImage
             try
             {
                 // Any of these left at -32767 means the owner did not fill it in.
-                double ImageX1 = -32767, ImageY1 = -32767, ImageWidth = -32767, ImageHeight = -32767;
+                double ImageX1 = Constants.Defines.UNKNOWN, ImageY1 = Constants.Defines.UNKNOWN, ImageWidth = Constants.Defines.UNKNOWN, ImageHeight = Constants.Defines.UNKNOWN;
 
                 IGraphics GraphOwner = (IGraphics)_owner;
                 if (GraphOwner == null || !GraphOwner.GetImageProperties(ref ImageX1, ref ImageY1, ref ImageWidth, ref ImageHeight) ||

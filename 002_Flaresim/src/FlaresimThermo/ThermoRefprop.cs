@@ -211,7 +211,7 @@ namespace Flaresim.FlaresimThermo
             : base(TheFluid)
         {
             _isentropicEff = new dimnumber(TheFluid, fswFlaresim.UnitMgr.Percent, 0, 0, 100);
-            _vapourFraction = new dimnumber(TheFluid, fswFlaresim.UnitMgr.Fraction, -32767, 0, 1);
+            _vapourFraction = new dimnumber(TheFluid, fswFlaresim.UnitMgr.Fraction, Constants.Defines.UNKNOWN, 0, 1);
             _flashMethod = new stringvalue(TheFluid, "PR", "PR|Nist");
             _fluidState = new stringvalue(TheFluid, "");
             _herr = new char[256];
@@ -229,7 +229,7 @@ namespace Flaresim.FlaresimThermo
             : base(TheObj)
         {
             _isentropicEff = new dimnumber((fswObj)TheObj, fswFlaresim.UnitMgr.Percent, 0, 0, 100);
-            _vapourFraction = new dimnumber((fswObj)TheObj, fswFlaresim.UnitMgr.Fraction, -32767, 0, 1);
+            _vapourFraction = new dimnumber((fswObj)TheObj, fswFlaresim.UnitMgr.Fraction, Constants.Defines.UNKNOWN, 0, 1);
             _flashMethod = new stringvalue((fswObj)TheObj, "PR", "PR|Nist");
             _fluidState = new stringvalue((fswObj)TheObj, "");
             _herr = new char[256];
@@ -383,19 +383,19 @@ namespace Flaresim.FlaresimThermo
         {
             if (Local)
             {
-                _refCpCv = -32767;
-                _refEnthalpy = -32767;
-                _refEntropy = -32767;
-                _refCp = -32767;
-                _pc = -32767;
-                _tc = -32767;
+                _refCpCv = Constants.Defines.UNKNOWN;
+                _refEnthalpy = Constants.Defines.UNKNOWN;
+                _refEntropy = Constants.Defines.UNKNOWN;
+                _refCp = Constants.Defines.UNKNOWN;
+                _pc = Constants.Defines.UNKNOWN;
+                _tc = Constants.Defines.UNKNOWN;
                 if (_fluid != null)
                 {
-                    _fluid.CpCv.CalculationValue = -32767;
-                    _fluid.PC.CalculationValue = -32767;
-                    _fluid.TC.CalculationValue = -32767;
+                    _fluid.CpCv.CalculationValue = Constants.Defines.UNKNOWN;
+                    _fluid.PC.CalculationValue = Constants.Defines.UNKNOWN;
+                    _fluid.TC.CalculationValue = Constants.Defines.UNKNOWN;
                     _fluidState.CalculationValue = "";
-                    _vapourFraction.CalculationValue = -32767;
+                    _vapourFraction.CalculationValue = Constants.Defines.UNKNOWN;
                 }
             }
         }
@@ -540,8 +540,8 @@ namespace Flaresim.FlaresimThermo
                     }
                     else
                     {
-                        _refCp = -32767;
-                        _refCpCv = -32767;
+                        _refCp = Constants.Defines.UNKNOWN;
+                        _refCpCv = Constants.Defines.UNKNOWN;
                     }
                     // The library returns molar density in mol/L; multiplying by the molar mass
                     // gives kg/m3.
@@ -597,7 +597,7 @@ namespace Flaresim.FlaresimThermo
                 }
                 else
                 {
-                    double refTemp = -32767;
+                    double refTemp = Constants.Defines.UNKNOWN;
                     double rd, dl, dv, q, e, h, s, cv, cp, w, p;
                     p = Pres / 1000;
                     Double outEnthalpy = 0;
@@ -866,10 +866,10 @@ namespace Flaresim.FlaresimThermo
                 }
                 // Outputs start at -32767 so a phase that is absent keeps the not-calculated
                 // marker.
-                VapourFraction = -32767;
-                VapourDensity = -32767;
-                LiquidDensity = -32767;
-                VapourViscosity = -32767;
+                VapourFraction = Constants.Defines.UNKNOWN;
+                VapourDensity = Constants.Defines.UNKNOWN;
+                LiquidDensity = Constants.Defines.UNKNOWN;
+                VapourViscosity = Constants.Defines.UNKNOWN;
                 // Liquid density uses the liquid phase composition's molar mass, not the overall
                 // fluid's, because the phases differ in composition.
                 if (q <= 1.0)  //Liquid exists
@@ -910,18 +910,18 @@ namespace Flaresim.FlaresimThermo
             }
             catch (fsexThermoException Ex)
             {
-                VapourFraction = -32767;
-                VapourDensity = -32767;
-                LiquidDensity = -32767;
-                VapourViscosity = -32767;
+                VapourFraction = Constants.Defines.UNKNOWN;
+                VapourDensity = Constants.Defines.UNKNOWN;
+                LiquidDensity = Constants.Defines.UNKNOWN;
+                VapourViscosity = Constants.Defines.UNKNOWN;
                 throw Ex;
             }
             catch (Exception e)
             {
-                VapourFraction = -32767;
-                VapourDensity = -32767;
-                LiquidDensity = -32767;
-                VapourViscosity = -32767;
+                VapourFraction = Constants.Defines.UNKNOWN;
+                VapourDensity = Constants.Defines.UNKNOWN;
+                LiquidDensity = Constants.Defines.UNKNOWN;
+                VapourViscosity = Constants.Defines.UNKNOWN;
                 throw new fsexFlaresimException("REFPROP: Unexpected error", e);
             }
         }
@@ -936,12 +936,12 @@ namespace Flaresim.FlaresimThermo
                 double q = 0;
                 double d, dl, dv,
                     e, h, s, cv, cp, w, p;
-                VapourFraction = -32767;
-                VapourDensity = -32767;
-                LiquidDensity = -32767;
-                VapourViscosity = -32767;
-                LiquidViscosity = -32767;
-                SurfaceTension = -32767;
+                VapourFraction = Constants.Defines.UNKNOWN;
+                VapourDensity = Constants.Defines.UNKNOWN;
+                LiquidDensity = Constants.Defines.UNKNOWN;
+                VapourViscosity = Constants.Defines.UNKNOWN;
+                LiquidViscosity = Constants.Defines.UNKNOWN;
+                SurfaceTension = Constants.Defines.UNKNOWN;
                 p = Pres / 1000;
                 PREOSdll(ref _flashCode);
                 _ierr = 0;
@@ -1028,12 +1028,12 @@ namespace Flaresim.FlaresimThermo
             }
             catch (Exception e)
             {
-                VapourFraction = -32767;
-                VapourDensity = -32767;
-                LiquidDensity = -32767;
-                VapourViscosity = -32767;
-                LiquidViscosity = -32767;
-                SurfaceTension = -32767;
+                VapourFraction = Constants.Defines.UNKNOWN;
+                VapourDensity = Constants.Defines.UNKNOWN;
+                LiquidDensity = Constants.Defines.UNKNOWN;
+                VapourViscosity = Constants.Defines.UNKNOWN;
+                LiquidViscosity = Constants.Defines.UNKNOWN;
+                SurfaceTension = Constants.Defines.UNKNOWN;
                 throw new fsexFlaresimException("REFPROP: Unexpected error", e);
             }
         }
@@ -1043,13 +1043,13 @@ namespace Flaresim.FlaresimThermo
         {
             try
             {
-                double outTemp = -32767;
-                double rd = -32767, dl, dv, q = -32767, e, h, s, cv, cp, w = -32767;
-                Double outEnthalpy = -32767;
+                double outTemp = Constants.Defines.UNKNOWN;
+                double rd = Constants.Defines.UNKNOWN, dl, dv, q = Constants.Defines.UNKNOWN, e, h, s, cv, cp, w = Constants.Defines.UNKNOWN;
+                Double outEnthalpy = Constants.Defines.UNKNOWN;
                 Double p = Pres / 1000;
-                Temp = -32767;
-                MassDensity = -32767;
-                SonicVelocity = -32767;
+                Temp = Constants.Defines.UNKNOWN;
+                MassDensity = Constants.Defines.UNKNOWN;
+                SonicVelocity = Constants.Defines.UNKNOWN;
                 PREOSdll(ref _flashCode);
                 // Without temperature correction the tip is flashed at the inlet temperature and
                 // tip pressure.
@@ -1116,16 +1116,16 @@ namespace Flaresim.FlaresimThermo
             }
             catch (fsexThermoException Ex)
             {
-                Temp = -32767;
-                MassDensity = -32767;
-                SonicVelocity = -32767;
+                Temp = Constants.Defines.UNKNOWN;
+                MassDensity = Constants.Defines.UNKNOWN;
+                SonicVelocity = Constants.Defines.UNKNOWN;
                 throw Ex;
             }
             catch (Exception e)
             {
-                Temp = -32767;
-                MassDensity = -32767;
-                SonicVelocity = -32767;
+                Temp = Constants.Defines.UNKNOWN;
+                MassDensity = Constants.Defines.UNKNOWN;
+                SonicVelocity = Constants.Defines.UNKNOWN;
                 _herr = string.Format("REFPROP: Unexpected error: {0}", e.Message).ToCharArray();
                 throw new fsexFlaresimException("REFPROP: Unexpected error", e);
             }
@@ -1357,7 +1357,7 @@ namespace Flaresim.FlaresimThermo
         {
             if (X.Count() != _masterCompList.Count)
             {
-                return -32767;
+                return Constants.Defines.UNKNOWN;
             }
             double mw = 0;
             for (int i = 0; i < X.Count(); i++)

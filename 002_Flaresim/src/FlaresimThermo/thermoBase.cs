@@ -278,9 +278,9 @@ namespace Flaresim.FlaresimThermo
             if (this._fluid != null)
             {
                 if (this._fluid.MoleWt.Status == globals.StatusEnum.dnsFixInput ||this._fluid.MoleWt.Status == globals.StatusEnum.dnsCalculated)
-                    this._fluid.MoleWt.Value = -32767.0;
+                    this._fluid.MoleWt.Value = Constants.Defines.UNKNOWN;
                 if (this._fluid.LHV.Status == globals.StatusEnum.dnsFixInput ||this._fluid.LHV.Status == globals.StatusEnum.dnsCalculated)
-                    this._fluid.LHV.Value = -32767.0;
+                    this._fluid.LHV.Value = Constants.Defines.UNKNOWN;
             }
         }
 
@@ -313,18 +313,18 @@ namespace Flaresim.FlaresimThermo
 
         public static double EstimatePcFromMW(double MolWt, int Method)
         {
-            double Slope = -32767.0;
+            double Slope = Constants.Defines.UNKNOWN;
             int i;
-            double Pc = -32767.0;
-            double mw2 = -32767.0;
-            double mw3 = -32767.0;
-            double mw4 = -32767.0;
-            double mw5 = -32767.0;
+            double Pc = Constants.Defines.UNKNOWN;
+            double mw2 = Constants.Defines.UNKNOWN;
+            double mw3 = Constants.Defines.UNKNOWN;
+            double mw4 = Constants.Defines.UNKNOWN;
+            double mw5 = Constants.Defines.UNKNOWN;
             double[] MolWtTable = { 2, 16, 30.1, 44.1, 58.1, 72.2, 86.2, 100 };
-            double PcRatio = -32767.0;
+            double PcRatio = Constants.Defines.UNKNOWN;
             double[] PcTable = { 12.97E05, 46.04E05, 48.79E05, 42.49E05, 37.96E05, 33.68E05, 30.30E05, 27.35E05 };
-            double result = -32767.0;
-            double PseudoVR = -32767.0;
+            double result = Constants.Defines.UNKNOWN;
+            double PseudoVR = Constants.Defines.UNKNOWN;
 
             // Method 0 interpolates linearly in the tables. Any other value uses the continuous
             // correlation below.
@@ -379,18 +379,18 @@ namespace Flaresim.FlaresimThermo
 
         public static double EstimateTcFromMW(double MolWt, int Method)
         {
-            double Slope = -32767.0;
+            double Slope = Constants.Defines.UNKNOWN;
             int i;
-            double Tc = -32767.0;
-            double mw2 = -32767.0;
-            double mw3 = -32767.0;
-            double mw4 = -32767.0;
-            double mw5 = -32767.0;
+            double Tc = Constants.Defines.UNKNOWN;
+            double mw2 = Constants.Defines.UNKNOWN;
+            double mw3 = Constants.Defines.UNKNOWN;
+            double mw4 = Constants.Defines.UNKNOWN;
+            double mw5 = Constants.Defines.UNKNOWN;
             double[] MolWtTable = { 2, 16, 30.1, 44.1, 58.1, 72.2, 86.2, 100 };
-            double TcRatio = -32767.0;
+            double TcRatio = Constants.Defines.UNKNOWN;
             double[] TcTable = { 33.4, 190.8, 305.6, 370.1, 425.2, 469.8, 507.6, 540.4 };
-            double result = -32767.0;
-            double PseudoVR = -32767.0;
+            double result = Constants.Defines.UNKNOWN;
+            double PseudoVR = Constants.Defines.UNKNOWN;
 
             // Same table search and clamping as EstimatePcFromMW.
             if (Method == 0)
@@ -516,7 +516,7 @@ namespace Flaresim.FlaresimThermo
             double result = 0.0;
             double Tmin = 0.0;
             double TotalMW = 0.0;
-            double CpResult = -32767.0;
+            double CpResult = Constants.Defines.UNKNOWN;
 
             try
             {
@@ -565,7 +565,7 @@ namespace Flaresim.FlaresimThermo
             }
             catch (Exception)
             {
-                CpResult = -32767.0;
+                CpResult = Constants.Defines.UNKNOWN;
             }
 
             return CpResult;

@@ -60,7 +60,7 @@ namespace Flaresim.FlaresimThermo
 			_isentropicEff = new dimnumber(TheFluid, fswFlaresim.UnitMgr.Percent, 0.0, 0.0, 100.0);
 			_flashMethod = new stringvalue(TheFluid, "Advanced_Peng-Robinson", thermoVMGIface.ModelOptions,new stringvalue.notifyUpdate(UpdateFlashMethod));
 
-			_vapourFraction = new dimnumber(TheFluid, fswFlaresim.UnitMgr.Fraction, -32767.0, 0, 1);
+			_vapourFraction = new dimnumber(TheFluid, fswFlaresim.UnitMgr.Fraction, Constants.Defines.UNKNOWN, 0, 1);
 			_fluidState = new stringvalue(TheFluid, "");
 
 			_vmgIface = thermoVMGIface.InitVMGFlashMethod(TheFluid, "Advanced_Peng-Robinson");
@@ -79,7 +79,7 @@ namespace Flaresim.FlaresimThermo
 			_isentropicEff = new dimnumber(TheObj, fswFlaresim.UnitMgr.Percent, 0.0, 0.0, 100.0);
 			_flashMethod = new stringvalue(TheObj, "Advanced_Peng-Robinson", thermoVMGIface.ModelOptions, new stringvalue.notifyUpdate(UpdateFlashMethod));
 
-			_vapourFraction = new dimnumber(TheObj, fswFlaresim.UnitMgr.Fraction, -32767.0, 0, 1);
+			_vapourFraction = new dimnumber(TheObj, fswFlaresim.UnitMgr.Fraction, Constants.Defines.UNKNOWN, 0, 1);
 			_fluidState = new stringvalue(TheObj, "");
 
 			_vmgIface = thermoVMGIface.InitVMGFlashMethod(TheObj, "Advanced_Peng-Robinson");
@@ -310,21 +310,21 @@ namespace Flaresim.FlaresimThermo
 			if (Local)
 			{
 				// Local results cleared
-				_vmgCpCv = -32767.0;
-				_vmgEnthalpy = -32767.0;
-				_vmgEntropy = -32767.0;
-				_vmgCp = -32767.0;
-				_pc = -32767.0;
-				_tc = -32767.0;
+				_vmgCpCv = Constants.Defines.UNKNOWN;
+				_vmgEnthalpy = Constants.Defines.UNKNOWN;
+				_vmgEntropy = Constants.Defines.UNKNOWN;
+				_vmgCp = Constants.Defines.UNKNOWN;
+				_pc = Constants.Defines.UNKNOWN;
+				_tc = Constants.Defines.UNKNOWN;
 				if (_fluid != null)
 				{
 					// fluid temperatures cleared in base
-					_fluid.CpCv.CalculationValue = -32767.0;
-					_fluid.PC.CalculationValue = -32767.0;
-					_fluid.TC.CalculationValue = -32767.0;
+					_fluid.CpCv.CalculationValue = Constants.Defines.UNKNOWN;
+					_fluid.PC.CalculationValue = Constants.Defines.UNKNOWN;
+					_fluid.TC.CalculationValue = Constants.Defines.UNKNOWN;
 					_fluidState.CalculationValue = "";
 				}
-				_vapourFraction.CalculationValue = -32767.0;
+				_vapourFraction.CalculationValue = Constants.Defines.UNKNOWN;
 			}
 		}
 
@@ -585,27 +585,27 @@ namespace Flaresim.FlaresimThermo
 		{
 			try
 			{
-				VapourFraction = -32767.0;
-				VapourDensity = -32767.0;
-				LiquidDensity = -32767.0;
-				VapourViscosity = -32767.0;
+				VapourFraction = Constants.Defines.UNKNOWN;
+				VapourDensity = Constants.Defines.UNKNOWN;
+				LiquidDensity = Constants.Defines.UNKNOWN;
+				VapourViscosity = Constants.Defines.UNKNOWN;
 
 				_vmgIface.TransportProps(this, Pres, Temp, out VapourFraction, out VapourDensity, out LiquidDensity, out VapourViscosity);
 			}
 			catch (CalbeBex.ZENTERIOException e)
 			{
-				VapourFraction = -32767.0;
-				VapourDensity = -32767.0;
-				LiquidDensity = -32767.0;
-				VapourViscosity = -32767.0;
+				VapourFraction = Constants.Defines.UNKNOWN;
+				VapourDensity = Constants.Defines.UNKNOWN;
+				LiquidDensity = Constants.Defines.UNKNOWN;
+				VapourViscosity = Constants.Defines.UNKNOWN;
                 throw new fsexThermoException(this.MethodName, e.Message);
 			}
 			catch (Exception e)
 			{
-				VapourFraction = -32767.0;
-				VapourDensity = -32767.0;
-				LiquidDensity = -32767.0;
-				VapourViscosity = -32767.0;
+				VapourFraction = Constants.Defines.UNKNOWN;
+				VapourDensity = Constants.Defines.UNKNOWN;
+				LiquidDensity = Constants.Defines.UNKNOWN;
+				VapourViscosity = Constants.Defines.UNKNOWN;
 				throw new fsexFlaresimException("CalbeBex: Unexpected error", e);
 			}
 		}
@@ -614,12 +614,12 @@ namespace Flaresim.FlaresimThermo
 		{
 			try
 			{
-				VapourFraction = -32767.0;
-				VapourDensity = -32767.0;
-				LiquidDensity = -32767.0;
-				VapourViscosity = -32767.0;
-				LiquidViscosity = -32767.0;
-				SurfaceTension = -32767.0;
+				VapourFraction = Constants.Defines.UNKNOWN;
+				VapourDensity = Constants.Defines.UNKNOWN;
+				LiquidDensity = Constants.Defines.UNKNOWN;
+				VapourViscosity = Constants.Defines.UNKNOWN;
+				LiquidViscosity = Constants.Defines.UNKNOWN;
+				SurfaceTension = Constants.Defines.UNKNOWN;
 
 				_vmgIface.ExTransportProps(this, Pres, Temp, out VapourFraction, out VapourDensity, out LiquidDensity, out VapourViscosity, out LiquidViscosity, out SurfaceTension);
 			}
@@ -629,12 +629,12 @@ namespace Flaresim.FlaresimThermo
 			}
 			catch (Exception e)
 			{
-				VapourFraction = -32767.0;
-				VapourDensity = -32767.0;
-				LiquidDensity = -32767.0;
-				VapourViscosity = -32767.0;
-				LiquidViscosity = -32767.0;
-				SurfaceTension = -32767.0;
+				VapourFraction = Constants.Defines.UNKNOWN;
+				VapourDensity = Constants.Defines.UNKNOWN;
+				LiquidDensity = Constants.Defines.UNKNOWN;
+				VapourViscosity = Constants.Defines.UNKNOWN;
+				LiquidViscosity = Constants.Defines.UNKNOWN;
+				SurfaceTension = Constants.Defines.UNKNOWN;
 				throw new fsexFlaresimException("VMG: Unexpected error", e);
 			}
 		}
@@ -643,24 +643,24 @@ namespace Flaresim.FlaresimThermo
 		{
 			try
 			{
-				Temp = -32767.0;
-				MassDensity = -32767.0;
-				SonicVelocity = -32767.0;
+				Temp = Constants.Defines.UNKNOWN;
+				MassDensity = Constants.Defines.UNKNOWN;
+				SonicVelocity = Constants.Defines.UNKNOWN;
 
 				_vmgIface.UpdateTipProps(this, Pres, CalcOutEnthalpy, out Temp, out MassDensity, out SonicVelocity);
 			}
 			catch (CalbeBex.ZENTERIOException e)
 			{
-				Temp = -32767.0;
-				MassDensity = -32767.0;
-				SonicVelocity = -32767.0;
+				Temp = Constants.Defines.UNKNOWN;
+				MassDensity = Constants.Defines.UNKNOWN;
+				SonicVelocity = Constants.Defines.UNKNOWN;
                 throw new fsexThermoException(this.MethodName, e.Message);
 			}
 			catch (Exception e)
 			{
-				Temp = -32767.0;
-				MassDensity = -32767.0;
-				SonicVelocity = -32767.0;
+				Temp = Constants.Defines.UNKNOWN;
+				MassDensity = Constants.Defines.UNKNOWN;
+				SonicVelocity = Constants.Defines.UNKNOWN;
 				throw new fsexFlaresimException("CalbeBex: Unexpected error", e);
 			}
 		}
@@ -756,7 +756,7 @@ namespace Flaresim.FlaresimThermo
 					{
 						frac = komp.GetFraction(i);
 						// -32767 marks an unset value, so an unset fraction is not copied.
-						if (frac.Value != -32767.0)
+						if (frac.Value != Constants.Defines.UNKNOWN)
 						{
 							komp.GetFraction(numComps + count).CopyValueAndStatus(frac);
 						}

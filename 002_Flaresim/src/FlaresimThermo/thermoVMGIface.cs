@@ -36,7 +36,7 @@ namespace Flaresim.FlaresimThermo
         /// Shared scratch array of pressure and second specification. Every flash overwrites both
         /// entries, so concurrent flashes on one iface would clash.
         /// </summary>
-        private double[] _flashSpecs = new double[] { -32767, -32767 };
+        private double[] _flashSpecs = new double[] { Constants.Defines.UNKNOWN, Constants.Defines.UNKNOWN };
         private string _pkgFile;
         private int _vmgPkgHandle = -1;
         private int[] _phases;
@@ -919,10 +919,10 @@ namespace Flaresim.FlaresimThermo
                 SetComposition(VMGObj.MoleFracs);
                 // Outputs are preset to -32767 so that a phase that is absent keeps the sentinel.
                 // For example, an all-liquid stream gives no vapour density or viscosity.
-                VapourFraction = -32767;
-                VapourDensity = -32767;
-                LiquidDensity = -32767;
-                VapourViscosity = -32767;
+                VapourFraction = Constants.Defines.UNKNOWN;
+                VapourDensity = Constants.Defines.UNKNOWN;
+                LiquidDensity = Constants.Defines.UNKNOWN;
+                VapourViscosity = Constants.Defines.UNKNOWN;
 
                 _flashSpecs[0] = Pres / 1000.0;
                 _flashSpecs[1] = Temp;
@@ -949,18 +949,18 @@ namespace Flaresim.FlaresimThermo
             }
             catch (ZENTERIOException v)
             {
-                VapourFraction = -32767;
-                VapourDensity = -32767;
-                LiquidDensity = -32767;
-                VapourViscosity = -32767;
+                VapourFraction = Constants.Defines.UNKNOWN;
+                VapourDensity = Constants.Defines.UNKNOWN;
+                LiquidDensity = Constants.Defines.UNKNOWN;
+                VapourViscosity = Constants.Defines.UNKNOWN;
                 throw new fsexThermoException("VMG", v.Message);
             }
             catch (Exception e)
             {
-                VapourFraction = -32767;
-                VapourDensity = -32767;
-                LiquidDensity = -32767;
-                VapourViscosity = -32767;
+                VapourFraction = Constants.Defines.UNKNOWN;
+                VapourDensity = Constants.Defines.UNKNOWN;
+                LiquidDensity = Constants.Defines.UNKNOWN;
+                VapourViscosity = Constants.Defines.UNKNOWN;
                 throw new fsexFlaresimException("CalbeBex: Unexpected error", e);
             }
         }
@@ -970,12 +970,12 @@ namespace Flaresim.FlaresimThermo
             try
             {
                 SetComposition(VMGObj.MoleFracs);
-                VapourFraction = -32767;
-                VapourDensity = -32767;
-                LiquidDensity = -32767;
-                VapourViscosity = -32767;
-                LiquidViscosity = -32767;
-                SurfaceTension = -32767;
+                VapourFraction = Constants.Defines.UNKNOWN;
+                VapourDensity = Constants.Defines.UNKNOWN;
+                LiquidDensity = Constants.Defines.UNKNOWN;
+                VapourViscosity = Constants.Defines.UNKNOWN;
+                LiquidViscosity = Constants.Defines.UNKNOWN;
+                SurfaceTension = Constants.Defines.UNKNOWN;
                 _flashSpecs[0] = Pres / 1000.0;
                 _flashSpecs[1] = Temp;
                 CalbeBex.ZENTERIOMain.LetMultipleObjectDoubleValues(_vmgPkgHandle, _idFeed, _PTProps, _flashSpecs);
@@ -1004,12 +1004,12 @@ namespace Flaresim.FlaresimThermo
             }
             catch (Exception e)
             {
-                VapourFraction = -32767;
-                VapourDensity = -32767;
-                LiquidDensity = -32767;
-                VapourViscosity = -32767;
-                LiquidViscosity = -32767;
-                SurfaceTension = -32767;
+                VapourFraction = Constants.Defines.UNKNOWN;
+                VapourDensity = Constants.Defines.UNKNOWN;
+                LiquidDensity = Constants.Defines.UNKNOWN;
+                VapourViscosity = Constants.Defines.UNKNOWN;
+                LiquidViscosity = Constants.Defines.UNKNOWN;
+                SurfaceTension = Constants.Defines.UNKNOWN;
                 throw new fsexFlaresimException("VMG: Unexpected error", e);
             }
         }
@@ -1029,9 +1029,9 @@ namespace Flaresim.FlaresimThermo
             try
             {
                 SetComposition(VMGObj.MoleFracs);
-                Temp = -32767;
-                MassDensity = -32767;
-                SonicVelocity = -32767;
+                Temp = Constants.Defines.UNKNOWN;
+                MassDensity = Constants.Defines.UNKNOWN;
+                SonicVelocity = Constants.Defines.UNKNOWN;
                 double dHinit = VMGObj.VMGEnthalpy;
                 double dHout;
                 // Without temperature correction, the flash uses the reference temperature at the
@@ -1098,16 +1098,16 @@ namespace Flaresim.FlaresimThermo
             }
             catch (ZENTERIOException v)
             {
-                Temp = -32767;
-                MassDensity = -32767;
-                SonicVelocity = -32767;
+                Temp = Constants.Defines.UNKNOWN;
+                MassDensity = Constants.Defines.UNKNOWN;
+                SonicVelocity = Constants.Defines.UNKNOWN;
                 throw new fsexThermoException("VMG", v.Message);
             }
             catch (Exception e)
             {
-                Temp = -32767;
-                MassDensity = -32767;
-                SonicVelocity = -32767;
+                Temp = Constants.Defines.UNKNOWN;
+                MassDensity = Constants.Defines.UNKNOWN;
+                SonicVelocity = Constants.Defines.UNKNOWN;
                 throw new fsexFlaresimException("CalbeBex: Unexpected error", e);
             }
         }

@@ -22,13 +22,13 @@ namespace Flaresim.FlaresimThermo
 		{
 			// The three gravity and density inputs share UpdateDensity, so entering any one fills
 			// in the other two. UOPK has no callback, so changing it leaves the densities alone.
-			_apiGravity=new dimnumber(TheFluid,fswFlaresim.UnitMgr.UnitLess,-32767d,5,65,
+			_apiGravity=new dimnumber(TheFluid,fswFlaresim.UnitMgr.UnitLess,Constants.Defines.UNKNOWN,5,65,
 				new dimnumber.notifyUpdate(UpdateDensity)); 
-			_sg=new dimnumber(TheFluid,fswFlaresim.UnitMgr.UnitLess,-32767d,0.4,1.1,
+			_sg=new dimnumber(TheFluid,fswFlaresim.UnitMgr.UnitLess,Constants.Defines.UNKNOWN,0.4,1.1,
 				new dimnumber.notifyUpdate(UpdateDensity)); 
-			_stdDensity=new dimnumber(TheFluid,fswFlaresim.UnitMgr.Density,-32767d,400,1100,
+			_stdDensity=new dimnumber(TheFluid,fswFlaresim.UnitMgr.Density,Constants.Defines.UNKNOWN,400,1100,
 				new dimnumber.notifyUpdate(UpdateDensity)); 
-			_UOPK=new dimnumber(TheFluid,fswFlaresim.UnitMgr.UnitLess, -32767d,9,14);
+			_UOPK=new dimnumber(TheFluid,fswFlaresim.UnitMgr.UnitLess, Constants.Defines.UNKNOWN,9,14);
 			InitThermoVars();
 		}
 		public override string MethodName{get{return "Welltest";}}
@@ -102,10 +102,10 @@ namespace Flaresim.FlaresimThermo
 		/// </summary>
 		public override void ClearResults(bool Local) 
 		{
-			if(_fluid.MoleWt.Status == globals.StatusEnum.dnsCalculated) _fluid.MoleWt.CalculationValue=-32767d;
-			if(_fluid.PC.Status == globals.StatusEnum.dnsCalculated) _fluid.PC.CalculationValue=-32767d;
-			if(_fluid.TC.Status == globals.StatusEnum.dnsCalculated) _fluid.TC.CalculationValue=-32767d;
-			if(_fluid.LHV.Status == globals.StatusEnum.dnsCalculated) _fluid.LHV.CalculationValue=-32767d;
+			if(_fluid.MoleWt.Status == globals.StatusEnum.dnsCalculated) _fluid.MoleWt.CalculationValue=Constants.Defines.UNKNOWN;
+			if(_fluid.PC.Status == globals.StatusEnum.dnsCalculated) _fluid.PC.CalculationValue=Constants.Defines.UNKNOWN;
+			if(_fluid.TC.Status == globals.StatusEnum.dnsCalculated) _fluid.TC.CalculationValue=Constants.Defines.UNKNOWN;
+			if(_fluid.LHV.Status == globals.StatusEnum.dnsCalculated) _fluid.LHV.CalculationValue=Constants.Defines.UNKNOWN;
 		}
 
 		public override Control ViewData()
@@ -213,7 +213,7 @@ namespace Flaresim.FlaresimThermo
 		}
 		public override double VapourFractionAt(double Pres, double Temp)
 		{
-			return -32767d;
+			return Constants.Defines.UNKNOWN;
 		}
 		public override double Viscosity(double Pres, double Temp)
 		{
@@ -221,7 +221,7 @@ namespace Flaresim.FlaresimThermo
 		}
 		public override double SpecificHeat(double Pres, double Temp)
 		{
-			return -32767d;
+			return Constants.Defines.UNKNOWN;
 		}
 		
 		public override double SpeedOfSound(double Pres, double Temp)
@@ -238,22 +238,22 @@ namespace Flaresim.FlaresimThermo
 			out double VapourFraction,out double VapourDensity,out double LiquidDensity,
 			out double VapourViscosity) 
 		{
-			VapourFraction=-32767d;
-			VapourDensity=-32767d;
-			LiquidDensity=-32767d;
-			VapourViscosity=-32767d;
+			VapourFraction=Constants.Defines.UNKNOWN;
+			VapourDensity=Constants.Defines.UNKNOWN;
+			LiquidDensity=Constants.Defines.UNKNOWN;
+			VapourViscosity=Constants.Defines.UNKNOWN;
 		}
 
 		public override void ExTransportProps(double Pres,double Temp,
 			out double VapourFraction,out double VapourDensity,out double LiquidDensity,
 			out double VapourViscosity,out double LiquidViscosity,out double SurfaceTension)
 		{
-			VapourFraction=-32767d;
-			VapourDensity=-32767d;
-			LiquidDensity=-32767d;
-			VapourViscosity=-32767d;
-			LiquidViscosity=-32767d;
-			SurfaceTension=-32767d;
+			VapourFraction=Constants.Defines.UNKNOWN;
+			VapourDensity=Constants.Defines.UNKNOWN;
+			LiquidDensity=Constants.Defines.UNKNOWN;
+			VapourViscosity=Constants.Defines.UNKNOWN;
+			LiquidViscosity=Constants.Defines.UNKNOWN;
+			SurfaceTension=Constants.Defines.UNKNOWN;
 		}
 
 
@@ -271,9 +271,9 @@ namespace Flaresim.FlaresimThermo
 			}
 			catch(Exception)
 			{
-				Temp = -32767d;
-                MassDensity = -32767d;
-                SonicVelocity = -32767d;
+				Temp = Constants.Defines.UNKNOWN;
+                MassDensity = Constants.Defines.UNKNOWN;
+                SonicVelocity = Constants.Defines.UNKNOWN;
 			}
 		}
 
@@ -315,7 +315,7 @@ namespace Flaresim.FlaresimThermo
 			double RHO60R;
 			if (_stdDensity.IsUnknown)
             {
-				RHO60R = -32767d;
+				RHO60R = Constants.Defines.UNKNOWN;
 			}
             else
             {

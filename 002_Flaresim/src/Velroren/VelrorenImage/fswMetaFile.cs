@@ -117,10 +117,10 @@ namespace Flaresim.FlaresimImage
         {
             try
             {
-                double Xmin1 = -32767;
-                double Ymin1 = -32767;
-                double Width1 = -32767;
-                double Height1 = -32767;
+                double Xmin1 = Constants.Defines.UNKNOWN;
+                double Ymin1 = Constants.Defines.UNKNOWN;
+                double Width1 = Constants.Defines.UNKNOWN;
+                double Height1 = Constants.Defines.UNKNOWN;
 
                 if ((this._owner as IGraphics).GetImageProperties(ref Xmin1, ref Ymin1, ref Width1, ref Height1) == false || generics.IsUnknown(Xmin1) || generics.IsUnknown(Ymin1))
                 {
