@@ -228,10 +228,10 @@ namespace Flaresim.FlaresimThermo
         public thermoRefprop(fswObj TheObj)
             : base(TheObj)
         {
-            _isentropicEff = new dimnumber((fswObj)TheObj, fswFlaresim.UnitMgr.Percent, 0, 0, 100);
-            _vapourFraction = new dimnumber((fswObj)TheObj, fswFlaresim.UnitMgr.Fraction, Constants.Defines.UNKNOWN, 0, 1);
-            _flashMethod = new stringvalue((fswObj)TheObj, "PR", "PR|Nist");
-            _fluidState = new stringvalue((fswObj)TheObj, "");
+            _isentropicEff = new dimnumber(TheObj, fswFlaresim.UnitMgr.Percent, 0, 0, 100);
+            _vapourFraction = new dimnumber(TheObj, fswFlaresim.UnitMgr.Fraction, Constants.Defines.UNKNOWN, 0, 1);
+            _flashMethod = new stringvalue(TheObj, "PR", "PR|Nist");
+            _fluidState = new stringvalue(TheObj, "");
             _herr = new char[256];
             _hfmix = System.Windows.Forms.Application.StartupPath + @"\fluids\HMX.BNC";
             fpath = System.Windows.Forms.Application.StartupPath + @"\fluids\";
@@ -518,7 +518,7 @@ namespace Flaresim.FlaresimThermo
                 double d, dl, dv, q, e, h, s, cv, cp, w;
                 // The flash at the fluid's reference conditions stores the enthalpy and entropy
                 // used later as the start of the isenthalpic or isentropic expansion.
-                TPFLSHdll(ref _tref, ref _pref, _z, out d, out dl, out dv, _liq, _vap, out q, out e, out h, out s, out cv, out cp, out w, ref _ierr, _herr, 255);
+                TPFLSHdll(ref _tref, ref _pref, _z, out d, out dl, out dv, _liq, _vap, out q, out e, out h, out s, out cv, out cp, out w, ref _ierr, _herr, ERRORLEN);
                 if (_ierr != 0)
                 {
                     throw new fsexThermoException("REFPROP",
@@ -548,7 +548,7 @@ namespace Flaresim.FlaresimThermo
                     _refDensity = d * _fluid.MoleWt.Value;
                     double tc, pc, dc;
                     //For CO2 with N2 the calc fails
-                    CRITP(_z, out tc, out pc, out dc, ref _ierr, _herr, 255);
+                    CRITP(_z, out tc, out pc, out dc, ref _ierr, _herr, ERRORLEN);
                     if (_ierr != 0)
                     {
                         CalcCriticals(out _pc, out _tc);
@@ -611,7 +611,7 @@ namespace Flaresim.FlaresimThermo
                     else
                     {
                         _ierr = 0;
-                        PSFLSHdll(ref p, ref _refEntropy, _z, out refTemp, out rd, out dl, out dv, _liq, _vap, out q, out e, out h, out s, out cv, out w, ref _ierr, _herr, 255);
+                        PSFLSHdll(ref p, ref _refEntropy, _z, out refTemp, out rd, out dl, out dv, _liq, _vap, out q, out e, out h, out s, out cv, out w, ref _ierr, _herr, ERRORLEN);
                         if (_ierr != 0)
                         {
                             throw new fsexThermoException("REFPROP",
@@ -634,7 +634,7 @@ namespace Flaresim.FlaresimThermo
                     else
                     {
                         _ierr = 0;
-                        PHFLSHdll(ref p, ref outEnthalpy, _z, out refTemp, out rd, out dl, out dv, _liq, _vap, out q, out e, out s, out cv, out cp, out w, ref _ierr, _herr, 255);
+                        PHFLSHdll(ref p, ref outEnthalpy, _z, out refTemp, out rd, out dl, out dv, _liq, _vap, out q, out e, out s, out cv, out cp, out w, ref _ierr, _herr, ERRORLEN);
                         if (_ierr != 0)
                         {
                             throw new fsexThermoException("REFPROP",
@@ -675,7 +675,7 @@ namespace Flaresim.FlaresimThermo
                 p = Pres / 1000;
                 PREOSdll(ref _flashCode);
                 _ierr = 0;
-                TPFLSHdll(ref temp, ref p, _z, out d, out dl, out dv, _liq, _vap, out q, out e, out h, out s, out cv, out cp, out w, ref _ierr, _herr, 255);
+                TPFLSHdll(ref temp, ref p, _z, out d, out dl, out dv, _liq, _vap, out q, out e, out h, out s, out cv, out cp, out w, ref _ierr, _herr, ERRORLEN);
                 if (_ierr != 0)
                 {
                     throw new fsexThermoException("REFPROP",
@@ -706,7 +706,7 @@ namespace Flaresim.FlaresimThermo
                 p = Pres / 1000;
                 PREOSdll(ref _flashCode);
                 _ierr = 0;
-                TPFLSHdll(ref temp, ref p, _z, out d, out dl, out dv, _liq, _vap, out q, out e, out h, out s, out cv, out cp, out w, ref _ierr, _herr, 255);
+                TPFLSHdll(ref temp, ref p, _z, out d, out dl, out dv, _liq, _vap, out q, out e, out h, out s, out cv, out cp, out w, ref _ierr, _herr, ERRORLEN);
                 if (_ierr != 0)
                 {
                     throw new fsexThermoException("REFPROP",
@@ -751,7 +751,7 @@ namespace Flaresim.FlaresimThermo
                 p = Pres / 1000;
                 PREOSdll(ref _flashCode);
                 _ierr = 0;
-                TPFLSHdll(ref temp, ref p, _z, out d, out dl, out dv, _liq, _vap, out q, out e, out h, out s, out cv, out cp, out w, ref _ierr, _herr, 255);
+                TPFLSHdll(ref temp, ref p, _z, out d, out dl, out dv, _liq, _vap, out q, out e, out h, out s, out cv, out cp, out w, ref _ierr, _herr, ERRORLEN);
                 if (_ierr != 0)
                 {
                     throw new fsexThermoException("REFPROP",
@@ -790,7 +790,7 @@ namespace Flaresim.FlaresimThermo
                 p = Pres / 1000;
                 PREOSdll(ref _flashCode);
                 _ierr = 0;
-                TPFLSHdll(ref temp, ref p, _z, out d, out dl, out dv, _liq, _vap, out q, out e, out h, out s, out cv, out cp, out w, ref _ierr, _herr, 255);
+                TPFLSHdll(ref temp, ref p, _z, out d, out dl, out dv, _liq, _vap, out q, out e, out h, out s, out cv, out cp, out w, ref _ierr, _herr, ERRORLEN);
                 if (_ierr != 0)
                 {
                     throw new fsexThermoException("REFPROP",
@@ -825,7 +825,7 @@ namespace Flaresim.FlaresimThermo
                 p = Pres / 1000;
                 PREOSdll(ref _flashCode);
                 _ierr = 0;
-                TPFLSHdll(ref Temp, ref p, _z, out d, out dl, out dv, _liq, _vap, out q, out e, out h, out s, out cv, out cp, out w, ref _ierr, _herr, 255);
+                TPFLSHdll(ref Temp, ref p, _z, out d, out dl, out dv, _liq, _vap, out q, out e, out h, out s, out cv, out cp, out w, ref _ierr, _herr, ERRORLEN);
                 if (_ierr != 0)
                 {
                     throw new fsexThermoException("REFPROP",
@@ -858,7 +858,7 @@ namespace Flaresim.FlaresimThermo
                 p = Pres / 1000;
                 PREOSdll(ref _flashCode);
                 _ierr = 0;
-                TPFLSHdll(ref Temp, ref p, _z, out d, out dl, out dv, _liq, _vap, out q, out e, out h, out s, out cv, out cp, out w, ref _ierr, _herr, 255);
+                TPFLSHdll(ref Temp, ref p, _z, out d, out dl, out dv, _liq, _vap, out q, out e, out h, out s, out cv, out cp, out w, ref _ierr, _herr, ERRORLEN);
                 if (_ierr != 0)
                 {
                     throw new fsexThermoException("REFPROP",
@@ -881,7 +881,7 @@ namespace Flaresim.FlaresimThermo
                     VapourDensity = dv * CalculateMoleWeight(_vap);
                     _ierr = 0;
                     Double vvisc, vtc;
-                    TRNPRPdll(ref Temp, ref dv, _vap, out vvisc, out vtc, ref _ierr, _herr, 255);
+                    TRNPRPdll(ref Temp, ref dv, _vap, out vvisc, out vtc, ref _ierr, _herr, ERRORLEN);
                     if (_ierr != 0)
                     {
                         throw new fsexThermoException("REFPROP",
@@ -945,7 +945,7 @@ namespace Flaresim.FlaresimThermo
                 p = Pres / 1000;
                 PREOSdll(ref _flashCode);
                 _ierr = 0;
-                TPFLSHdll(ref Temp, ref p, _z, out d, out dl, out dv, _liq, _vap, out q, out e, out h, out s, out cv, out cp, out w, ref _ierr, _herr, 255);
+                TPFLSHdll(ref Temp, ref p, _z, out d, out dl, out dv, _liq, _vap, out q, out e, out h, out s, out cv, out cp, out w, ref _ierr, _herr, ERRORLEN);
                 if (_ierr != 0)
                 {
                     throw new fsexThermoException("REFPROP",
@@ -978,7 +978,7 @@ namespace Flaresim.FlaresimThermo
                 {
                     _ierr = 0;
                     Double vvisc, vtc;
-                    TRNPRPdll(ref Temp, ref dv, _vap, out vvisc, out vtc, ref _ierr, _herr, 255);
+                    TRNPRPdll(ref Temp, ref dv, _vap, out vvisc, out vtc, ref _ierr, _herr, ERRORLEN);
 
                     if (_ierr != 0)
                     {
@@ -994,7 +994,7 @@ namespace Flaresim.FlaresimThermo
                 {
                     _ierr = 0;
                     Double lvisc, vtc;
-                    TRNPRPdll(ref Temp, ref dl, _liq, out lvisc, out vtc, ref _ierr, _herr, 255);
+                    TRNPRPdll(ref Temp, ref dl, _liq, out lvisc, out vtc, ref _ierr, _herr, ERRORLEN);
                     if (_ierr != 0)
                     {
                         throw new fsexThermoException("REFPROP",
@@ -1010,7 +1010,7 @@ namespace Flaresim.FlaresimThermo
                 if ((q < 1.0) && (q > 0.0))   //Two phase
                 {
                     Double sigma;
-                    SURTENdll(ref Temp, ref dl, ref dv, _liq, _vap, out sigma, ref _ierr, _herr, 255);
+                    SURTENdll(ref Temp, ref dl, ref dv, _liq, _vap, out sigma, ref _ierr, _herr, ERRORLEN);
                     if (_ierr != 0)
                     {
                         new fsexThermoException("REFPROP",
@@ -1057,7 +1057,7 @@ namespace Flaresim.FlaresimThermo
                 {
                     outTemp = _tref;
                     _ierr = 0;
-                    TPFLSHdll(ref outTemp, ref p, _z, out rd, out dl, out dv, _liq, _vap, out q, out e, out h, out s, out cv, out cp, out w, ref _ierr, _herr, 255);
+                    TPFLSHdll(ref outTemp, ref p, _z, out rd, out dl, out dv, _liq, _vap, out q, out e, out h, out s, out cv, out cp, out w, ref _ierr, _herr, ERRORLEN);
                     if (_ierr != 0)
                     {
                         throw new fsexThermoException("REFPROP",
@@ -1077,7 +1077,7 @@ namespace Flaresim.FlaresimThermo
                         else
                         {
                             _ierr = 0;
-                            PSFLSHdll(ref p, ref _refEntropy, _z, out outTemp, out rd, out dl, out dv, _liq, _vap, out q, out e, out h, out cv, out cp, out w, ref _ierr, _herr, 255);
+                            PSFLSHdll(ref p, ref _refEntropy, _z, out outTemp, out rd, out dl, out dv, _liq, _vap, out q, out e, out h, out cv, out cp, out w, ref _ierr, _herr, ERRORLEN);
                             if (_ierr != 0)
                             {
                                 throw new fsexThermoException("REFPROP",
@@ -1095,7 +1095,7 @@ namespace Flaresim.FlaresimThermo
                         outEnthalpy = _outEnthalpy;
                     }
                     _ierr = 0;
-                    PHFLSHdll(ref p, ref outEnthalpy, _z, out outTemp, out rd, out dl, out dv, _liq, _vap, out q, out e, out s, out cv, out cp, out w, ref _ierr, _herr, 255);
+                    PHFLSHdll(ref p, ref outEnthalpy, _z, out outTemp, out rd, out dl, out dv, _liq, _vap, out q, out e, out s, out cv, out cp, out w, ref _ierr, _herr, ERRORLEN);
                     if (_ierr != 0)
                     {
                         throw new fsexThermoException("REFPROP",

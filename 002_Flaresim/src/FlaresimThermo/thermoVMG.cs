@@ -952,7 +952,7 @@ namespace Flaresim.FlaresimThermo
 		{
 			// -12321 is the engine's marker for an unknown property, compared with a tolerance
 			// instead of exact equality.
-			return generics.IsZero(Value - -12321.0) ? true : false;
+			return generics.IsZero(Value - thermoVMGIface.VMGUNKNOWN) ? true : false;
 		} // IsVMGUnknown
 
 		private double SetSteamRatio(string CName, string Family)

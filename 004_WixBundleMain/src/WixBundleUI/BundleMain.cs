@@ -122,7 +122,7 @@ namespace WixBundleUI
          /// Starts at the maximum so the first error behaves like a reset; oldErrorCode starts at
          /// 0, so an error with code 0 would not reset the budget.
          /// </summary>
-         private int retries = 3;
+         private int retries = MAXRETRY;
          private string IsProductSuiteGuid = string.Empty;
          private ApplicationMetadata applicationMetadata = new ApplicationMetadata();
          private int MaxFileInUseIgnore = 50;
