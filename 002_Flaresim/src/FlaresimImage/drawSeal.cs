@@ -509,9 +509,9 @@ namespace Flaresim.FlaresimImage
 			
 			if (_sealObj.EndType.Value == "Ellipsoidal")
 			{
-				RectangleF ellipseRect = new RectangleF((float)(_DM.SinkFX(-0.25*_diam)),(float)(_DM.SinkFY(_diam)), 0.5F*_dimDiam,_dimDiam) ; 
+				RectangleF ellipseRect = new RectangleF(_DM.SinkFX(-0.25*_diam),_DM.SinkFY(_diam), 0.5F*_dimDiam,_dimDiam) ; 
 				G.DrawArc(_vesselPen,ellipseRect,90,180) ;
-				ellipseRect = new RectangleF((float)_DM.SinkFX(_len - 0.25*_diam),(float)_DM.SinkFY(_diam), 0.5F*(float)_dimDiam, (float)_dimDiam) ; 
+				ellipseRect = new RectangleF(_DM.SinkFX(_len - 0.25*_diam),_DM.SinkFY(_diam), 0.5F*_dimDiam, _dimDiam) ; 
 				G.DrawArc(_vesselPen,ellipseRect,270,180) ;
 			}
 			else if (_sealObj.EndType.Value == "Hemispherical")

@@ -286,7 +286,7 @@ namespace Flaresim.FlaresimImage
                     _graphics3D.To2DTransform = t2d * transform;
 
                     _theImage = new Bitmap((int)outputWidth, (int)outputHeight);
-                    _imageSize = (Size)new Size((int)outputWidth,(int)outputHeight);
+                    _imageSize = new Size((int)outputWidth,(int)outputHeight);
                     Graphics g = Graphics.FromImage(_theImage);
                     g.Clear(Color.White);
                     _graphics3D.Draw(g, new Rectangle(0, 0, (int)outputWidth, (int)outputHeight));
@@ -370,7 +370,7 @@ namespace Flaresim.FlaresimImage
                     _graphics3D.To2DTransform = t2d * transform;
 
                     _theImage = new Bitmap((int)outputWidth, (int)outputHeight);
-                    _imageSize = (Size)new Size((int)outputWidth, (int)outputHeight);
+                    _imageSize = new Size((int)outputWidth, (int)outputHeight);
                     Graphics g = Graphics.FromImage(_theImage);
                     g.Clear(Color.White);
                     _graphics3D.Draw(g, new Rectangle(0, 0, (int)outputWidth, (int)outputHeight));
@@ -470,7 +470,7 @@ namespace Flaresim.FlaresimImage
                     _graphics3D.To2DTransform = t2d * transform;
 
                     _theImage = new Bitmap((int)outputWidth, (int)outputHeight);
-                    _imageSize = (Size)new Size((int)outputWidth, (int)outputHeight);
+                    _imageSize = new Size((int)outputWidth, (int)outputHeight);
 
                     Graphics g = Graphics.FromImage(_theImage);
                     g.Clear(Color.White);
@@ -484,7 +484,7 @@ namespace Flaresim.FlaresimImage
                 // This shows a placeholder error graphic instead of leaving no image. Note the
                 // bitmap is 400 x 100 while _imageSize records 100 x 100.
                 _theImage = new Bitmap(400, 100);
-                _imageSize = (Size)new Size(100, 100);
+                _imageSize = new Size(100, 100);
 
                 fswPlotGen.DrawErrorGraphic(Graphics.FromImage(_theImage), "Autocad Image");
             }

@@ -285,7 +285,7 @@ namespace Flaresim.FlaresimImage
             G.Clear(Color.White);
 
             // Define the drawing area in device coordinates
-            RectangleF cspa = new System.Drawing.RectangleF((float)_PA.SinkFX(_Xmin), (float)_PA.SinkFY(_Ymax), (float)(_PA.SinkFX(_Xmax) - _PA.SinkFX(_Xmin)), (float)(_PA.SinkFY(_Ymin) - _PA.SinkFY(_Ymax)));
+            RectangleF cspa = new System.Drawing.RectangleF(_PA.SinkFX(_Xmin), _PA.SinkFY(_Ymax), (float)(_PA.SinkFX(_Xmax) - _PA.SinkFX(_Xmin)), (float)(_PA.SinkFY(_Ymin) - _PA.SinkFY(_Ymax)));
 
             // Draw a background color for the plotting area
             G.FillRectangle(new SolidBrush(_opt.GridBackColour), cspa);
@@ -313,8 +313,8 @@ namespace Flaresim.FlaresimImage
                 for (int j1 = 1, loopTo = _opt.GridLines; j1 <= loopTo; j1++)
                 {
                     j = j1;
-                    G.DrawLine(_finePen, (float)_PA.SinkFX(_Xmin), (float)_PA.SinkFY(_Ymin + j * yint), (float)_PA.SinkFX(_Xmax), (float)_PA.SinkFY(_Ymin + j * yint));
-                    G.DrawLine(_finePen, (float)_PA.SinkFX(_Xmin + j * xint), (float)_PA.SinkFY(_Ymin), (float)_PA.SinkFX(_Xmin + j * xint), (float)_PA.SinkFY(_Ymax));
+                    G.DrawLine(_finePen, _PA.SinkFX(_Xmin), _PA.SinkFY(_Ymin + j * yint), _PA.SinkFX(_Xmax), _PA.SinkFY(_Ymin + j * yint));
+                    G.DrawLine(_finePen, _PA.SinkFX(_Xmin + j * xint), _PA.SinkFY(_Ymin), _PA.SinkFX(_Xmin + j * xint), _PA.SinkFY(_Ymax));
 
                 }
                 STalign.Alignment = StringAlignment.Far;
@@ -325,7 +325,7 @@ namespace Flaresim.FlaresimImage
                     string gridlab = generics.ExtendedFormatDbl(_Ymin + j * yint, "sigfig");
                     // Labels sit 1% of the shorter range outside the frame, right-aligned for Y
                     // and top-aligned for X.
-                    G.DrawString(gridlab, STfont2, STfont, (float)_PA.SinkFX(_Xmin - _minRange * 0.01), (float)_PA.SinkFY(_Ymin + j * yint), STalign);
+                    G.DrawString(gridlab, STfont2, STfont, _PA.SinkFX(_Xmin - _minRange * 0.01), _PA.SinkFY(_Ymin + j * yint), STalign);
                 }
                 STalign.Alignment = StringAlignment.Center;
                 STalign.LineAlignment = StringAlignment.Near;
@@ -333,7 +333,7 @@ namespace Flaresim.FlaresimImage
                 {
                     j = j1;
                     string gridlab = generics.ExtendedFormatDbl(_Xmin + j * xint, "sigfig");
-                    G.DrawString(gridlab, STfont2, STfont, (float)_PA.SinkFX(_Xmin + j * xint), (float)_PA.SinkFY(_Ymin - 0.01 * _minRange), STalign);
+                    G.DrawString(gridlab, STfont2, STfont, _PA.SinkFX(_Xmin + j * xint), _PA.SinkFY(_Ymin - 0.01 * _minRange), STalign);
                 }
             }
             //
@@ -344,7 +344,7 @@ namespace Flaresim.FlaresimImage
                 STalign.LineAlignment = StringAlignment.Center;
                 Font XATfont = new Font(_opt.XAxisFont, (float)_opt.XAxisFontSize, generics.GetFontStyle(_opt.XAxisFontStyle));
                 string xatitle = _plotAxis2.Title + " [" + _lenUnit + "]";
-                G.DrawString(xatitle, XATfont, STfont, (float)_PA.SinkFX((_Xmin + _Xmax) / 2.0), (float)_PA.SinkFY(_Ymin - (0.05 + _opt.XAxisSpace / 200.0) * _minRange * _plotaspect), STalign);
+                G.DrawString(xatitle, XATfont, STfont, _PA.SinkFX((_Xmin + _Xmax) / 2.0), _PA.SinkFY(_Ymin - (0.05 + _opt.XAxisSpace / 200.0) * _minRange * _plotaspect), STalign);
             }
 
             // Plot the y-axis
@@ -356,7 +356,7 @@ namespace Flaresim.FlaresimImage
                 // to top. It must be restored afterwards, or everything drawn later would be
                 // rotated.
                 Matrix omatrix = G.Transform;
-                G.TranslateTransform((float)_PA.SinkFX(_Xmin - (0.05 + _opt.YAxisSpace / 100.0) * _minRange * _plotaspect), (float)_PA.SinkFY((_Ymax + _Ymin) / 2.0));
+                G.TranslateTransform(_PA.SinkFX(_Xmin - (0.05 + _opt.YAxisSpace / 100.0) * _minRange * _plotaspect), _PA.SinkFY((_Ymax + _Ymin) / 2.0));
                 G.RotateTransform(-90);
                 string yatitle = _plotAxis1.Title + " [" + _lenUnit + "]";
                 Font YATfont = new Font(_opt.YAxisFont, (float)_opt.YAxisFontSize, generics.GetFontStyle(_opt.YAxisFontStyle));
@@ -373,12 +373,12 @@ namespace Flaresim.FlaresimImage
                 // With both a title and a description shown, the title is raised by the full
                 // description space plus half the title space, which places it above the
                 // description.
-                G.DrawString(_title, TSTfont, STfont, (float)_PA.SinkFX((_Xmin + _Xmax) / 2.0), (float)_PA.SinkIY(_Ymax + (0.05 + _opt.TitleSpace / 200.0 + _opt.DescSpace / 100.0) * _minRange * _plotaspect), STalign);
+                G.DrawString(_title, TSTfont, STfont, _PA.SinkFX((_Xmin + _Xmax) / 2.0), (float)_PA.SinkIY(_Ymax + (0.05 + _opt.TitleSpace / 200.0 + _opt.DescSpace / 100.0) * _minRange * _plotaspect), STalign);
             }
             else if (_opt.TitleDisplay)
             {
                 Font TSTfont = new Font(_opt.TitleFont, (float)_opt.TitleFontSize, generics.GetFontStyle(_opt.TitleFontStyle));
-                G.DrawString(_title, TSTfont, STfont, (float)_PA.SinkFX((_Xmin + _Xmax) / 2.0), (float)_PA.SinkFY(_Ymax + (0.05 + _opt.TitleSpace / 100.0) * _minRange * _plotaspect), STalign);
+                G.DrawString(_title, TSTfont, STfont, _PA.SinkFX((_Xmin + _Xmax) / 2.0), _PA.SinkFY(_Ymax + (0.05 + _opt.TitleSpace / 100.0) * _minRange * _plotaspect), STalign);
             }
 
             // Write the description at the top of the plot area
@@ -386,14 +386,14 @@ namespace Flaresim.FlaresimImage
             {
                 Font DSTfont = new Font(_opt.DescFont, (float)_opt.DescFontSize, generics.GetFontStyle(_opt.DescFontStyle));
                 string descw = _desc + " [" + _isoUnit + "]";
-                G.DrawString(descw, DSTfont, STfont, (float)_PA.SinkFX((_Xmin + _Xmax) / 2.0), (float)_PA.SinkFY(_Ymax + (0.05 + _opt.DescSpace / 200.0) * _minRange * _plotaspect), STalign);
+                G.DrawString(descw, DSTfont, STfont, _PA.SinkFX((_Xmin + _Xmax) / 2.0), _PA.SinkFY(_Ymax + (0.05 + _opt.DescSpace / 200.0) * _minRange * _plotaspect), STalign);
             }
 
             // Show the plotting offset
             string stext = _offsetText + " = " + generics.ExtendedFormatDbl(_offsetValue, "sigfig") + " [" + _lenUnit + "]";
             // The offset line sits 2.5% of the shorter range above the frame, below the title and
             // description.
-            G.DrawString(stext, STfont2, STfont, (float)_PA.SinkFX((_Xmin + _Xmax) / 2.0), (float)_PA.SinkFY(_Ymax + 0.025 * _minRange), STalign);
+            G.DrawString(stext, STfont2, STfont, _PA.SinkFX((_Xmin + _Xmax) / 2.0), _PA.SinkFY(_Ymax + 0.025 * _minRange), STalign);
 
             // Drawing the axes is the only place that sets this flag true. The AxesOK setter and
             // LabelIso can only clear it.
@@ -426,13 +426,13 @@ namespace Flaresim.FlaresimImage
                 Image I = new Bitmap(S);
                 // DrawImage with three points maps the image to the upper-left, upper-right and
                 // lower-left corners. py2 is the top edge.
-                PointF p1 = new PointF((float)_PA.SinkFX(px1), (float)_PA.SinkFY(py2));
-                PointF p2 = new PointF((float)_PA.SinkFX(px2), (float)_PA.SinkFY(py2));
-                PointF p3 = new PointF((float)_PA.SinkFX(px1), (float)_PA.SinkFY(py1));
+                PointF p1 = new PointF(_PA.SinkFX(px1), _PA.SinkFY(py2));
+                PointF p2 = new PointF(_PA.SinkFX(px2), _PA.SinkFY(py2));
+                PointF p3 = new PointF(_PA.SinkFX(px1), _PA.SinkFY(py1));
                 PointF[] pp = { p1, p2, p3 };
                 G.DrawImage(I, pp);
                 // The frame is redrawn because the overlay bitmap can cover its border.
-                G.DrawRectangle(_blackPen, (float)_PA.SinkFX(_Xmin), (float)_PA.SinkFY(_Ymax), (float)(_PA.SinkFX(_Xmax) - _PA.SinkFX(_Xmin)), (float)(_PA.SinkFY(_Ymin) - _PA.SinkFY(_Ymax)));
+                G.DrawRectangle(_blackPen, _PA.SinkFX(_Xmin), _PA.SinkFY(_Ymax), (float)(_PA.SinkFX(_Xmax) - _PA.SinkFX(_Xmin)), (float)(_PA.SinkFY(_Ymin) - _PA.SinkFY(_Ymax)));
             }
         }
         public void PlotFixedItems(System.Drawing.Graphics G)
@@ -471,39 +471,39 @@ namespace Flaresim.FlaresimImage
                                     case globals.fswGridOrientation.goXY:
                                     case globals.fswGridOrientation.goWR:
                                         {
-                                            x1 = (float)_PA.SinkFX(F.BaseLocation.AbsY.InterfaceValue);
-                                            y1 = (float)_PA.SinkFY(F.BaseLocation.AbsX.InterfaceValue);
-                                            x2 = (float)_PA.SinkFX(F.EndOfStack.AbsY.InterfaceValue);
-                                            y2 = (float)_PA.SinkFY(F.EndOfStack.AbsX.InterfaceValue);
+                                            x1 = _PA.SinkFX(F.BaseLocation.AbsY.InterfaceValue);
+                                            y1 = _PA.SinkFY(F.BaseLocation.AbsX.InterfaceValue);
+                                            x2 = _PA.SinkFX(F.EndOfStack.AbsY.InterfaceValue);
+                                            y2 = _PA.SinkFY(F.EndOfStack.AbsX.InterfaceValue);
                                             break;
                                         }
 
                                     case globals.fswGridOrientation.goXZ:
                                         {
-                                            x1 = (float)_PA.SinkFX(F.BaseLocation.AbsX.InterfaceValue);
-                                            y1 = (float)_PA.SinkFY(F.BaseLocation.AbsZ.InterfaceValue);
-                                            x2 = (float)_PA.SinkFX(F.EndOfStack.AbsX.InterfaceValue);
-                                            y2 = (float)_PA.SinkFY(F.EndOfStack.AbsZ.InterfaceValue);
+                                            x1 = _PA.SinkFX(F.BaseLocation.AbsX.InterfaceValue);
+                                            y1 = _PA.SinkFY(F.BaseLocation.AbsZ.InterfaceValue);
+                                            x2 = _PA.SinkFX(F.EndOfStack.AbsX.InterfaceValue);
+                                            y2 = _PA.SinkFY(F.EndOfStack.AbsZ.InterfaceValue);
                                             break;
                                         }
 
                                     case globals.fswGridOrientation.goYZ:
                                         {
-                                            x1 = (float)_PA.SinkFX(F.BaseLocation.AbsY.InterfaceValue);
-                                            y1 = (float)_PA.SinkFY(F.BaseLocation.AbsZ.InterfaceValue);
-                                            x2 = (float)_PA.SinkFX(F.EndOfStack.AbsY.InterfaceValue);
-                                            y2 = (float)_PA.SinkFY(F.EndOfStack.AbsZ.InterfaceValue);
+                                            x1 = _PA.SinkFX(F.BaseLocation.AbsY.InterfaceValue);
+                                            y1 = _PA.SinkFY(F.BaseLocation.AbsZ.InterfaceValue);
+                                            x2 = _PA.SinkFX(F.EndOfStack.AbsY.InterfaceValue);
+                                            y2 = _PA.SinkFY(F.EndOfStack.AbsZ.InterfaceValue);
                                             break;
                                         }
 
                                     case globals.fswGridOrientation.goDZ:
                                         {
                                             double xv = I.DownwindDistance(F.BaseLocation.AsFSEVector);
-                                            x1 = (float)_PA.SinkFX(dimnumber.ToInterfaceUnits(fswFlaresim.UnitMgr.Length, xv));
-                                            y1 = (float)_PA.SinkFY(F.BaseLocation.AbsZ.InterfaceValue);
+                                            x1 = _PA.SinkFX(dimnumber.ToInterfaceUnits(fswFlaresim.UnitMgr.Length, xv));
+                                            y1 = _PA.SinkFY(F.BaseLocation.AbsZ.InterfaceValue);
                                             xv = I.DownwindDistance(F.EndOfStack.AsFSEVector);
-                                            x2 = (float)_PA.SinkFX(dimnumber.ToInterfaceUnits(fswFlaresim.UnitMgr.Length, xv));
-                                            y2 = (float)_PA.SinkFY(F.EndOfStack.AbsZ.InterfaceValue);
+                                            x2 = _PA.SinkFX(dimnumber.ToInterfaceUnits(fswFlaresim.UnitMgr.Length, xv));
+                                            y2 = _PA.SinkFY(F.EndOfStack.AbsZ.InterfaceValue);
                                             break;
                                         }
                                 }
@@ -527,39 +527,39 @@ namespace Flaresim.FlaresimImage
                                             case globals.fswGridOrientation.goXY:
                                             case globals.fswGridOrientation.goWR:
                                                 {
-                                                    x1 = (float)_PA.SinkFX(T.GetFlameY(j).InterfaceValue);
-                                                    y1 = (float)_PA.SinkFY(T.GetFlameX(j).InterfaceValue);
-                                                    x2 = (float)_PA.SinkFX(T.GetFlameY(j + 1).InterfaceValue);
-                                                    y2 = (float)_PA.SinkFY(T.GetFlameX(j + 1).InterfaceValue);
+                                                    x1 = _PA.SinkFX(T.GetFlameY(j).InterfaceValue);
+                                                    y1 = _PA.SinkFY(T.GetFlameX(j).InterfaceValue);
+                                                    x2 = _PA.SinkFX(T.GetFlameY(j + 1).InterfaceValue);
+                                                    y2 = _PA.SinkFY(T.GetFlameX(j + 1).InterfaceValue);
                                                     break;
                                                 }
 
                                             case globals.fswGridOrientation.goXZ:
                                                 {
-                                                    x1 = (float)_PA.SinkFX(T.GetFlameX(j).InterfaceValue);
-                                                    y1 = (float)_PA.SinkFY(T.GetFlameZ(j).InterfaceValue);
-                                                    x2 = (float)_PA.SinkFX(T.GetFlameX(j + 1).InterfaceValue);
-                                                    y2 = (float)_PA.SinkFY(T.GetFlameZ(j + 1).InterfaceValue);
+                                                    x1 = _PA.SinkFX(T.GetFlameX(j).InterfaceValue);
+                                                    y1 = _PA.SinkFY(T.GetFlameZ(j).InterfaceValue);
+                                                    x2 = _PA.SinkFX(T.GetFlameX(j + 1).InterfaceValue);
+                                                    y2 = _PA.SinkFY(T.GetFlameZ(j + 1).InterfaceValue);
                                                     break;
                                                 }
 
                                             case globals.fswGridOrientation.goYZ:
                                                 {
-                                                    x1 = (float)_PA.SinkFX(T.GetFlameY(j).InterfaceValue);
-                                                    y1 = (float)_PA.SinkFY(T.GetFlameZ(j).InterfaceValue);
-                                                    x2 = (float)_PA.SinkFX(T.GetFlameY(j + 1).InterfaceValue);
-                                                    y2 = (float)_PA.SinkFY(T.GetFlameZ(j + 1).InterfaceValue);
+                                                    x1 = _PA.SinkFX(T.GetFlameY(j).InterfaceValue);
+                                                    y1 = _PA.SinkFY(T.GetFlameZ(j).InterfaceValue);
+                                                    x2 = _PA.SinkFX(T.GetFlameY(j + 1).InterfaceValue);
+                                                    y2 = _PA.SinkFY(T.GetFlameZ(j + 1).InterfaceValue);
                                                     break;
                                                 }
 
                                             case globals.fswGridOrientation.goDZ:
                                                 {
                                                     double xv = I.DownwindDistance(T.FlameShape[j].AsFSEVector);
-                                                    x1 = (float)_PA.SinkFX(dimnumber.ToInterfaceUnits(fswFlaresim.UnitMgr.Length, xv));
-                                                    y1 = (float)_PA.SinkFY(T.GetFlameZ(j).InterfaceValue);
+                                                    x1 = _PA.SinkFX(dimnumber.ToInterfaceUnits(fswFlaresim.UnitMgr.Length, xv));
+                                                    y1 = _PA.SinkFY(T.GetFlameZ(j).InterfaceValue);
                                                     xv = I.DownwindDistance(T.FlameShape[j + 1].AsFSEVector);
-                                                    x2 = (float)_PA.SinkFX(dimnumber.ToInterfaceUnits(fswFlaresim.UnitMgr.Length, xv));
-                                                    y2 = (float)_PA.SinkFY(T.GetFlameZ(j + 1).InterfaceValue);
+                                                    x2 = _PA.SinkFX(dimnumber.ToInterfaceUnits(fswFlaresim.UnitMgr.Length, xv));
+                                                    y2 = _PA.SinkFY(T.GetFlameZ(j + 1).InterfaceValue);
                                                     break;
                                                 }
                                         }
@@ -582,39 +582,39 @@ namespace Flaresim.FlaresimImage
                                         case globals.fswGridOrientation.goXY:
                                         case globals.fswGridOrientation.goWR:
                                             {
-                                                x1 = (float)_PA.SinkFX(F.EndOfStack.AbsY.InterfaceValue);
-                                                y1 = (float)_PA.SinkFY(F.EndOfStack.AbsX.InterfaceValue);
-                                                x2 = (float)_PA.SinkFX(T.TipEndY.InterfaceValue);
-                                                y2 = (float)_PA.SinkFY(T.TipEndX.InterfaceValue);
+                                                x1 = _PA.SinkFX(F.EndOfStack.AbsY.InterfaceValue);
+                                                y1 = _PA.SinkFY(F.EndOfStack.AbsX.InterfaceValue);
+                                                x2 = _PA.SinkFX(T.TipEndY.InterfaceValue);
+                                                y2 = _PA.SinkFY(T.TipEndX.InterfaceValue);
                                                 break;
                                             }
 
                                         case globals.fswGridOrientation.goXZ:
                                             {
-                                                x1 = (float)_PA.SinkFX(F.EndOfStack.AbsX.InterfaceValue);
-                                                y1 = (float)_PA.SinkFY(F.EndOfStack.AbsZ.InterfaceValue);
-                                                x2 = (float)_PA.SinkFX(T.TipEndX.InterfaceValue);
-                                                y2 = (float)_PA.SinkFY(T.TipEndZ.InterfaceValue);
+                                                x1 = _PA.SinkFX(F.EndOfStack.AbsX.InterfaceValue);
+                                                y1 = _PA.SinkFY(F.EndOfStack.AbsZ.InterfaceValue);
+                                                x2 = _PA.SinkFX(T.TipEndX.InterfaceValue);
+                                                y2 = _PA.SinkFY(T.TipEndZ.InterfaceValue);
                                                 break;
                                             }
 
                                         case globals.fswGridOrientation.goYZ:
                                             {
-                                                x1 = (float)_PA.SinkFX(F.EndOfStack.AbsY.InterfaceValue);
-                                                y1 = (float)_PA.SinkFY(F.EndOfStack.AbsZ.InterfaceValue);
-                                                x2 = (float)_PA.SinkFX(T.TipEndY.InterfaceValue);
-                                                y2 = (float)_PA.SinkFY(T.TipEndZ.InterfaceValue);
+                                                x1 = _PA.SinkFX(F.EndOfStack.AbsY.InterfaceValue);
+                                                y1 = _PA.SinkFY(F.EndOfStack.AbsZ.InterfaceValue);
+                                                x2 = _PA.SinkFX(T.TipEndY.InterfaceValue);
+                                                y2 = _PA.SinkFY(T.TipEndZ.InterfaceValue);
                                                 break;
                                             }
 
                                         case globals.fswGridOrientation.goDZ:
                                             {
                                                 double xv = I.DownwindDistance(F.EndOfStack.AsFSEVector);
-                                                x1 = (float)_PA.SinkFX(dimnumber.ToInterfaceUnits(fswFlaresim.UnitMgr.Length, xv));
-                                                y1 = (float)_PA.SinkFY(F.EndOfStack.AbsZ.InterfaceValue);
+                                                x1 = _PA.SinkFX(dimnumber.ToInterfaceUnits(fswFlaresim.UnitMgr.Length, xv));
+                                                y1 = _PA.SinkFY(F.EndOfStack.AbsZ.InterfaceValue);
                                                 xv = I.DownwindDistance(T.EndOfTip.AsFSEVector);
-                                                x2 = (float)_PA.SinkFX(dimnumber.ToInterfaceUnits(fswFlaresim.UnitMgr.Length, xv));
-                                                y2 = (float)_PA.SinkFY(T.EndOfTip.AbsZ.InterfaceValue);
+                                                x2 = _PA.SinkFX(dimnumber.ToInterfaceUnits(fswFlaresim.UnitMgr.Length, xv));
+                                                y2 = _PA.SinkFY(T.EndOfTip.AbsZ.InterfaceValue);
                                                 break;
                                             }
                                     }
@@ -684,8 +684,8 @@ namespace Flaresim.FlaresimImage
                             {
                                 cx1 = px;
                                 cy1 = py;
-                                cx2 = (float)_PA.SinkFX(CS.Axis2Values[j]);
-                                cy2 = (float)_PA.SinkFY(CS.Axis1Values[j]);
+                                cx2 = _PA.SinkFX(CS.Axis2Values[j]);
+                                cy2 = _PA.SinkFY(CS.Axis1Values[j]);
                                 px = cx2;
                                 py = cy2;
                                 //
@@ -709,8 +709,8 @@ namespace Flaresim.FlaresimImage
                             }
                             else
                             {
-                                cx2 = (float)_PA.SinkFX(CS.Axis2Values[j]);
-                                cy2 = (float)_PA.SinkFY(CS.Axis1Values[j]);
+                                cx2 = _PA.SinkFX(CS.Axis2Values[j]);
+                                cy2 = _PA.SinkFY(CS.Axis1Values[j]);
                                 px = cx2;
                                 py = cy2;
                                 // For the first point, a zero-length segment is clipped. This only
@@ -788,7 +788,7 @@ namespace Flaresim.FlaresimImage
             // Summaries must be extracted before paths are built, and all ten levels are built
             // before any path is queried.
             PathGenerator P = new PathGenerator(Con);
-            RectangleF PlotArea = new RectangleF((float)_PA.SinkFX(_Xmin), (float)_PA.SinkFY(_Ymax), (float)(_PA.SinkFX(_Xmax) - _PA.SinkFX(_Xmin)), (float)(_PA.SinkFY(_Ymin) - _PA.SinkFY(_Ymax)));
+            RectangleF PlotArea = new RectangleF(_PA.SinkFX(_Xmin), _PA.SinkFY(_Ymax), (float)(_PA.SinkFX(_Xmax) - _PA.SinkFX(_Xmin)), (float)(_PA.SinkFY(_Ymin) - _PA.SinkFY(_Ymax)));
             P.ExtractSummaries();
             // Ten slots, one per contour index. A slot stays null when its level has no paths or a
             // zero line width, and the paint loop below skips null slots.
@@ -969,8 +969,8 @@ namespace Flaresim.FlaresimImage
             PointF[] L = new PointF[NPTS];
             for (int j = 0, loopTo = NPTS - 1; j <= loopTo; j++)
             {
-                float fx = (float)_PA.SinkFX(CS.Axis2Values[j]);
-                float fy = (float)_PA.SinkFY(CS.Axis1Values[j]);
+                float fx = _PA.SinkFX(CS.Axis2Values[j]);
+                float fy = _PA.SinkFY(CS.Axis1Values[j]);
                 L[j] = new PointF(fx, fy);
             }
             GP.AddLines(L);
@@ -984,8 +984,8 @@ namespace Flaresim.FlaresimImage
             // previous section ended.
             for (int j = NPTS - 1; j >= 0; j -= 1)
             {
-                float fx = (float)_PA.SinkFX(CS.Axis2Values[j]);
-                float fy = (float)_PA.SinkFY(CS.Axis1Values[j]);
+                float fx = _PA.SinkFX(CS.Axis2Values[j]);
+                float fy = _PA.SinkFY(CS.Axis1Values[j]);
                 L[js] = new PointF(fx, fy);
                 js += 1;
             }
@@ -1003,13 +1003,13 @@ namespace Flaresim.FlaresimImage
             int NPTS = Points.Count;
             PointF[] L = new PointF[NPTS + 1];
             if (GP.PointCount == 0)
-                L[0] = new PointF((float)_PA.SinkFX(Points[0].X), (float)_PA.SinkFY(Points[0].Y));
+                L[0] = new PointF(_PA.SinkFX(Points[0].X), _PA.SinkFY(Points[0].Y));
             else
                 L[0] = GP.GetLastPoint();
             for (int j = 0, loopTo = NPTS - 1; j <= loopTo; j++)
             {
-                float fx = (float)_PA.SinkFX(Points[j].X);
-                float fy = (float)_PA.SinkFY(Points[j].Y);
+                float fx = _PA.SinkFX(Points[j].X);
+                float fy = _PA.SinkFY(Points[j].Y);
                 L[j + 1] = new PointF(fx, fy);
             }
             GP.AddLines(L);
@@ -1171,39 +1171,39 @@ namespace Flaresim.FlaresimImage
                                         case globals.fswGridOrientation.goXY:
                                         case globals.fswGridOrientation.goWR:
                                             {
-                                                x1 = (float)_PA.SinkFX(P1.Y.InterfaceValue);
-                                                y1 = (float)_PA.SinkFY(P1.X.InterfaceValue);
-                                                x2 = (float)_PA.SinkFX(P2.Y.InterfaceValue);
-                                                y2 = (float)_PA.SinkFY(P2.X.InterfaceValue);
+                                                x1 = _PA.SinkFX(P1.Y.InterfaceValue);
+                                                y1 = _PA.SinkFY(P1.X.InterfaceValue);
+                                                x2 = _PA.SinkFX(P2.Y.InterfaceValue);
+                                                y2 = _PA.SinkFY(P2.X.InterfaceValue);
                                                 break;
                                             }
 
                                         case globals.fswGridOrientation.goXZ:
                                             {
-                                                x1 = (float)_PA.SinkFX(P1.X.InterfaceValue);
-                                                y1 = (float)_PA.SinkFY(P1.Z.InterfaceValue);
-                                                x2 = (float)_PA.SinkFX(P2.X.InterfaceValue);
-                                                y2 = (float)_PA.SinkFY(P2.Z.InterfaceValue);
+                                                x1 = _PA.SinkFX(P1.X.InterfaceValue);
+                                                y1 = _PA.SinkFY(P1.Z.InterfaceValue);
+                                                x2 = _PA.SinkFX(P2.X.InterfaceValue);
+                                                y2 = _PA.SinkFY(P2.Z.InterfaceValue);
                                                 break;
                                             }
 
                                         case globals.fswGridOrientation.goYZ:
                                             {
-                                                x1 = (float)_PA.SinkFX(P1.Y.InterfaceValue);
-                                                y1 = (float)_PA.SinkFY(P1.Z.InterfaceValue);
-                                                x2 = (float)_PA.SinkFX(P2.Y.InterfaceValue);
-                                                y2 = (float)_PA.SinkFY(P2.Z.InterfaceValue);
+                                                x1 = _PA.SinkFX(P1.Y.InterfaceValue);
+                                                y1 = _PA.SinkFY(P1.Z.InterfaceValue);
+                                                x2 = _PA.SinkFX(P2.Y.InterfaceValue);
+                                                y2 = _PA.SinkFY(P2.Z.InterfaceValue);
                                                 break;
                                             }
 
                                         case globals.fswGridOrientation.goDZ:
                                             {
                                                 double xv = I.DownwindDistance(P1.AsFSEVector);
-                                                x1 = (float)_PA.SinkFX(dimnumber.ToInterfaceUnits(fswFlaresim.UnitMgr.Length, xv));
-                                                y1 = (float)_PA.SinkFY(P1.Z.InterfaceValue);
+                                                x1 = _PA.SinkFX(dimnumber.ToInterfaceUnits(fswFlaresim.UnitMgr.Length, xv));
+                                                y1 = _PA.SinkFY(P1.Z.InterfaceValue);
                                                 xv = I.DownwindDistance(P2.AsFSEVector);
-                                                x2 = (float)_PA.SinkFX(dimnumber.ToInterfaceUnits(fswFlaresim.UnitMgr.Length, xv));
-                                                y2 = (float)_PA.SinkFY(P2.Z.InterfaceValue);
+                                                x2 = _PA.SinkFX(dimnumber.ToInterfaceUnits(fswFlaresim.UnitMgr.Length, xv));
+                                                y2 = _PA.SinkFY(P2.Z.InterfaceValue);
                                                 break;
                                             }
                                     }
@@ -1249,22 +1249,22 @@ namespace Flaresim.FlaresimImage
                                 case globals.fswGridOrientation.goXY:
                                 case globals.fswGridOrientation.goWR:
                                     {
-                                        x1 = (float)_PA.SinkFX(R.Location.AbsY.InterfaceValue);
-                                        y1 = (float)_PA.SinkFY(R.Location.AbsX.InterfaceValue);
+                                        x1 = _PA.SinkFX(R.Location.AbsY.InterfaceValue);
+                                        y1 = _PA.SinkFY(R.Location.AbsX.InterfaceValue);
                                         break;
                                     }
 
                                 case globals.fswGridOrientation.goXZ:
                                     {
-                                        x1 = (float)_PA.SinkFX(R.Location.AbsX.InterfaceValue);
-                                        y1 = (float)_PA.SinkFY(R.Location.AbsZ.InterfaceValue);
+                                        x1 = _PA.SinkFX(R.Location.AbsX.InterfaceValue);
+                                        y1 = _PA.SinkFY(R.Location.AbsZ.InterfaceValue);
                                         break;
                                     }
 
                                 case globals.fswGridOrientation.goYZ:
                                     {
-                                        x1 = (float)_PA.SinkFX(R.Location.AbsY.InterfaceValue);
-                                        y1 = (float)_PA.SinkFY(R.Location.AbsZ.InterfaceValue);
+                                        x1 = _PA.SinkFX(R.Location.AbsY.InterfaceValue);
+                                        y1 = _PA.SinkFY(R.Location.AbsZ.InterfaceValue);
                                         break;
                                     }
                             }

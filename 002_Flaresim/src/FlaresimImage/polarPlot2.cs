@@ -184,7 +184,7 @@ namespace Flaresim.FlaresimImage
                 {
                     // Using sin for x and cos for y makes index 0 point up and the indices advance
                     // clockwise in 22.5 degree steps, matching the result arrays.
-                    G.DrawLine (PenL, (float) _PA.SinkFX(_Xmin + centre), (float)_PA.SinkFY(_Ymin + centre), (float) _PA.SinkFX(_Xmin + centre + centre*System.Math.Sin(System.Math.PI*dirIdx/8)) ,(float) _PA.SinkFY(_Ymin + centre + centre*System.Math.Cos(System.Math.PI*dirIdx/8)));                    
+                    G.DrawLine (PenL, _PA.SinkFX(_Xmin + centre), _PA.SinkFY(_Ymin + centre), _PA.SinkFX(_Xmin + centre + centre*System.Math.Sin(System.Math.PI*dirIdx/8)) ,_PA.SinkFY(_Ymin + centre + centre*System.Math.Cos(System.Math.PI*dirIdx/8)));                    
                     Font current_font = new Font(_opt.ScaleFont, (float) _opt.TitleFontSize);
                     //Set centre stringFormat
                     stringFormat.Alignment = StringAlignment.Center; 

@@ -222,7 +222,7 @@ namespace Flaresim.FlaresimImage
                 Font titleFont = new Font(_opt.TitleFont, (float)_opt.TitleFontSize,
                     FontInfoConvert.ToFontStyle(generics.GetFontStyle(_opt.TitleFontStyle)));
                 G.DrawString(WorkStr, titleFont, Brush1,
-                    (float)_PA.SinkFX((_plotXMin + _plotXMax) / 2),
+                    _PA.SinkFX((_plotXMin + _plotXMax) / 2),
                     (float)_PA.SinkIY(YPos),
                     FmtString);
             }
@@ -239,7 +239,7 @@ namespace Flaresim.FlaresimImage
                 Font titleFont = new Font(_opt.DescFont, (float)_opt.DescFontSize,
                     FontInfoConvert.ToFontStyle(generics.GetFontStyle(_opt.DescFontStyle)));
                 G.DrawString(WorkStr, titleFont, Brush1,
-                    (float)_PA.SinkFX((_plotXMin + _plotXMax) / 2),
+                    _PA.SinkFX((_plotXMin + _plotXMax) / 2),
                     (float)_PA.SinkIY(YPos),
                     FmtString);
                 // Axes drawn, indicate available for drawing contours
