@@ -46,7 +46,7 @@ namespace CrtImplementationDetails
 			// two keys must stay identical.
 			Type type  = typeof(Exception);
 			String text = "NestedException";
-			this.NestedException = (Exception)info.GetValue(text, (Type)type);
+			this.NestedException = (Exception)info.GetValue(text, type);
 			GC.KeepAlive(this);
 			return;
 		}
@@ -133,7 +133,7 @@ namespace CrtImplementationDetails
 			base.GetObjectData(info, context);
 			System.Type type = typeof(Exception);
 			Exception exception = this.NestedException;
-			info.AddValue("NestedException", (Object)exception, (type));
+			info.AddValue("NestedException", exception, (type));
 			GC.KeepAlive(this);
 			return;
 		}
