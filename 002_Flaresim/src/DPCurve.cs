@@ -15,8 +15,8 @@ namespace Flaresim
         private string _curveName = "";
         private string _curveType = "Tip";
         private string _dataType = "MassFlow";
-        private double _refMW = -32767;
-        private double _refT = -32767;
+        private double _refMW = Constants.Defines.UNKNOWN;
+        private double _refT = Constants.Defines.UNKNOWN;
         private string _refTUnit = "K";
         private string _MassFlowUnit = "m3/s";
         private string _DPUnit = "Pa";

@@ -50,12 +50,12 @@ namespace Flaresim
 			_varx = new dimnumber( this, uMgr.Length, 0, -100000, 100000, UpdatePolarFromCartesian );
 			_vary = new dimnumber( this, uMgr.Length, 0, -100000, 100000, UpdatePolarFromCartesian );
 			_varz = new dimnumber( this, uMgr.Length, 0, -100000, 100000, UpdatePolarFromCartesian );
-			_absx = new dimnumber( this, uMgr.Length, -32767, -100000, 100000 );
-			_absy = new dimnumber( this, uMgr.Length, -32767, -100000, 100000 );
-			_absz = new dimnumber( this, uMgr.Length, -32767, -100000, 100000 );
-			_radius = new dimnumber( this, uMgr.Length, -32767, 0, 100000, UpdateCartesianFromPolar );
-			_theta1 = new dimnumber( this, uMgr.PlaneAngle, -32767, 0, System.Math.PI / 2 + 0.0000000001, UpdateCartesianFromPolar );
-			_theta2 = new dimnumber( this, uMgr.PlaneAngle, -32767, 0, 2 * System.Math.PI + 0.0000000001, UpdateCartesianFromPolar );
+			_absx = new dimnumber( this, uMgr.Length, Constants.Defines.UNKNOWN, -100000, 100000 );
+			_absy = new dimnumber( this, uMgr.Length, Constants.Defines.UNKNOWN, -100000, 100000 );
+			_absz = new dimnumber( this, uMgr.Length, Constants.Defines.UNKNOWN, -100000, 100000 );
+			_radius = new dimnumber( this, uMgr.Length, Constants.Defines.UNKNOWN, 0, 100000, UpdateCartesianFromPolar );
+			_theta1 = new dimnumber( this, uMgr.PlaneAngle, Constants.Defines.UNKNOWN, 0, System.Math.PI / 2 + 0.0000000001, UpdateCartesianFromPolar );
+			_theta2 = new dimnumber( this, uMgr.PlaneAngle, Constants.Defines.UNKNOWN, 0, 2 * System.Math.PI + 0.0000000001, UpdateCartesianFromPolar );
 
 			// A null reference starts with an empty reference name, which NotifyReferencePoint
 			// later resolves to the point named Origin.
@@ -112,9 +112,9 @@ namespace Flaresim
 			// Absolute coordinates are reset to unknown only once they have been computed.
 			if( _resultsok )
 			{
-				_absx.CalculationValue = -32767;
-				_absy.CalculationValue = -32767;
-				_absz.CalculationValue = -32767;
+				_absx.CalculationValue = Constants.Defines.UNKNOWN;
+				_absy.CalculationValue = Constants.Defines.UNKNOWN;
+				_absz.CalculationValue = Constants.Defines.UNKNOWN;
 			}
 
 			// Alert threat AND source
@@ -148,42 +148,42 @@ namespace Flaresim
 					GetCase().AddErrorMessage( new fswError( fswErrorEnum.eError, $"{Owner.Name}:Unknown Reference" ) );
 				return false;
 			}
-			if( _varx.Value == -32767 )
+			if( _varx.Value == Constants.Defines.UNKNOWN )
 			{
 				Status = "Northing Unknown";
 				if( WriteStatus )
 					GetCase().AddErrorMessage( new fswError( fswErrorEnum.eError, $"{Owner.Name}:Northing Unknown" ) );
 				return false;
 			}
-			if( _vary.Value == -32767 )
+			if( _vary.Value == Constants.Defines.UNKNOWN )
 			{
 				Status = "Easting Unknown";
 				if( WriteStatus )
 					GetCase().AddErrorMessage( new fswError( fswErrorEnum.eError, $"{Owner.Name}:Easting Unknown" ) );
 				return false;
 			}
-			if( _varz.Value == -32767 )
+			if( _varz.Value == Constants.Defines.UNKNOWN )
 			{
 				Status = "Elevation Unknown";
 				if( WriteStatus )
 					GetCase().AddErrorMessage( new fswError( fswErrorEnum.eError, $"{Owner.Name}:Elevation Unknown" ) );
 				return false;
 			}
-			if( _radius.Value == -32767 )
+			if( _radius.Value == Constants.Defines.UNKNOWN )
 			{
 				Status = "Radius Unknown";
 				if( WriteStatus )
 					GetCase().AddErrorMessage( new fswError( fswErrorEnum.eError, $"{Owner.Name}:Radius Unknown" ) );
 				return false;
 			}
-			if( _theta1.Value == -32767 )
+			if( _theta1.Value == Constants.Defines.UNKNOWN )
 			{
 				Status = "Loc.Angle To Horizontal Unknown";
 				if( WriteStatus )
 					GetCase().AddErrorMessage( new fswError( fswErrorEnum.eError, $"{Owner.Name}:Loc.Angle To Horizontal Unknown" ) );
 				return false;
 			}
-			if( _theta2.Value == -32767 )
+			if( _theta2.Value == Constants.Defines.UNKNOWN )
 			{
 				Status = "Loc.Angle From Vertical Unknown";
 				if( WriteStatus )
@@ -322,11 +322,11 @@ namespace Flaresim
 		public void UpdateCartesianFromPolar( dimnumber Sender )
 		{
 			// Unknown
-			if( _radius.Value == -32767 || _theta1.Value == -32767 || _theta2.Value == -32767 )
+			if( _radius.Value == Constants.Defines.UNKNOWN || _theta1.Value == Constants.Defines.UNKNOWN || _theta2.Value == Constants.Defines.UNKNOWN )
 			{
-				_varx.CalculationValue = -32767;
-				_vary.CalculationValue = -32767;
-				_varz.CalculationValue = -32767;
+				_varx.CalculationValue = Constants.Defines.UNKNOWN;
+				_vary.CalculationValue = Constants.Defines.UNKNOWN;
+				_varz.CalculationValue = Constants.Defines.UNKNOWN;
 				return;
 			}
 
@@ -342,11 +342,11 @@ namespace Flaresim
 		public void UpdatePolarFromCartesian( dimnumber Sender )
 		{
 			// Unknown
-			if( _varx.Value == -32767 || _vary.Value == -32767 || _varz.Value == -32767 )
+			if( _varx.Value == Constants.Defines.UNKNOWN || _vary.Value == Constants.Defines.UNKNOWN || _varz.Value == Constants.Defines.UNKNOWN )
 			{
-				_radius.CalculationValue = -32767;
-				_theta1.CalculationValue = -32767;
-				_theta2.CalculationValue = -32767;
+				_radius.CalculationValue = Constants.Defines.UNKNOWN;
+				_theta1.CalculationValue = Constants.Defines.UNKNOWN;
+				_theta2.CalculationValue = Constants.Defines.UNKNOWN;
 				return;
 			}
 
@@ -411,9 +411,9 @@ namespace Flaresim
 				}
 				if( Count <= 0 )
 				{
-					_absx.CalculationValue = -32767;
-					_absy.CalculationValue = -32767;
-					_absz.CalculationValue = -32767;
+					_absx.CalculationValue = Constants.Defines.UNKNOWN;
+					_absy.CalculationValue = Constants.Defines.UNKNOWN;
+					_absz.CalculationValue = Constants.Defines.UNKNOWN;
 					_resultsok = false;
 					return false;
 				}
@@ -425,18 +425,18 @@ namespace Flaresim
 				// first.
 				if( _referencePoint.CalculateAbsCoordinates( false ) == false )
 				{
-					_absx.CalculationValue = -32767;
-					_absy.CalculationValue = -32767;
-					_absz.CalculationValue = -32767;
+					_absx.CalculationValue = Constants.Defines.UNKNOWN;
+					_absy.CalculationValue = Constants.Defines.UNKNOWN;
+					_absz.CalculationValue = Constants.Defines.UNKNOWN;
 					_resultsok = false;
 					return false;
 				}
 				// Check this point
 				if( _varx.IsUnknown || _vary.IsUnknown || _varz.IsUnknown )
 				{
-					_absx.CalculationValue = -32767;
-					_absy.CalculationValue = -32767;
-					_absz.CalculationValue = -32767;
+					_absx.CalculationValue = Constants.Defines.UNKNOWN;
+					_absy.CalculationValue = Constants.Defines.UNKNOWN;
+					_absz.CalculationValue = Constants.Defines.UNKNOWN;
 					_resultsok = false;
 					return false;
 				}
@@ -485,15 +485,15 @@ namespace Flaresim
 
 		public void ClearValues()
 		{
-			_varx.CalculationValue = -32767;
-			_vary.CalculationValue = -32767;
-			_varz.CalculationValue = -32767;
-			_absx.CalculationValue = -32767;
-			_absy.CalculationValue = -32767;
-			_absz.CalculationValue = -32767;
-			_radius.CalculationValue = -32767;
-			_theta1.CalculationValue = -32767;
-			_theta2.CalculationValue = -32767;
+			_varx.CalculationValue = Constants.Defines.UNKNOWN;
+			_vary.CalculationValue = Constants.Defines.UNKNOWN;
+			_varz.CalculationValue = Constants.Defines.UNKNOWN;
+			_absx.CalculationValue = Constants.Defines.UNKNOWN;
+			_absy.CalculationValue = Constants.Defines.UNKNOWN;
+			_absz.CalculationValue = Constants.Defines.UNKNOWN;
+			_radius.CalculationValue = Constants.Defines.UNKNOWN;
+			_theta1.CalculationValue = Constants.Defines.UNKNOWN;
+			_theta2.CalculationValue = Constants.Defines.UNKNOWN;
 			_resultsok = false;
 		}
 
@@ -506,9 +506,9 @@ namespace Flaresim
 		{
 			if( CalculateAbsCoordinates( true ) == false )
 			{
-				_varx.DefaultedValue = -32767;
-				_vary.DefaultedValue = -32767;
-				_varz.DefaultedValue = -32767;
+				_varx.DefaultedValue = Constants.Defines.UNKNOWN;
+				_vary.DefaultedValue = Constants.Defines.UNKNOWN;
+				_varz.DefaultedValue = Constants.Defines.UNKNOWN;
 			}
 			else
 			{

@@ -30,10 +30,10 @@ namespace Flaresim
 			var uMgr = fswFlaresim.UnitMgr;
 			// The vertex count is an intnumber rather than a dimnumber.
 			_numVertices = new intnumber( this, 12, 3, 200 );
-			_radius = new dimnumber( this, uMgr.Length, -32767, 0.01, 1000 );
-			_northing = new dimnumber( this, uMgr.Length, -32767, -10000, 10000 );
-			_easting = new dimnumber( this, uMgr.Length, -32767, -10000, 10000 );
-			_elevation = new dimnumber( this, uMgr.Length, -32767, -10000, 10000 );
+			_radius = new dimnumber( this, uMgr.Length, Constants.Defines.UNKNOWN, 0.01, 1000 );
+			_northing = new dimnumber( this, uMgr.Length, Constants.Defines.UNKNOWN, -10000, 10000 );
+			_easting = new dimnumber( this, uMgr.Length, Constants.Defines.UNKNOWN, -10000, 10000 );
+			_elevation = new dimnumber( this, uMgr.Length, Constants.Defines.UNKNOWN, -10000, 10000 );
 			// The second angle's limits are widened by a small margin, so a converted value of
 			// exactly plus or minus a right angle stays in range.
 			_theta1 = new dimnumber( this, uMgr.PlaneAngle, 0, -2 * System.Math.PI, 2 * System.Math.PI );

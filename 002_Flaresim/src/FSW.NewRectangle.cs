@@ -28,11 +28,11 @@ namespace Flaresim
 			_key = "NewRect";
 			_name = "";
 			var uMgr = fswFlaresim.UnitMgr;
-			_height = new dimnumber( this, uMgr.Length, -32767, 0.01, 1000 );
-			_width = new dimnumber( this, uMgr.Length, -32767, 0.01, 1000 );
-			_northing = new dimnumber( this, uMgr.Length, -32767, -10000, 10000 );
-			_easting = new dimnumber( this, uMgr.Length, -32767, -10000, 10000 );
-			_elevation = new dimnumber( this, uMgr.Length, -32767, -10000, 10000 );
+			_height = new dimnumber( this, uMgr.Length, Constants.Defines.UNKNOWN, 0.01, 1000 );
+			_width = new dimnumber( this, uMgr.Length, Constants.Defines.UNKNOWN, 0.01, 1000 );
+			_northing = new dimnumber( this, uMgr.Length, Constants.Defines.UNKNOWN, -10000, 10000 );
+			_easting = new dimnumber( this, uMgr.Length, Constants.Defines.UNKNOWN, -10000, 10000 );
+			_elevation = new dimnumber( this, uMgr.Length, Constants.Defines.UNKNOWN, -10000, 10000 );
 			_theta1 = new dimnumber( this, uMgr.PlaneAngle, 0, -2 * System.Math.PI, 2 * System.Math.PI );
 			// The margin on the angle limits lets a value of exactly a right angle pass after unit
 			// conversion.

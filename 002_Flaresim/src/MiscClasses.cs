@@ -326,8 +326,8 @@ namespace Flaresim
             _varQty = Qty;
             _dim1 = D1;
             _dim2 = D2;
-            _min = -32767d;
-            _max = -32767d;
+            _min = Constants.Defines.UNKNOWN;
+            _max = Constants.Defines.UNKNOWN;
             _values = new double[D1 * D2];
             _currentUnit = _varQty.CalculationUnit;
             _isEmpty = true;
@@ -340,8 +340,8 @@ namespace Flaresim
             _dim1 = D1;
             _values = new double[D1];
             _dim2 = 0;
-            _min = -32767d;
-            _max = -32767d;
+            _min = Constants.Defines.UNKNOWN;
+            _max = Constants.Defines.UNKNOWN;
             _currentUnit = _varQty.CalculationUnit;
             _isEmpty = true;
         }
@@ -420,7 +420,7 @@ namespace Flaresim
                 // An empty array reads -32767 at every index, the same value the constructors
                 // without limits use for Min and Max.
                 if (_isEmpty) 
-                    return -32767d;
+                    return Constants.Defines.UNKNOWN;
                 else
                     return _values[i]; 
             }
@@ -441,7 +441,7 @@ namespace Flaresim
         {
             // 2D data is stored row by row in one flat array. With Dimension2 = 4, element [2,1]
             // sits at 4*2+1 = 9.
-            get { if (_isEmpty) return -32767d; else return _values[_dim2 * i + j]; }
+            get { if (_isEmpty) return Constants.Defines.UNKNOWN; else return _values[_dim2 * i + j]; }
             set 
             {
                 if (_currentUnit != _varQty.CalculationUnit)

@@ -15,7 +15,7 @@ namespace Flaresim
 
         private string _curveName = "";
         private string _curveType = "Internal";
-        private double _refDuty = -32767;
+        private double _refDuty = Constants.Defines.UNKNOWN;
         private List<FreqData> _freqDataList;
 
         #endregion
@@ -212,7 +212,7 @@ namespace Flaresim
 
             }
 
-            return -32767;
+            return Constants.Defines.UNKNOWN;
         }
 
 

@@ -114,7 +114,7 @@ namespace Flaresim
                return ND.InternalDiameter;
          }
          // -32767 is the not-found marker, and callers must test for it rather than for zero.
-         return -32767d;
+         return Constants.Defines.UNKNOWN;
       }
 
       public double GetWallThickness(string NomSize)
@@ -125,7 +125,7 @@ namespace Flaresim
             if (nsz == ND.NDName)
                return ND.WallThickness;
          }
-         return -32767d;
+         return Constants.Defines.UNKNOWN;
       }
 
       /// <summary>

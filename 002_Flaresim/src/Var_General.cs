@@ -235,7 +235,7 @@ namespace Flaresim
       {
          try
          {
-            int newval = -32767;
+            int newval = Constants.Defines.IUNKNOWN;
             if (NewValue == string.Empty || NewValue.Trim() == "")
             {
                throw new fsexUserInputException(this,
@@ -371,7 +371,7 @@ namespace Flaresim
          {
             // -32767 is the sentinel for an unset integer, also written when an empty entry is
             // allowed or a tag is missing from the file.
-            if (_value == -32767)
+            if (_value == Constants.Defines.IUNKNOWN)
                return true;
             return false;
          }
@@ -385,11 +385,11 @@ namespace Flaresim
       {
          try
          {
-            int newval = -32767;
+            int newval = Constants.Defines.IUNKNOWN;
             if (NewValue == string.Empty || NewValue.Trim() == "")
             {
                 if (AllowEmpty) 
-                    newval = -32767;
+                    newval = Constants.Defines.IUNKNOWN;
                 else 
                      throw new fsexUserInputException(this,
                                  "Empty value not allowed for this variable");
@@ -433,7 +433,7 @@ namespace Flaresim
             System.Xml.Linq.XElement subel = El.Element(Tag);
             if (subel == null)
             {
-               Value = -32767;
+               Value = Constants.Defines.IUNKNOWN;
                if (UserSpec) Status = globals.StatusEnum.dnsSpecified;
                else Status = globals.StatusEnum.dnsCalculated;
             }
@@ -516,7 +516,7 @@ namespace Flaresim
          {
             if (El == null)
             {
-               Value = -32767;
+               Value = Constants.Defines.IUNKNOWN;
                if (UserSpec) Status = globals.StatusEnum.dnsSpecified;
                else Status = globals.StatusEnum.dnsCalculated;
             }

@@ -322,7 +322,7 @@ namespace Flaresim
             }
          }
          if (IY1 < 0) IY1 = _numY;
-         if (IX1 < 0 || IY1 < 0) return -32767.0;
+         if (IX1 < 0 || IY1 < 0) return Constants.Defines.UNKNOWN;
 
          // edge of plot interpolation
          if (IX1 == 0 && IY1 == 0) return _results[0, 0];

@@ -29,16 +29,16 @@ namespace Flaresim
             _min = (dimnumber)_wrapper.TheVar.DuplicateForCaseStudy();
             // -32767 marks Min, Max and Step as unset until the user enters them. IsReady and the
             // notify handlers test for this value.
-            _min.Value = -32767;
+            _min.Value = Constants.Defines.UNKNOWN;
             _min.NotifyMethod = new dimnumber.notifyUpdate(NotifyMinMax);
 
             _max = (dimnumber)_wrapper.TheVar.DuplicateForCaseStudy();
-            _max.Value = -32767;
+            _max.Value = Constants.Defines.UNKNOWN;
             _max.NotifyMethod = new dimnumber.notifyUpdate(NotifyMinMax);
 
             _npts = new intnumber(Owner, 11, 2, 1001, new intnumber.notifyUpdate(NotifyNumPoints));
             _step = (dimnumber)_wrapper.TheVar.DuplicateForCaseStudy();
-            _step.Value = -32767;
+            _step.Value = Constants.Defines.UNKNOWN;
             _step.NotifyMethod = new dimnumber.notifyUpdate(NotifyStep);
             _active = new boolvalue(Owner, true, new boolvalue.notifyUpdate(NotifyActive));
 
@@ -143,9 +143,9 @@ namespace Flaresim
         {
             bool b = true;
             // Ready needs both bounds set and a positive point count.
-            if (_min.Value == -32767)
+            if (_min.Value == Constants.Defines.UNKNOWN)
                 b = false;
-            if(_max.Value == -32767)
+            if(_max.Value == Constants.Defines.UNKNOWN)
                 b = false;
             if (_npts.Value <= 0)
                 b = false;
@@ -153,27 +153,27 @@ namespace Flaresim
         }
         public void NotifyMinMax(dimnumber Sender) 
         {
-            if(_min.Value == -32767 || _max.Value == -32767)
+            if(_min.Value == Constants.Defines.UNKNOWN || _max.Value == Constants.Defines.UNKNOWN)
             {
-                _step.Value = -32767;
+                _step.Value = Constants.Defines.UNKNOWN;
                 return;
             }
             // A step the user entered (not calculated) sets the point count. Otherwise a
             // user-entered point count sets the step. For example, Min 0, Max 10, Step 2.5 gives 4
             // intervals and 5 points, while Step 3 gives 3.33 intervals and is rejected.
-            if(_step.Status != globals.StatusEnum.dnsCalculated && _step.Value != -32767)
+            if(_step.Status != globals.StatusEnum.dnsCalculated && _step.Value != Constants.Defines.UNKNOWN)
             {
                 double npts = ( _max.Value  - _min.Value ) / _step.Value;
                 if(System.Math.Abs(npts - System.Math.Round(npts)) > 0.001)
                 {
-                    _step.Value = -32767;
+                    _step.Value = Constants.Defines.UNKNOWN;
                     throw new fsexUserInputException(_owner, "Specified step size gives a non-integer number of points");
                 }
                 else
                     //does not trigger the change in step
                     _npts.CalculationValue= (int) System.Math.Round(npts) + 1;                        
             }
-            else if (_npts.Status != globals.StatusEnum.dnsCalculated && _npts.Value != -32767)
+            else if (_npts.Status != globals.StatusEnum.dnsCalculated && _npts.Value != Constants.Defines.IUNKNOWN)
                 //does not trigger the change in step
                 _step.CalculationValue = (_max.Value - _min.Value) / (_npts.Value - 1);
             _owner.UpdateView(_owner, globals.fswUpdateViewEnum.uvData);
@@ -182,20 +182,20 @@ namespace Flaresim
 
         public void NotifyStep(dimnumber Sender)
         {
-            if(_min.Value == -32767 || _max.Value == -32767)
+            if(_min.Value == Constants.Defines.UNKNOWN || _max.Value == Constants.Defines.UNKNOWN)
             {
                 //cannot do anything here without the boundary conditions
-                _npts.CalculationValue = -32767;
+                _npts.CalculationValue = Constants.Defines.IUNKNOWN;
                 return;
             }
-            if (_step.Value != -32767)
+            if (_step.Value != Constants.Defines.UNKNOWN)
             {
                 double npts = (_max.Value - _min.Value) / _step.Value;
                 // The 0.001 tolerance on the interval count absorbs rounding in a step entered in
                 // interface units.
                 if (System.Math.Abs(npts - System.Math.Round(npts)) > 0.001)
                 {
-                    _step.Value = -32767;
+                    _step.Value = Constants.Defines.UNKNOWN;
                     throw new fsexUserInputException(_owner, "Specified step size gives a non-integer number of steps");
                 }
                 else
@@ -209,16 +209,16 @@ namespace Flaresim
         public void NotifyNumPoints(intnumber Sender)
         {
             // Without both bounds neither value can be derived, so Step is marked unset.
-            if(_min.Value == -32767 || _max.Value == -32767)
+            if(_min.Value == Constants.Defines.UNKNOWN || _max.Value == Constants.Defines.UNKNOWN)
             {
                 //cannot do anything here without the boundary conditions
-                _step.CalculationValue = -32767;
+                _step.CalculationValue = Constants.Defines.UNKNOWN;
                 return;
             }
-            if (_npts.Value != -32767)
+            if (_npts.Value != Constants.Defines.IUNKNOWN)
                 _step.CalculationValue = ( _max.Value  - _min.Value ) / (_npts.Value - 1);
             else
-                _step.CalculationValue = -32767;
+                _step.CalculationValue = Constants.Defines.UNKNOWN;
             _owner.UpdateView(_owner, globals.fswUpdateViewEnum.uvData);
             _owner.GetCase().UpdateView(_owner, globals.fswUpdateViewEnum.uvStatus);
         }

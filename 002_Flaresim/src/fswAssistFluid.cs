@@ -232,7 +232,7 @@ namespace Flaresim
             // combination is reported as ready.
             if (_flowBasis == globals.fswAssistFluidBasisEnum.abSmokeless)
                 if (_smokelessMethod == globals.fswAssistSmokelessMethodEnum.smUserRatio)
-                    if (_userFlowRatio.Value == -32767.0)
+                    if (_userFlowRatio.Value == Constants.Defines.UNKNOWN)
                     {
                         Status = "Unknown Flow Ratio";
                         if (WriteStatus)
@@ -643,7 +643,7 @@ namespace Flaresim
             TipTypeString = TIP.TipTypeString.Value;
 
             // a result value to return
-            Result = -32767.0;
+            Result = Constants.Defines.UNKNOWN;
 
             // let's sync the calculation methods based on the value set by the user.
             // again, notification funcs sync the calc enums and the current method is genereated from user
@@ -752,7 +752,7 @@ namespace Flaresim
             }
 
             // Apply checks peculiar to flaresim
-            if (Result != -32767.0)
+            if (Result != Constants.Defines.UNKNOWN)
             {
                 // Negative results are raised to zero. Results above 10 × mf are capped with a
                 // warning, except for User Ratio, where the user's value is kept even when it is
@@ -779,7 +779,7 @@ namespace Flaresim
         {
             // Every path below overwrites this starting value. Any exception is reported and
             // returns 0 rather than propagating.
-            double StmRate = -32767.0;
+            double StmRate = Constants.Defines.UNKNOWN;
 
             try
             {
@@ -808,7 +808,7 @@ namespace Flaresim
                             GetCase().AddErrorMessage(new fswError(fswErrorEnum.eWarning, string.Format("Tip {0}, assist fluid steam rate calculation error, steam rate set to 0.0", TIP.Name)));
                             // One unknown component stops the loop. The total is then marked
                             // unknown and the rate below becomes 0.
-                            TotalSteamRatio = -32767.0;
+                            TotalSteamRatio = Constants.Defines.UNKNOWN;
                             break;
                         }
                         TotalSteamRatio += ComponentSteamRatio * ComponentMassFraction;
@@ -1059,7 +1059,7 @@ namespace Flaresim
             else
             {
                 for (var i = 0; i <= 9; i++)
-                    sp[i] = -32767.0;
+                    sp[i] = Constants.Defines.UNKNOWN;
             }
         }
         #endregion

@@ -177,7 +177,7 @@ namespace Flaresim
             _stackToSizeString.SetObjectChoices("None");
             _stackMinLength = new dimnumber(this, TheUnits.Length, 0, 0, 900);
             _stackMaxLength = new dimnumber(this, TheUnits.Length, 400, 0, 900);
-            _stackCalcLength = new dimnumber(this, TheUnits.Length, -32767.0, 0, 500);
+            _stackCalcLength = new dimnumber(this, TheUnits.Length, Constants.Defines.UNKNOWN, 0, 500);
             _sizingWindSpeed = new dimnumber(this, TheUnits.Velocity, 0.0, 0.0, 100.0);
             _sizingWindDirection = new dimnumber(this, TheUnits.PlaneAngle, 0.0, -360.0, 360.0);
             _combGasMethod = new stringvalue(this, "Emissions-V5.2", fswFlaresim.CombGasMethodText, NotifyCombGasMethod);
@@ -196,8 +196,8 @@ namespace Flaresim
             _fittingPoint = null;
             _fittingPointString = new stringvalue(this, "<All Active>", GetCase().RPoints, NotifyFittingPoint);
             _fittingPointString.SetObjectChoices("<All Active>");
-            _fittingResult = new dimnumber(this, TheUnits.UnitLess, -32767.0, 0, 1);
-            _fittingError = new dimnumber(this, TheUnits.UnitLess, -32767.0, -1000000000000, 1000000000000);
+            _fittingResult = new dimnumber(this, TheUnits.UnitLess, Constants.Defines.UNKNOWN, 0, 1);
+            _fittingError = new dimnumber(this, TheUnits.UnitLess, Constants.Defines.UNKNOWN, -1000000000000, 1000000000000);
             _pressureTolerance = new dimnumber(this, TheUnits.DeltaP, 0.1, 0.000001, 10.0);
             _tipElements = new intnumber(this, 4, 2, 100);
             _riserElements = new intnumber(this, 40, 2, 10000);
@@ -272,9 +272,9 @@ namespace Flaresim
             if (GetCase().InRecall) return;
             if (_resultsok)
             {
-                _stackCalcLength.CalculationValue = -32767.0;
-                _sizingWindDirection.CalculationValue = -32767.0;
-                _sizingWindSpeed.CalculationValue = -32767.0;
+                _stackCalcLength.CalculationValue = Constants.Defines.UNKNOWN;
+                _sizingWindDirection.CalculationValue = Constants.Defines.UNKNOWN;
+                _sizingWindSpeed.CalculationValue = Constants.Defines.UNKNOWN;
 
                 UpdateView(this, globals.fswUpdateViewEnum.uvResults);
 
@@ -761,19 +761,19 @@ namespace Flaresim
         private void NotifyNOxBasis(stringvalue S) {
             switch (_NOxBasis.Value) {
                 case "Mass/Heat Release":
-                    _NOxRate = new dimnumber(this, fswFlaresim.UnitMgr.MassHeat, -32767.0, 0, 100, NotifyNOxValue);
+                    _NOxRate = new dimnumber(this, fswFlaresim.UnitMgr.MassHeat, Constants.Defines.UNKNOWN, 0, 100, NotifyNOxValue);
                     break;
                 case "Mass/Mass Flare Fluid":
-                    _NOxRate = new dimnumber(this, fswFlaresim.UnitMgr.MassMass, -32767.0, 0, 100, NotifyNOxValue);
+                    _NOxRate = new dimnumber(this, fswFlaresim.UnitMgr.MassMass, Constants.Defines.UNKNOWN, 0, 100, NotifyNOxValue);
                     break;
                 case "Mass/Moles Flare Fluid":
-                    _NOxRate = new dimnumber(this, fswFlaresim.UnitMgr.MassMole, -32767.0, 0, 100, NotifyNOxValue);
+                    _NOxRate = new dimnumber(this, fswFlaresim.UnitMgr.MassMole, Constants.Defines.UNKNOWN, 0, 100, NotifyNOxValue);
                     break;
                 case "Sintef Method":
-                    _NOxRate = new dimnumber(this, fswFlaresim.UnitMgr.MassFlow, -32767.0, 0, 1000, NotifyNOxValue);
+                    _NOxRate = new dimnumber(this, fswFlaresim.UnitMgr.MassFlow, Constants.Defines.UNKNOWN, 0, 1000, NotifyNOxValue);
                     break;
                 case "Shore Method":
-                    _NOxRate = new dimnumber(this, fswFlaresim.UnitMgr.MassFlow, -32767.0, 0, 1000, NotifyNOxValue);
+                    _NOxRate = new dimnumber(this, fswFlaresim.UnitMgr.MassFlow, Constants.Defines.UNKNOWN, 0, 1000, NotifyNOxValue);
                     break;
             }
 
@@ -805,13 +805,13 @@ namespace Flaresim
         private void NotifyCOBasis(stringvalue S) {
             switch (_COBasis.Value) {
                 case "Mass/Heat Release":
-                    _CORate = new dimnumber(this, fswFlaresim.UnitMgr.MassHeat, -32767.0, 0, 100, NotifyCOValue);
+                    _CORate = new dimnumber(this, fswFlaresim.UnitMgr.MassHeat, Constants.Defines.UNKNOWN, 0, 100, NotifyCOValue);
                     break;
                 case "Mass/Mass Flare Fluid":
-                    _CORate = new dimnumber(this, fswFlaresim.UnitMgr.MassMass, -32767.0, 0, 100, NotifyCOValue);
+                    _CORate = new dimnumber(this, fswFlaresim.UnitMgr.MassMass, Constants.Defines.UNKNOWN, 0, 100, NotifyCOValue);
                     break;
                 case "Mass/Moles Flare Fluid":
-                    _CORate = new dimnumber(this, fswFlaresim.UnitMgr.MassMole, -32767.0, 0, 100, NotifyCOValue);
+                    _CORate = new dimnumber(this, fswFlaresim.UnitMgr.MassMole, Constants.Defines.UNKNOWN, 0, 100, NotifyCOValue);
                     break;
             }
             if (_expertMode.Value) {        // Update any Tips that use defaults
@@ -841,16 +841,16 @@ namespace Flaresim
         private void NotifyHCBasis(stringvalue S) {
             switch (_HCBasis.Value) {
                 case "Mass/Heat Release":
-                    _HCRate = new dimnumber(this, fswFlaresim.UnitMgr.MassHeat, -32767.0, 0, 100, NotifyHCValue);
+                    _HCRate = new dimnumber(this, fswFlaresim.UnitMgr.MassHeat, Constants.Defines.UNKNOWN, 0, 100, NotifyHCValue);
                     break;
                 case "Mass/Mass Flare Fluid":
-                    _HCRate = new dimnumber(this, fswFlaresim.UnitMgr.MassMass, -32767.0, 0, 100, NotifyHCValue);
+                    _HCRate = new dimnumber(this, fswFlaresim.UnitMgr.MassMass, Constants.Defines.UNKNOWN, 0, 100, NotifyHCValue);
                     break;
                 case "Mass/Moles Flare Fluid":
-                    _HCRate = new dimnumber(this, fswFlaresim.UnitMgr.MassMole, -32767.0, 0, 100, NotifyHCValue);
+                    _HCRate = new dimnumber(this, fswFlaresim.UnitMgr.MassMole, Constants.Defines.UNKNOWN, 0, 100, NotifyHCValue);
                     break;
                 case "Sintef Method":
-                    _HCRate = new dimnumber(this, fswFlaresim.UnitMgr.MassHeat, -32767.0, 0, 100, NotifyHCValue);
+                    _HCRate = new dimnumber(this, fswFlaresim.UnitMgr.MassHeat, Constants.Defines.UNKNOWN, 0, 100, NotifyHCValue);
                     break;
             }
             if (_expertMode.Value) {        // Update any Tips that use defaults

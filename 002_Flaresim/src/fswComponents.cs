@@ -47,13 +47,13 @@ namespace Flaresim
 
             // The first number is the unknown sentinel used throughout this class. The next two
             // appear to bound the accepted value; here the mole weight is bounded by 2 and 1000.
-            _varMoleWt = new dimnumber(this, fswFlaresim.UnitMgr.UnitLess, -32767.0, 2.0, 1000.0);
-            _varLHV = new dimnumber(this, fswFlaresim.UnitMgr.MassEnergy, -32767.0, 0.0, 1.0e8);
-            _varCpCv = new dimnumber(this, fswFlaresim.UnitMgr.UnitLess, -32767.0, 1.0, 5.0);
-            _varLEL = new dimnumber(this, fswFlaresim.UnitMgr.Percent, -32767.0, 0.0, 100.0);
-            _varSaturation = new dimnumber(this, fswFlaresim.UnitMgr.Percent, -32767.0, 0.0, 100.0);
-            _varPc = new dimnumber(this, fswFlaresim.UnitMgr.Pressure, -32767.0, 1000.0, 1.0e9);
-            _varTc = new dimnumber(this, fswFlaresim.UnitMgr.Temperature, -32767.0, 0.01, 10000.0);
+            _varMoleWt = new dimnumber(this, fswFlaresim.UnitMgr.UnitLess, Constants.Defines.UNKNOWN, 2.0, 1000.0);
+            _varLHV = new dimnumber(this, fswFlaresim.UnitMgr.MassEnergy, Constants.Defines.UNKNOWN, 0.0, 1.0e8);
+            _varCpCv = new dimnumber(this, fswFlaresim.UnitMgr.UnitLess, Constants.Defines.UNKNOWN, 1.0, 5.0);
+            _varLEL = new dimnumber(this, fswFlaresim.UnitMgr.Percent, Constants.Defines.UNKNOWN, 0.0, 100.0);
+            _varSaturation = new dimnumber(this, fswFlaresim.UnitMgr.Percent, Constants.Defines.UNKNOWN, 0.0, 100.0);
+            _varPc = new dimnumber(this, fswFlaresim.UnitMgr.Pressure, Constants.Defines.UNKNOWN, 1000.0, 1.0e9);
+            _varTc = new dimnumber(this, fswFlaresim.UnitMgr.Temperature, Constants.Defines.UNKNOWN, 0.01, 10000.0);
             // Unlike the others, SteamRatio starts at 0, not the -32767 sentinel, and is bounded
             // to 0–2.
             _varSteamRatio = new dimnumber(this, fswFlaresim.UnitMgr.Fraction, 0.0, 0.0, 2.0);
@@ -62,11 +62,11 @@ namespace Flaresim
             // XmlRead, XmlSave, Copy and IsSameComponent all rely on this order and on the length
             // of 8.
             _idealEnth = new dimnumber[8];
-            _idealEnth[0] = new dimnumber(this, fswFlaresim.UnitMgr.Temperature, -32767.0, 0.01, 10000.0);
-            _idealEnth[1] = new dimnumber(this, fswFlaresim.UnitMgr.Temperature, -32767.0, 0.01, 10000.0);
+            _idealEnth[0] = new dimnumber(this, fswFlaresim.UnitMgr.Temperature, Constants.Defines.UNKNOWN, 0.01, 10000.0);
+            _idealEnth[1] = new dimnumber(this, fswFlaresim.UnitMgr.Temperature, Constants.Defines.UNKNOWN, 0.01, 10000.0);
             for (Int32 i = 2; i < 8; i++)
             {
-                _idealEnth[i] = new dimnumber(this, fswFlaresim.UnitMgr.MassEnergy, -32767.0, -1.0e15, 1.0e15);
+                _idealEnth[i] = new dimnumber(this, fswFlaresim.UnitMgr.MassEnergy, Constants.Defines.UNKNOWN, -1.0e15, 1.0e15);
             }
             _atoms = new List<Atom>();
             _refpropFile = new stringvalue(this, "");
@@ -469,7 +469,7 @@ namespace Flaresim
             // figure is never returned in this case.
             if (badatom)
             {
-                return -32767.0;
+                return Constants.Defines.UNKNOWN;
             }
             return theanswer;
         }

@@ -47,7 +47,7 @@ namespace Flaresim
             _clist = new List<fswX>();
             _components = null; // do not create component db as we want to use the one from the fswcase
             _sum = new dimnumber(this, fswFlaresim.UnitMgr.UnitLess, 0, 0, 100);
-            _moleWt = new dimnumber(this, fswFlaresim.UnitMgr.UnitLess, -32767d, 0, 1000);
+            _moleWt = new dimnumber(this, fswFlaresim.UnitMgr.UnitLess, Constants.Defines.UNKNOWN, 0, 1000);
             // since this is an internal list always set the readonly value to true
             _readOnly = new boolvalue(this, true);
         }
@@ -64,7 +64,7 @@ namespace Flaresim
             _clist = new List<fswX>();
             _components = new fswComponents(Owner, Owner.Name);
             _sum = new dimnumber(this, fswFlaresim.UnitMgr.UnitLess, 0, 0, 100);
-            _moleWt = new dimnumber(this, fswFlaresim.UnitMgr.UnitLess, -32767d, 0, 1000);
+            _moleWt = new dimnumber(this, fswFlaresim.UnitMgr.UnitLess, Constants.Defines.UNKNOWN, 0, 1000);
             _readOnly = new boolvalue(this, false);
         }
         /// <summary>
@@ -339,7 +339,7 @@ namespace Flaresim
                 }
             }
             else
-                return -32767d;
+                return Constants.Defines.UNKNOWN;
         }
         /// <summary>
         /// Gets the current mole fraction as a value, if the index is out of range returns -32767
@@ -366,7 +366,7 @@ namespace Flaresim
                 }
             }
             else
-                return -32767d;
+                return Constants.Defines.UNKNOWN;
         }
         /// <summary>
         /// Gets the underlying fswComponent, fswdimnumber list
@@ -468,7 +468,7 @@ namespace Flaresim
                 {
                     X = new fswX();
                     X.Comp = NewComp;
-                    X.Frac = new dimnumber(this, fswFlaresim.UnitMgr.UnitLess, -32767d, 0, 100, new dimnumber.notifyUpdate(CompUpdate));
+                    X.Frac = new dimnumber(this, fswFlaresim.UnitMgr.UnitLess, Constants.Defines.UNKNOWN, 0, 100, new dimnumber.notifyUpdate(CompUpdate));
                     _clist.Add(X);
                     if (_components != null)
                         _components.Add(NewComp);
@@ -514,7 +514,7 @@ namespace Flaresim
             {
                 X = new fswX();
                 X.Comp = NewComp;
-                X.Frac = new dimnumber(this, fswFlaresim.UnitMgr.UnitLess, -32767d, 0, 100, new dimnumber.notifyUpdate(CompUpdate));
+                X.Frac = new dimnumber(this, fswFlaresim.UnitMgr.UnitLess, Constants.Defines.UNKNOWN, 0, 100, new dimnumber.notifyUpdate(CompUpdate));
                 _clist.Add(X);
                 if (_components != null)
                     _components.Add(NewComp);
@@ -631,7 +631,7 @@ namespace Flaresim
             if (_resultsok)
                 _moleWt.CalculationValue = CalcMoleWt();
             else
-                _moleWt.CalculationValue = -32767d;
+                _moleWt.CalculationValue = Constants.Defines.UNKNOWN;
 
             UpdateView(this, globals.fswUpdateViewEnum.uvData);
             

@@ -78,8 +78,8 @@ namespace Flaresim
 			_transmissivity = new dimnumber(this, TheUnitManager.Fraction,1.0, 0, 1);
 			// Min and max start as -32767. They are results, written only in PostCalculate and
 			// cleared in ClearResults.
-			_transmissivityMin = new dimnumber(this, TheUnitManager.Fraction,-32767, 0, 1);
-			_transmissivityMax = new dimnumber(this, TheUnitManager.Fraction,-32767, 0, 1);
+			_transmissivityMin = new dimnumber(this, TheUnitManager.Fraction,Constants.Defines.UNKNOWN, 0, 1);
+			_transmissivityMax = new dimnumber(this, TheUnitManager.Fraction,Constants.Defines.UNKNOWN, 0, 1);
 
 			_useSolarRadiation = new boolvalue(this, true);
 			_useBackGroundNoise = new boolvalue(this, true);
@@ -87,10 +87,10 @@ namespace Flaresim
 
 			// Every wind-speed slot carries SortWindSpeed as its change callback. Any edit
 			// re-sorts the array and recounts _windSpeedSize.
-			for (int i = 0; i < 10; i++) _windSpeedWR[i] = new dimnumber(this,TheUnitManager.Velocity,-32767, 0, 100,SortWindSpeed);
+			for (int i = 0; i < 10; i++) _windSpeedWR[i] = new dimnumber(this,TheUnitManager.Velocity,Constants.Defines.UNKNOWN, 0, 100,SortWindSpeed);
 			// The 16 direction slots have no sort callback. They stay in the fixed order of their
 			// index.
-			for (int i = 0; i < 16; i++) _windDirectionWR[i] = new dimnumber(this,TheUnitManager.Velocity,-32767, 0, 100);
+			for (int i = 0; i < 16; i++) _windDirectionWR[i] = new dimnumber(this,TheUnitManager.Velocity,Constants.Defines.UNKNOWN, 0, 100);
 			_windSpeedSize = 1;
 
 			_transmissivityMethod = globals.fswTransmissivityMethod.tmUser;

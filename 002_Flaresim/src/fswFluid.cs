@@ -82,8 +82,8 @@ namespace Flaresim
           _temperature = new dimnumber(this, um.Temperature, 288.7056, 10.0, 1000.0);
           // The critical values and the results start at -32767, the unknown marker used
           // throughout this class.
-          _Tc = new dimnumber(this, um.Temperature, -32767.0, 10.0, 1000.0);
-          _Pc = new dimnumber(this, um.Pressure, -32767.0, 100.0, 1000000000.0);
+          _Tc = new dimnumber(this, um.Temperature, Constants.Defines.UNKNOWN, 10.0, 1000.0);
+          _Pc = new dimnumber(this, um.Pressure, Constants.Defines.UNKNOWN, 100.0, 1000000000.0);
           _refPressure = new dimnumber(this, um.Pressure, 101325.0, 100.0, 200000000.0);
 
           _comp = new fswComposition(this);
@@ -92,10 +92,10 @@ namespace Flaresim
           _compBasis = new stringvalue(this, "Mole", "Mole|Mass", UpdateCompBasis);
           _hascomp = false;
 
-          _flueMolesRatio = new dimnumber(this, um.UnitLess, -32767.0, 0.0, 100.0);
-          _stoichOxygen = new dimnumber(this, um.UnitLess, -32767.0, 0.0, 50.0);
-          _enthAtTemp = new dimnumber(this, um.MassEnergy, -32767.0, -1.0E+15, 1.0E+15);
-          _enthAt25 = new dimnumber(this, um.MassEnergy, -32767.0, -1.0E+15, 1.0E+15);
+          _flueMolesRatio = new dimnumber(this, um.UnitLess, Constants.Defines.UNKNOWN, 0.0, 100.0);
+          _stoichOxygen = new dimnumber(this, um.UnitLess, Constants.Defines.UNKNOWN, 0.0, 50.0);
+          _enthAtTemp = new dimnumber(this, um.MassEnergy, Constants.Defines.UNKNOWN, -1.0E+15, 1.0E+15);
+          _enthAt25 = new dimnumber(this, um.MassEnergy, Constants.Defines.UNKNOWN, -1.0E+15, 1.0E+15);
 
 
           List<fswComponents.CombustionAtom> atoms = ((fswCase)TheCase).Components.GetCombustionAtomList();
@@ -111,7 +111,7 @@ namespace Flaresim
             {
               _nXAtoms ++;
             }
-            _stoichFlueGas[i] = new dimnumber(this, um.UnitLess, -32767.0, 0.0, 100.0);
+            _stoichFlueGas[i] = new dimnumber(this, um.UnitLess, Constants.Defines.UNKNOWN, 0.0, 100.0);
           }
           _nNoXAtoms = _nAtoms - _nXAtoms;
 
@@ -301,13 +301,13 @@ namespace Flaresim
           {
             _workComp = null;
 
-            _flueMolesRatio.CalculationValue = -32767.0;
-            _stoichOxygen.CalculationValue = -32767.0;
-            _enthAtTemp.CalculationValue = -32767.0;
-            _enthAt25.CalculationValue = -32767.0;
+            _flueMolesRatio.CalculationValue = Constants.Defines.UNKNOWN;
+            _stoichOxygen.CalculationValue = Constants.Defines.UNKNOWN;
+            _enthAtTemp.CalculationValue = Constants.Defines.UNKNOWN;
+            _enthAt25.CalculationValue = Constants.Defines.UNKNOWN;
             for (int i = 0; i < _nAtoms; i++)
             {
-              _stoichFlueGas[i].CalculationValue = -32767.0;
+              _stoichFlueGas[i].CalculationValue = Constants.Defines.UNKNOWN;
             }
 
             _resultsok = false;
@@ -623,13 +623,13 @@ public double GetMoleFraction(string component)
 
         public void ClearProperties()
         {
-          _moleWt.Value = -32767.0;
-          _LHV.Value = -32767.0;
-          _CpCv.Value = -32767.0;
-          _LEL.Value = -32767.0;
-          _saturation.Value = -32767.0;
-          _Tc.Value = -32767.0;
-          _Pc.Value = -32767.0;
+          _moleWt.Value = Constants.Defines.UNKNOWN;
+          _LHV.Value = Constants.Defines.UNKNOWN;
+          _CpCv.Value = Constants.Defines.UNKNOWN;
+          _LEL.Value = Constants.Defines.UNKNOWN;
+          _saturation.Value = Constants.Defines.UNKNOWN;
+          _Tc.Value = Constants.Defines.UNKNOWN;
+          _Pc.Value = Constants.Defines.UNKNOWN;
         }
 
         public void UpdateProperties()
@@ -690,7 +690,7 @@ public double GetMoleFraction(string component)
           }
           else
           { 
-            _CpCv.CalculationValue = -32767.0;
+            _CpCv.CalculationValue = Constants.Defines.UNKNOWN;
             _CpCv.Status = globals.StatusEnum.dnsCalculated;
           }
 
@@ -703,8 +703,8 @@ public double GetMoleFraction(string component)
           }
           else
           { 
-            _Pc.CalculationValue = -32767.0;
-            _Tc.CalculationValue = -32767.0;
+            _Pc.CalculationValue = Constants.Defines.UNKNOWN;
+            _Tc.CalculationValue = Constants.Defines.UNKNOWN;
             _Pc.Status = globals.StatusEnum.dnsCalculated;
             _Tc.Status = globals.StatusEnum.dnsCalculated;
           }
@@ -899,15 +899,15 @@ public double GetMoleFraction(string component)
           }
           catch (Exception)
           {
-            _flueMolesRatio.CalculationValue = -32767.0;
-            _stoichOxygen.CalculationValue = -32767.0;
+            _flueMolesRatio.CalculationValue = Constants.Defines.UNKNOWN;
+            _stoichOxygen.CalculationValue = Constants.Defines.UNKNOWN;
 
-            _enthAtTemp.CalculationValue = -32767.0;
-            _enthAt25.CalculationValue = -32767.0;
+            _enthAtTemp.CalculationValue = Constants.Defines.UNKNOWN;
+            _enthAt25.CalculationValue = Constants.Defines.UNKNOWN;
 
             for (int i = 0; i < atoms.Count; i++)
             {
-              _stoichFlueGas[i].CalculationValue = -32767.0;
+              _stoichFlueGas[i].CalculationValue = Constants.Defines.UNKNOWN;
             }
             _resultsok = false;
           }

@@ -158,13 +158,13 @@ namespace Flaresim
             //intialise the olay variables
             _olayFileAxis1 = new fswGridAxis(this, false);
             _olayFileAxis1.Copy(_axisN);
-            _olayFileAxis1.MinValue.Value = -32767;
-            _olayFileAxis1.MaxValue.Value = -32767;
+            _olayFileAxis1.MinValue.Value = Constants.Defines.UNKNOWN;
+            _olayFileAxis1.MaxValue.Value = Constants.Defines.UNKNOWN;
 
             _olayFileAxis2 = new fswGridAxis(this, false);
             _olayFileAxis2.Copy(_axisE);
-            _olayFileAxis2.MinValue.Value = -32767;
-            _olayFileAxis2.MaxValue.Value = -32767;
+            _olayFileAxis2.MinValue.Value = Constants.Defines.UNKNOWN;
+            _olayFileAxis2.MaxValue.Value = Constants.Defines.UNKNOWN;
 
             _olayFileOffset1 = new dimnumber(this, theUnits.Length, 0, -5000, 5000);
             _olayFileOffset2 = new dimnumber(this, theUnits.Length, 0, -5000, 5000);
@@ -1227,14 +1227,14 @@ namespace Flaresim
                 // Choosing a new file resets the overlay dimensions, reference and offsets to the
                 // constructor's values. OverlayIsDimensioned and the wizard then decide placement
                 // again.
-                _olayFileAxis1.MinValue.Value = -32767;
-                _olayFileAxis1.MaxValue.Value = -32767;
-                _olayFileAxis2.MinValue.Value = -32767;
-                _olayFileAxis2.MaxValue.Value = -32767;
+                _olayFileAxis1.MinValue.Value = Constants.Defines.UNKNOWN;
+                _olayFileAxis1.MaxValue.Value = Constants.Defines.UNKNOWN;
+                _olayFileAxis2.MinValue.Value = Constants.Defines.UNKNOWN;
+                _olayFileAxis2.MaxValue.Value = Constants.Defines.UNKNOWN;
                 _olayReferenceLocationString.Value = "Origin";
                 _olayReferenceLocation = GetCase().Locations.GetPointName(_olayReferenceLocationString.Value);
-                _olayFileOffset1.Value = -32767;
-                _olayFileOffset2.Value = -32767;
+                _olayFileOffset1.Value = Constants.Defines.UNKNOWN;
+                _olayFileOffset2.Value = Constants.Defines.UNKNOWN;
 
                 if (_olayExternalFile.Value == "")
                     _olayImage = null;
@@ -1877,12 +1877,12 @@ namespace Flaresim
             if (_olayExternalFile.Value == "")
             {
                 _olayImage = null;
-                _olayFileAxis1.MinValue.DefaultedValue = -32767;
-                _olayFileAxis1.MaxValue.DefaultedValue = -32767;
-                _olayFileAxis2.MinValue.DefaultedValue = -32767;
-                _olayFileAxis2.MaxValue.DefaultedValue = -32767;
-                _olayFileOffset1.DefaultedValue = -32767;
-                _olayFileOffset2.DefaultedValue = -32767;
+                _olayFileAxis1.MinValue.DefaultedValue = Constants.Defines.UNKNOWN;
+                _olayFileAxis1.MaxValue.DefaultedValue = Constants.Defines.UNKNOWN;
+                _olayFileAxis2.MinValue.DefaultedValue = Constants.Defines.UNKNOWN;
+                _olayFileAxis2.MaxValue.DefaultedValue = Constants.Defines.UNKNOWN;
+                _olayFileOffset1.DefaultedValue = Constants.Defines.UNKNOWN;
+                _olayFileOffset2.DefaultedValue = Constants.Defines.UNKNOWN;
             }
             else
             {
@@ -1895,12 +1895,12 @@ namespace Flaresim
                 {
                     _olayImage = null;
                     _olayExternalFile.Value = "";
-                    _olayFileAxis1.MinValue.DefaultedValue = -32767;
-                    _olayFileAxis1.MaxValue.DefaultedValue = -32767;
-                    _olayFileAxis2.MinValue.DefaultedValue = -32767;
-                    _olayFileAxis2.MaxValue.DefaultedValue = -32767;
-                    _olayFileOffset1.DefaultedValue = -32767;
-                    _olayFileOffset2.DefaultedValue = -32767;
+                    _olayFileAxis1.MinValue.DefaultedValue = Constants.Defines.UNKNOWN;
+                    _olayFileAxis1.MaxValue.DefaultedValue = Constants.Defines.UNKNOWN;
+                    _olayFileAxis2.MinValue.DefaultedValue = Constants.Defines.UNKNOWN;
+                    _olayFileAxis2.MaxValue.DefaultedValue = Constants.Defines.UNKNOWN;
+                    _olayFileOffset1.DefaultedValue = Constants.Defines.UNKNOWN;
+                    _olayFileOffset2.DefaultedValue = Constants.Defines.UNKNOWN;
                 }
                 else
                 {
@@ -2872,7 +2872,7 @@ namespace Flaresim
 
         public double DownwindDistance(fseVector P)
         {
-            return -32767;  //not implemented
+            return Constants.Defines.UNKNOWN;  //not implemented
         }
 
         public fseVector FindInterceptPoint(fseVector p1, fseVector p2)

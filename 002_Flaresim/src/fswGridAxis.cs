@@ -84,7 +84,7 @@ namespace Flaresim
                     return(_max.CalculationValue-_min.CalculationValue);
                 // -32767 is returned when either end is unknown, so test IsReady before using
                 // Range.
-                return(-32767d);
+                return(Constants.Defines.UNKNOWN);
             }
         }
         /// <summary>

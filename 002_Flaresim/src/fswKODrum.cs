@@ -143,26 +143,26 @@ namespace Flaresim
 			unitmanagermain um = fswFlaresim.UnitMgr;
 
 			_propMethod = new stringvalue(this, "User Specified", fswFlaresim.DrumThermoMethodText, new stringvalue.notifyUpdate(NotifyPropMethod));
-			_gasDensity = new dimnumber(this, um.Density, -32767, 0.0, 1000.0, new dimnumber.notifyUpdate(UpdateFlows));
-			_gasViscosity = new dimnumber(this, um.Viscosity, -32767, 0.0, 1);
-			_liqDensity = new dimnumber(this, um.Density, -32767, 0.0, 2000.0, new dimnumber.notifyUpdate(UpdateFlows));
+			_gasDensity = new dimnumber(this, um.Density, Constants.Defines.UNKNOWN, 0.0, 1000.0, new dimnumber.notifyUpdate(UpdateFlows));
+			_gasViscosity = new dimnumber(this, um.Viscosity, Constants.Defines.UNKNOWN, 0.0, 1);
+			_liqDensity = new dimnumber(this, um.Density, Constants.Defines.UNKNOWN, 0.0, 2000.0, new dimnumber.notifyUpdate(UpdateFlows));
 			_fluidTemperature = new dimnumber(this, um.Temperature, 288.15, 10.0, 1000.0);
 			_fluidPressure = new dimnumber(this, um.Pressure, 101325.0, 100.0, 200000000.0);
 			_fluidComp = new fswComposition(this);
-			_vapourFraction = new dimnumber(this, um.Fraction, -32767, 0.0, 1.0);
+			_vapourFraction = new dimnumber(this, um.Fraction, Constants.Defines.UNKNOWN, 0.0, 1.0);
 			_thermoObj = null;
 			_hasComp = false;
 			_compBasis = new stringvalue(this, "Mole", "Mole|Mass", new stringvalue.notifyUpdate(UpdateCompBasis));
-			_liquidViscosity = new dimnumber(this, um.Viscosity, -32767, 0.0, 5);
-			_surfaceTension = new dimnumber(this, um.SurfaceTension, -32767, 0.0, 1);
+			_liquidViscosity = new dimnumber(this, um.Viscosity, Constants.Defines.UNKNOWN, 0.0, 5);
+			_surfaceTension = new dimnumber(this, um.SurfaceTension, Constants.Defines.UNKNOWN, 0.0, 1);
 			_flashMethod = new stringvalue(this, "PR", "PR|NIST");
 
-			_gasFlowMass = new dimnumber(this, um.MassFlow, -32767, 0.0, 10000.0, new dimnumber.notifyUpdate(UpdateFlows));
-			_gasFlowVolume = new dimnumber(this, um.VolumeFlow, -32767, 0.0, 10000.0, new dimnumber.notifyUpdate(UpdateFlows));
-			_liqFlowMass = new dimnumber(this, um.MassFlow, -32767, 0.0, 10000.0, new dimnumber.notifyUpdate(UpdateFlows));
-			_liqFlowVolume = new dimnumber(this, um.VolumeFlow, -32767, 0.0, 10000.0, new dimnumber.notifyUpdate(UpdateFlows));
+			_gasFlowMass = new dimnumber(this, um.MassFlow, Constants.Defines.UNKNOWN, 0.0, 10000.0, new dimnumber.notifyUpdate(UpdateFlows));
+			_gasFlowVolume = new dimnumber(this, um.VolumeFlow, Constants.Defines.UNKNOWN, 0.0, 10000.0, new dimnumber.notifyUpdate(UpdateFlows));
+			_liqFlowMass = new dimnumber(this, um.MassFlow, Constants.Defines.UNKNOWN, 0.0, 10000.0, new dimnumber.notifyUpdate(UpdateFlows));
+			_liqFlowVolume = new dimnumber(this, um.VolumeFlow, Constants.Defines.UNKNOWN, 0.0, 10000.0, new dimnumber.notifyUpdate(UpdateFlows));
 			_pumpOutFlowMass = new dimnumber(this, um.MassFlow, 0.0, 0.0, 10000.0, new dimnumber.notifyUpdate(UpdateFlows));
-			_pumpOutFlowVolume = new dimnumber(this, um.VolumeFlow, -32767, 0.0, 10000.0, new dimnumber.notifyUpdate(UpdateFlows));
+			_pumpOutFlowVolume = new dimnumber(this, um.VolumeFlow, Constants.Defines.UNKNOWN, 0.0, 10000.0, new dimnumber.notifyUpdate(UpdateFlows));
 			_incPumpOut = new boolvalue(this, false);
 
 			_calcType = new stringvalue(this, "Sizing", "Sizing|Rating", new stringvalue.notifyUpdate(UpdateDefaults));
@@ -171,12 +171,12 @@ namespace Flaresim
 			_endType = new stringvalue(this, "Ellipsoidal", "Ellipsoidal|Hemispherical|Flat");
 			_length = new dimnumber(this, um.Length, 5.0, 0.0, 100.0);
 
-			_diameterSize = new dimnumber(this, um.Length, -32767, 0.0, 20.0, new dimnumber.notifyUpdate(UpdateCalcVars));
+			_diameterSize = new dimnumber(this, um.Length, Constants.Defines.UNKNOWN, 0.0, 20.0, new dimnumber.notifyUpdate(UpdateCalcVars));
 			_diameterRate = new dimnumber(this, um.Length, 1.5, 0.0, 20.0);
 			_initialLiquidLevel = new dimnumber(this, um.Percent, 25, 0.0, 100.0);
 			_maxAllowedLiquidLevel = new dimnumber(this, um.Percent, 75, 0.0, 100.0);
 			_LDRatio = new dimnumber(this, um.UnitLess, 3, 1.0, 20, new dimnumber.notifyUpdate(UpdateCalcVars));
-			_liquidLevel = new dimnumber(this, um.Percent, -32767, 0.0, 100.0, new dimnumber.notifyUpdate(UpdateCalcVars));
+			_liquidLevel = new dimnumber(this, um.Percent, Constants.Defines.UNKNOWN, 0.0, 100.0, new dimnumber.notifyUpdate(UpdateCalcVars));
 			_dropletDiameter = new dimnumber(this, um.SmallLength, 0.0003, 0.0, 0.1);
 
 			_liqHoldUpTimeSize = new dimnumber(this, um.Time, 1800.0, 0.1, 100000.0);
@@ -184,60 +184,60 @@ namespace Flaresim
 			_liquidVolume = new dimnumber(this, um.Volume, 3, 0.0, 10000.0, new dimnumber.notifyUpdate(UpdateCalcVars));
 
 			_inUseNominal = new boolvalue(this, true, new boolvalue.notifyUpdate(UpdateUseSchedule));
-			_inNozSpecVelocity = new dimnumber(this, um.Velocity, -32767, 0.1, 500, new dimnumber.notifyUpdate(UpdateNozzle));
-			_inNozCalcVelocity = new dimnumber(this, um.Velocity, -32767, 0.1, 500);
+			_inNozSpecVelocity = new dimnumber(this, um.Velocity, Constants.Defines.UNKNOWN, 0.1, 500, new dimnumber.notifyUpdate(UpdateNozzle));
+			_inNozCalcVelocity = new dimnumber(this, um.Velocity, Constants.Defines.UNKNOWN, 0.1, 500);
 			_inNozSch = new stringvalue(this, "STD", fswFlaresim.Schedules.ScheduleText, new stringvalue.notifyUpdate(UpdateDiams));
 			// Outlet nozzle objects are created from the inlet schedule; both default to STD here.
 			_inNozSchObj = fswFlaresim.Schedules.GetSchedule(_inNozSch.Value);
-			_inNozID = new dimnumber(this, um.SmallLength, -32767, 0.001, 5.0, new dimnumber.notifyUpdate(UpdateNozzle));
+			_inNozID = new dimnumber(this, um.SmallLength, Constants.Defines.UNKNOWN, 0.001, 5.0, new dimnumber.notifyUpdate(UpdateNozzle));
 			_inNozND = new stringvalue(this, "12 in", "<Not Set>|" + _inNozSchObj.DiameterText, new stringvalue.notifyUpdate(UpdateDiams));
 			_inNozID.FixedValue = _inNozSchObj.GetIntDiameter(_inNozND.Value);
 
 			_outUseNominal = new boolvalue(this, true, new boolvalue.notifyUpdate(UpdateUseSchedule));
-			_outNozSpecVelocity = new dimnumber(this, um.Velocity, -32767, 0.1, 500, new dimnumber.notifyUpdate(UpdateNozzle));
-			_outNozCalcVelocity = new dimnumber(this, um.Velocity, -32767, 0.1, 500);
+			_outNozSpecVelocity = new dimnumber(this, um.Velocity, Constants.Defines.UNKNOWN, 0.1, 500, new dimnumber.notifyUpdate(UpdateNozzle));
+			_outNozCalcVelocity = new dimnumber(this, um.Velocity, Constants.Defines.UNKNOWN, 0.1, 500);
 			_outNozSch = new stringvalue(this, "STD", fswFlaresim.Schedules.ScheduleText, new stringvalue.notifyUpdate(UpdateDiams));
 			_outNozSchObj = fswFlaresim.Schedules.GetSchedule(_inNozSch.Value);
-			_outNozID = new dimnumber(this, um.SmallLength, -32767, 0.001, 5.0, new dimnumber.notifyUpdate(UpdateNozzle));
+			_outNozID = new dimnumber(this, um.SmallLength, Constants.Defines.UNKNOWN, 0.001, 5.0, new dimnumber.notifyUpdate(UpdateNozzle));
 			_outNozND = new stringvalue(this, "12 in", "<Not Set>|" + _outNozSchObj.DiameterText, new stringvalue.notifyUpdate(UpdateDiams));
 			_outNozID.FixedValue = _inNozSchObj.GetIntDiameter(_outNozND.Value);
 
 
-			_calcDiameter = new dimnumber(this, um.Length, -32767, 0.0, 20.0);
-			_calcLengthTanTan = new dimnumber(this, um.Length, -32767, 0.0, 100.0);
-			_vesselVolume = new dimnumber(this, um.Volume, -32767, 0.0, 1500);
+			_calcDiameter = new dimnumber(this, um.Length, Constants.Defines.UNKNOWN, 0.0, 20.0);
+			_calcLengthTanTan = new dimnumber(this, um.Length, Constants.Defines.UNKNOWN, 0.0, 100.0);
+			_vesselVolume = new dimnumber(this, um.Volume, Constants.Defines.UNKNOWN, 0.0, 1500);
 
-			_calcLDRatio = new dimnumber(this, um.UnitLess, -32767, 0.2, 50.0);
-			_calcDropDiameter = new dimnumber(this, um.SmallLength, -32767, 0.0, 0.1);
-			_calcLiquidLevel = new dimnumber(this, um.Percent, -32767, 0.0, 100.0);
-			_calcHoldupTime = new dimnumber(this, um.Time, -32767, 0.0, 100000);
+			_calcLDRatio = new dimnumber(this, um.UnitLess, Constants.Defines.UNKNOWN, 0.2, 50.0);
+			_calcDropDiameter = new dimnumber(this, um.SmallLength, Constants.Defines.UNKNOWN, 0.0, 0.1);
+			_calcLiquidLevel = new dimnumber(this, um.Percent, Constants.Defines.UNKNOWN, 0.0, 100.0);
+			_calcHoldupTime = new dimnumber(this, um.Time, Constants.Defines.UNKNOWN, 0.0, 100000);
 
-			_slopLiquidVolume = new dimnumber(this, um.Volume, -32767, 0.0, 10000.0);
-			_holdupLiquidVolume = new dimnumber(this, um.Volume, -32767, 0.0, 10000.0);
-			_pumpOutLiquidVolume = new dimnumber(this, um.Volume, -32767, 0.0, 10000.0);
+			_slopLiquidVolume = new dimnumber(this, um.Volume, Constants.Defines.UNKNOWN, 0.0, 10000.0);
+			_holdupLiquidVolume = new dimnumber(this, um.Volume, Constants.Defines.UNKNOWN, 0.0, 10000.0);
+			_pumpOutLiquidVolume = new dimnumber(this, um.Volume, Constants.Defines.UNKNOWN, 0.0, 10000.0);
 
-			_totalLiquidVolume = new dimnumber(this, um.Volume, -32767, 0.0, 10000.0);
-			_additionalHoldupTime = new dimnumber(this, um.Time, -32767, 0.0, 100000.0);
+			_totalLiquidVolume = new dimnumber(this, um.Volume, Constants.Defines.UNKNOWN, 0.0, 10000.0);
+			_additionalHoldupTime = new dimnumber(this, um.Time, Constants.Defines.UNKNOWN, 0.0, 100000.0);
 
-			_totalXSectionArea = new dimnumber(this, um.Area, -32767, 0.0, 320.0);
-			_gasXSectionArea = new dimnumber(this, um.Area, -32767, 0.0, 320.0);
-			_liqXSectionArea = new dimnumber(this, um.Area, -32767, 0.0, 320.0);
+			_totalXSectionArea = new dimnumber(this, um.Area, Constants.Defines.UNKNOWN, 0.0, 320.0);
+			_gasXSectionArea = new dimnumber(this, um.Area, Constants.Defines.UNKNOWN, 0.0, 320.0);
+			_liqXSectionArea = new dimnumber(this, um.Area, Constants.Defines.UNKNOWN, 0.0, 320.0);
 
-			_gasActFlowPath = new dimnumber(this, um.Length, -32767, 0.0, 100.0);
-			_gasSuperficialVelocity = new dimnumber(this, um.Velocity, -32767, 0.0, 200.0);
-			_dropletSettlingHeight = new dimnumber(this, um.Length, -32767, 0.0, 100.0);
-			_dropletSettlingVelocity = new dimnumber(this, um.Velocity, -32767, 0.0, 200.0);
-			_dropletSettlingTime = new dimnumber(this, um.Time, -32767, 0.0, 100000.0);
-			_gasMinFlowPath = new dimnumber(this, um.Length, -32767, 0.0, 100.0);
+			_gasActFlowPath = new dimnumber(this, um.Length, Constants.Defines.UNKNOWN, 0.0, 100.0);
+			_gasSuperficialVelocity = new dimnumber(this, um.Velocity, Constants.Defines.UNKNOWN, 0.0, 200.0);
+			_dropletSettlingHeight = new dimnumber(this, um.Length, Constants.Defines.UNKNOWN, 0.0, 100.0);
+			_dropletSettlingVelocity = new dimnumber(this, um.Velocity, Constants.Defines.UNKNOWN, 0.0, 200.0);
+			_dropletSettlingTime = new dimnumber(this, um.Time, Constants.Defines.UNKNOWN, 0.0, 100000.0);
+			_gasMinFlowPath = new dimnumber(this, um.Length, Constants.Defines.UNKNOWN, 0.0, 100.0);
 
-			_calcMaxLiquidHeight = new dimnumber(this, um.Length, -32767, 0.0, 100.0);
-			_calcLiquidHeight = new dimnumber(this, um.Length, -32767, 0.0, 100.0);
-			_calcSlopLiquidHeight = new dimnumber(this, um.Length, -32767, 0.0, 100.0);
+			_calcMaxLiquidHeight = new dimnumber(this, um.Length, Constants.Defines.UNKNOWN, 0.0, 100.0);
+			_calcLiquidHeight = new dimnumber(this, um.Length, Constants.Defines.UNKNOWN, 0.0, 100.0);
+			_calcSlopLiquidHeight = new dimnumber(this, um.Length, Constants.Defines.UNKNOWN, 0.0, 100.0);
 
-			_calcMaxLiquidVolume = new dimnumber(this, um.Volume, -32767, 0.0, 10000.0);
-			_maxLevelResidenceTime = new dimnumber(this, um.Time, -32767, 0.0, 100000.0);
+			_calcMaxLiquidVolume = new dimnumber(this, um.Volume, Constants.Defines.UNKNOWN, 0.0, 10000.0);
+			_maxLevelResidenceTime = new dimnumber(this, um.Time, Constants.Defines.UNKNOWN, 0.0, 100000.0);
 
-			_reentrainVelocity = new dimnumber(this, um.Velocity, -32767, 0.0, 200.0);
+			_reentrainVelocity = new dimnumber(this, um.Velocity, Constants.Defines.UNKNOWN, 0.0, 200.0);
 
 			_sufficientCapacity = new stringvalue(this, "", " |Yes|No");
 
@@ -690,14 +690,14 @@ namespace Flaresim
 				_dropletSettlingTime.Value = Constants.Defines.UNKNOWN;
 				_gasMinFlowPath.Value = Constants.Defines.UNKNOWN;
 
-				_calcMaxLiquidHeight.Value = -32767;
-				_calcLiquidHeight.Value = -32767;
-				_calcSlopLiquidHeight.Value = -32767;
+				_calcMaxLiquidHeight.Value = Constants.Defines.UNKNOWN;
+				_calcLiquidHeight.Value = Constants.Defines.UNKNOWN;
+				_calcSlopLiquidHeight.Value = Constants.Defines.UNKNOWN;
 
-				_calcMaxLiquidVolume.Value = -32767;
-				_maxLevelResidenceTime.Value = -32767;
+				_calcMaxLiquidVolume.Value = Constants.Defines.UNKNOWN;
+				_maxLevelResidenceTime.Value = Constants.Defines.UNKNOWN;
 
-				_reentrainVelocity.Value = -32767;
+				_reentrainVelocity.Value = Constants.Defines.UNKNOWN;
 
 				// User specified properties are inputs, so only calculated properties are reset
 				// here, followed by the flows that depend on them.
@@ -1573,12 +1573,12 @@ namespace Flaresim
 				//clear calculated against specified values
 				if (Sender == _diameterSize)
 				{
-					_LDRatio.Value = -32767;
+					_LDRatio.Value = Constants.Defines.UNKNOWN;
 					_LDRatio.Status = globals.StatusEnum.dnsCalcDefault;
 				}
 				else if (Sender == _LDRatio)
 				{
-					_diameterSize.Value = -32767;
+					_diameterSize.Value = Constants.Defines.UNKNOWN;
 					_diameterSize.Status = globals.StatusEnum.dnsCalcDefault;
 
 				}
@@ -1587,13 +1587,13 @@ namespace Flaresim
 			{
 				if (Sender == _liquidLevel)
 				{
-					_liqHoldUpTimeRate.Value = -32767;
+					_liqHoldUpTimeRate.Value = Constants.Defines.UNKNOWN;
 					_liqHoldUpTimeRate.Status = globals.StatusEnum.dnsCalcDefault;
 				}
 
 				if (Sender == _liqHoldUpTimeRate)
 				{
-					_liquidLevel.Value = -32767;
+					_liquidLevel.Value = Constants.Defines.UNKNOWN;
 					_liquidLevel.Status = globals.StatusEnum.dnsCalcDefault;
 				}
 			}
@@ -1853,7 +1853,7 @@ namespace Flaresim
 				{
 					GetCase().AddErrorMessage(new fswError(fswErrorEnum.eWarning, string.Format("KODrum {0}: Unable to calculate re-entrainment velocity due to missing properties", Name)));
 				}
-				return -32767;
+				return Constants.Defines.UNKNOWN;
 			}
 			else
 			{
@@ -1919,9 +1919,9 @@ namespace Flaresim
 				Vessel.MaximumAllowedLiquidLevel = _maxAllowedLiquidLevel.CalculationValue;
 				// Nozzle velocities are passed in as unknown and read back from the vessel as
 				// results.
-				Vessel.MaxInletNozzleVelocity = -32767;
+				Vessel.MaxInletNozzleVelocity = Constants.Defines.UNKNOWN;
 				Vessel.InletNozzleDiameter = _inNozID.Value;
-				Vessel.MaxOutletNozzleVelocity = -32767;
+				Vessel.MaxOutletNozzleVelocity = Constants.Defines.UNKNOWN;
 				Vessel.OutletNozzleDiameter = _outNozID.Value;
 				Vessel.VesselLength = _length.Value;
 				Vessel.VesselDiameter = _calcType.Value == "Sizing" ? _diameterSize.Value : _diameterRate.Value;

@@ -71,8 +71,8 @@ namespace Flaresim
             {
                 // -32767 marks an unused limit slot. The setters write it for empty or unparseable
                 // input, and the getters return it for an index of 10 or more.
-                _saRadiation[Idx] = -32767.0;
-                _saNoise[Idx] = -32767.0;
+                _saRadiation[Idx] = Constants.Defines.UNKNOWN;
+                _saNoise[Idx] = Constants.Defines.UNKNOWN;
             }
         }
 
@@ -292,7 +292,7 @@ namespace Flaresim
         {
             // An index of 10 or more returns the unused marker rather than throwing. A negative
             // index is not guarded and would throw on the array access.
-            double rad = Idx < 10 ? dimnumber.ToInterfaceUnits(fswFlaresim.UnitMgr.Radiation, _saRadiation[Idx]) : -32767.0;
+            double rad = Idx < 10 ? dimnumber.ToInterfaceUnits(fswFlaresim.UnitMgr.Radiation, _saRadiation[Idx]) : Constants.Defines.UNKNOWN;
             return generics.ExtendedFormatDbl(rad, "sigfig");
         }
 
@@ -304,7 +304,7 @@ namespace Flaresim
                 {
                     if (Value == "")
                     {
-                        _saRadiation[Idx] = -32767.0;
+                        _saRadiation[Idx] = Constants.Defines.UNKNOWN;
                     }
                     else
                     {
@@ -324,7 +324,7 @@ namespace Flaresim
                 }
                 catch (Exception)
                 {
-                    _saRadiation[Idx] = -32767.0;
+                    _saRadiation[Idx] = Constants.Defines.UNKNOWN;
                 }
                 // Re-sorts after every set so the occupied limits stay in the order SortDouble
                 // gives; a changed value can move to another index, so callers must re-read the
@@ -340,7 +340,7 @@ namespace Flaresim
 
         public string GetSANoiseLimit(int Idx)
         {
-            double noise = Idx < 10 ? dimnumber.ToInterfaceUnits(fswFlaresim.UnitMgr.Noise, _saNoise[Idx]) : -32767.0;
+            double noise = Idx < 10 ? dimnumber.ToInterfaceUnits(fswFlaresim.UnitMgr.Noise, _saNoise[Idx]) : Constants.Defines.UNKNOWN;
             return generics.ExtendedFormatDbl(noise, "sigfig");
         }
 
@@ -352,7 +352,7 @@ namespace Flaresim
                 {
                     if (Value == "")
                     {
-                        _saNoise[Idx] = -32767.0;
+                        _saNoise[Idx] = Constants.Defines.UNKNOWN;
                     }
                     else
                     {
@@ -375,7 +375,7 @@ namespace Flaresim
                 }
                 catch (Exception)
                 {
-                    _saNoise[Idx] = -32767.0;
+                    _saNoise[Idx] = Constants.Defines.UNKNOWN;
                 }
                 // Sorted after every set, as with the radiation limits, so the value written at
                 // Idx may end up at a different index.

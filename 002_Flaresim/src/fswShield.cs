@@ -68,7 +68,7 @@ namespace Flaresim {
             _layerThickness = new dimnumber(this, U.SmallLength, 0.1, 0.000001, 1);
             // Starts as the -32767 "no result" marker, which lies outside the 0.000001–1 range
             // used for real thicknesses.
-            _layerThicknessCalc = new dimnumber(this, U.SmallLength,-32767, 0.000001, 1);
+            _layerThicknessCalc = new dimnumber(this, U.SmallLength,Constants.Defines.UNKNOWN, 0.000001, 1);
             _waterFlow = new dimnumber(this, U.VolumeFlow, 0, 0, 1000);
             _dropletVelocity = new dimnumber(this, U.Velocity, 2, 0.1, 20);
             _screenMethod = new stringvalue(this, "User", fswFlaresim.ScreenMethodText, NotifyScreenMethod);
@@ -254,7 +254,7 @@ namespace Flaresim {
             if (_resultsok) {
                 // -32767 is the "no result" marker that the constructor also gives this value, so
                 // a cleared shield looks the same as a new one.
-                _layerThicknessCalc.Value = -32767;
+                _layerThicknessCalc.Value = Constants.Defines.UNKNOWN;
                 UpdateView(this, globals.fswUpdateViewEnum.uvResults);
                 _resultsok = false;
             }

@@ -164,21 +164,21 @@ namespace Flaresim
                 return false;
             }
             // A sized stack may have an unknown length, because sizing computes it.
-            if (!_isSized.Value && _length.Value == -32767.0)
+            if (!_isSized.Value && _length.Value == Constants.Defines.UNKNOWN)
             {
                 Status = "Unknown Length";
                 if (WriteStatus)
                     GetCase().AddErrorMessage(new fswError(fswErrorEnum.eError, String.Format("{0}:Unknown Length", Name)));
                 return false;
             }
-            if (_theta1.Value == -32767.0)
+            if (_theta1.Value == Constants.Defines.UNKNOWN)
             {
                 Status = "Unknown Angle To Horizontal";
                 if (WriteStatus)
                     GetCase().AddErrorMessage(new fswError(fswErrorEnum.eError, String.Format("{0}:Unknown Angle To Horizontal", Name)));
                 return false;
             }
-            if (_theta2.Value == -32767.0)
+            if (_theta2.Value == Constants.Defines.UNKNOWN)
             {
                 Status = "Unknown Angle From North";
                 if (WriteStatus)
@@ -283,15 +283,15 @@ namespace Flaresim
             {
                 // Only a sized stack's length is a result, so only then is it reset.
                 if (_isSized.Value)
-                    _length.CalculationValue = -32767.0;
+                    _length.CalculationValue = Constants.Defines.UNKNOWN;
                 _endOfStack.ClearValues();
                 foreach (saRadiation TheSARadiation in _SARadiation)
                 {
-                    TheSARadiation.LimitDistance.CalculationValue = -32767.0;
+                    TheSARadiation.LimitDistance.CalculationValue = Constants.Defines.UNKNOWN;
                 }
                 foreach (saNoise TheSANoise in _SANoise)
                 {
-                    TheSANoise.LimitDistance.CalculationValue = -32767.0;
+                    TheSANoise.LimitDistance.CalculationValue = Constants.Defines.UNKNOWN;
                 }
 
                 UpdateView(this, globals.fswUpdateViewEnum.uvResults);
@@ -903,7 +903,7 @@ namespace Flaresim
             _rPoint.Update3DLocation();
             _rPoint.CalculateNoise(_sh3D);
 
-            double ResultNoise = -32767.0;
+            double ResultNoise = Constants.Defines.UNKNOWN;
             switch (_noiseBasis.Value)
             {
                 case "Noise": ResultNoise = _rPoint.Noise.Value; break;
@@ -926,7 +926,7 @@ namespace Flaresim
             public saRadiation(fswObj Owner, double Value, dimnumber.notifyUpdate OnUpdateMethod)
             {
                 _radiationLimit = new dimnumber(Owner, fswFlaresim.UnitMgr.Radiation, Value, 0.0, 1000000000, OnUpdateMethod);
-                _limitDistance = new dimnumber(Owner, fswFlaresim.UnitMgr.Length, -32767.0, 0.0, 1000);
+                _limitDistance = new dimnumber(Owner, fswFlaresim.UnitMgr.Length, Constants.Defines.UNKNOWN, 0.0, 1000);
             }
             public dimnumber RadiationLimit { get { return _radiationLimit; } }
             private dimnumber _limitDistance;
@@ -939,7 +939,7 @@ namespace Flaresim
             public saNoise(fswObj Owner, double Value, dimnumber.notifyUpdate OnUpdateMethod)
             {
                 _noiseLimit = new dimnumber(Owner, fswFlaresim.UnitMgr.Noise, Value, 0.0, 150.0, OnUpdateMethod);
-                _limitDistance = new dimnumber(Owner, fswFlaresim.UnitMgr.Length, -32767.0, 0.0, 1000);
+                _limitDistance = new dimnumber(Owner, fswFlaresim.UnitMgr.Length, Constants.Defines.UNKNOWN, 0.0, 1000);
 
             }
             public dimnumber NoiseLimit { get { return _noiseLimit; } }
