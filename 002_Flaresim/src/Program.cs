@@ -160,19 +160,19 @@ namespace Flaresim
                     // The in-memory curve is updated before its XML element is found, so a missing
                     // element still leaves the list updated.
                     nc.UpdateFromTip(TheTip);
-                    var bots = from xc in Arch.Elements("NoiseCurve") select xc;
-                    XElement updateBird = null;
-                    foreach (XElement bird in bots)
+                    var curveElements = from xc in Arch.Elements("NoiseCurve") select xc;
+                    XElement updateElement = null;
+                    foreach (XElement curveElement in curveElements)
                     {
-                        if (bird.Attribute("Name").Value == TheName)
+                        if (curveElement.Attribute("Name").Value == TheName)
                         {
-                            updateBird = bird;
+                            updateElement = curveElement;
                             break;
                         }
                     }
-                    if (updateBird == null)
+                    if (updateElement == null)
                         throw new fsexFlaresimException(string.Format("Unable to update existing curve {0}", TheName));
-                    nc.XmlSave(updateBird); 
+                    nc.XmlSave(updateElement); 
                 }
                 xDoc.Save(NoiseCurvesFile);
                 return nc;
