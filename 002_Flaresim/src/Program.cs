@@ -83,13 +83,13 @@ namespace Flaresim
         {
             try
             {
-                foreach (XElement Bse in from xc in El.Elements("NoiseCurve") select xc)
+                foreach (XElement curveElement in from xc in El.Elements("NoiseCurve") select xc)
                 {
-                    NoiseCurve nc = new NoiseCurve(Bse.Attribute("Name").Value, Bse.Attribute("Type").Value);
+                    NoiseCurve nc = new NoiseCurve(curveElement.Attribute("Name").Value, curveElement.Attribute("Type").Value);
                     if (nc.CurveType == "Internal")
                         nc.InitNoiseCurve();
                     else
-                        nc.XmlRead(Bse);
+                        nc.XmlRead(curveElement);
                     Add(nc);
                 }
             }

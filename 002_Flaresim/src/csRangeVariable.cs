@@ -259,10 +259,10 @@ namespace Flaresim
             }
             else
             {
-                // Integer division. Cases beyond patclus * NumberOfPoints are left unfilled, so
+                // Integer division. Cases beyond repeatCount * NumberOfPoints are left unfilled, so
                 // CaseCount should be a multiple of the point count.
-                int patclus = CaseCount / _npts.Value;
-                for (int i = 0; i < patclus; i++)
+                int repeatCount = CaseCount / _npts.Value;
+                for (int i = 0; i < repeatCount; i++)
                     for (int j = 0; j < _npts.Value; j++)
                     {
                         int id = i * _npts.Value + j;

@@ -215,14 +215,14 @@ namespace Flaresim
         {
             try
             {
-                var payloads = from xf in El.Elements("Fluid")
+                var fluidElements = from xf in El.Elements("Fluid")
                                select xf;
-                foreach (var payload in payloads)
+                foreach (var fluidElement in fluidElements)
                 {
                     fswFluid newFluid = new fswFluid(Owner);
                     if (newFluid != null)
                     {
-                        newFluid.XmlRead(payload, importFluidFile);
+                        newFluid.XmlRead(fluidElement, importFluidFile);
                         Add(newFluid);
                     }
                 }

@@ -1133,17 +1133,17 @@ namespace Flaresim
 
                 // All Contour children are collected. Their count is checked before any slot is
                 // written, so an oversized set leaves the current levels untouched.
-                IEnumerable<XElement> rYA = from rc in oPlotElement.Elements("Contour")
+                IEnumerable<XElement> contourElements = from rc in oPlotElement.Elements("Contour")
                                             select rc;
 
-                if (rYA.Count() > 10)
+                if (contourElements.Count() > 10)
                     throw new fsexFileException("Unexpected number of contour settings");
 
                 // Slots are filled from index 0 in file order. When the file holds fewer than ten,
                 // the remaining slots keep their previous values, and the sort at the end merges
                 // the two groups.
                 int idx = 0;
-                foreach (XElement xElem in rYA)
+                foreach (XElement xElem in contourElements)
                 {
                     // Every level read from the file uses the caller's quantity and bounds rather
                     // than any stored in the file, and gets SortContours as its change callback.
@@ -1198,14 +1198,14 @@ namespace Flaresim
 
                 elValue = CType.Trim() + "Isopleth";
 
-                IEnumerable<XElement> rYA = from rc in oPlotElement.Elements(elValue)
+                IEnumerable<XElement> isoplethElements = from rc in oPlotElement.Elements(elValue)
                                             select rc;
 
-                if (rYA.Count() > 10)
+                if (isoplethElements.Count() > 10)
                     throw new fsexFileException(string.Format("RGrid:Unexpected number of {0}s", elValue));
 
                 int idx = 0;
-                foreach (XElement xElem in rYA)
+                foreach (XElement xElem in isoplethElements)
                 {
                     // Fields are child elements named from the item name plus a suffix, for
                     // example RadiationIsoplethValue.
@@ -1489,19 +1489,19 @@ namespace Flaresim
                 }
 
                 // Older layout files may hold no contours, in which case the current ones are kept
-                IEnumerable<XElement> rYA = from rc in ourElem.Elements(oElemName)
+                IEnumerable<XElement> contourElements = from rc in ourElem.Elements(oElemName)
                                             select rc;
                 // If the file holds no contour elements for this type, the current levels are kept
                 // unchanged.
-                if (rYA.Count() > 0)
+                if (contourElements.Count() > 0)
                 {
 
-                    if (rYA.Count() > 10)
+                    if (contourElements.Count() > 10)
                         throw new fsexFileException("Unexpected number of contour settings reading layout file");
 
 
                     int idx = 0;
-                    foreach (XElement xElem in rYA)
+                    foreach (XElement xElem in contourElements)
                     {
                         // Bounds come from the contour type chosen above, not from the caller, and
                         // each level gets SortContours as its callback.

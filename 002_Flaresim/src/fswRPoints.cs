@@ -49,9 +49,9 @@ namespace Flaresim
         /// </summary>
         public override IEnumerable ObjIterator()
         {
-            foreach (fswRPoint fsBoom in _rPoints)
+            foreach (fswRPoint rPoint in _rPoints)
             {
-                yield return fsBoom;
+                yield return rPoint;
             }
         }
 

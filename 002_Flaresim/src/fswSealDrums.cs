@@ -33,8 +33,8 @@ namespace Flaresim
         #region Object Handling Routines
         public override System.Collections.IEnumerable ObjIterator()
         {
-            foreach (fswSealDrum bar in this._sealDrums)
-                yield return bar;
+            foreach (fswSealDrum sealDrum in this._sealDrums)
+                yield return sealDrum;
         }
 
         /// <summary>
