@@ -178,7 +178,7 @@ namespace Flaresim
                 {
                     // Each Error element must carry a Level attribute. Without one, .Value is read
                     // from a null attribute and throws.
-                    fswError Er = new fswError(Erel.Attribute("Level").Value, (string) Erel.Value);
+                    fswError Er = new fswError(Erel.Attribute("Level").Value, Erel.Value);
                     if (Er != null) Add(Er);
                 }
             }

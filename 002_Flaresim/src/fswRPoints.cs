@@ -568,11 +568,11 @@ namespace Flaresim
             foreach (fswRPoint rpt in _rPoints)
             {
                 i++;
-                lTheGrid[0, i] = (string)rpt.Name;
+                lTheGrid[0, i] = rpt.Name;
                 grids.UpdateValue(lTheGrid, 1, i, rpt.Location.X, lTheGrid[1, 1].ToString(), "sigfig");
                 grids.UpdateValue(lTheGrid, 2, i, rpt.Location.Y, lTheGrid[2, 1].ToString(), "sigfig");
                 grids.UpdateValue(lTheGrid, 3, i, rpt.Location.Z, lTheGrid[3, 1].ToString(), "sigfig");
-                lTheGrid[4, i] = (string)rpt.Location.ReferencePoint.Name;
+                lTheGrid[4, i] = rpt.Location.ReferencePoint.Name;
                 grids.UpdateValue(lTheGrid, 6, i, rpt.Emissivity, lTheGrid[6, 1].ToString(), "sigfig");
                 grids.UpdateValue(lTheGrid, 7, i, rpt.Absorbtivity, lTheGrid[7, 1].ToString(), "sigfig");
                 grids.UpdateValue(lTheGrid, 8, i, rpt.MassPerUnitArea, lTheGrid[8, 1].ToString(), "sigfig");
