@@ -73,7 +73,7 @@ namespace Flaresim
             // The angle to horizontal defaults to pi/2. Its range is pi/2 widened by 1e-10 on each
             // side, so values at exactly ±pi/2 pass the bound. The angle from north runs from 0 to
             // 2pi.
-            _theta1 = new dimnumber(this, TheUnitMgr.PlaneAngle, 1.5707963267948966, -1.5707963266948965, 1.5707963268948966);
+            _theta1 = new dimnumber(this, TheUnitMgr.PlaneAngle, Constants.Defines.DEG90, -1.5707963266948965, 1.5707963268948966);
             _theta2 = new dimnumber(this, TheUnitMgr.PlaneAngle, 0.0, 0.0, 6.283185307279586);
             _length = new dimnumber(this, TheUnitMgr.Length, 0.0, 0.0, 1000);
             // The end location references the base location. When NewLocation is false,
