@@ -242,11 +242,11 @@ namespace Flaresim
 
 				// -32767 marks the temperatures as failed, so they show as results and do not look
 				// like real temperatures.
-				_adiabaticFlameTemp.CalculationValue = -32767;
-				_flameTemperatureCalc.CalculationValue = -32767;
+				_adiabaticFlameTemp.CalculationValue = Constants.Defines.UNKNOWN;
+				_flameTemperatureCalc.CalculationValue = Constants.Defines.UNKNOWN;
 				if (_flameTemperature.Status == globals.StatusEnum.dnsCalculated)
 				{
-					_flameTemperature.CalculationValue = -32767;
+					_flameTemperature.CalculationValue = Constants.Defines.UNKNOWN;
 				}
 
 			}

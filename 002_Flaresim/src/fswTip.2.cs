@@ -36,14 +36,14 @@ namespace Flaresim
 
 			// A new row starts with every column set to the unknown marker -32767 until the user
 			// fills it in.
-			this._diTime[this._diNumInput] = -32767.0;
-			this._diHPFlowMass[this._diNumInput] = -32767.0;
-			this._diLPFlowMass[this._diNumInput] = -32767.0;
-			this._diHPFlowMole[this._diNumInput] = -32767.0;
-			this._diLPFlowMole[this._diNumInput] = -32767.0;
-			this._diT[this._diNumInput] = -32767.0;
-			this._diMW[this._diNumInput] = -32767.0;
-			this._diLHV[this._diNumInput] = -32767.0;
+			this._diTime[this._diNumInput] = Constants.Defines.UNKNOWN;
+			this._diHPFlowMass[this._diNumInput] = Constants.Defines.UNKNOWN;
+			this._diLPFlowMass[this._diNumInput] = Constants.Defines.UNKNOWN;
+			this._diHPFlowMole[this._diNumInput] = Constants.Defines.UNKNOWN;
+			this._diLPFlowMole[this._diNumInput] = Constants.Defines.UNKNOWN;
+			this._diT[this._diNumInput] = Constants.Defines.UNKNOWN;
+			this._diMW[this._diNumInput] = Constants.Defines.UNKNOWN;
+			this._diLHV[this._diNumInput] = Constants.Defines.UNKNOWN;
 
 			++this._diNumInput;
 
@@ -71,14 +71,14 @@ namespace Flaresim
 
 				if (Idx == this._diNumInput - 1)
 				{
-					this._diTime[Idx] = -32767.0;
-					this._diHPFlowMass[Idx] = -32767.0;
-					this._diLPFlowMass[Idx] = -32767.0;
-					this._diHPFlowMole[Idx] = -32767.0;
-					this._diLPFlowMole[Idx] = -32767.0;
-					this._diT[Idx] = -32767.0;
-					this._diMW[Idx] = -32767.0;
-					this._diLHV[Idx] = -32767.0;
+					this._diTime[Idx] = Constants.Defines.UNKNOWN;
+					this._diHPFlowMass[Idx] = Constants.Defines.UNKNOWN;
+					this._diLPFlowMass[Idx] = Constants.Defines.UNKNOWN;
+					this._diHPFlowMole[Idx] = Constants.Defines.UNKNOWN;
+					this._diLPFlowMole[Idx] = Constants.Defines.UNKNOWN;
+					this._diT[Idx] = Constants.Defines.UNKNOWN;
+					this._diMW[Idx] = Constants.Defines.UNKNOWN;
+					this._diLHV[Idx] = Constants.Defines.UNKNOWN;
 				}
 				else
 				{
@@ -99,14 +99,14 @@ namespace Flaresim
 
 				--this._diNumInput;
 
-				this._diTime[this._diNumInput] = -32767.0;
-				this._diHPFlowMass[this._diNumInput] = -32767.0;
-				this._diLPFlowMass[this._diNumInput] = -32767.0;
-				this._diHPFlowMole[this._diNumInput] = -32767.0;
-				this._diLPFlowMole[this._diNumInput] = -32767.0;
-				this._diT[this._diNumInput] = -32767.0;
-				this._diMW[this._diNumInput] = -32767.0;
-				this._diLHV[this._diNumInput] = -32767.0;
+				this._diTime[this._diNumInput] = Constants.Defines.UNKNOWN;
+				this._diHPFlowMass[this._diNumInput] = Constants.Defines.UNKNOWN;
+				this._diLPFlowMass[this._diNumInput] = Constants.Defines.UNKNOWN;
+				this._diHPFlowMole[this._diNumInput] = Constants.Defines.UNKNOWN;
+				this._diLPFlowMole[this._diNumInput] = Constants.Defines.UNKNOWN;
+				this._diT[this._diNumInput] = Constants.Defines.UNKNOWN;
+				this._diMW[this._diNumInput] = Constants.Defines.UNKNOWN;
+				this._diLHV[this._diNumInput] = Constants.Defines.UNKNOWN;
 			}
 
 			return;
@@ -120,14 +120,14 @@ namespace Flaresim
 		{
 			for (int I1 = 0; I1 < this._diNumInput; ++I1)
 			{
-				this._diTime[I1] = -32767.0;
-				this._diHPFlowMass[I1] = -32767.0;
-				this._diLPFlowMass[I1] = -32767.0;
-				this._diHPFlowMole[I1] = -32767.0;
-				this._diLPFlowMole[I1] = -32767.0;
-				this._diT[I1] = -32767.0;
-				this._diMW[I1] = -32767.0;
-				this._diLHV[I1] = -32767.0;
+				this._diTime[I1] = Constants.Defines.UNKNOWN;
+				this._diHPFlowMass[I1] = Constants.Defines.UNKNOWN;
+				this._diLPFlowMass[I1] = Constants.Defines.UNKNOWN;
+				this._diHPFlowMole[I1] = Constants.Defines.UNKNOWN;
+				this._diLPFlowMole[I1] = Constants.Defines.UNKNOWN;
+				this._diT[I1] = Constants.Defines.UNKNOWN;
+				this._diMW[I1] = Constants.Defines.UNKNOWN;
+				this._diLHV[I1] = Constants.Defines.UNKNOWN;
 			}
 
 			this._diNumInput = 0;
@@ -407,11 +407,11 @@ namespace Flaresim
 				this._drTime[TimeStepIdx] = t;
 
 				// Initialize to Null
-				this._velocity.Value = -32767.0;
-				this._machNumber.Value = -32767.0;
-				this._emmisivity.Value = -32767.0;
-				this._volumeFlow.Value = -32767.0;
-				this._heatRelease.Value = -32767.0;
+				this._velocity.Value = Constants.Defines.UNKNOWN;
+				this._machNumber.Value = Constants.Defines.UNKNOWN;
+				this._emmisivity.Value = Constants.Defines.UNKNOWN;
+				this._volumeFlow.Value = Constants.Defines.UNKNOWN;
+				this._heatRelease.Value = Constants.Defines.UNKNOWN;
 
 				if (this._numTimeSteps == 0) //should never happen
 				{

@@ -52,7 +52,7 @@ namespace Flaresim
             // -32767 is the placeholder for a value not yet calculated. The same number is used
             // for every calculated result in this constructor, even where it lies outside the
             // stated range.
-            _emmisivity = new fss.dimnumber(this, unitMan.Fraction, -32767, 0, 1);
+            _emmisivity = new fss.dimnumber(this, unitMan.Fraction, Constants.Defines.UNKNOWN, 0, 1);
             _emmisivityUser = new fss.dimnumber(this, unitMan.Fraction, 0.3, 0, 1);
             _emmisivityMax = new fss.dimnumber(this, unitMan.Fraction, 0.3, 0, 1);
             string defFlameMethod = ((fswCase)TheCase).CalcOptions.RadiationMethodInfo.DefaultFlameLengthMethod;
@@ -97,7 +97,7 @@ namespace Flaresim
             _roughness = new fss.dimnumber(this, unitMan.SmallLength, 0.000025, 0, 0.1);
             _contractionSpec = new fss.dimnumber(this, unitMan.UnitLess, 1, 0.001, 1); //scheme sets min
             _exitLoss = new fss.dimnumber(this, unitMan.UnitLess, 1, 0.001, 5);
-            _tipOutletPressureSpec = new fss.dimnumber(this, unitMan.Pressure, -32767, 1, 1000000);
+            _tipOutletPressureSpec = new fss.dimnumber(this, unitMan.Pressure, Constants.Defines.UNKNOWN, 1, 1000000);
             _calcOpening = new fss.boolvalue(this, false, new fss.boolvalue.notifyUpdate(UpdateCalcOpening));
             _lastSizeMach = new fss.dimnumber(this, unitMan.UnitLess, 0.45, 0, 1);
 
@@ -124,9 +124,9 @@ namespace Flaresim
             // Adds a blank entry and a <None> entry, so that no assist fluid can be chosen.
             _assistFluidString.SetObjectChoices(" |<None>");
             _assistFluidRateUser = new fss.dimnumber(this, unitMan.MassFlow, 0, 0, 10000, new fss.dimnumber.notifyUpdate(SyncAssistFluid));
-            _assistFluidRate = new fss.dimnumber(this, unitMan.MassFlow, -32767, 0, 10000);
-            _assistFluidRatio = new fss.dimnumber(this, unitMan.UnitLess, -32767, 0, 100, new fss.dimnumber.notifyUpdate(SyncAssistFluid));
-            _density = new fss.dimnumber(this, unitMan.Density, -32767, 0, 10000);
+            _assistFluidRate = new fss.dimnumber(this, unitMan.MassFlow, Constants.Defines.UNKNOWN, 0, 10000);
+            _assistFluidRatio = new fss.dimnumber(this, unitMan.UnitLess, Constants.Defines.UNKNOWN, 0, 100, new fss.dimnumber.notifyUpdate(SyncAssistFluid));
+            _density = new fss.dimnumber(this, unitMan.Density, Constants.Defines.UNKNOWN, 0, 10000);
             _combGasMethod = new fss.stringvalue(this, "Emissions-V5.2", fswFlaresim.CombGasMethodText);
             fswCalcOptions calcOptions = ((fswCase)TheCase).CalcOptions;
             _NOxBasis = new fss.stringvalue(this, calcOptions.NOxBasis.Value, fswFlaresim.NOxBasisText, new fss.stringvalue.notifyUpdate(NotifyNOxBasis));
@@ -149,40 +149,40 @@ namespace Flaresim
             _aromaticEfficiency = new fss.dimnumber(this, fswFlaresim.UnitMgr.Percent, calcOptions.AromaticEfficiency.Value, 0, 10);
             _COCH4Ratio = new fss.dimnumber(this, fswFlaresim.UnitMgr.UnitLess, calcOptions.COCH4Ratio.Value, 0.1, 10);
             _H2SEfficiency = new fss.dimnumber(this, fswFlaresim.UnitMgr.Percent, calcOptions.H2SEfficiency.Value, 0, 100);
-            _velocity = new fss.dimnumber(this, unitMan.Velocity, -32767, 0, 2000);
-            _startVelocity = new fss.dimnumber(this, unitMan.Velocity, -32767, 0, 2000);
-            _machNumber = new fss.dimnumber(this, unitMan.UnitLess, -32767, 0, 1);
-            _volumeFlow = new fss.dimnumber(this, unitMan.VolumeFlow, -32767, 0, 1000000);
-            _heatRelease = new fss.dimnumber(this, unitMan.Power, -32767, 0, 1000000000000000);
-            _flameLength = new fss.dimnumber(this, unitMan.Length, -32767, 0, 1000);
-            _apiFlameLength = new fss.dimnumber(this, unitMan.Length, -32767, 0, 1000);
-            _contraction = new fss.dimnumber(this, unitMan.UnitLess, -32767, 0.001, 1);
-            _exitTemperature = new fss.dimnumber(this, unitMan.Temperature, -32767, 0.01, 2000);
+            _velocity = new fss.dimnumber(this, unitMan.Velocity, Constants.Defines.UNKNOWN, 0, 2000);
+            _startVelocity = new fss.dimnumber(this, unitMan.Velocity, Constants.Defines.UNKNOWN, 0, 2000);
+            _machNumber = new fss.dimnumber(this, unitMan.UnitLess, Constants.Defines.UNKNOWN, 0, 1);
+            _volumeFlow = new fss.dimnumber(this, unitMan.VolumeFlow, Constants.Defines.UNKNOWN, 0, 1000000);
+            _heatRelease = new fss.dimnumber(this, unitMan.Power, Constants.Defines.UNKNOWN, 0, 1000000000000000);
+            _flameLength = new fss.dimnumber(this, unitMan.Length, Constants.Defines.UNKNOWN, 0, 1000);
+            _apiFlameLength = new fss.dimnumber(this, unitMan.Length, Constants.Defines.UNKNOWN, 0, 1000);
+            _contraction = new fss.dimnumber(this, unitMan.UnitLess, Constants.Defines.UNKNOWN, 0.001, 1);
+            _exitTemperature = new fss.dimnumber(this, unitMan.Temperature, Constants.Defines.UNKNOWN, 0.01, 2000);
             _isCritical = calcscheme.ChokeTypeEnum.ChokeUnknown;
             _combAirRatio = new fss.dimnumber(this, unitMan.UnitLess, 1.0, 1, 10);
             _flameTemperature = new fss.dimnumber(this, unitMan.Temperature, 2273, 0, 10000);
-            _flameTemperatureCalc = new fss.dimnumber(this, unitMan.Temperature, -32767, 0, 10000);
-            _adiabaticFlameTemp = new fss.dimnumber(this, unitMan.Temperature, -32767, 0, 10000);
-            _totalCombGasMole = new fss.dimnumber(this, unitMan.MoleFlow, -32767, 0, 100000);
-            _totalCombGasMass = new fss.dimnumber(this, unitMan.MassFlow, -32767, 0, 100000);
+            _flameTemperatureCalc = new fss.dimnumber(this, unitMan.Temperature, Constants.Defines.UNKNOWN, 0, 10000);
+            _adiabaticFlameTemp = new fss.dimnumber(this, unitMan.Temperature, Constants.Defines.UNKNOWN, 0, 10000);
+            _totalCombGasMole = new fss.dimnumber(this, unitMan.MoleFlow, Constants.Defines.UNKNOWN, 0, 100000);
+            _totalCombGasMass = new fss.dimnumber(this, unitMan.MassFlow, Constants.Defines.UNKNOWN, 0, 100000);
             _combGases = new List<FlueGasComponent>();
-            _tipOutletPressure = new fss.dimnumber(this, unitMan.Pressure, -32767, 1, 1000000000);
-            _tipBackPressure = new fss.dimnumber(this, unitMan.Pressure, -32767, 1, 1000000000);
-            _sealBackPressure = new fss.dimnumber(this, unitMan.Pressure, -32767, 1, 1000000000);
-            _stackBackPressure = new fss.dimnumber(this, unitMan.Pressure, -32767, 1, 1000000000);
-            _tipTotalOutletPressure = new fss.dimnumber(this, unitMan.Pressure, -32767, 1, 1000000000);
-            _tipTotalBackPressure = new fss.dimnumber(this, unitMan.Pressure, -32767, 1, 1000000000);
-            _sealTotalBackPressure = new fss.dimnumber(this, unitMan.Pressure, -32767, 1, 1000000000);
-            _stackTotalBackPressure = new fss.dimnumber(this, unitMan.Pressure, -32767, 1, 1000000000);
-            _tipTotalDP = new fss.dimnumber(this, unitMan.DeltaP, -32767, -1000000, 10000000);
-            _sealTotalDP = new fss.dimnumber(this, unitMan.DeltaP, -32767, -1000000, 10000000);
-            _stackTotalDP = new fss.dimnumber(this, unitMan.DeltaP, -32767, -1000000, 10000000);
-            _tipDP = new fss.dimnumber(this, unitMan.DeltaP, -32767, -1000000, 10000000);
-            _sealDP = new fss.dimnumber(this, unitMan.DeltaP, -32767, -1000000, 10000000);
-            _stackDP = new fss.dimnumber(this, unitMan.DeltaP, -32767, -1000000, 10000000);
+            _tipOutletPressure = new fss.dimnumber(this, unitMan.Pressure, Constants.Defines.UNKNOWN, 1, 1000000000);
+            _tipBackPressure = new fss.dimnumber(this, unitMan.Pressure, Constants.Defines.UNKNOWN, 1, 1000000000);
+            _sealBackPressure = new fss.dimnumber(this, unitMan.Pressure, Constants.Defines.UNKNOWN, 1, 1000000000);
+            _stackBackPressure = new fss.dimnumber(this, unitMan.Pressure, Constants.Defines.UNKNOWN, 1, 1000000000);
+            _tipTotalOutletPressure = new fss.dimnumber(this, unitMan.Pressure, Constants.Defines.UNKNOWN, 1, 1000000000);
+            _tipTotalBackPressure = new fss.dimnumber(this, unitMan.Pressure, Constants.Defines.UNKNOWN, 1, 1000000000);
+            _sealTotalBackPressure = new fss.dimnumber(this, unitMan.Pressure, Constants.Defines.UNKNOWN, 1, 1000000000);
+            _stackTotalBackPressure = new fss.dimnumber(this, unitMan.Pressure, Constants.Defines.UNKNOWN, 1, 1000000000);
+            _tipTotalDP = new fss.dimnumber(this, unitMan.DeltaP, Constants.Defines.UNKNOWN, -1000000, 10000000);
+            _sealTotalDP = new fss.dimnumber(this, unitMan.DeltaP, Constants.Defines.UNKNOWN, -1000000, 10000000);
+            _stackTotalDP = new fss.dimnumber(this, unitMan.DeltaP, Constants.Defines.UNKNOWN, -1000000, 10000000);
+            _tipDP = new fss.dimnumber(this, unitMan.DeltaP, Constants.Defines.UNKNOWN, -1000000, 10000000);
+            _sealDP = new fss.dimnumber(this, unitMan.DeltaP, Constants.Defines.UNKNOWN, -1000000, 10000000);
+            _stackDP = new fss.dimnumber(this, unitMan.DeltaP, Constants.Defines.UNKNOWN, -1000000, 10000000);
             
             _noiseCurveDisplay = new fss.stringvalue(this, "Table", "Table;0|Plot;1", null, false);
-            _noiseDistance = new fss.dimnumber(this, unitMan.Length, -32767, 0, 1000);
+            _noiseDistance = new fss.dimnumber(this, unitMan.Length, Constants.Defines.UNKNOWN, 0, 1000);
 
             // These are the ten octave-band centre frequencies. Their number must equal
             // globals.FRQCOUNT, or the loop reads past the end of the array or leaves slots
@@ -194,7 +194,7 @@ namespace Flaresim
                 _frequencies[i] = new fss.dimnumber(this, unitMan.Frequency, freqVals[i], 0, 100000);
                 _frequencies[i].Status = globals.StatusEnum.dnsCalculated;
             }
-            _noise = new fss.dimnumber(this, unitMan.Noise, -32767, 0, 200);//Noise >120 unlikely
+            _noise = new fss.dimnumber(this, unitMan.Noise, Constants.Defines.UNKNOWN, 0, 200);//Noise >120 unlikely
 
             // The default combustion noise level for each band above, in the same order, with one
             // entry per frequency.
@@ -211,7 +211,7 @@ namespace Flaresim
             _flameShapeCurveDisplay = 0;    // Table
             _flameShapePoints = 0;
             _endOfTip = new fswLocation(this, "EndOfTip", "EndOfTip", ((fswCase)TheCase).Locations.GetPointName("Origin"));
-            _windspeedAtTip = new fss.dimnumber(this, unitMan.Velocity, -32767, 0, 1000);
+            _windspeedAtTip = new fss.dimnumber(this, unitMan.Velocity, Constants.Defines.UNKNOWN, 0, 1000);
             _purgeFluid = new fss.stringvalue(this, "Nitrogen", GetCase().Fluids, new fss.stringvalue.notifyUpdate(NotifyPurgeFluid));
             // Nitrogen and Methane are offered as choices besides the fluids defined in the case.
             _purgeFluid.SetObjectChoices("Nitrogen|Methane");
@@ -221,19 +221,19 @@ namespace Flaresim
             _purgeFixedVolFlow = new fss.dimnumber(this, unitMan.VolumeFlow, 0.0000786, 0, 10, new fss.dimnumber.notifyUpdate(ClearPurgeResults), false);
             _purgeHUSAO2 = new fss.dimnumber(this, unitMan.Percent, 6, 0, 100, new fss.dimnumber.notifyUpdate(ClearPurgeResults), false);
             _purgeHUSAHeight = new fss.dimnumber(this, unitMan.Length, 7.62, 0, 500, new fss.dimnumber.notifyUpdate(ClearPurgeResults), false);
-            _purgeFixVelCalcFlow = new fss.dimnumber(this, unitMan.MassFlow, -32767, 0, 100);
-            _purgeFixVolFlowCalcVel = new fss.dimnumber(this, unitMan.Velocity, -32767, 0, 100);
-            _purgeFixVolFlowCalcFlow = new fss.dimnumber(this, unitMan.MassFlow, -32767, 0, 100);
-            _purgeAPICalcVel = new fss.dimnumber(this, unitMan.Velocity, -32767, 0, 100);
-            _purgeAPICalcFlow = new fss.dimnumber(this, unitMan.MassFlow, -32767, 0, 100);
-            _purgeHUSACalcVel = new fss.dimnumber(this, unitMan.Velocity, -32767, 0, 100);
-            _purgeHUSACalcFlow = new fss.dimnumber(this, unitMan.MassFlow, -32767, 0, 100);
-            _purgeRedHUSACalcVel = new fss.dimnumber(this, unitMan.Velocity, -32767, 0, 100);
-            _purgeRedHUSACalcFlow = new fss.dimnumber(this, unitMan.MassFlow, -32767, 0, 100);
+            _purgeFixVelCalcFlow = new fss.dimnumber(this, unitMan.MassFlow, Constants.Defines.UNKNOWN, 0, 100);
+            _purgeFixVolFlowCalcVel = new fss.dimnumber(this, unitMan.Velocity, Constants.Defines.UNKNOWN, 0, 100);
+            _purgeFixVolFlowCalcFlow = new fss.dimnumber(this, unitMan.MassFlow, Constants.Defines.UNKNOWN, 0, 100);
+            _purgeAPICalcVel = new fss.dimnumber(this, unitMan.Velocity, Constants.Defines.UNKNOWN, 0, 100);
+            _purgeAPICalcFlow = new fss.dimnumber(this, unitMan.MassFlow, Constants.Defines.UNKNOWN, 0, 100);
+            _purgeHUSACalcVel = new fss.dimnumber(this, unitMan.Velocity, Constants.Defines.UNKNOWN, 0, 100);
+            _purgeHUSACalcFlow = new fss.dimnumber(this, unitMan.MassFlow, Constants.Defines.UNKNOWN, 0, 100);
+            _purgeRedHUSACalcVel = new fss.dimnumber(this, unitMan.Velocity, Constants.Defines.UNKNOWN, 0, 100);
+            _purgeRedHUSACalcFlow = new fss.dimnumber(this, unitMan.MassFlow, Constants.Defines.UNKNOWN, 0, 100);
             _purgeAreaBasis = new fss.stringvalue(this, "Stack", "Stack|Seal|Tip", new fss.stringvalue.notifyUpdate(NotifyPurgeAreaBasis), false);
-            _sonic = new fss.dimnumber(this, unitMan.Velocity, -32767, 0, 2000);
+            _sonic = new fss.dimnumber(this, unitMan.Velocity, Constants.Defines.UNKNOWN, 0, 2000);
 
-            _heatReleaseShape = new fss.dimnumber(this, unitMan.Power, -32767, 0, 1000000000000000);
+            _heatReleaseShape = new fss.dimnumber(this, unitMan.Power, Constants.Defines.UNKNOWN, 0, 1000000000000000);
 
             // These steps come late on purpose. The calculators and the dynamics and case-study
             // setup are given a tip whose settings are all in place, and the sizer is created

@@ -319,63 +319,63 @@ namespace Flaresim
             // only after the view refresh at the end of the block.
             if (_resultsok)
             {
-                _emmisivity.Value = -32767.0;
+                _emmisivity.Value = Constants.Defines.UNKNOWN;
 
                 // The assist rate and ratio are cleared when there is no assist fluid or when its
                 // basis is smokeless. For any other basis they are kept.
                 if (_assistFluid == null)
                 {
-                    _assistFluidRate.Value = -32767.0;
-                    _assistFluidRatio.Value = -32767.0;                    
+                    _assistFluidRate.Value = Constants.Defines.UNKNOWN;
+                    _assistFluidRatio.Value = Constants.Defines.UNKNOWN;                    
                 }
                 else 
                 {
                     if (_assistFluid.AssistFluidBasis == globals.fswAssistFluidBasisEnum.abSmokeless)
                     {
-                        _assistFluidRate.Value = -32767.0;
-                        _assistFluidRatio.Value = -32767.0;                    
+                        _assistFluidRate.Value = Constants.Defines.UNKNOWN;
+                        _assistFluidRatio.Value = Constants.Defines.UNKNOWN;                    
                     }
                 }
 
                 // The effective opening is cleared only when it is being calculated. An opening
                 // the user entered is kept.
-                if (_calcOpening.Value) _effectiveOpening.Value = -32767.0;
+                if (_calcOpening.Value) _effectiveOpening.Value = Constants.Defines.UNKNOWN;
 
-                _velocity.Value = -32767.0;
-                _machNumber.Value = -32767.0;
-                _volumeFlow.Value = -32767.0;
+                _velocity.Value = Constants.Defines.UNKNOWN;
+                _machNumber.Value = Constants.Defines.UNKNOWN;
+                _volumeFlow.Value = Constants.Defines.UNKNOWN;
                 // 2 is the reset state of _isCritical. TipFlowTypeString shows it as an empty
                 // string.
                 _isCritical = 2;
-                _contraction.Value = -32767.0;
+                _contraction.Value = Constants.Defines.UNKNOWN;
 
-                _heatRelease.Value = -32767.0;
-                _flameLength.Value = -32767.0;
-                _apiFlameLength.Value = -32767.0;
+                _heatRelease.Value = Constants.Defines.UNKNOWN;
+                _flameLength.Value = Constants.Defines.UNKNOWN;
+                _apiFlameLength.Value = Constants.Defines.UNKNOWN;
                 // This sets CalculationValue rather than Value, unlike the other results here.
-                _exitTemperature.CalculationValue = -32767.0;
+                _exitTemperature.CalculationValue = Constants.Defines.UNKNOWN;
 
                 _PresDropEngine.Clear();
 
-                _tipOutletPressure.Value = -32767.0;
-                _tipTotalOutletPressure.Value = -32767.0;
-                _tipBackPressure.Value = -32767.0;
-                _tipTotalBackPressure.Value = -32767.0;
-                _tipDP.Value = -32767.0;
-                _tipTotalDP.Value = -32767.0;
+                _tipOutletPressure.Value = Constants.Defines.UNKNOWN;
+                _tipTotalOutletPressure.Value = Constants.Defines.UNKNOWN;
+                _tipBackPressure.Value = Constants.Defines.UNKNOWN;
+                _tipTotalBackPressure.Value = Constants.Defines.UNKNOWN;
+                _tipDP.Value = Constants.Defines.UNKNOWN;
+                _tipTotalDP.Value = Constants.Defines.UNKNOWN;
 
-                _sealBackPressure.Value = -32767.0;
-                _sealTotalBackPressure.Value = -32767.0;
-                _sealDP.Value = -32767.0;
-                _sealTotalDP.Value = -32767.0;
+                _sealBackPressure.Value = Constants.Defines.UNKNOWN;
+                _sealTotalBackPressure.Value = Constants.Defines.UNKNOWN;
+                _sealDP.Value = Constants.Defines.UNKNOWN;
+                _sealTotalDP.Value = Constants.Defines.UNKNOWN;
 
-                _stackBackPressure.Value = -32767.0;
-                _stackTotalBackPressure.Value = -32767.0;
-                _stackDP.Value = -32767.0;
-                _stackTotalDP.Value = -32767.0;
+                _stackBackPressure.Value = Constants.Defines.UNKNOWN;
+                _stackTotalBackPressure.Value = Constants.Defines.UNKNOWN;
+                _stackDP.Value = Constants.Defines.UNKNOWN;
+                _stackTotalDP.Value = Constants.Defines.UNKNOWN;
 
-                _noise.Value = -32767.0;
-                _noiseDistance.Value = -32767.0;
+                _noise.Value = Constants.Defines.UNKNOWN;
+                _noiseDistance.Value = Constants.Defines.UNKNOWN;
                 CombustionNoise.ClearResults();
                 JetNoise.ClearResults();
                 NoiseSpectrum.ClearResults();
@@ -386,15 +386,15 @@ namespace Flaresim
                 _flameMidPoints = null;
                 _flameShapePoints = 0;
 
-                _windspeedAtTip.Value = -32767.0;
+                _windspeedAtTip.Value = Constants.Defines.UNKNOWN;
 
                 // Passing null clears all the purge results.
                 ClearPurgeResults(null);
 
 
-                _heatReleaseShape.Value = -32767.0;
-                _startVelocity.Value = -32767.0;
-                _sonic.Value = -32767.0;
+                _heatReleaseShape.Value = Constants.Defines.UNKNOWN;
+                _startVelocity.Value = Constants.Defines.UNKNOWN;
+                _sonic.Value = Constants.Defines.UNKNOWN;
                 _exitChoked = false;
 
                 // The assist corrections reset to 1.0, a neutral multiplier, rather than to the
@@ -404,13 +404,13 @@ namespace Flaresim
 
                 // The flame temperature is cleared only when it was calculated, so a value the
                 // user entered survives.
-                if (_flameTemperature.Status == globals.StatusEnum.dnsCalculated) _flameTemperature.Value = -32767.0;
-                _flameTemperatureCalc.Value = -32767.0;
+                if (_flameTemperature.Status == globals.StatusEnum.dnsCalculated) _flameTemperature.Value = Constants.Defines.UNKNOWN;
+                _flameTemperatureCalc.Value = Constants.Defines.UNKNOWN;
 
-                _adiabaticFlameTemp.Value = -32767.0;
+                _adiabaticFlameTemp.Value = Constants.Defines.UNKNOWN;
 
-                _totalCombGasMole.Value = -32767.0;
-                _totalCombGasMass.Value = -32767.0;
+                _totalCombGasMole.Value = Constants.Defines.UNKNOWN;
+                _totalCombGasMass.Value = Constants.Defines.UNKNOWN;
                 _combGases.Clear();
 
                 // The dynamics results are kept while a case study is running.

@@ -230,23 +230,23 @@ namespace Flaresim
             switch (_NOxBasis.Value)
             {
                 case "Mass/Heat Release":
-                    _NOxRate = new dimnumber(this,fswFlaresim.UnitMgr.MassHeat,-32767,0.0,100.0);
+                    _NOxRate = new dimnumber(this,fswFlaresim.UnitMgr.MassHeat,Constants.Defines.UNKNOWN,0.0,100.0);
                     break;
 
                 case "Mass/Mass Flare Fluid":
-                    _NOxRate = new dimnumber(this,fswFlaresim.UnitMgr.MassMass,-32767,0.0,100.0);
+                    _NOxRate = new dimnumber(this,fswFlaresim.UnitMgr.MassMass,Constants.Defines.UNKNOWN,0.0,100.0);
                     break;
 
                 case "Mass/Moles Flare Fluid":
-                    _NOxRate = new dimnumber(this,fswFlaresim.UnitMgr.MassMole,-32767,0.0,100.0);
+                    _NOxRate = new dimnumber(this,fswFlaresim.UnitMgr.MassMole,Constants.Defines.UNKNOWN,0.0,100.0);
                     break;
 
                 case "Sintef Method":
-                    _NOxRate = new dimnumber(this,fswFlaresim.UnitMgr.MassFlow,-32767,0,1000);
+                    _NOxRate = new dimnumber(this,fswFlaresim.UnitMgr.MassFlow,Constants.Defines.UNKNOWN,0,1000);
                     break;
 
                 case "Shore Method":
-                    _NOxRate = new dimnumber(this,fswFlaresim.UnitMgr.MassFlow,-32767,0,1000);
+                    _NOxRate = new dimnumber(this,fswFlaresim.UnitMgr.MassFlow,Constants.Defines.UNKNOWN,0,1000);
                     break;
             }
         }
@@ -256,15 +256,15 @@ namespace Flaresim
             switch (_COBasis.Value)
             {
                 case "Mass/Heat Release":
-                    _CORate = new dimnumber(this,fswFlaresim.UnitMgr.MassHeat,-32767,0.0,100.0);
+                    _CORate = new dimnumber(this,fswFlaresim.UnitMgr.MassHeat,Constants.Defines.UNKNOWN,0.0,100.0);
                     break;
 
                 case "Mass/Mass Flare Fluid":
-                    _CORate = new dimnumber(this,fswFlaresim.UnitMgr.MassMass,-32767,0.0,100.0);
+                    _CORate = new dimnumber(this,fswFlaresim.UnitMgr.MassMass,Constants.Defines.UNKNOWN,0.0,100.0);
                     break;
 
                 case "Mass/Moles Flare Fluid":
-                    _CORate = new dimnumber(this,fswFlaresim.UnitMgr.MassMole,-32767,0.0,100.0);
+                    _CORate = new dimnumber(this,fswFlaresim.UnitMgr.MassMole,Constants.Defines.UNKNOWN,0.0,100.0);
                     break;
             }
         }
@@ -274,19 +274,19 @@ namespace Flaresim
             switch (_HCBasis.Value)
             {
                 case "Mass/Heat Release":
-                    _HCRate = new dimnumber(this,fswFlaresim.UnitMgr.MassHeat,-32767,0.0,100.0);
+                    _HCRate = new dimnumber(this,fswFlaresim.UnitMgr.MassHeat,Constants.Defines.UNKNOWN,0.0,100.0);
                     break;
 
                 case "Mass/Mass Flare Fluid":
-                    _HCRate = new dimnumber(this, fswFlaresim.UnitMgr.MassMass, -32767, 0.0, 100.0);
+                    _HCRate = new dimnumber(this, fswFlaresim.UnitMgr.MassMass, Constants.Defines.UNKNOWN, 0.0, 100.0);
                     break;
 
                 case "Mass/Moles Flare Fluid":
-                    _HCRate = new dimnumber(this,fswFlaresim.UnitMgr.MassMole,-32767,0.0,100.0);
+                    _HCRate = new dimnumber(this,fswFlaresim.UnitMgr.MassMole,Constants.Defines.UNKNOWN,0.0,100.0);
                     break;
 
                 case "Sintef Method":
-                    _HCRate = new dimnumber(this, fswFlaresim.UnitMgr.MassHeat, -32767, 0.0, 100.0);
+                    _HCRate = new dimnumber(this, fswFlaresim.UnitMgr.MassHeat, Constants.Defines.UNKNOWN, 0.0, 100.0);
                     break;
             }
         }
@@ -379,14 +379,14 @@ namespace Flaresim
 
                 for (int i = 0; i < flowHelp.Count(); i++)
                 {
-                    _DPCurveFlowData[i] = new dimnumber(this, GetDPCurveFlowQuantity(), -32767, 0.0, 10000);
+                    _DPCurveFlowData[i] = new dimnumber(this, GetDPCurveFlowQuantity(), Constants.Defines.UNKNOWN, 0.0, 10000);
                     // The flow column is filled from the "MassFlow" data, while the tip pressure
                     // drop comes from the "TipDP" data.
                     _DPCurveFlowData[i].CalculationValue = massHelp[i];
                     // Both pressure-drop arrays allow values from 0.01 to 200000000.
-                    _DPCurveTipDPData[i] = new dimnumber(this, UnitMgr.Pressure, -32767, 0.01, System.Convert.ToDouble(200000000));
+                    _DPCurveTipDPData[i] = new dimnumber(this, UnitMgr.Pressure, Constants.Defines.UNKNOWN, 0.01, System.Convert.ToDouble(200000000));
                     _DPCurveTipDPData[i].CalculationValue = flowHelp[i];
-                    _DPCurveSealDPData[i] = new dimnumber(this, UnitMgr.Pressure, -32767, 0.01, System.Convert.ToDouble(200000000));
+                    _DPCurveSealDPData[i] = new dimnumber(this, UnitMgr.Pressure, Constants.Defines.UNKNOWN, 0.01, System.Convert.ToDouble(200000000));
                     _DPCurveSealDPData[i].CalculationValue = sealHelp[i];
                 }
             }

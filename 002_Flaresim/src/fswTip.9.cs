@@ -185,36 +185,36 @@ namespace Flaresim
                     _stackTotalBackPressure.CalculationValue = _PresDropEngine.GetElementPressure(PressureDropCalculator.PressureElement.STACKINLET, PressureDropCalculator.PressureType.TOTAL);
 
                     // Pressure drops in valves/tip
-                    if (_tipBackPressure.CalculationValue != -32767 && _tipOutletPressure.CalculationValue != -32767)
+                    if (_tipBackPressure.CalculationValue != Constants.Defines.UNKNOWN && _tipOutletPressure.CalculationValue != Constants.Defines.UNKNOWN)
                         _tipDP.CalculationValue = _tipBackPressure.CalculationValue - _tipOutletPressure.CalculationValue;
                     else
-                        _tipDP.CalculationValue = -32767;
-                    if (_tipTotalBackPressure.CalculationValue != -32767 && _tipTotalOutletPressure.CalculationValue != -32767)
+                        _tipDP.CalculationValue = Constants.Defines.UNKNOWN;
+                    if (_tipTotalBackPressure.CalculationValue != Constants.Defines.UNKNOWN && _tipTotalOutletPressure.CalculationValue != Constants.Defines.UNKNOWN)
                         _tipTotalDP.CalculationValue = _tipTotalBackPressure.CalculationValue - _tipTotalOutletPressure.CalculationValue;
                     else
-                        _tipTotalDP.CalculationValue = -32767;
+                        _tipTotalDP.CalculationValue = Constants.Defines.UNKNOWN;
 
                     // The seal drop is measured from the seal inlet to the tip inlet, and the
                     // stack drop below from the stack inlet to the seal inlet, so the three drops
                     // chain from the stack inlet to the tip outlet.
-                    if (_sealBackPressure.CalculationValue != -32767 && _tipBackPressure.CalculationValue != -32767)
+                    if (_sealBackPressure.CalculationValue != Constants.Defines.UNKNOWN && _tipBackPressure.CalculationValue != Constants.Defines.UNKNOWN)
                         _sealDP.CalculationValue = _sealBackPressure.CalculationValue - _tipBackPressure.CalculationValue;
                     else
-                        _sealDP.CalculationValue = -32767;
-                    if (_sealTotalBackPressure.CalculationValue != -32767 && _tipTotalBackPressure.CalculationValue != -32767)
+                        _sealDP.CalculationValue = Constants.Defines.UNKNOWN;
+                    if (_sealTotalBackPressure.CalculationValue != Constants.Defines.UNKNOWN && _tipTotalBackPressure.CalculationValue != Constants.Defines.UNKNOWN)
                         _sealTotalDP.CalculationValue = _sealTotalBackPressure.CalculationValue - _tipTotalBackPressure.CalculationValue;
                     else
-                        _sealTotalDP.CalculationValue = -32767;
+                        _sealTotalDP.CalculationValue = Constants.Defines.UNKNOWN;
 
                     // Pressure drops in stack
-                    if (_stackBackPressure.CalculationValue != -32767 && _sealBackPressure.CalculationValue != -32767)
+                    if (_stackBackPressure.CalculationValue != Constants.Defines.UNKNOWN && _sealBackPressure.CalculationValue != Constants.Defines.UNKNOWN)
                         _stackDP.CalculationValue = _stackBackPressure.CalculationValue - _sealBackPressure.CalculationValue;
                     else
-                        _stackDP.CalculationValue = -32767;
-                    if (_stackTotalBackPressure.CalculationValue != -32767 && _sealTotalBackPressure.CalculationValue != -32767)
+                        _stackDP.CalculationValue = Constants.Defines.UNKNOWN;
+                    if (_stackTotalBackPressure.CalculationValue != Constants.Defines.UNKNOWN && _sealTotalBackPressure.CalculationValue != Constants.Defines.UNKNOWN)
                         _stackTotalDP.CalculationValue = _stackTotalBackPressure.CalculationValue - _sealTotalBackPressure.CalculationValue;
                     else
-                        _stackTotalDP.CalculationValue = -32767;
+                        _stackTotalDP.CalculationValue = Constants.Defines.UNKNOWN;
 
                     // Flame shape points
                     if (_radiationObj is IBaseMultiPointRadiation || _radiationObj is IStrictApiRadiation)
@@ -342,7 +342,7 @@ namespace Flaresim
                 // The first run of digits in the message is taken as the distance. Any decimal
                 // part is ignored, so "12.7" reads as 12.
                 Match m = Regex.Match(msg, @"\d+");
-                double mFlameToEnvDistance = (m.Success) ? generics.ReadFileDbl(m.Value) : -32767d;
+                double mFlameToEnvDistance = (m.Success) ? generics.ReadFileDbl(m.Value) : Constants.Defines.UNKNOWN;
                 // When no number is found, or the distance is below _maxDistance, the message
                 // stays a warning; only a distance of at least _maxDistance becomes info.
                 if ((generics.IsUnknown(mFlameToEnvDistance)) || (mFlameToEnvDistance < _maxDistance))
@@ -365,7 +365,7 @@ namespace Flaresim
         {
             // -32767 is returned as unknown when a lookup fails. Zero mass flow gives 0, and if
             // the jet model did not run successfully the result stays -32767.
-            double res = -32767;
+            double res = Constants.Defines.UNKNOWN;
             fswLocation loc = null;
 
             try
@@ -390,7 +390,7 @@ namespace Flaresim
             }
             catch (System.Exception )
             {
-                res = -32767;
+                res = Constants.Defines.UNKNOWN;
             }
 
             return res;
@@ -403,7 +403,7 @@ namespace Flaresim
         {
             // Any failure in the radiation model gives -32767 instead of throwing. R and S are
             // passed by ref and may be replaced by the model.
-            double res = -32767;
+            double res = Constants.Defines.UNKNOWN;
             try
             {
                 _radiationObj.Calculate(ref R, ref S);
@@ -411,7 +411,7 @@ namespace Flaresim
             }
             catch (System.Exception )
             {
-                res = -32767;
+                res = Constants.Defines.UNKNOWN;
             }
             return res;
         }

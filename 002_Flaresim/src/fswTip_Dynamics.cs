@@ -217,7 +217,7 @@ namespace Flaresim
 			// Clear the dynamics results values
 
 			_numTimeSteps = 0;
-			_timeStep = -32767;
+			_timeStep = Constants.Defines.UNKNOWN;
 			_drTime.ClearResults();
 			_drHPFlowMass.ClearResults();
 			_drLPFlowMass.ClearResults();

@@ -88,13 +88,13 @@ namespace Flaresim
 			_fluidPressure = new dimnumber(this, um.Pressure, 101325, 100, 20E6, UpdateTipSize);
 			// -32767 marks a value as unknown at start; the user or a calculation must supply it
 			// before the tabs report OK.
-			_moleWeight = new dimnumber(this, um.UnitLess, -32767, 2, 1000, UpdateTipSize);
-			_LHV = new dimnumber(this, um.MassEnergy, -32767, 0, 100E6);
+			_moleWeight = new dimnumber(this, um.UnitLess, Constants.Defines.UNKNOWN, 2, 1000, UpdateTipSize);
+			_LHV = new dimnumber(this, um.MassEnergy, Constants.Defines.UNKNOWN, 0, 100E6);
 			_CpCv = new dimnumber(this, um.UnitLess, 1.2, 1, 5, UpdateTipSize);
 			_LEL = new dimnumber(this, um.Percent, 2, 0, 100);
 			_saturation = new dimnumber(this, um.Percent, 100, 0, 100);
-			_PC = new dimnumber(this, um.Pressure, -32767, 100, 20E6, UpdateTipSize);
-			_TC = new dimnumber(this, um.Temperature, -32767, 2, 1000, UpdateTipSize);
+			_PC = new dimnumber(this, um.Pressure, Constants.Defines.UNKNOWN, 100, 20E6, UpdateTipSize);
+			_TC = new dimnumber(this, um.Temperature, Constants.Defines.UNKNOWN, 2, 1000, UpdateTipSize);
 
 			fswComponents allComps = ((fswCase)TheCase).Components;
 			_comp = new fswComposition();
@@ -114,8 +114,8 @@ namespace Flaresim
 
 			// tip
 			_tipUsePipe = true;
-			_massFlow = new dimnumber(this, um.MassFlow, -32767, 0, 10000, UpdateTipSize);
-			_diameter = new dimnumber(this, um.SmallLength, -32767, 0, 10, UpdateTipSize);
+			_massFlow = new dimnumber(this, um.MassFlow, Constants.Defines.UNKNOWN, 0, 10000, UpdateTipSize);
+			_diameter = new dimnumber(this, um.SmallLength, Constants.Defines.UNKNOWN, 0, 10, UpdateTipSize);
 			_machno = new dimnumber(this, um.UnitLess, 0.45, 0.001, 1, UpdateTipSize);
 			_userFFac = new dimnumber(this, um.Fraction, 0.3, 0, 1);
 			_FFactor = new bool[NUMFFACTOR];
@@ -139,7 +139,7 @@ namespace Flaresim
 			_stkToVertical = new dimnumber(this, um.PlaneAngle, System.Math.PI / 2, 0, System.Math.PI / 2 + 0.10);
 			_stkToVertical.Status = globals.StatusEnum.dnsFixInput;
 			_stkToNorth = new dimnumber(this, um.PlaneAngle, 0, 0, 2 * System.Math.PI);
-			_stkLength = new dimnumber(this, um.Length, -32767, 0, 1000);
+			_stkLength = new dimnumber(this, um.Length, Constants.Defines.UNKNOWN, 0, 1000);
 			_userVertical = false;
 
 			// rp list

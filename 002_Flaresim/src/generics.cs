@@ -132,7 +132,7 @@ namespace Flaresim
         static public string ExtendedFormatDbl(double val, string fmt)
         {
             //mask value if unknown
-            if (val == -32767.0)
+            if (val == Constants.Defines.UNKNOWN)
                 return "";
 
             //format to significant figures
@@ -566,7 +566,7 @@ namespace Flaresim
         /// </summary>
         static public bool IsUnknown(double Value)
         {
-            if (Value == -32767.0)
+            if (Value == Constants.Defines.UNKNOWN)
                 return true;
             else
                 return false;

@@ -1115,8 +1115,8 @@ namespace Flaresim
         {
             double minX = 0;
             double minY = 0;
-            double XSize = -32767;
-            double YSize = -32767;
+            double XSize = Constants.Defines.UNKNOWN;
+            double YSize = Constants.Defines.UNKNOWN;
 
             // Source extents come from one of three places. With no overlay they are the box's own
             // pixels. With an undimensioned overlay they are the preview bitmap's pixel size. Once

@@ -1226,8 +1226,8 @@ namespace Flaresim
 		{
 			double xmin = 0.0;
 			double ymin = 0.0;
-			double width = -32767.0;
-			double height = -32767.0;
+			double width = Constants.Defines.UNKNOWN;
+			double height = Constants.Defines.UNKNOWN;
 			// With no image the source is the box itself, so both aspect ratios match and no
 			// margin is added. Without dimensions the preview's pixel size is used. Otherwise the
 			// grid supplies the image's real-world origin and size.

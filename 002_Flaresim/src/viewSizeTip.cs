@@ -173,7 +173,7 @@ namespace Flaresim
             // stays a legal entry. This check runs after the status branches and overrides their
             // text, but it disables only Calculate. "Tip Not Ready" is skipped so its tip length
             // message is not hidden.
-            if (_stObj.SizingStatus != "Tip Not Ready" && _stObj.DesignParameterValue.Value == -32767d) //Not 0, but set to_nulldouble as this is the default
+            if (_stObj.SizingStatus != "Tip Not Ready" && _stObj.DesignParameterValue.Value == Constants.Defines.UNKNOWN) //Not 0, but set to_nulldouble as this is the default
             {
                 tbAddSizeStatus.BackColor = globals.InCompleteBackColour;
                 tbAddSizeStatus.Text = "Enter Design Parameter Value";

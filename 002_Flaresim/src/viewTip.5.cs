@@ -177,7 +177,7 @@ namespace Flaresim
 								// Entering a flow ratio clears the user rate to the unknown
 								// marker, so the ratio becomes the governing input and the rate is
 								// recalculated from it.
-								_tipObj.AssistFluidRateUser.SpecifiedValue = -32767;
+								_tipObj.AssistFluidRateUser.SpecifiedValue = Constants.Defines.UNKNOWN;
 							}
 
 							grids.UpdateValue(flxFluids, 11, 2, _tipObj.AssistFluidFlowRatio, flxFluids[11, 1].ToString(), "sigfig");
