@@ -152,12 +152,12 @@ namespace Flaresim
                     throw (new fsexFileException("Unable to find Tip:CombNoiseSpectrumData"));
                 }
 
-                IEnumerable<XElement> jY = (from np in nE.Elements("CombNoiseSPL") select np);
+                IEnumerable<XElement> splElements = (from np in nE.Elements("CombNoiseSPL") select np);
 
                 // The saved spectrum must hold exactly ten points, one per slot of
                 // _combNoiseSpectrumData; any other count is rejected here rather than overrunning
                 // or part-filling the array.
-                if (jY.Count() != 10)
+                if (splElements.Count() != 10)
                 {
                     throw (new fsexFileException("Unexpected number of noise spectrum points"));
                 }
@@ -165,7 +165,7 @@ namespace Flaresim
                 // Points are taken in document order, so the first CombNoiseSPL element fills slot
                 // 0 and the tenth fills slot 9.
                 int noiseSpectrumIndex = 0;
-                foreach (XElement np in jY)
+                foreach (XElement np in splElements)
                 {
                     _combNoiseSpectrumData[noiseSpectrumIndex].Value = generics.ReadFileDbl(np.Attribute("Noise").Value);
                     // Every loaded point is marked as specified, whatever status it had before
@@ -239,16 +239,16 @@ namespace Flaresim
 
                     if (nE != null)
                     {
-                        IEnumerable<XElement> jW = (from xn in nE.Elements("DPCurveData") select xn);
+                        IEnumerable<XElement> dpCurveElements = (from xn in nE.Elements("DPCurveData") select xn);
 
                         int i = 0;
                         // The three curve arrays are replaced with arrays sized to the stored
                         // point count; a DPCurve element with no points leaves them empty.
-                        _DPCurveFlowData = new dimnumber[jW.Count()];
-                        _DPCurveTipDPData = new dimnumber[jW.Count()];
-                        _DPCurveSealDPData = new dimnumber[jW.Count()];
+                        _DPCurveFlowData = new dimnumber[dpCurveElements.Count()];
+                        _DPCurveTipDPData = new dimnumber[dpCurveElements.Count()];
+                        _DPCurveSealDPData = new dimnumber[dpCurveElements.Count()];
 
-                        foreach (XElement xn in jW)
+                        foreach (XElement xn in dpCurveElements)
                         {
                             // Each point keeps its own range limits: flow from 0 to 10000 in the
                             // curve's flow quantity, tip and seal drops from 0.01 to 2e8 in

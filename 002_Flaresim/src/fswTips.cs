@@ -703,8 +703,8 @@ namespace Flaresim
             int TipCnt = 0;
             dnumResultArray timevals = null;
             dnumResultArray resvals = null;
-            C1.Win.C1Chart.ChartDataSeriesCollection sed = TheChart.ChartGroups[0].ChartData.SeriesList;
-            sed.Clear();
+            C1.Win.C1Chart.ChartDataSeriesCollection seriesList = TheChart.ChartGroups[0].ChartData.SeriesList;
+            seriesList.Clear();
 
             foreach (fswTip atip in _tips)
             {
@@ -714,7 +714,7 @@ namespace Flaresim
                     // units set the axis labels, which assumes all tips report in the same units.
                     timevals = atip.DynResTime;
                     resvals = atip.GetResults(_dynSelectedVar.Value);
-                    C1.Win.C1Chart.ChartDataSeries sd = sed.AddNewSeries();
+                    C1.Win.C1Chart.ChartDataSeries sd = seriesList.AddNewSeries();
                     sd.Label = atip.Name;
                     // Colours are picked by the plotted tip's position, not its place in the list,
                     // so inactive tips do not use up colours.

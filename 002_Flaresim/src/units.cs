@@ -745,16 +745,16 @@ namespace Flaresim
             // skipped. One with two BaseUnits yields two rows, and the second is rejected as a
             // duplicate key. Quantity is matched only without a namespace, but BaseUnit by local
             // name only.
-            var quantuantyTable = from quantity in _xmlDoc.Descendants("Quantity")
-                                  from child in quantity.Elements()
-                                  where child.Name.LocalName == "BaseUnit"
-                                  select new { quantity, child };
+            var quantityTable = from quantity in _xmlDoc.Descendants("Quantity")
+                                from child in quantity.Elements()
+                                where child.Name.LocalName == "BaseUnit"
+                                select new { quantity, child };
 
 
             // A missing attribute casts to null and concatenates as empty text, so every row has
             // four fields, e.g. "length|Length|m|metre". Attribute values must not contain '|', or
             // the fields shift and the indices below read the wrong values.
-            var quantities = from a in quantuantyTable
+            var quantities = from a in quantityTable
                              select (string)a.quantity.Attribute("Name") + "|" +
                                     (string)a.quantity.Attribute("MenuName") + "|" +
                                     (string)a.child.Attribute("Symbol") + "|" +
