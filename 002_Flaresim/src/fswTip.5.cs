@@ -309,7 +309,7 @@ namespace Flaresim
                 if (current.CurveType=="Internal") {
                     // An internal curve named "Standard" maps to "Standard Reference", and any
                     // other internal curve maps to "Low Noise Reference".
-                    _oldCombNoiseMethodString.Value = (string)current.CurveName=="Standard" ?"Standard Reference":"Low Noise Reference";
+                    _oldCombNoiseMethodString.Value = current.CurveName=="Standard" ?"Standard Reference":"Low Noise Reference";
                 }
                 else
                 {
@@ -327,7 +327,7 @@ namespace Flaresim
             {
                 if (_combNoiseCurve.CurveType == "Internal")
                 {
-                    _oldCombNoiseMethodString.Value = (string)_combNoiseCurve.CurveName == "Standard" ? "Standard Reference" : "Low Noise Reference";
+                    _oldCombNoiseMethodString.Value = _combNoiseCurve.CurveName == "Standard" ? "Standard Reference" : "Low Noise Reference";
                 }
                 else
                 {
@@ -430,7 +430,7 @@ namespace Flaresim
                 // throwing.
                 if ((_flameShape != null) && (Idx >= 0) && (Idx < _flameShapePoints))
                 {
-                    retVar =  this._flameShape[(int)Idx].X;
+                    retVar =  this._flameShape[Idx].X;
                 }
             }
             catch (Exception)
@@ -449,7 +449,7 @@ namespace Flaresim
             {
                 if ((_flameShape != null) && (Idx >= 0) && (Idx < _flameShapePoints))
                 {
-                    retVar = this._flameShape[(int)Idx].Y;
+                    retVar = this._flameShape[Idx].Y;
                 }
             }
             catch (Exception)
@@ -468,7 +468,7 @@ namespace Flaresim
             {
                 if ((_flameShape != null) && (Idx >= 0) && (Idx < _flameShapePoints))
                 {
-                    retVar = this._flameShape[(int)Idx].Z;
+                    retVar = this._flameShape[Idx].Z;
                 }
             }
             catch (Exception)

@@ -26,7 +26,7 @@ namespace Flaresim
         {
             InitializeComponent();
             //  InitialiseOverall and InitializeWindRose are now done when the form loads
-            hlpFile.HelpNamespace = (string)(fswFlaresim.HelpFile);
+            hlpFile.HelpNamespace = fswFlaresim.HelpFile;
             this.hlpFile.SetHelpNavigator(this, System.Windows.Forms.HelpNavigator.TopicId);
             this.hlpFile.SetHelpKeyword(this, "1271");
             _envObj = theEnv;

@@ -27,7 +27,7 @@ namespace Flaresim
 
                 if (e.Col == (int)Flaresim.NoiseInputCols.Value)
                 {
-                    switch ((int)e.Row)
+                    switch (e.Row)
                     {
                         // Row 1 is the combustion noise method. Changing it alters what rows 2 and
                         // 3 and the spectrum group mean, so the panel is rebuilt right away.
@@ -81,7 +81,7 @@ namespace Flaresim
                 }
                 else if (e.Col == (int)Flaresim.NoiseInputCols.Name)
                 {
-                    switch ((int)e.Row)
+                    switch (e.Row)
                     {
                         case 1:
                             if (flxNoiseMethod[1, 1].ToString() != _tipObj.CombNoiseMethodString.Value)
@@ -187,7 +187,7 @@ namespace Flaresim
                 if (e.Col == (int)Flaresim.NoiseCurveCols.Noise)
                 {
                     dimnumber curvalue;
-                    switch ((int)e.Row)
+                    switch (e.Row)
                     {
                         case 0:
                             break;
@@ -207,7 +207,7 @@ namespace Flaresim
                             _tipObj.NoiseCurveDisplayedNotSaved.Value = true;
                             // Data rows start at grid row 2, so grid row r maps to spectrum index
                             // r - 2. Row 0 is the header and row 1 holds the unit.
-                            curvalue = _tipObj.CombNoiseSpectrumData[(int)e.Row - 2];
+                            curvalue = _tipObj.CombNoiseSpectrumData[e.Row - 2];
                             curvalue.ValidateUnitValue(flxCombSpectrumData[e.Row, (int)Flaresim.NoiseCurveCols.Noise].ToString(), flxCombSpectrumData[1, 1].ToString());
                             grids.UpdateValue(flxCombSpectrumData, e.Row, (int)Flaresim.NoiseCurveCols.Noise, curvalue, flxCombSpectrumData[1, 1].ToString(), "sigfig");
                             break;
