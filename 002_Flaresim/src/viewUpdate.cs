@@ -77,20 +77,17 @@ namespace Flaresim
 
         private XElement CreateMessageRow()
         {
-            XElement row = new XElement("tr");
-            return row;
+            return new XElement("tr");
         }
 
         private XElement CreateEmptyRow()
         {
-            XElement row = new XElement("tr");
-            return row;
+            return new XElement("tr");
         }
 
         private XElement CreateMessageCell(string updateMessage)
         {
-            XElement cell1 = new XElement("td",new XAttribute("width",TEXT_WIDTH), updateMessage);
-            return cell1;
+            return new XElement("td",new XAttribute("width",TEXT_WIDTH), updateMessage);
         }
 
         private XElement AddMessage(string updateMessage)
