@@ -710,6 +710,30 @@ namespace Flaresim.Tests
             }
         }
 
+        // Save Noise Curve while the noise curves file cannot be read: the failure is reported,
+        // not passed off as saved.
+        [Fact]
+        public void SavingANoiseCurveMissingFromItsFileIsReported()
+        {
+            fswCase c = Ui.NewCase();
+            fswTip tip = Ui.Add<fswTip>(c);
+            tip.CombNoiseMethodString.ValidateString("Reference Curve");
+            tip.CombNoiseCurveString.ValidateString("Enclosed Ground Flare");
+            Form f = Ui.Open(tip);
+            Ui.Tab(f, "tcpNoiseInput");
+            string file = fswFlaresim.NoiseCurves.NoiseCurvesFile;
+            File.Move(file, file + ".away");
+            try
+            {
+                Ui.Answering(d => d is viewQuestion && Ui.Press(d, "OK"), () => Ui.Find<Button>(f, "btnSaveCurve").PerformClick());
+                Assert.StartsWith("Unable to save noise curve Enclosed Ground Flare", fsexFlaresimException.LastMessage);
+            }
+            finally
+            {
+                File.Move(file + ".away", file);
+            }
+        }
+
         // A case saved with wind chill on: reading it back tells the user so.
         [Fact]
         public void FileVersionNoticeShowsWhenACaseIsRead()
