@@ -21,6 +21,15 @@ namespace Flaresim.Tests
             Assert.Throws<RootFinderException>(() => new BrentRootFinder(f, 2, 1.0e-14).Solve(0.0, 2.0));
         }
 
+        // A zero leg gives the other leg's length, whatever its sign.
+        [Fact]
+        public void HypotWithOneLegZeroIsTheOtherLegsLength()
+        {
+            FlaresimStart.BehindLicence();
+            Assert.Equal(3.0, Flaresim.Engineering.fseVector.Hypot(0.0, -3.0));
+            Assert.Equal(4.0, Flaresim.Engineering.fseVector.Hypot(-4.0, 0.0));
+        }
+
         [Fact]
         public void TrapezoidalIntegrationConvergesOrRunsOutOfRefinements()
         {

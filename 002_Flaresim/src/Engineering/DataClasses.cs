@@ -30,12 +30,10 @@ namespace Flaresim.Engineering {
 			if (generics.IsZero (X) && generics.IsZero (Y)) {
 				return 0;
 			} else if (generics.IsZero (X)) {
-				// With X treated as zero, Y is returned with its sign, not as an absolute value,
-				// so a negative Y gives a negative result.
-				return Y;
+				// With one leg treated as zero, the length is the other leg's absolute value.
+				return System.Math.Abs (Y);
 			} else if (generics.IsZero (Y)) {
-				// Likewise X is returned signed when Y is treated as zero.
-				return X;
+				return System.Math.Abs (X);
 			} else {
 				double l, r;
 
