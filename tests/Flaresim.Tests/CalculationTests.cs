@@ -776,6 +776,44 @@ namespace Flaresim.Tests
             Assert.InRange(tip.SealTotalDP.Value / tip.TipTotalDP.Value, 0.5, 0.52);
         }
 
+        // A stack lists its elements from the exit back to the source: properties pass from the
+        // source to the exit, the exit's pressure back to the source, and a failing element is reported.
+        [Fact]
+        public void StackPressureDropCarriesPropertiesToTheExitAndPressureToTheSource()
+        {
+            FlaresimStart.BehindLicence();
+            var exit = (FlowElement)Activator.CreateInstance(typeof(FlowElement).Assembly.GetType("Flaresim.Engineering.FlowExit"));
+            FlowElement pipe = new FlowElement(), source = new FlowElement();
+            var stack = new StackPressureDropCalculation();
+            stack.AddElement(exit);
+            stack.AddElement(pipe);
+            stack.AddElement(source);
+            exit.OutletPort.StaticPressure = 101325.0;
+            source.InletPort.Temperature = 300.0;
+            stack.Calculate();
+            Assert.Equal(300.0, exit.OutletPort.Temperature);
+            Assert.Equal(101325.0, source.InletPort.StaticPressure);
+            stack.AddElement(new FailingElement());
+            Assert.Throws<ErrorHandling.fsexFlaresimException>(() => stack.Calculate());
+        }
+
+        class FailingElement : FlowElement
+        {
+            public override void ForwardPropertyCalculate() { throw new InvalidOperationException(); }
+        }
+
+        // Disconnecting a port shared with another element leaves each on a port of its own.
+        [Fact]
+        public void DisconnectSeparatesTheTwoElements()
+        {
+            FlowElement a = new FlowElement(), b = new FlowElement();
+            a.Connect(FlowElement.PortEnum.Outlet, b, FlowElement.PortEnum.Inlet);
+            Assert.Same(a.OutletPort, b.InletPort);
+            a.Disconnect(FlowElement.PortEnum.Outlet);
+            Assert.NotSame(a.OutletPort, b.InletPort);
+            Assert.Equal(new[] { b }, b.InletPort.FlowElements);
+        }
+
         // Stack base seal drum, user-specified gas: its CalculateLocal refuses at the licence check;
         // behind it, sizing gives a water seal of 1500 Pa and a dipleg for -30 kPa (P / rho g).
         [Fact]

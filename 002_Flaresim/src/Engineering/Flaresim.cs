@@ -834,7 +834,7 @@ namespace Flaresim.Engineering
                     }
                 }
 
-                ReplacePort(OldPort, TempPort);
+                ReplacePort(OldPort, new FlowPort());
             }
             catch (Exception exp)
             {

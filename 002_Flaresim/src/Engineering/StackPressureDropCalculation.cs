@@ -64,23 +64,23 @@ namespace Flaresim.Engineering
                 }
 
                 nCnt = mElements.Count;
-                // Property pass runs in list order, from the exit element onward, and must finish
-                // before any pressure is calculated.
-                for (i = 0; i < nCnt; i++)
+                // The list runs from the exit back to the source, so the property pass runs in
+                // reverse order, from the source to the exit, and must finish before any pressure
+                // is calculated.
+                for (i = nCnt - 1; i >= 0; i--)
                 {
                     mElements[i].ForwardPropertyCalculate();
                 }
 
-                // Pressure pass runs in reverse order, ending at the exit element; any exception
-                // stops both passes and is not reported.
-                for (i = nCnt - 1; i >= 0; i--)
+                // Pressure pass runs in list order, from the known exit pressure back to the source.
+                for (i = 0; i < nCnt; i++)
                 {
                     mElements[i].ReversePressureCalculate();
                 }
             }
             catch (Exception ex)
             {
-
+                throw new fsexFlaresimException("Stack pressure drop calculation failed", ex);
             }
             return;
         }
