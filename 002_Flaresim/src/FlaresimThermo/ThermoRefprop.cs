@@ -500,7 +500,7 @@ namespace Flaresim.FlaresimThermo
             }
             catch (Exception e)
             {
-                _herr = string.Format("REFPROP: Unexpected error: {0}", e.Message).ToCharArray();
+                _herr = string.Format("REFPROP: Unexpected error: {0}", e.Message).PadRight(ERRORLEN + 1, '\0').ToCharArray();
                 return false;
             }
         }
@@ -571,7 +571,7 @@ namespace Flaresim.FlaresimThermo
             }
             catch (Exception e)
             {
-                _herr = string.Format("REFPROP: Unexpected error: {0}", e.Message).ToCharArray();
+                _herr = string.Format("REFPROP: Unexpected error: {0}", e.Message).PadRight(ERRORLEN + 1, '\0').ToCharArray();
                 return false;
             }
         }
@@ -650,7 +650,7 @@ namespace Flaresim.FlaresimThermo
             }
             catch (Exception e)
             {
-                _herr = string.Format("REFPROP: Unexpected error: {0}", e.Message).ToCharArray();
+                _herr = string.Format("REFPROP: Unexpected error: {0}", e.Message).PadRight(ERRORLEN + 1, '\0').ToCharArray();
                 throw new fsexFlaresimException("REFPROP: Unexpected error:", e);
             }
             return retval;
@@ -692,7 +692,7 @@ namespace Flaresim.FlaresimThermo
             }
             catch (Exception e)
             {
-                _herr = string.Format("REFPROP: Unexpected error: {0}", e.Message).ToCharArray();
+                _herr = string.Format("REFPROP: Unexpected error: {0}", e.Message).PadRight(ERRORLEN + 1, '\0').ToCharArray();
                 throw new fsexFlaresimException("REFPROP: Unexpected error", e);
             }
         }
@@ -730,7 +730,7 @@ namespace Flaresim.FlaresimThermo
             }
             catch (Exception e)
             {
-                _herr = string.Format("REFPROP: Unexpected error: {0}", e.Message).ToCharArray();
+                _herr = string.Format("REFPROP: Unexpected error: {0}", e.Message).PadRight(ERRORLEN + 1, '\0').ToCharArray();
                 throw new fsexFlaresimException("REFPROP: Unexpected error", e);
             }
         }
@@ -776,7 +776,7 @@ namespace Flaresim.FlaresimThermo
             }
             catch (Exception e)
             {
-                _herr = string.Format("REFPROP: Unexpected error: {0}", e.Message).ToCharArray();
+                _herr = string.Format("REFPROP: Unexpected error: {0}", e.Message).PadRight(ERRORLEN + 1, '\0').ToCharArray();
                 throw new fsexFlaresimException("REFPROP: Unexpected error", e);
             }
         }
@@ -812,7 +812,7 @@ namespace Flaresim.FlaresimThermo
             }
             catch (Exception e)
             {
-                _herr = string.Format("REFPROP: Unexpected error: {0}", e.Message).ToCharArray();
+                _herr = string.Format("REFPROP: Unexpected error: {0}", e.Message).PadRight(ERRORLEN + 1, '\0').ToCharArray();
                 throw new fsexFlaresimException("REFPROP: Unexpected error", e);
             }
         }
@@ -843,7 +843,7 @@ namespace Flaresim.FlaresimThermo
             }
             catch (Exception e)
             {
-                _herr = string.Format("REFPROP: Unexpected error: {0}", e.Message).ToCharArray();
+                _herr = string.Format("REFPROP: Unexpected error: {0}", e.Message).PadRight(ERRORLEN + 1, '\0').ToCharArray();
                 throw new fsexFlaresimException("REFPROP: Unexpected error", e);
             }
         }
@@ -1126,7 +1126,7 @@ namespace Flaresim.FlaresimThermo
                 Temp = Constants.Defines.UNKNOWN;
                 MassDensity = Constants.Defines.UNKNOWN;
                 SonicVelocity = Constants.Defines.UNKNOWN;
-                _herr = string.Format("REFPROP: Unexpected error: {0}", e.Message).ToCharArray();
+                _herr = string.Format("REFPROP: Unexpected error: {0}", e.Message).PadRight(ERRORLEN + 1, '\0').ToCharArray();
                 throw new fsexFlaresimException("REFPROP: Unexpected error", e);
             }
         }
@@ -1262,14 +1262,14 @@ namespace Flaresim.FlaresimThermo
                     {
                         // The reason is stored in the shared error buffer instead of being thrown;
                         // callers only see false.
-                        _herr = string.Format("Unable to initialise Refprop, in use by {0}", CaseLock).ToCharArray();
+                        _herr = string.Format("Unable to initialise Refprop, in use by {0}", CaseLock).PadRight(ERRORLEN + 1, '\0').ToCharArray();
                         return false;
                     }
                 }
             }
             catch (Exception e)
             {
-                _herr = string.Format("Error initialising Refprop: {0}", e.Message).ToCharArray();
+                _herr = string.Format("Error initialising Refprop: {0}", e.Message).PadRight(ERRORLEN + 1, '\0').ToCharArray();
                 return false;
             }
         }
