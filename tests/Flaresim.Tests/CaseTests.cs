@@ -361,6 +361,27 @@ namespace Flaresim.Tests
             c.Delete(false);
         }
 
+        // A REFPROP fluid file the library lacks: each calculation, also one after a refused lock,
+        // sets the library up again and reports its whole message.
+        [Fact]
+        public void RefpropSetupFailureIsRetriedAndReportedWhole()
+        {
+            FlaresimStart.BehindLicence();
+            fswCase c = fswFlaresim.CreateNewCase();
+            fswFluid fluid = CaseJobs.Gas(c, "REFPROP");
+            fluid.Composition.GetComponent(1).RefPropFile.ValidateString("R134A.FLD");
+            FlaresimThermo.thermoRefprop.CaseLock = "Other";
+            Assert.False(fluid.PreCalculate());
+            FlaresimThermo.thermoRefprop.CaseLock = "";
+            for (int i = 0; i < 2; i++)
+            {
+                Assert.False(fluid.PreCalculate());
+                Assert.EndsWith("R134A.FLD", ErrorHandling.fsexFlaresimException.LastMessage);
+            }
+            Assert.Equal("", FlaresimThermo.thermoRefprop.CaseLock);
+            c.Delete(false);
+        }
+
         [Fact]
         public void EngineMethodStartsBehindTheEnginesOwnLicenceCheck()
         {

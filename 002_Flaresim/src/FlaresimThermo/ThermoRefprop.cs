@@ -1232,13 +1232,15 @@ namespace Flaresim.FlaresimThermo
                         string fileString = fileList.ToString();
                         // SETUPdll is called only when the concatenated file list differs from the
                         // last one, because the loaded fluid set is held statically inside the
-                        // library and shared by every instance; the trailing length arguments are
-                        // the fixed buffer lengths the library expects for each string.
+                        // library and shared by every instance; a failed setup clears the stored
+                        // list so that the next call sets up again. The trailing length arguments
+                        // are the fixed buffer lengths the library expects for each string.
                         SETUPdll(ref nc, fileString, _hfmix, _hrf, ref _ierr, _herr, fileString.Length + 1, ERRORLEN, REFLEN, ERRORLEN);
                         // Error -117 is let through and only reported as information below; any
                         // other non-zero code stops initialisation.
                         if ((_ierr != 0) && (_ierr != -117))
                         {
+                            _fluidDefinition = "";
                             throw new fsexThermoException("REFPROP",
                                 string.Format("Error code:{0}, {1}", _ierr.ToString(), ExtractString(_herr)));
                         }
