@@ -997,9 +997,8 @@ namespace Flaresim
         {
             try
             {
-                // Only the first ".fsw" is replaced. A name without it gives a zip file at the
-                // same path as the case file.
-                C1.C1Zip.C1ZipFile zip = new C1.C1Zip.C1ZipFile(FileName.Replace(".fsw", ".zip"));
+                // The zip file is the case file with its extension changed to .zip.
+                C1.C1Zip.C1ZipFile zip = new C1.C1Zip.C1ZipFile(System.IO.Path.ChangeExtension(FileName, ".zip"));
                 zip.Entries.Add(FileName);
                 foreach (fswRGrid grd in _rGrids)
                 {
@@ -1022,13 +1021,20 @@ namespace Flaresim
 
         /// <summary>
         /// The case is saved into a temporary folder with its external grid and dispersion files,
-        /// and the whole folder is zipped. Path and name are restored in finally because SaveCase
-        /// renames the case to the temporary file.
+        /// and the whole folder is zipped. Path, names, dirty and new flags, last saved name and
+        /// recent files are restored in finally because SaveCase points the case at the temporary file.
         /// </summary>
         public bool SaveAsFSZ(string ZipFile)
         {
             string oldPath = _casePath;
             string oldName = _caseName;
+            string oldDisplayName = _name;
+            string oldSavedAs = _caseSummary.LastSavedAs;
+            string oldUserFolder = fswFlaresim.RecentFiles.UserFolder;
+            string[] oldRecent = fswFlaresim.RecentFiles.Cast<string>().ToArray();
+            bool oldDirty = _isdirty;
+            bool oldNewCase = _newCase;
+            string tempCase = "";
             string tempFolder = fswFlaresim.AppFolderPath + globals.FSWAppFolder + "zip" + generics.JustName(_caseName);
             bool saved;
             try
@@ -1039,7 +1045,8 @@ namespace Flaresim
                 }
                 int slash = ZipFile.LastIndexOf("\\");
                 string zipName = slash < 0 ? ZipFile : ZipFile.Substring(slash + 1).Trim();
-                saved = SaveCase(tempFolder + "\\" + zipName.ToLower().Replace(".fsz", ".fsw"));
+                tempCase = tempFolder + "\\" + zipName.ToLower().Replace(".fsz", ".fsw");
+                saved = SaveCase(tempCase);
                 if (saved)
                 {
                     foreach (fswRGrid grd in _rGrids)
@@ -1075,6 +1082,15 @@ namespace Flaresim
             {
                 _casePath = oldPath;
                 _caseName = oldName;
+                _name = oldDisplayName;
+                _isdirty = oldDirty;
+                _newCase = oldNewCase;
+                _caseSummary.LastSavedAs = oldSavedAs;
+                // Re-adding the old list in order brings back an entry the temporary file evicted.
+                fswFlaresim.RecentFiles.RemoveRecentFile(tempCase);
+                foreach (string recent in oldRecent)
+                    fswFlaresim.RecentFiles.AddRecentFile(recent);
+                fswFlaresim.RecentFiles.UserFolder = oldUserFolder;
                 // The temporary folder is always removed, whether the export succeeded or not.
                 if (new System.IO.DirectoryInfo(tempFolder).Exists)
                 {

@@ -922,9 +922,9 @@ namespace Flaresim
             }
             if (this._caseObj.SaveCaseZip(this._caseObj.FullName))
             {
-                // The logged zip name is the case path with .fsw replaced, e.g. Plant.fsw becomes
-                // Plant.zip. A name ending in .xml is logged unchanged.
-                String t = this._caseObj.FullName.Replace(".fsw", ".zip");
+                // The logged zip name is the case path with its extension changed, e.g. Plant.fsw
+                // becomes Plant.zip.
+                String t = System.IO.Path.ChangeExtension(this._caseObj.FullName, ".zip");
                 this.actionManager.Items.Add(String.Format("{0} : Saved {1}", DateTime.Now.ToString("t"), t));
 
             }

@@ -281,6 +281,31 @@ namespace Flaresim.Tests
         }
 
         [Fact]
+        public void ZipAndPackagedExportsLeaveTheCaseAndItsFileAsTheyWere()
+        {
+            FlaresimStart.BehindLicence();
+            string dir = CaseJobs.TempDir(), file = Path.Combine(dir, "made.xml");
+            CaseJobs.MakeCase(file).Delete(false);
+            // Zip for e-mail of a case saved as .xml makes made.zip beside it.
+            viewFlaresimMain main = CaseJobs.OpenMain(file);
+            ((viewCase)main.MdiChildren[0]).SaveCaseZip(main, EventArgs.Empty);
+            using (ZipArchive zip = ZipFile.OpenRead(Path.Combine(dir, "made.zip")))
+                Assert.Equal(new[] { "made.xml" }, zip.Entries.Select(e => e.FullName));
+            CaseJobs.Close(main);
+
+            // The server's packaged export of an edited case leaves it unsaved, named and listed as before.
+            FlaresimServer server = new FlaresimServer();
+            string key = server.CaseAction("OPEN", "", file, "").Substring(3);
+            fswCase c = fswFlaresim.GetCase(key.Split('|')[0]);
+            c.Stacks.Cast<fswStack>().Single().Length.ValidateUnitValue("50", "m");
+            Assert.StartsWith("OK:", server.CaseAction("SAVEVMGZIP", key, Path.Combine(dir, "made.fsz"), ""));
+            Assert.True(File.Exists(Path.Combine(dir, "made.fsz")) && c.IsDirty);
+            Assert.Equal(new[] { file, file, file }, new[] { c.FullName, c.Name, c.CaseSummary.LastSavedAs });
+            Assert.Equal(file, fswFlaresim.RecentFiles[fswFlaresim.RecentFiles.FileCount - 1]);
+            c.Delete(false);
+        }
+
+        [Fact]
         public void CaseTreeAddsCopiesRenamesIgnoresActivatesAndDeletes()
         {
             FlaresimStart.BehindLicence();
