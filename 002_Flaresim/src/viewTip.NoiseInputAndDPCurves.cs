@@ -349,8 +349,8 @@ namespace Flaresim
             // Data points start at grid row 2, so selection row r removes point r - 2. For
             // example, selecting row 5 deletes point 3.
             int DpCurveRowRemoved = flxDPCurvesData.Selection.r1 - 2;
-            // Only an upper bound is checked against the stored point count.
-            if (_tipObj.DPCurveFlowData.Length > DpCurveRowRemoved)
+            // The units row or no selection gives a negative index, which removes nothing.
+            if (DpCurveRowRemoved >= 0 && _tipObj.DPCurveFlowData.Length > DpCurveRowRemoved)
             {
                 _tipObj.DPCurveDelPoint(DpCurveRowRemoved);
                 // After the stored points shift up by one, the grid row at Count - 2 is blanked to

@@ -370,6 +370,13 @@ namespace Flaresim.Tests
                 Assert.True(Ui.Has(b, Color.LimeGreen));   // the seal's
             }
 
+            // Clear Selected Row with the units row selected removes no point.
+            Ui.Find<ComboBox>(f, "cbDPCurveDisplay").Text = "Table";
+            int points = tip.DPCurveFlowData.Length;
+            Ui.Find<C1FlexGrid>(f, "flxDPCurvesData").Select(1, 1);
+            Ui.Find<Button>(f, "btnClearDPCurveSelected").PerformClick();
+            Assert.Equal(points, tip.DPCurveFlowData.Length);
+
             // Its dynamics: a new input point, its time typed in.
             Ui.Find<Button>(f, "btnDynView").PerformClick();
             Form dyn = Application.OpenForms.OfType<viewTipDyn>().Single();
