@@ -320,23 +320,27 @@ namespace Flaresim
 
 
         /// <summary>
-        /// Walks each edge, including the closing edge from the last corner back to the first. Only
-        /// edges where the isopleth reports an intercept or a failed interpolation add a pair. The
-        /// return value reflects only the last edge, and any exception gives false.
+        /// Walks each edge, including the closing edge from the last corner back to the first. Two
+        /// intercepts, on the same or different edges, or a failed interpolation on one edge, add a
+        /// pair. The return value reflects only the last edge (true when it completed a pair), and
+        /// any exception gives false.
         /// </summary>
         public bool InterceptLine2(FlaresimImage.IIsopleth TheIso, fswShield shield, List<fswXYZ> Coll1, List<fswXYZ> Coll2)
         {
             int ctr = 0;
+            fswXYZ A = new fswXYZ(shield);
+            fswXYZ B = new fswXYZ(shield);
             try
             {
                 for (int n = 0; n < _vertices.Count(); n++)
                 {
-                    // The counter resets for every edge, so a pair is saved from one edge, never
-                    // from two intercepts on different edges.
-                    ctr = 0;
-
-                    fswXYZ A = new fswXYZ(shield);
-                    fswXYZ B = new fswXYZ(shield);
+                    // A new pair starts after one is saved; a single intercept waits for the next.
+                    if (ctr == 2)
+                    {
+                        ctr = 0;
+                        A = new fswXYZ(shield);
+                        B = new fswXYZ(shield);
+                    }
 
                     fseVector P1 = _vertices[n].AsFSEVector;
                     fseVector P2;

@@ -641,6 +641,26 @@ namespace Flaresim.Tests
             Assert.Equal(open[1], Calc.Points(c)[1].Radiation.Value);
         }
 
+        // A plan grid 5 m up crosses that section's two upright edges: one line, end to end.
+        [Fact]
+        public void ShieldSectionCrossingAGridGivesOneLine()
+        {
+            FlaresimStart.BehindLicence();
+            fswCase c = Calc.MakeCase();
+            fswShield shield = Calc.Add(c, new fswShield(c));
+            shield.Sections[0].AddVertex(35, -10, 0);
+            shield.Sections[0].AddVertex(35, 10, 0);
+            shield.Sections[0].AddVertex(35, 10, 15);
+            shield.Sections[0].AddVertex(35, -10, 15);
+            fswRGrid grid = c.RGrids.Cast<fswRGrid>().First();
+            grid.Offset.ValidateUnitValue("5", "m");
+            grid.PreCalculate();
+            var a = new System.Collections.Generic.List<fswXYZ>();
+            var b = new System.Collections.Generic.List<fswXYZ>();
+            Assert.Equal(1, shield.FindIntercepts(grid, a, b));
+            Assert.Equal(new[] { 35.0, 10, 5, 35, -10, 5 }, new[] { a[0].X.Value, a[0].Y.Value, a[0].Z.Value, b[0].X.Value, b[0].Y.Value, b[0].Z.Value });
+        }
+
         // Combustion gas CO2 downwind of the flare (wind from the north): the line's values along
         // the wind are the grid's on the centreline south of the stack, and nothing reaches north.
         [Fact]
