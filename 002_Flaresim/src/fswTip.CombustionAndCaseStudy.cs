@@ -318,7 +318,7 @@ namespace Flaresim
 		private double CalcEmissionSintef(int FluidNum)
 		{
 			/*
-			 * Required for SINTEF Method: NO flux (g/s/m2) = 3.5 x (Fr)^(0.6) / (U/d^(0.55)) / 1000
+			 * Required for SINTEF Method: NO flux (g/s/m2) = 3.5 x (Fr)^(0.6) x (U/d^(0.55)) / 1000
 			 * Fr is Froude number
 			 * U is jet speed (m/s)
 			 * d is burner diameter (m)
@@ -343,8 +343,8 @@ namespace Flaresim
 			// give 2500 / 4.905, about 509.7. A zero diameter makes this and S1 infinite.
 			double Fr = jetSpeed * jetSpeed / (_effectiveDiameter * 9.81);
 			double S1 = jetSpeed / System.Math.Pow(_effectiveDiameter, 0.55);
-			// S2 is grams of NO per kg of gas: about 2 for U = 50 m/s and d = 0.5 m. Multiplying by
-			// S1 would give about 10800, more NO than gas.
+			// This divides by S1, so the result scales as d^0.55 / U, while the header comment
+			// writes U / d^0.55.
 			double S2 = 3.5 * System.Math.Pow(Fr, 0.6) / S1;
 			double sintefNO = _massFlow[FluidNum].Value * S2 / 1000.0;		//in kg/s
 			return sintefNO;
