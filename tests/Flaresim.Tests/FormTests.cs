@@ -720,7 +720,7 @@ namespace Flaresim.Tests
         // Save Noise Curve while the noise curves file cannot be read: the failure is reported,
         // not passed off as saved.
         [Fact]
-        public void SavingANoiseCurveMissingFromItsFileIsReported()
+        public void SavingANoiseCurveWhenItsFileIsGoneIsReported()
         {
             fswCase c = Ui.NewCase();
             fswTip tip = Ui.Add<fswTip>(c);
